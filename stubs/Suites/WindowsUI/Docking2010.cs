@@ -268,7 +268,13 @@ namespace DevExpress.XtraEditors.ButtonPanel
         public ButtonStyle Style { get; set; }
         public BaseButton Properties => this;
 
-        public int VisibleIndex => Owner == null || !visible ? -1 : Owner.Buttons.Where(b => b.Visible).ToList().IndexOf(this);
+        // A set index stands; otherwise the position among the visible buttons.
+        private int? visibleIndex;
+        public int VisibleIndex
+        {
+            get => visibleIndex ?? (Owner == null || !visible ? -1 : Owner.Buttons.Where(b => b.Visible).ToList().IndexOf(this));
+            set => visibleIndex = value;
+        }
 
         private void Set<T>(ref T field, T value)
         {

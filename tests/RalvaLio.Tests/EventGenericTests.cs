@@ -1,0 +1,127 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Grid;
+using Xunit;
+
+namespace RalvaLio.Tests
+{
+    //====================================================================================
+    // EventGeneric: a seeded job opened from the EJob app's Recent tile.
+    //====================================================================================
+    [Collection("Server")]
+    public class EventGenericTests
+    {
+        public const string EJob = "F6D12E3F-108A-4420-9CF9-37DC50A7B9A7";
+
+        public EventGenericTests(ServerFixture server)
+        {
+        }
+
+        // Seeds job 901 (three tasks, a document with one attribute per DataType, parts, pictures,
+        // history) into EJob.db, opens the app again and clicks the job's Recent tile.
+        public static EventGeneric Open(FRM_Main main, int eventStatus = 1)
+        {
+            main.OpenApp(EJob, "Service Jobs");
+            UI.Sql("EJob.db", $@"
+DELETE FROM Event WHERE ID = 901; DELETE FROM Event_Task WHERE Event_ID = 901; DELETE FROM Document WHERE ID = 'D901';
+DELETE FROM Document_Attribute WHERE Document_ID = 'D901'; DELETE FROM Document_Attribute_Image WHERE Document_ID = 'D901';
+DELETE FROM Event_Task_Stock WHERE Task_ID IN (9011, 9012, 9013); DELETE FROM Task; DELETE FROM Stock; DELETE FROM SYSTEM_LookupSet;
+DELETE FROM Equipment_Image; DELETE FROM Hist_Job; DELETE FROM Hist_Issue;
+INSERT INTO Event (ID, Subject, Status, Equipment_ID, Notes) VALUES (901, 'Job 901', {eventStatus}, 'EQ1', 'first notes');
+INSERT INTO Task (ID, Description, Type) VALUES (1, 'Service', 1000), (2, 'Fit parts', 2000), (3, 'Inspect', 1000);
+INSERT INTO Event_Task (ID, Event_ID, Task_ID, Description, Status) VALUES (9011, 901, 1, 'Service', 1), (9012, 901, 2, 'Fit parts', 1), (9013, 901, 3, 'Inspect', 1);
+INSERT INTO Document (ID, Task_ID, Name, Status) VALUES ('D901', 9011, 'Checklist', 1);
+INSERT INTO Document_Attribute (Document_ID, ID, Section_Name, Section_Index, ""Index"", Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_Link, SOP_Text) VALUES
+ ('D901', 1, 'General', 1, 1, 'Hours', 'Hours run', 1, NULL, 1, 0, 1, NULL, NULL, '<p>Read the hour meter</p>'),
+ ('D901', 2, 'General', 1, 2, 'Manual', 'Manual link', 5, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 3, 'General', 1, 3, 'Remarks', 'Remarks', 10, NULL, 0, 0, 0, NULL, 7, NULL),
+ ('D901', 4, 'General', 1, 4, 'Serial', 'Serial', 1, 'S-1', 0, 1, 0, NULL, NULL, NULL),
+ ('D901', 5, 'Checks', 2, 1, 'Date', 'Date done', 20, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 6, 'Checks', 2, 2, 'Time', 'Time done', 25, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 7, 'Checks', 2, 3, 'Oil', 'Oil level', 30, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 8, 'Checks', 2, 4, 'Tyres', 'Tyres', 31, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 9, 'Checks', 2, 5, 'Wear', 'Wear', 35, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 10, 'Checks', 2, 6, 'Clean', 'Clean', 40, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 11, 'Checks', 2, 7, 'Lights', 'Lights', 41, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 12, 'Checks', 2, 8, 'Horn', 'Horn', 42, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 13, 'Checks', 2, 9, 'Colour', 'Colour', 50, NULL, 0, 0, 0, 'Colour', NULL, NULL),
+ ('D901', 14, 'Checks', 2, 10, 'Brakes', 'Brakes', 60, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 15, 'Checks', 2, 11, 'Steering', 'Steering', 61, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 16, 'Checks', 2, 12, 'Memo', 'Long memo', 11, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 17, 'Checks', 2, 13, 'Rich', 'Rich text', 12, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 18, 'Checks', 2, 14, 'Sign', 'Signature', 999, NULL, 0, 0, 0, NULL, NULL, NULL);
+INSERT INTO Stock (ID, Description, Quantity) VALUES ('P1', 'Oil filter', 10);
+INSERT INTO SYSTEM_LookupSet (LookupSet, Value, Description) VALUES ('Colour', 'R', 'Red'), ('Colour', 'G', 'Green');
+INSERT INTO Equipment_Image (ID, Equipment_ID, Tag, Comments, Dirty) VALUES ('EQIMG1', 'EQ1', 'Front', 'front view', 0);
+INSERT INTO Hist_Job (ID, Equipment_ID, Subject, Date, Status, Notes) VALUES ('J77', 'EQ1', 'Old service', '2025-01-02', 8900, 'done');
+INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 'EQ1', 'Leaking hose', '2025-02-03', 'fixed');");
+            main.OpenApp(EJob, "Service Jobs");
+            UI.Pump();
+            UI.ClickTile(main, "Job 901");
+            UI.Pump();
+            return UI.All(main).OfType<EventGeneric>().Single(c => !c.IsDisposed);
+        }
+
+        // The editor a cell of a view gets (CustomRowCellEdit applied).
+        public static RepositoryItem Edit(GridView view, int handle, string columnName)
+        {
+            var column = view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().First(c => c.Name == columnName);
+            return (RepositoryItem)typeof(GridView).GetMethod("GetCellEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { handle, column });
+        }
+
+        // Presses button `index` of a button editor holding `value`, as the grid's in-place editor does.
+        public static void Press(RepositoryItem item, int index, object value)
+        {
+            RepositoryItemButtonEdit b = (RepositoryItemButtonEdit)item;
+            ButtonEdit editor = new ButtonEdit { EditValue = value };
+            typeof(RepositoryItemButtonEdit).GetMethod("RaiseButtonClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, new object[] { editor, new ButtonPressedEventArgs(b.Buttons[index]) });
+            UI.Pump(100);
+        }
+
+        public static void Link(RepositoryItem item, object value)
+        {
+            typeof(RepositoryItemHyperLinkEdit).GetMethod("RaiseOpenLink", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { new HyperLinkEdit { EditValue = value }, new OpenLinkEventArgs(value) });
+            UI.Pump(100);
+        }
+
+        public static object Db(string sql)
+        {
+            using (var c = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine((string)AppDomain.CurrentDomain.GetData("DataDirectory"), "EJob.db")))
+            {
+                c.Open();
+                return new Mono.Data.Sqlite.SqliteCommand(sql, c).ExecuteScalar();
+            }
+        }
+
+        public static int HandleOf(GridView view, string field, object value)
+        {
+            for (int i = 0; i < view.RowCount; i++)
+                if (view.GetRowCellValue(i, field).ToString() == value.ToString()) return i;
+            return -1;
+        }
+
+        [Fact]
+        public void OpenJobShowsTasksStatusesAndPartsButton()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    Assert.Equal(3, tasks.RowCount);
+                    Assert.Equal("1", tasks.GetRowCellValue(0, "Status").ToString());
+                    Assert.True(((RepositoryItemButtonEdit)Edit(tasks, HandleOf(tasks, "ID", 9012), "colAddParts")).Buttons[0].Visible);
+                    Assert.False(((RepositoryItemButtonEdit)Edit(tasks, HandleOf(tasks, "ID", 9011), "colAddParts")).Buttons[0].Visible);
+                    Assert.True(((RepositoryItemButtonEdit)Edit(tasks, 0, "ColStart")).Buttons[0].Visible);
+                }
+            });
+        }
+    }
+}

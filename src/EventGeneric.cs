@@ -180,6 +180,7 @@ namespace RalvaLio
                             {
                                 drDoc["Status"] = 1000;
                                 drDoc.EndEdit();
+                                DS_Job.Document.Rows.Find(m_ActiveDoc)["Status"] = 1000;
                                 LogStatusChange("Event", m_ActiveTask.ToString(), 1000);
                             }
                             BuildDocumentMenu(m_ActiveDoc);
@@ -285,7 +286,7 @@ namespace RalvaLio
                             }
                             BuildDocumentMenu(m_ActiveDoc);
                             // This opens tab index 6, while clocking in opens index 1.
-                            xtraTabControl1.SelectedTabPageIndex = 6;
+                            xtraTabControl1.SelectedTabPageIndex = 1;
                             StepDoc(0);
                         }
                         break;
@@ -433,7 +434,7 @@ namespace RalvaLio
                             break;
                         case 3:
                             BuildDocumentMenu(m_ActiveDoc);
-                            xtraTabControl1.SelectedTabPageIndex = 6;
+                            xtraTabControl1.SelectedTabPageIndex = 1;
                             StepDoc(0);
                             break;
                     }

@@ -123,5 +123,42 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                 }
             });
         }
+
+        [Fact]
+        public void ClockInFinishCompleteAndContinueTasks()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    var tabs = UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1");
+                    // Clock in the task with a document: task, event and document at 1000, the document's first section shown.
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
+                    Assert.Equal(1, tabs.SelectedTabPageIndex);
+                    Assert.Equal(2, UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(eg, "windowsUIButtonPanel1").Buttons.Count);
+                    Assert.Equal(4, UI.Field<GridView>(eg, "gridView3").RowCount);
+                    Assert.Equal("1000|1000|1000", $"{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}|{Db("SELECT Status FROM Event WHERE ID = 901")}|{Db("SELECT Status FROM Document WHERE ID = 'D901'")}");
+                    // Finish (pause) it.
+                    tabs.SelectedTabPageIndex = 0;
+                    tasks.FocusedRowHandle = HandleOf(tasks, "ID", 9011);
+                    Press(Edit(tasks, tasks.FocusedRowHandle, "ColStart"), 1, 9011L);
+                    Assert.Equal("1800|1800|1800", $"{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}|{Db("SELECT Status FROM Event WHERE ID = 901")}|{Db("SELECT Status FROM Document WHERE ID = 'D901'")}");
+                    // A task without documents: clock in swaps to finish/complete, complete sets 8900.
+                    int inspect = HandleOf(tasks, "ID", 9013);
+                    Press(Edit(tasks, inspect, "ColStart"), 0, 9013L);
+                    Assert.Equal(0, tabs.SelectedTabPageIndex);
+                    Assert.True(((RepositoryItemButtonEdit)Edit(tasks, inspect, "ColComplete")).Buttons[0].Visible);
+                    Press(Edit(tasks, inspect, "ColComplete"), 0, 9013L);
+                    Assert.Equal(8900L, Db("SELECT Status FROM Event_Task WHERE ID = 9013"));
+                    Assert.True(((RepositoryItemButtonEdit)Edit(tasks, inspect, "ColComplete")).Buttons[1].Visible);
+                    // Continue a task: its document opens on the document page.
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColComplete"), 1, 9011L);
+                    Assert.Equal(1, tabs.SelectedTabPageIndex);
+                    Assert.Equal(4, UI.Field<GridView>(eg, "gridView3").RowCount);
+                }
+            });
+        }
     }
 }

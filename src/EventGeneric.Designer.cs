@@ -389,7 +389,7 @@ namespace RalvaLio
 
             // 2: the event notes
             richEditControl4 = Page(xtraTabControl1, "NOTES", new DevExpress.XtraRichEdit.RichEditControl { Name = "richEditControl4" });
-            richEditControl4.DataBindings.Add("Text", DS_Job, "Event.Notes");
+            richEditControl4.DataBindings.Add("Text", DS_Job, "Event.Notes", false, DataSourceUpdateMode.OnPropertyChanged);
             richEditControl4.Leave += richEditControl4_Leave;
 
             // 3: past jobs and issues of the equipment

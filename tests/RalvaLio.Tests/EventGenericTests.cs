@@ -160,5 +160,66 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                 }
             });
         }
+
+        [Fact]
+        public void ExpandTaskAndUseDocumentRowButtons()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    UI.Sql("EJob.db", "INSERT INTO Event_Task_Stock (Task_ID, Stock_ID, Quantity, Quantity_Used) VALUES (9011, 'P1', 2, 0)");
+                    UI.Call(eg, "ShowModule", "901");
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    GridView docs = UI.Field<GridView>(eg, "gridView4");
+                    tasks.FocusedRowHandle = HandleOf(tasks, "ID", 9011);
+                    Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit12"), "Parts");
+                    Assert.Equal(1, UI.Field<GridView>(eg, "gridView11").RowCount);
+                    Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit13"), "Open");
+                    Assert.Equal(1, docs.RowCount);
+                    Assert.Equal("Status < 8900", docs.ActiveFilterString);
+                    Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit15"), "All");
+                    Assert.Equal("", docs.ActiveFilterString);
+                    // Start, pause and view the document from its row.
+                    RepositoryItem btn = UI.Field<RepositoryItem>(eg, "BTN_DOC");
+                    Press(btn, 0, "D901");
+                    Assert.Equal("1000|1000", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}");
+                    Press(btn, 1, "D901");
+                    Assert.Equal("1800|1800|1800", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}|{Db("SELECT Status FROM Event WHERE ID = 901")}");
+                    Press(btn, 2, "D901");
+                    Assert.Equal(1, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
+                    Assert.Equal(4, UI.Field<GridView>(eg, "gridView3").RowCount);
+                }
+            });
+        }
+
+        [Fact]
+        public void AddPartsAddTaskAndSaveNotes()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    UI.WhenShown<FRM_AddParts>(f => { UI.Field<SpinEdit>(f, "spinEdit1").EditValue = 3m; UI.Field<SimpleButton>(f, "simpleButton1").PerformClick(); });
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9012), "colAddParts"), 0, 9012L);
+                    Assert.Equal(3m, Convert.ToDecimal(Db("SELECT Quantity FROM Event_Task_Stock WHERE Task_ID = 9012 AND Stock_ID = 'P1'")));
+                    UI.WhenShown<FRM_EJob_TaskAdd>(f => { UI.Field<GridView>(f, "gridView1").FocusedRowHandle = 0; UI.Field<SimpleButton>(f, "simpleButton1").PerformClick(); });
+                    UI.Field<SimpleButton>(eg, "simpleButton17").PerformClick();
+                    UI.Pump();
+                    Assert.Equal(4, tasks.RowCount);
+                    Assert.Equal(4L, Db("SELECT COUNT(*) FROM Event_Task WHERE Event_ID = 901"));
+                    UI.Field<SimpleButton>(eg, "simpleButton13").PerformClick();
+                    Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
+                    Control notes = UI.Field<Control>(eg, "richEditControl4");
+                    Assert.Equal("first notes", notes.Text);
+                    notes.Text = "new notes";
+                    typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(notes, new object[] { EventArgs.Empty });
+                    Assert.Equal("new notes", Db("SELECT Notes FROM Event WHERE ID = 901"));
+                }
+            });
+        }
     }
 }

@@ -190,6 +190,7 @@ namespace RalvaLio
                             if (bool.Parse(dr["Deleted"].ToString()))
                             {
                                 DS_Job.Equipment_Image.FindByID(dr["ID"].ToString()).Delete();
+                                DA_Image.Update(DS_Job);
                             }
                             else if (bool.Parse(dr["Edit"].ToString()))
                             {
@@ -557,6 +558,7 @@ namespace RalvaLio
                                     if (bool.Parse(imgRow["Deleted"].ToString()))
                                     {
                                         DS_Job.Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), int.Parse(dr["ID"].ToString()), imgRow["ID"].ToString()).Delete();
+                                        DA_Document_Attribute_Image.Update(DS_Job);
                                     }
                                     else if (bool.Parse(imgRow["Edit"].ToString()))
                                     {
@@ -595,7 +597,7 @@ namespace RalvaLio
                             // value.
                             updRow["Value"] = Path.GetFileNameWithoutExtension(frm.FileName);
                             updRow.EndEdit();
-                            imageList1.Images.Add(updRow["Value"].ToString(), new Bitmap(string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["Value"])));
+                            imageList1.Images.Add(updRow["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["Value"] + ".jpg")));
                             GSig.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = updRow["Value"], ImageIndex = imageList1.Images.Count - 1 });
                             DA_Document_Attributes.Update(DS_Job);
                             gridControl4.RefreshDataSource();

@@ -124,6 +124,26 @@ namespace RalvaLio
             t_ActiveRow = e.RowHandle;
         }
 
+        // A visible row marked Required without a value stops the step (as EventViewer's Validate).
+        private new bool Validate()
+        {
+            bool returnvalue = true;
+            for (int i = 0; i < gridView3.RowCount; i++)
+            {
+                if (gridView3.IsRowVisible(i) == RowVisibleState.Visible && bool.Parse(gridView3.GetRowCellValue(i, "Required").ToString()))
+                {
+                    if (gridView3.GetRowCellValue(i, "Value") == DBNull.Value)
+                    {
+                        returnvalue = false;
+                        gridView3.FocusedRowHandle = i;
+                        gridView3.SetColumnError(gridView3.Columns["Value"], "A value is required in this field");
+                        gridView3.InvalidateRowCell(i, gridView3.Columns["Value"]);
+                    }
+                }
+            }
+            return returnvalue;
+        }
+
         private bool DownloadFile(string Source, out string Dest)
         {
             bool returnvalue = false;
@@ -262,8 +282,10 @@ namespace RalvaLio
             SOPLink = Buttons("Procedure");
             SOPLink.ButtonClick += SOPLink_ButtonClick;
             GMultiChoice1 = Buttons("Yes", "No", "N/A");
+            GMultiChoice1.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
             GMultiChoice1.ButtonClick += GMultiChoice1_ButtonClick;
             GPDIMultiChoice = Buttons("OK", "Adjusted", "Replaced");
+            GPDIMultiChoice.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
             GPDIMultiChoice.ButtonClick += GPDIMultiChoice_ButtonClick;
             GHyperLinkEdit = new RepositoryItemHyperLinkEdit();
             GHyperLinkEdit.OpenLink += GHyperLinkEdit_OpenLink;

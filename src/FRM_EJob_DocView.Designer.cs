@@ -47,8 +47,10 @@ namespace RalvaLio
             SOPLink = EventGeneric.Buttons("Procedure");
             SOPLink.ButtonClick += SOPLink_ButtonClick;
             GMultiChoice1 = EventGeneric.Buttons("Yes", "No", "N/A");
+            GMultiChoice1.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
             GMultiChoice1.ButtonClick += GMultiChoice1_ButtonClick;
             GPDIMultiChoice = EventGeneric.Buttons("OK", "Adjusted", "Replaced");
+            GPDIMultiChoice.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
             GPDIMultiChoice.ButtonClick += GPDIMultiChoice_ButtonClick;
             GHyperLinkEdit = new RepositoryItemHyperLinkEdit();
             GHyperLinkEdit.OpenLink += GHyperLinkEdit_OpenLink;

@@ -7,6 +7,8 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
+using RalvaLio.Forms;
+using RalvaLio.PCImage.Forms;
 using Xunit;
 
 namespace RalvaLio.Tests
@@ -40,7 +42,7 @@ INSERT INTO Document (ID, Task_ID, Name, Status) VALUES ('D901', 9011, 'Checklis
 INSERT INTO Document_Attribute (Document_ID, ID, Section_Name, Section_Index, ""Index"", Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_Link, SOP_Text) VALUES
  ('D901', 1, 'General', 1, 1, 'Hours', 'Hours run', 1, NULL, 1, 0, 1, NULL, NULL, '<p>Read the hour meter</p>'),
  ('D901', 2, 'General', 1, 2, 'Manual', 'Manual link', 5, NULL, 0, 0, 0, NULL, NULL, NULL),
- ('D901', 3, 'General', 1, 3, 'Remarks', 'Remarks', 10, NULL, 0, 0, 0, NULL, 7, NULL),
+ ('D901', 3, 'General', 1, 3, 'Remarks', 'Remarks', 10, 'short', 0, 0, 0, NULL, NULL, NULL),
  ('D901', 4, 'General', 1, 4, 'Serial', 'Serial', 1, 'S-1', 0, 1, 0, NULL, NULL, NULL),
  ('D901', 5, 'Checks', 2, 1, 'Date', 'Date done', 20, NULL, 0, 0, 0, NULL, NULL, NULL),
  ('D901', 6, 'Checks', 2, 2, 'Time', 'Time done', 25, NULL, 0, 0, 0, NULL, NULL, NULL),
@@ -52,7 +54,7 @@ INSERT INTO Document_Attribute (Document_ID, ID, Section_Name, Section_Index, ""
  ('D901', 12, 'Checks', 2, 8, 'Horn', 'Horn', 42, NULL, 0, 0, 0, NULL, NULL, NULL),
  ('D901', 13, 'Checks', 2, 9, 'Colour', 'Colour', 50, NULL, 0, 0, 0, 'Colour', NULL, NULL),
  ('D901', 14, 'Checks', 2, 10, 'Brakes', 'Brakes', 60, NULL, 0, 0, 0, NULL, NULL, NULL),
- ('D901', 15, 'Checks', 2, 11, 'Steering', 'Steering', 61, NULL, 0, 0, 0, NULL, NULL, NULL),
+ ('D901', 15, 'Checks', 2, 11, 'Steering', 'Steering', 61, NULL, 0, 0, 0, NULL, 7, NULL),
  ('D901', 16, 'Checks', 2, 12, 'Memo', 'Long memo', 11, NULL, 0, 0, 0, NULL, NULL, NULL),
  ('D901', 17, 'Checks', 2, 13, 'Rich', 'Rich text', 12, NULL, 0, 0, 0, NULL, NULL, NULL),
  ('D901', 18, 'Checks', 2, 14, 'Sign', 'Signature', 999, NULL, 0, 0, 0, NULL, NULL, NULL);
@@ -87,6 +89,22 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
         public static void Link(RepositoryItem item, object value)
         {
             typeof(RepositoryItemHyperLinkEdit).GetMethod("RaiseOpenLink", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { new HyperLinkEdit { EditValue = value }, new OpenLinkEventArgs(value) });
+            UI.Pump(100);
+        }
+
+        // Opens the cell's in-place editor as a click on it does; null when the grid refuses.
+        public static BaseEdit Activate(GridView view, int handle, string columnName)
+        {
+            var column = view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().First(c => c.Name == columnName);
+            Type cellType = typeof(GridView).Assembly.GetType("DevExpress.XtraGrid.Views.Base.PaintedCell");
+            object cell = Activator.CreateInstance(cellType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { handle, column, System.Drawing.Rectangle.Empty, null }, null);
+            typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ActivateCell", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { cell, System.Drawing.Point.Empty });
+            return (BaseEdit)typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetProperty("ActiveEditor", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        }
+
+        public static void Raise(object item, string method, params object[] args)
+        {
+            item.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy).Invoke(item, args);
             UI.Pump(100);
         }
 
@@ -218,6 +236,80 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     notes.Text = "new notes";
                     typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(notes, new object[] { EventArgs.Empty });
                     Assert.Equal("new notes", Db("SELECT Notes FROM Event WHERE ID = 901"));
+                }
+            });
+        }
+
+        [Fact]
+        public void FillSectionsWithEachEditorPhotoSignatureAndGallery()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    GridView doc = UI.Field<GridView>(eg, "gridView3");
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
+                    SimpleButton next = UI.Field<SimpleButton>(eg, "simpleButton11");
+                    Assert.False(UI.Field<SimpleButton>(eg, "simpleButton12").Visible);
+                    // A required value left empty keeps the first section.
+                    next.PerformClick();
+                    Assert.Equal(1, UI.Field<int>(eg, "m_Step"));
+                    BaseEdit ed = Activate(doc, HandleOf(doc, "ID", 1), "colValue");
+                    ed.EditValue = "12";
+                    doc.UpdateCurrentRow();
+                    Assert.Equal("12", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 1"));
+                    Assert.Null(Activate(doc, HandleOf(doc, "ID", 4), "colValue"));
+                    UI.WhenShown<FRM_TextEdit>(f => { f.richEditControl1.Text = "a long text"; f.buttonOK.PerformClick(); });
+                    ed = Activate(doc, HandleOf(doc, "ID", 3), "colValue");
+                    Raise(ed.Properties, "RaiseDoubleClick", ed, EventArgs.Empty);
+                    Assert.Equal("a long text", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 3"));
+                    next.PerformClick();
+                    Assert.Equal(2, UI.Field<int>(eg, "m_Step"));
+                    Assert.Equal(14, doc.RowCount);
+                    Assert.True(UI.Field<SimpleButton>(eg, "simpleButton9").Visible);
+                    // Each DataType gets its editor.
+                    var types = new System.Collections.Generic.Dictionary<int, Type> {
+                        { 5, typeof(RepositoryItemDateEdit) }, { 6, typeof(RepositoryItemTimeEdit) }, { 7, typeof(RepositoryItemCalcEdit) },
+                        { 8, typeof(RepositoryItemSpinEdit) }, { 9, typeof(RepositoryItemTrackBar) }, { 10, typeof(RepositoryItemCheckEdit) },
+                        { 11, typeof(RepositoryItemToggleSwitch) }, { 12, typeof(RepositoryItemToggleSwitch) }, { 13, typeof(RepositoryItemLookUpEdit) },
+                        { 14, typeof(RepositoryItemButtonEdit) }, { 15, typeof(RepositoryItemButtonEdit) }, { 16, typeof(RepositoryItemMemoExEdit) },
+                        { 17, typeof(RepositoryItemRichTextEdit) }, { 18, typeof(RepositoryItemImageComboBox) } };
+                    foreach (var t in types)
+                        Assert.IsType(t.Value, Edit(doc, HandleOf(doc, "ID", t.Key), "colValue"));
+                    // Multi-choice and toggle save at once; the lookup shows only its set.
+                    ed = Activate(doc, HandleOf(doc, "ID", 14), "colValue");
+                    Raise(ed.Properties, "RaiseButtonClick", ed, new ButtonPressedEventArgs(((RepositoryItemButtonEdit)ed.Properties).Buttons[1]));
+                    Assert.Equal("No", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 14"));
+                    Activate(doc, HandleOf(doc, "ID", 11), "colValue");
+                    UI.Pump(100);
+                    Assert.Equal("True", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 11"));
+                    ed = Activate(doc, HandleOf(doc, "ID", 13), "colValue");
+                    Raise(ed.Properties, "RaiseQueryPopUp", ed, new System.ComponentModel.CancelEventArgs());
+                    Assert.Equal("LookupSet ='Colour'", UI.Field<DS_Job>(eg, "DS_Job").SYSTEM_LookupSet.DefaultView.RowFilter);
+                    // A photo for a row, then the gallery deletes it.
+                    RepositoryItem cam = UI.Field<RepositoryItem>(eg, "CamBTN");
+                    doc.FocusedRowHandle = HandleOf(doc, "ID", 10);
+                    UI.WhenShown<FRM_Picture>(f => { f.textComment.Text = "dirty"; f.buttonOK.PerformClick(); });
+                    Press(cam, 0, 10);
+                    Assert.Equal(1L, Db("SELECT COUNT(*) FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10"));
+                    UI.WhenShown<FRM_Gallery>(f => { f.DeleteChecks[0].Checked = true; f.buttonClose.PerformClick(); });
+                    Press(cam, 0, 10);
+                    Assert.Equal(0L, Db("SELECT COUNT(*) FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10"));
+                    // A signature.
+                    doc.FocusedRowHandle = HandleOf(doc, "ID", 18);
+                    UI.WhenShown<FRM_Signature>(f => { f.sketchPad1.DrawLine(new System.Drawing.Point(10, 10), new System.Drawing.Point(90, 60)); f.buttonOK.PerformClick(); });
+                    Press(cam, 1, 18);
+                    Assert.NotEqual("", Db("SELECT IFNULL(Value, '') FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 18"));
+                    // The equipment gallery: a new picture, then back to the task list with check-in.
+                    var panel = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(eg, "windowsUIButtonPanel3");
+                    UI.WhenShown<FRM_Gallery>(f => { UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick()); f.buttonNew.PerformClick(); });
+                    UI.Call(panel, "Press", 2);
+                    UI.Pump();
+                    Assert.Equal(2L, Db("SELECT COUNT(*) FROM Equipment_Image WHERE Equipment_ID = 'EQ1'"));
+                    UI.Call(panel, "Press", 0);
+                    Assert.Equal(0, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
                 }
             });
         }

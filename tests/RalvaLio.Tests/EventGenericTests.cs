@@ -313,5 +313,43 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                 }
             });
         }
+
+        // Clocks in task 9011, fills the required value and finishes the document on the last section.
+        private static void FinishDocument(EventGeneric eg)
+        {
+            GridView tasks = UI.Field<GridView>(eg, "gridView1");
+            GridView doc = UI.Field<GridView>(eg, "gridView3");
+            Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
+            BaseEdit ed = Activate(doc, HandleOf(doc, "ID", 1), "colValue");
+            ed.EditValue = "12";
+            doc.UpdateCurrentRow();
+            UI.Field<SimpleButton>(eg, "simpleButton11").PerformClick();
+            UI.Field<SimpleButton>(eg, "simpleButton9").PerformClick();
+            UI.Pump();
+        }
+
+        [Fact]
+        public void FinishDocumentRollsUpTaskEventAndJobPicture()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    // Other tasks still open: document and task complete, the event stays in progress.
+                    EventGeneric eg = Open(main);
+                    FinishDocument(eg);
+                    Assert.Equal("8900|8900|1000", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}|{Db("SELECT Status FROM Event WHERE ID = 901")}");
+                    Assert.Equal(0, UI.Field<SimpleButton>(eg, "simpleButton21").ImageIndex);
+                    Assert.Equal(0, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
+
+                    // The last open task: the event completes and the complete-job picture shows.
+                    UI.Sql("EJob.db", "UPDATE Event_Task SET Status = 8900 WHERE ID IN (9012, 9013); UPDATE Event_Task SET Status = 1 WHERE ID = 9011; UPDATE Document SET Status = 1 WHERE ID = 'D901'");
+                    UI.Call(eg, "ShowModule", "901");
+                    FinishDocument(eg);
+                    Assert.Equal(8900L, Db("SELECT Status FROM Event WHERE ID = 901"));
+                    Assert.Equal(1, UI.Field<SimpleButton>(eg, "simpleButton21").ImageIndex);
+                }
+            });
+        }
     }
 }

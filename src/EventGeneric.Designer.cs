@@ -67,6 +67,7 @@ namespace RalvaLio
         private RepositoryItemImageComboBox GSig;
         private ImageList imageList1, imageList2;
         private WindowsUIButtonPanel windowsUIButtonPanel1, windowsUIButtonPanel3;
+        private SimpleButton simpleButton22;
         private SimpleButton simpleButton9, simpleButton11, simpleButton12, simpleButton13, simpleButton17, simpleButton21;
         private SimpleButton simpleButton23, simpleButton25, simpleButton27, simpleButton28, simpleButton29, simpleButton30, simpleButton31, simpleButton32, simpleButton33;
         private SplitContainerControl splitContainerControl1;
@@ -125,6 +126,28 @@ namespace RalvaLio
         }
 
         // A visible row marked Required without a value stops the step (as EventViewer's Validate).
+        //====================================
+        //The job's report on the report page (as EventViewer loads PDI-Report)
+        //====================================
+        private void simpleButton22_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                t_zoomindex = 3;
+                crystalReportViewer1.Zoom(t_zoom[t_zoomindex]);
+                xtraTabControl1.SelectedTabPageIndex = 6;
+                CrystalDecisions.CrystalReports.Engine.ReportDocument rdoc = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
+                rdoc.Load(string.Format("{0}\\Job-DocumentPack.rpt", (string)AppDomain.CurrentDomain.GetData("ReportDirectory")));
+                crystalReportViewer1.ReportSource = rdoc;
+                crystalReportViewer1.SelectionFormula = string.Format("{{Event.ID}}={0}", m_Job);
+                crystalReportViewer1.RefreshReport();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("An error occurred loading the report\r\nError: {0}", ex.Message), "Report Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
         private new bool Validate()
         {
             bool returnvalue = true;
@@ -366,6 +389,7 @@ namespace RalvaLio
             simpleButton17 = Button(taskBar, "Add Task", simpleButton17_Click);
             simpleButton13 = Button(taskBar, "Notes", simpleButton13_Click_1);
             simpleButton21 = Button(taskBar, "Job", null);
+            simpleButton22 = Button(taskBar, "Report", simpleButton22_Click);
             simpleButton21.ImageList = imageList2;
 
             // 1: the document's sections and checklist

@@ -351,5 +351,46 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                 }
             });
         }
+
+        [Fact]
+        public void ReportPageShowsZoomsPagesPrintsExportsAndMailsThePack()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    UI.Field<SimpleButton>(eg, "simpleButton22").PerformClick();
+                    var viewer = UI.Field<CrystalDecisions.Windows.Forms.CrystalReportViewer>(eg, "crystalReportViewer1");
+                    Assert.Equal(6, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
+                    Assert.Equal("Job-DocumentPack", ((CrystalDecisions.CrystalReports.Engine.ReportDocument)viewer.ReportSource).Name);
+                    Assert.Equal("{Event.ID}=901", viewer.SelectionFormula);
+                    for (int i = 0; i < 6; i++) UI.Field<SimpleButton>(eg, "simpleButton27").PerformClick();
+                    Assert.Equal(6, UI.Field<int>(eg, "t_zoomindex"));
+                    for (int i = 0; i < 9; i++) UI.Field<SimpleButton>(eg, "simpleButton28").PerformClick();
+                    Assert.Equal(0, UI.Field<int>(eg, "t_zoomindex"));
+                    foreach (string b in new[] { "simpleButton29", "simpleButton30", "simpleButton31", "simpleButton32" })
+                        UI.Field<SimpleButton>(eg, b).PerformClick();
+                    Assert.Contains("Page 1 of 1", UI.All(viewer).OfType<TextBoxBase>().First().Text);
+                    bool printAsked = false, exportAsked = false;
+                    UI.WhenShown<Form>(f => { printAsked = true; f.DialogResult = DialogResult.Cancel; });
+                    UI.Field<SimpleButton>(eg, "simpleButton23").PerformClick();
+                    UI.WhenShown<Form>(f => { exportAsked = true; f.DialogResult = DialogResult.Cancel; });
+                    UI.Field<SimpleButton>(eg, "simpleButton33").PerformClick();
+                    Assert.True(printAsked && exportAsked);
+                    // The pack is written and handed to the mail client found on PATH.
+                    string outlook = System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/OUTLOOK/bin"));
+                    string log = System.IO.Path.Combine(outlook, "OUTLOOK.log");
+                    System.IO.File.Delete(log);
+                    System.IO.Directory.CreateDirectory("C:/temp");
+                    Environment.SetEnvironmentVariable("PATH", outlook + ":" + Environment.GetEnvironmentVariable("PATH"));
+                    UI.Field<SimpleButton>(eg, "simpleButton25").PerformClick();
+                    for (int i = 0; i < 50 && !System.IO.File.Exists(log); i++) UI.Pump(100);
+                    Assert.Contains("Job-DocumentPack", System.IO.File.ReadAllText("C:/temp/DocumentPack.pdf"));
+                    // Mono's shell start drops the backslashes of the argument on the way.
+                    Assert.Matches(@"attachment C:.*DocumentPack\.pdf", System.IO.File.ReadAllText(log));
+                }
+            });
+        }
     }
 }

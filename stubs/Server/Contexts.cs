@@ -14,6 +14,12 @@ namespace RalvaLio.Stubs
         //====================================================================================
         static readonly Dictionary<string, (string Table, string Sql)[]> Selects = new Dictionary<string, (string Table, string Sql)[]>(StringComparer.OrdinalIgnoreCase)
         {
+            //====================================
+            // KNOWLEDGEBASE_Article (EventGeneric, FRM_EJob_DocView side panel; EventViewer's on branch ev is the same)
+            //====================================
+            { "KNOWLEDGEBASE_Article", new[] {
+                ("KNOWLEDGEBASE_Article", "SELECT * FROM KNOWLEDGEBASE_Article ORDER BY ID"),
+                ("KNOWLEDGEBASE_Article_Attachment", "SELECT * FROM KNOWLEDGEBASE_Article_Attachment ORDER BY ID") } },
         };
 
         //====================================================================================

@@ -13,3 +13,8 @@ INSERT INTO UserApps VALUES ('*', '692EC198-4E68-4167-AB9B-AC42DF964BF0');
 INSERT INTO UserApps VALUES ('*', 'F6D12E3F-108A-4420-9CF9-37DC50A7B9A7');
 INSERT INTO AppProfile (AppID, Position, Caption, ControlTypeName) VALUES ('692EC198-4E68-4167-AB9B-AC42DF964BF0', 1, 'Machine Receipt', 'RalvaLio.MachineReceipt');
 INSERT INTO AppProfile (AppID, Position, Caption, ControlTypeName) VALUES ('F6D12E3F-108A-4420-9CF9-37DC50A7B9A7', 1, 'Self Service Job', 'RalvaLio.FRM_SelfServiceJob');
+
+-- KNOWLEDGEBASE_Article context (EventGeneric / FRM_EJob_DocView side panel): articles and their attachments.
+CREATE TABLE KNOWLEDGEBASE_Article (ID INTEGER PRIMARY KEY, Content_Type INTEGER, Cat_Description TEXT, Type_Description TEXT, Subject TEXT, Reference TEXT, Published DATETIME, Notes TEXT);
+CREATE TABLE KNOWLEDGEBASE_Article_Attachment (ID INTEGER PRIMARY KEY, Article_ID INTEGER, FileName TEXT);
+INSERT INTO KNOWLEDGEBASE_Article VALUES (7, 1, 'Hydraulics', 'Procedure', 'Steering check', 'KB-7', '2025-03-04', '<p>Turn the wheel lock to lock</p>');

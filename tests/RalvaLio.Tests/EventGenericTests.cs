@@ -21,8 +21,11 @@ namespace RalvaLio.Tests
     {
         public const string EJob = "F6D12E3F-108A-4420-9CF9-37DC50A7B9A7";
 
+        private readonly ServerFixture m_Server;
+
         public EventGenericTests(ServerFixture server)
         {
+            m_Server = server;
         }
 
         // Seeds job 901 (three tasks, a document with one attribute per DataType, parts, pictures,
@@ -389,6 +392,53 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     Assert.Contains("Job-DocumentPack", System.IO.File.ReadAllText("C:/temp/DocumentPack.pdf"));
                     // Mono's shell start drops the backslashes of the argument on the way.
                     Assert.Matches(@"attachment C:.*DocumentPack\.pdf", System.IO.File.ReadAllText(log));
+                }
+            });
+        }
+
+        [Fact]
+        public void SidePanelShowsProcedureArticleHyperlinkAndLinkError()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    GridView doc = UI.Field<GridView>(eg, "gridView3");
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
+                    var panel = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(eg, "windowsUIButtonPanel3");
+                    UI.Call(panel, "Press", 1);
+                    Assert.False(UI.Field<SplitContainerControl>(eg, "splitContainerControl1").Collapsed);
+                    Assert.Contains("hour meter", UI.Field<DevExpress.XtraRichEdit.RichEditControl>(eg, "SOP_Text").HtmlText);
+                    // A hyperlink value is copied to the temp folder and shown in its viewer.
+                    string pdf = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "eg-manual.pdf");
+                    System.IO.File.WriteAllText(pdf, "%PDF-1.4 manual");
+                    Link(UI.Field<RepositoryItem>(eg, "GHyperLinkEdit"), pdf);
+                    Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl3").SelectedTabPageIndex);
+                    Assert.True(System.IO.File.Exists(System.IO.Path.Combine((string)AppDomain.CurrentDomain.GetData("TempDirectory"), "eg-manual.pdf")));
+                    // A knowledge-base article from the data server.
+                    BaseEdit ed = Activate(doc, HandleOf(doc, "ID", 1), "colValue");
+                    ed.EditValue = "12";
+                    doc.UpdateCurrentRow();
+                    UI.Field<SimpleButton>(eg, "simpleButton11").PerformClick();
+                    doc.FocusedRowHandle = HandleOf(doc, "ID", 15);
+                    Assert.Equal("Steering check", UI.Field<LabelControl>(eg, "lab_Subject").Text);
+                    Assert.Contains("lock to lock", UI.Field<DevExpress.XtraRichEdit.RichEditControl>(eg, "richEditControl3").HtmlText);
+                    Assert.Equal(1, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl3").SelectedTabPageIndex);
+                    // With the server down: the "Link Error" message, no crash.
+                    m_Server.Stop();
+                    try
+                    {
+                        doc.FocusedRowHandle = 0;
+                        Func<string> message = UI.AnswerMessage(DialogResult.OK);
+                        doc.FocusedRowHandle = HandleOf(doc, "ID", 15);
+                        Assert.StartsWith("Link Error", message());
+                    }
+                    finally
+                    {
+                        m_Server.Start();
+                    }
                 }
             });
         }

@@ -461,7 +461,7 @@ namespace RalvaLio
         {
             // Images are looked up as ImageDirectory\ID.jpg. When the file is missing, no value is
             // set and the cell stays empty.
-            string t_image = $@"{(string)AppDomain.CurrentDomain.GetData("ImageDirectory")}\{(e.Row as DataRowView)[@"ID"]}.jpg";
+            string t_image = Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), $"{(e.Row as DataRowView)[@"ID"]}.jpg");
             if (File.Exists(t_image))
                 e.Value = System.Drawing.Image.FromFile(t_image);
         }

@@ -442,5 +442,29 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                 }
             });
         }
+
+        [Fact]
+        public void PastJobAndIssueLinksAndEquipmentPictures()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    string job = null, issue = null;
+                    UI.WhenShown<FRM_HJob>(f => { job = UI.Field<MemoEdit>(f, "memoEdit1").Text; f.Close(); });
+                    Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit5"), "J77");
+                    UI.WhenShown<FRM_HViewIssue>(f => { issue = UI.Field<MemoEdit>(f, "memoEdit1").Text; f.Close(); });
+                    Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit7"), "55");
+                    Assert.Contains("Old service", job);
+                    Assert.Contains("Leaking hose", issue);
+                    // The equipment's picture file shows in the layout view.
+                    using (var bmp = new System.Drawing.Bitmap(20, 10))
+                        bmp.Save(System.IO.Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), "EQIMG1.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+                    var layout = UI.Field<DevExpress.XtraGrid.Views.Layout.LayoutView>(eg, "layoutView3");
+                    Assert.IsAssignableFrom<System.Drawing.Image>(layout.GetRowCellValue(0, "Image"));
+                }
+            });
+        }
     }
 }

@@ -85,7 +85,7 @@ namespace RalvaLio
                                 foreach (DataRow drImage in DS_Job.Document_Attribute_Image.Rows)
                                 {
                                     FName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), drImage["Image_ID"]);
-                                    Images.Images.AddImagesRow(drImage["Image_ID"].ToString(), FName, drImage["Tag"].ToString(), drImage["Comments"].ToString(), false, false);
+                                    Images.Images.AddImagesRow(drImage["Image_ID"].ToString(), FName, dr["Public_Description"].ToString(), drImage["Comments"].ToString(), false, false);
                                 }
                                 // Images is passed by ref, so the gallery can replace the dataset
                                 // that the flag loop below reads.
@@ -114,6 +114,7 @@ namespace RalvaLio
                                         // the gallery returns an id not in the table, Find gives
                                         // null and Delete throws into the picture error handler.
                                         DS_Job.Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), int.Parse(dr["ID"].ToString()), drImage["ID"].ToString()).Delete();
+                                        DA_Document_Attribute_Image.Update(DS_Job);
                                     }
                                     else if (bool.Parse(drImage["Edit"].ToString()))
                                     {

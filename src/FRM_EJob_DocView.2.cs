@@ -161,7 +161,7 @@ namespace RalvaLio
                             drAttribute.EndEdit();
                             // The image list key is the signature name, and the combo item points
                             // at the last list index. The Add must come before the index is read.
-                            imageList1.Images.Add(drAttribute["Value"].ToString(), new Bitmap(string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), drAttribute["Value"])));
+                            imageList1.Images.Add(drAttribute["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), drAttribute["Value"] + ".jpg")));
                             ImageComboBoxItem ci = new ImageComboBoxItem(drAttribute["Value"], imageList1.Images.Count - 1);
                             GSig.Items.Add(ci);
                             DA_Document_Attributes.Update(this.DS_Job);

@@ -60,5 +60,71 @@ namespace RalvaLio.Tests
                 }
             });
         }
+
+        [Fact]
+        public void FillEditorsPhotosSignaturePanelAndHyperlink()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    string pdf = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "docview-manual.pdf");
+                    System.IO.File.WriteAllText(pdf, "%PDF-1.4 manual");
+                    var wrong = new System.Collections.Generic.List<string>();
+                    var seen = new System.Collections.Generic.Dictionary<string, object>();
+                    var types = new System.Collections.Generic.Dictionary<int, Type> {
+                        { 1, typeof(RepositoryItemTextEdit) }, { 2, typeof(RepositoryItemHyperLinkEdit) }, { 3, typeof(RepositoryItemMemoEdit) },
+                        { 5, typeof(RepositoryItemDateEdit) }, { 6, typeof(RepositoryItemTimeEdit) }, { 7, typeof(RepositoryItemCalcEdit) },
+                        { 8, typeof(RepositoryItemSpinEdit) }, { 9, typeof(RepositoryItemTrackBar) }, { 10, typeof(RepositoryItemCheckEdit) },
+                        { 11, typeof(RepositoryItemToggleSwitch) }, { 12, typeof(RepositoryItemToggleSwitch) }, { 13, typeof(RepositoryItemLookUpEdit) },
+                        { 14, typeof(RepositoryItemButtonEdit) }, { 15, typeof(RepositoryItemButtonEdit) }, { 16, typeof(RepositoryItemMemoExEdit) },
+                        { 17, typeof(RepositoryItemRichTextEdit) }, { 18, typeof(RepositoryItemImageComboBox) } };
+                    string count = "SELECT COUNT(*) FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10";
+                    UI.WhenShown<FRM_EJob_DocView>(f =>
+                    {
+                        GridView v = UI.Field<GridView>(f, "gridView3");
+                        foreach (var t in types)
+                            if (!t.Value.IsInstanceOfType(Edit(v, HandleOf(v, "ID", t.Key), "colValue"))) wrong.Add(t.Key.ToString());
+                        seen["readonly"] = Activate(v, HandleOf(v, "ID", 4), "colValue") == null;
+                        UI.WhenShown<FRM_TextEdit>(t => { t.richEditControl1.Text = "a long text"; t.buttonOK.PerformClick(); });
+                        BaseEdit ed = Activate(v, HandleOf(v, "ID", 3), "colValue");
+                        Raise(ed.Properties, "RaiseDoubleClick", ed, EventArgs.Empty);
+                        // Photos: none, one, then several through the gallery (one deleted).
+                        RepositoryItem cam = UI.Field<RepositoryItem>(f, "CamBTN");
+                        v.FocusedRowHandle = HandleOf(v, "ID", 10);
+                        UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick());
+                        Press(cam, 0, 10);
+                        seen["one"] = Db(count);
+                        UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick());
+                        Press(cam, 0, 10);
+                        seen["two"] = Db(count);
+                        UI.WhenShown<FRM_Gallery>(g => { g.DeleteChecks[0].Checked = true; g.buttonClose.PerformClick(); });
+                        Press(cam, 0, 10);
+                        seen["deleted"] = Db(count);
+                        v.FocusedRowHandle = HandleOf(v, "ID", 18);
+                        UI.WhenShown<FRM_Signature>(s => { s.sketchPad1.DrawLine(new System.Drawing.Point(10, 10), new System.Drawing.Point(90, 60)); s.buttonOK.PerformClick(); });
+                        Press(cam, 1, 18);
+                        // Procedure text, article and hyperlink in the side panel.
+                        v.FocusedRowHandle = HandleOf(v, "ID", 1);
+                        seen["sop"] = UI.Field<DevExpress.XtraRichEdit.RichEditControl>(f, "SOP_Text").HtmlText;
+                        v.FocusedRowHandle = HandleOf(v, "ID", 15);
+                        seen["article"] = UI.Field<DevExpress.XtraRichEdit.RichEditControl>(f, "richEditControl1").HtmlText;
+                        Link(UI.Field<RepositoryItem>(f, "GHyperLinkEdit"), pdf);
+                        seen["viewer"] = UI.Field<DevExpress.XtraTab.XtraTabControl>(f, "xtraTabControl3").SelectedTabPageIndex;
+                        UI.Field<SimpleButton>(f, "simpleButton3").PerformClick();
+                    });
+                    Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit10"), "D901");
+                    Assert.Empty(wrong);
+                    Assert.True((bool)seen["readonly"]);
+                    Assert.Equal("a long text", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 3"));
+                    Assert.Equal("1|2|1", $"{seen["one"]}|{seen["two"]}|{seen["deleted"]}");
+                    Assert.NotEqual("", Db("SELECT IFNULL(Value, '') FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 18"));
+                    Assert.Contains("hour meter", (string)seen["sop"]);
+                    Assert.Contains("lock to lock", (string)seen["article"]);
+                    Assert.Equal(2, seen["viewer"]);
+                }
+            });
+        }
     }
 }

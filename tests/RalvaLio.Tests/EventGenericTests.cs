@@ -17,7 +17,7 @@ namespace RalvaLio.Tests
     // EventGeneric: a seeded job opened from the EJob app's Recent tile.
     //====================================================================================
     [Collection("Server")]
-    public class EventGenericTests
+    public class EventGenericTests : IDisposable
     {
         public const string EJob = "F6D12E3F-108A-4420-9CF9-37DC50A7B9A7";
 
@@ -26,6 +26,25 @@ namespace RalvaLio.Tests
         public EventGenericTests(ServerFixture server)
         {
             m_Server = server;
+        }
+
+        // Takes job 901 out again so the other tests see no Recent tile of it.
+        public void Dispose()
+        {
+            Cleanup();
+        }
+
+        public static void Cleanup()
+        {
+            string db = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DordaRio", "RalvaLio", EJob, "Data", "EJob.db");
+            if (System.IO.File.Exists(db))
+            {
+                using (var c = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + db))
+                {
+                    c.Open();
+                    new Mono.Data.Sqlite.SqliteCommand("DELETE FROM Event WHERE ID = 901", c).ExecuteNonQuery();
+                }
+            }
         }
 
         // Seeds job 901 (three tasks, a document with one attribute per DataType, parts, pictures,

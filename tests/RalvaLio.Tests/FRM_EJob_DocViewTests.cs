@@ -15,10 +15,15 @@ namespace RalvaLio.Tests
     // FRM_EJob_DocView: one document filled in and booked from EventGeneric's document list.
     //====================================================================================
     [Collection("Server")]
-    public class FRM_EJob_DocViewTests
+    public class FRM_EJob_DocViewTests : IDisposable
     {
         public FRM_EJob_DocViewTests(ServerFixture server)
         {
+        }
+
+        public void Dispose()
+        {
+            Cleanup();
         }
 
         [Fact]

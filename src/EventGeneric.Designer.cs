@@ -510,6 +510,15 @@ namespace RalvaLio
             Page<Control>(xtraTabControl3, "Word", null);
             webBrowser1 = Page(xtraTabControl3, "Web", new WebBrowser { Name = "webBrowser1" });
             axWindowsMediaPlayer1 = Page(xtraTabControl3, "Video", new AxWMPLib.AxWindowsMediaPlayer { Name = "axWindowsMediaPlayer1" });
+            // richEditControl3 shows the article text (page 1) and Word files (page 4): it goes with the shown page.
+            xtraTabControl3.SelectedPageChanged += (s, e) =>
+            {
+                if (xtraTabControl3.SelectedTabPageIndex == 1 || xtraTabControl3.SelectedTabPageIndex == 4)
+                {
+                    xtraTabControl3.SelectedTabPage.Controls.Add(richEditControl3);
+                    richEditControl3.BringToFront();
+                }
+            };
 
             //====================================
             //EventGeneric

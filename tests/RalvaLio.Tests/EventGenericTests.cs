@@ -436,6 +436,11 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     Link(UI.Field<RepositoryItem>(eg, "GHyperLinkEdit"), pdf);
                     Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl3").SelectedTabPageIndex);
                     Assert.True(System.IO.File.Exists(System.IO.Path.Combine((string)AppDomain.CurrentDomain.GetData("TempDirectory"), "eg-manual.pdf")));
+                    string txt = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "eg-notes.txt");
+                    System.IO.File.WriteAllText(txt, "word notes");
+                    Link(UI.Field<RepositoryItem>(eg, "GHyperLinkEdit"), txt);
+                    Assert.Equal(4, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl3").SelectedTabPageIndex);
+                    Assert.Equal("Word", UI.Field<Control>(eg, "richEditControl3").Parent.Text);
                     // A knowledge-base article from the data server.
                     BaseEdit ed = Activate(doc, HandleOf(doc, "ID", 1), "colValue");
                     ed.EditValue = "12";

@@ -450,6 +450,15 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     Assert.Equal("Steering check", UI.Field<LabelControl>(eg, "lab_Subject").Text);
                     Assert.Contains("lock to lock", UI.Field<DevExpress.XtraRichEdit.RichEditControl>(eg, "richEditControl3").HtmlText);
                     Assert.Equal(1, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl3").SelectedTabPageIndex);
+                    // The panel lies beside the checklist in landscape and below it in portrait.
+                    main.WindowState = FormWindowState.Normal;
+                    main.Size = new System.Drawing.Size(600, 900);
+                    UI.Pump(100);
+                    bool portrait = UI.Field<SplitContainerControl>(eg, "splitContainerControl1").Horizontal;
+                    main.Size = new System.Drawing.Size(1100, 700);
+                    UI.Pump(100);
+                    Assert.False(portrait);
+                    Assert.True(UI.Field<SplitContainerControl>(eg, "splitContainerControl1").Horizontal);
                     // With the server down: the "Link Error" message, no crash.
                     m_Server.Stop();
                     try

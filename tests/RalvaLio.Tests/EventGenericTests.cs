@@ -499,5 +499,60 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                 }
             });
         }
+
+        // Makes article 7 of the data server's store a file article (Word, video...) or, with 1, the sample again.
+        private static void StoreArticle(int contentType, string fileName)
+        {
+            DataSet ds = new DataSet();
+            DataTable a = ds.Tables.Add("KNOWLEDGEBASE_Article");
+            foreach (string c in new[] { "ID", "Content_Type", "Cat_Description", "Type_Description", "Subject", "Reference", "Published", "Notes" })
+                a.Columns.Add(c);
+            a.Rows.Add("7", contentType.ToString(), "Hydraulics", "Procedure", "Steering check", "KB-7", "2025-03-04", "<p>Turn the wheel lock to lock</p>");
+            DataTable f = ds.Tables.Add("KNOWLEDGEBASE_Article_Attachment");
+            f.Columns.Add("ID", typeof(long));
+            f.Columns.Add("Article_ID", typeof(long));
+            f.Columns.Add("FileName", typeof(string));
+            f.Rows.Add(1L, 7L, fileName);
+            var client = new RalvaLio.DataServices.DataServicesClient();
+            client.StoreData(Guid.Parse(EJob), "test", "KB-Test", ds);
+            client.Close();
+        }
+
+        [Fact]
+        public void ArticleWordAndVideoAttachmentsShowInTheirViewers()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    GridView doc = UI.Field<GridView>(eg, "gridView3");
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
+                    BaseEdit ed = Activate(doc, HandleOf(doc, "ID", 1), "colValue");
+                    ed.EditValue = "12";
+                    doc.UpdateCurrentRow();
+                    UI.Field<SimpleButton>(eg, "simpleButton11").PerformClick();
+                    var viewers = UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl3");
+                    string word = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "eg-article.txt");
+                    System.IO.File.WriteAllText(word, "article in word");
+                    try
+                    {
+                        StoreArticle(20, word);
+                        doc.FocusedRowHandle = HandleOf(doc, "ID", 15);
+                        Assert.Equal(4, viewers.SelectedTabPageIndex);
+                        StoreArticle(100, "http://127.0.0.1/steering.mp4");
+                        doc.FocusedRowHandle = 0;
+                        doc.FocusedRowHandle = HandleOf(doc, "ID", 15);
+                        Assert.Equal(6, viewers.SelectedTabPageIndex);
+                        Assert.Equal("http://127.0.0.1/steering.mp4", UI.Field<AxWMPLib.AxWindowsMediaPlayer>(eg, "axWindowsMediaPlayer1").URL);
+                    }
+                    finally
+                    {
+                        StoreArticle(1, null);
+                    }
+                }
+            });
+        }
     }
 }

@@ -318,11 +318,11 @@ namespace RalvaLio
             repositoryItemHyperLinkEdit7.OpenLink += repositoryItemHyperLinkEdit7_OpenLink;
             repositoryItemHyperLinkEdit10 = new RepositoryItemHyperLinkEdit();
             repositoryItemHyperLinkEdit10.OpenLink += repositoryItemHyperLinkEdit10_OpenLink;
-            repositoryItemHyperLinkEdit12 = new RepositoryItemHyperLinkEdit();
+            repositoryItemHyperLinkEdit12 = new RepositoryItemHyperLinkEdit { NullText = "Parts" };
             repositoryItemHyperLinkEdit12.OpenLink += repositoryItemHyperLinkEdit12_OpenLink;
-            repositoryItemHyperLinkEdit13 = new RepositoryItemHyperLinkEdit();
+            repositoryItemHyperLinkEdit13 = new RepositoryItemHyperLinkEdit { NullText = "Open Documents" };
             repositoryItemHyperLinkEdit13.OpenLink += repositoryItemHyperLinkEdit13_OpenLink;
-            repositoryItemHyperLinkEdit15 = new RepositoryItemHyperLinkEdit();
+            repositoryItemHyperLinkEdit15 = new RepositoryItemHyperLinkEdit { NullText = "All Documents" };
             repositoryItemHyperLinkEdit15.OpenLink += repositoryItemHyperLinkEdit15_OpenLink;
             GTextEdit = new RepositoryItemTextEdit();
             GMemoEdit = new RepositoryItemMemoEdit();

@@ -579,7 +579,7 @@ namespace RalvaLio
                             {
                                 if (File.Exists(string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["Value"])))
                                 {
-                                    imageList1.Images.Add(dr["Value"].ToString(), new Bitmap(string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["Value"])));
+                                    imageList1.Images.Add(dr["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["Value"] + ".jpg")));
                                     DevExpress.XtraEditors.Controls.ImageComboBoxItem IC = new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = dr["Value"], ImageIndex = imageList1.Images.Count - 1 };
                                     GSig.Items.Add(IC);
                                 }

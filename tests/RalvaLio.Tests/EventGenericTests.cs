@@ -324,6 +324,10 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     UI.WhenShown<FRM_Signature>(f => { f.sketchPad1.DrawLine(new System.Drawing.Point(10, 10), new System.Drawing.Point(90, 60)); f.buttonOK.PerformClick(); });
                     Press(cam, 1, 18);
                     Assert.NotEqual("", Db("SELECT IFNULL(Value, '') FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 18"));
+                    // Back and forth: the signed row's picture is loaded again.
+                    UI.Field<SimpleButton>(eg, "simpleButton12").PerformClick();
+                    next.PerformClick();
+                    Assert.Equal(1, UI.Field<ImageList>(eg, "imageList1").Images.Count);
                     // The equipment gallery: a new picture, then back to the task list with check-in.
                     var panel = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(eg, "windowsUIButtonPanel3");
                     UI.WhenShown<FRM_Gallery>(f => { UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick()); f.buttonNew.PerformClick(); });

@@ -165,7 +165,7 @@ namespace RalvaLio
                         // The bitmap is kept open by the image list, which locks the jpg file for
                         // as long as the image stays loaded. A value with no matching file under
                         // AppPath\Images gets no item, and its cell shows no picture.
-                        imageList1.Images.Add(Fr["Value"].ToString(), new Bitmap(string.Format("{0}\\Images\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("AppPath"), Fr["Value"])));
+                        imageList1.Images.Add(Fr["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "Images", Fr["Value"] + ".jpg")));
                         // ImageIndex is the index of the image just added, that is Count - 1 right
                         // after Add. If an image is ever inserted elsewhere or removed, these
                         // indexes stop matching.

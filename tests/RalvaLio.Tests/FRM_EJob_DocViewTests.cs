@@ -120,6 +120,10 @@ namespace RalvaLio.Tests
                         UI.Field<SimpleButton>(f, "simpleButton3").PerformClick();
                     });
                     Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit10"), "D901");
+                    // Opened again, the saved signature's picture is loaded.
+                    UI.WhenShown<FRM_EJob_DocView>(f => { seen["signatures"] = UI.Field<ImageList>(f, "imageList1").Images.Count; f.Close(); });
+                    Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit10"), "D901");
+                    Assert.Equal(1, seen["signatures"]);
                     Assert.Empty(wrong);
                     Assert.True((bool)seen["readonly"]);
                     Assert.Equal("a long text", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 3"));

@@ -172,7 +172,7 @@ namespace RalvaLio
                                 dr4.EndEdit();
                             }
                         } // loop through event records to process
-                        SS_Job_Event.Update(DSB);
+                        SS_Job_Event.Update(DS_Job); // The event links are rows of DS_Job (not of DSB, the server's DataSet)
                     }
                 }
                 // This part runs on every click, including clicks where the local save above was

@@ -24,8 +24,16 @@ namespace RalvaLio
             DialogLayout.Build(this, "Site Address", null, new object[] { "Address", Add1, "", Add2, "", Add3, "", Add4, "City", City, "County", County,
                 "Post Code", PostCode, "Country", Country }, DialogLayout.Button("Cancel", DialogResult.Cancel), ok);
             AcceptButton = ok;
-            // The caller sends Country.EditValue.ToString(): it is never left null.
-            ok.Click += (s, e) => { if (Country.EditValue == null) Country.EditValue = string.Empty; };
+        }
+
+        // The caller sends Country.EditValue.ToString(): on OK it is never left null.
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (DialogResult == DialogResult.OK && Country.EditValue == null)
+            {
+                Country.EditValue = string.Empty;
+            }
+            base.OnFormClosing(e);
         }
     }
 }

@@ -184,5 +184,192 @@ namespace RalvaLio.Tests
             Assert.Equal("Home Farm East", amended);
             Assert.True(next);
         }
+            [Fact]
+        public void OpenCallsAreListedViewedReportedAndOneMustBeTicked()
+        {
+            int calls = -1, tasks = -1, after = -1;
+            string reference = null, refused = null;
+            UI.Run(() => InWizard(f =>
+            {
+                ToOpenCalls(f);
+                GridView view = UI.Field<GridView>(f, "gridView3");
+                calls = view.RowCount;
+                view.FocusedRowHandle = 0;
+                UI.WhenShown<FRM_SelfServiceJob_OpenEvent>(d => { reference = d.textEdit1.Text; tasks = ((DataView)d.gridControl1.DataSource).Count; d.Close(); });
+                UI.Call(f, "repositoryItemHyperLinkEdit3_OpenLink", null, new DevExpress.XtraEditors.Controls.OpenLinkEventArgs(view.GetFocusedRowCellValue("ID")));
+                Func<string> answer = UI.AnswerMessage(DialogResult.OK);
+                Click(f, "simpleButton17");
+                refused = answer();
+                UI.WhenShown<FRM_SelfServiceEvent>(d => { UI.Field<TextEdit>(d, "m_Subject").Text = "Cab door sticks"; UI.Call(d, "Send_Click", null, EventArgs.Empty); });
+                PanelClick(f, "windowsUIButtonPanel3", 0);
+                after = UI.Field<GridView>(f, "gridView3").RowCount;
+            }));
+            Assert.True(calls >= 2);
+            Assert.Equal("C-501", reference);
+            Assert.Equal(2, tasks);
+            Assert.Contains("Please select some open calls / notices to process", refused);
+            Assert.Equal(calls + 1, after);
+        }
+
+        // Open calls ticked (501, a call, and 502, a notice), then the scheduler page.
+        private static void ToScheduler(FRM_SelfServiceJob f)
+        {
+            ToOpenCalls(f);
+            DataTable events = ((DataView)UI.Field<GridView>(f, "gridView3").DataSource).Table;
+            foreach (DataRow row in events.Rows)
+            {
+                row["Process"] = (row["ID"].ToString() == "501" || row["ID"].ToString() == "502").ToString();
+            }
+            Click(f, "simpleButton17");
+        }
+
+        [Fact]
+        public void TheSchedulerSwitchesViewsSelectsASlotAndEditsAnAppointment()
+        {
+            SchedulerViewType[] views = new SchedulerViewType[4];
+            bool before = true, after = false;
+            int page = -1;
+            string subject = null;
+            UI.Run(() => InWizard(f =>
+            {
+                ToScheduler(f);
+                page = Page(f);
+                SchedulerControl scheduler = UI.Field<SchedulerControl>(f, "schedulerControl1");
+                for (int i = 1; i <= 4; i++)
+                {
+                    PanelClick(f, "windowsUIButtonPanel1", i);
+                    views[i - 1] = scheduler.ActiveViewType;
+                }
+                before = UI.Field<SimpleButton>(f, "simpleButton20").Enabled;
+                UI.Call(scheduler, "SetSelection", DateTime.Today.AddDays(1).AddHours(9), DateTime.Today.AddDays(1).AddHours(11));
+                after = UI.Field<SimpleButton>(f, "simpleButton20").Enabled;
+                Appointment apt = new Appointment(DateTime.Today.AddHours(9), DateTime.Today.AddHours(10));
+                scheduler.Storage.Appointments.Add(apt);
+                UI.WhenShown<CustomAppointmentForm1>(d =>
+                {
+                    UI.Field<TextEdit>(d, "m_Subject").Text = "Service visit";
+                    UI.All(d).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick();
+                });
+                UI.Call(f, "schedulerControl1_EditAppointmentFormShowing_1", scheduler, new AppointmentFormEventArgs(apt, false));
+                subject = apt.Subject;
+            }));
+            Assert.Equal(4, page);
+            Assert.Equal(new[] { SchedulerViewType.Day, SchedulerViewType.Month, SchedulerViewType.Week, SchedulerViewType.WorkWeek }, views);
+            Assert.False(before);
+            Assert.True(after);
+            Assert.Equal("Service visit", subject);
+        }
+
+        [Fact]
+        public void AContactNameNeedsForenameAndSurname()
+        {
+            bool refused = false, accepted = true;
+            string message = null;
+            UI.Run(() => InWizard(f =>
+            {
+                TextEdit name = UI.Field<TextEdit>(f, "CName");
+                name.Text = "Ann";
+                CancelEventArgs e = new CancelEventArgs();
+                Func<string> answer = UI.AnswerMessage(DialogResult.OK);
+                UI.Call(f, "CName_Validating", name, e);
+                refused = e.Cancel;
+                message = answer();
+                name.Text = "Ann Smith";
+                e = new CancelEventArgs();
+                UI.Call(f, "CName_Validating", name, e);
+                accepted = !e.Cancel;
+            }));
+            Assert.True(refused);
+            Assert.Contains("Forename and Surname", message);
+            Assert.True(accepted);
+        }
+
+        // Books the job on RV1001 with calls 501 and 502 ticked, and submits it.
+        private static string Submit(FRM_SelfServiceJob f)
+        {
+            ToScheduler(f);
+            UI.Call(UI.Field<SchedulerControl>(f, "schedulerControl1"), "SetSelection", DateTime.Today.AddDays(2).AddHours(9), DateTime.Today.AddDays(2).AddHours(12));
+            Click(f, "simpleButton20");
+            UI.Field<TextEdit>(f, "CName").Text = "Ann Smith";
+            UI.Field<TextEdit>(f, "CEmail").Text = "ann@example.com";
+            Click(f, "simpleButton28");
+            return UI.Field<LabelControl>(f, "labelControl12").Text;
+        }
+
+        private static long Count(string db, string sql)
+        {
+            using (Mono.Data.Sqlite.SqliteConnection connection = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + db))
+            {
+                connection.Open();
+                return (long)new Mono.Data.Sqlite.SqliteCommand(sql, connection).ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void SubmitSavesTheJobLocallyAndOnTheServerAndFinishCloses()
+        {
+            string label = null, requestId = null;
+            long[] local = null;
+            bool finish = false;
+            DialogResult result = DialogResult.None;
+            UI.Run(() =>
+            {
+                result = InWizard(f =>
+                {
+                    label = Submit(f);
+                    requestId = UI.Field<string>(f, "m_JobRequestID");
+                    string db = Path.Combine((string)AppDomain.CurrentDomain.GetData("DataDirectory"), "EJob.db");
+                    local = new[] { "SS_Job WHERE Request_ID = '" + requestId + "'", "FollowUp WHERE Subject = '501' AND Request_ID IN (SELECT Event_Request_ID FROM SS_Job_Event_Request WHERE Job_Request_ID = '" + requestId + "')",
+                        "FollowUp_Task WHERE Request_ID IN (SELECT Event_Request_ID FROM SS_Job_Event_Request WHERE Job_Request_ID = '" + requestId + "')",
+                        "FollowUp_Task_Stock WHERE Request_ID IN (SELECT Event_Request_ID FROM SS_Job_Event_Request WHERE Job_Request_ID = '" + requestId + "')",
+                        "SS_Job_Event WHERE Event_ID = 502 AND Job_Request_ID = '" + requestId + "'" }.Select(q => Count(db, "SELECT COUNT(*) FROM " + q)).ToArray();
+                    finish = UI.Field<SimpleButton>(f, "simpleButton23").Enabled;
+                    Click(f, "simpleButton23");
+                });
+            });
+            Assert.Equal("Your job has been submitted for processing", label);
+            Assert.Equal(new long[] { 1, 1, 2, 1, 1 }, local);
+            Assert.True(finish);
+            Assert.Equal(DialogResult.OK, result);
+            // The server's store has the job and its follow-up.
+            string store = Directory.GetDirectories(Path.GetTempPath(), "ralvalio-tests-*").Select(d => Path.Combine(d, "server.db"))
+                .First(s => File.Exists(s) && Count(s, "SELECT COUNT(*) FROM sqlite_master WHERE name = 'SS_Job'") == 1 && Count(s, "SELECT COUNT(*) FROM SS_Job WHERE Request_ID = '" + requestId + "'") == 1);
+            Assert.Equal(1, Count(store, "SELECT COUNT(*) FROM SS_Job_Event_Request WHERE Job_Request_ID = '" + requestId + "'"));
+        }
+
+        [Fact]
+        public void WithTheServerDownTheJobIsKeptLocallyAndCancelCloses()
+        {
+            string label = null;
+            long saved = -1;
+            DialogResult result = DialogResult.None;
+            UI.Run(() =>
+            {
+                result = InWizard(f =>
+                {
+                    ToScheduler(f);
+                    UI.Call(UI.Field<SchedulerControl>(f, "schedulerControl1"), "SetSelection", DateTime.Today.AddDays(3).AddHours(9), DateTime.Today.AddDays(3).AddHours(10));
+                    Click(f, "simpleButton20");
+                    UI.Field<TextEdit>(f, "CName").Text = "Bob Jones";
+                    m_Server.Stop();
+                    try
+                    {
+                        Click(f, "simpleButton28");
+                    }
+                    finally
+                    {
+                        m_Server.Start();
+                    }
+                    label = UI.Field<LabelControl>(f, "labelControl12").Text;
+                    saved = Count(Path.Combine((string)AppDomain.CurrentDomain.GetData("DataDirectory"), "EJob.db"),
+                        "SELECT COUNT(*) FROM SS_Job WHERE Dirty = 1 AND Request_ID = '" + UI.Field<string>(f, "m_JobRequestID") + "'");
+                    Click(f, "simpleButton3");
+                });
+            });
+            // Utils.CheckServer always answers true, so the failed connection lands in the error branch.
+            Assert.StartsWith("Error Submitting Job Request", label);
+            Assert.Equal(1, saved);
+            Assert.Equal(DialogResult.Cancel, result);
+        }
     }
 }

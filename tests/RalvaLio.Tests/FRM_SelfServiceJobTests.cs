@@ -371,5 +371,36 @@ namespace RalvaLio.Tests
             Assert.Equal(1, saved);
             Assert.Equal(DialogResult.Cancel, result);
         }
+            [Fact]
+        public void AFollowUpTaskIsSavedWithItsPart()
+        {
+            string saved = null;
+            DialogResult result = DialogResult.None;
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    UI.ClickTile(main, "Service Jobs");
+                    UI.Pump();
+                    UI.Sql("EJob.db", "INSERT OR IGNORE INTO Task (ID, Description) VALUES ('T-OIL', 'Oil change'); INSERT OR IGNORE INTO Stock (ID, Description) VALUES ('S-OIL', 'Oil 20l')");
+                    using (FRM_FollowUp_Task dlg = new FRM_FollowUp_Task("R-77", string.Empty))
+                    {
+                        UI.WhenShown<FRM_FollowUp_Task>(d =>
+                        {
+                            UI.Field<ComboBoxEdit>(d, "m_Task").EditValue = "T-OIL";
+                            UI.Field<ComboBoxEdit>(d, "m_Stock").EditValue = "S-OIL";
+                            UI.Field<SpinEdit>(d, "m_Quantity").EditValue = 2m;
+                            UI.Call(d, "Save_Click", null, EventArgs.Empty);
+                        });
+                        result = dlg.ShowDialog();
+                    }
+                    string db = Path.Combine((string)AppDomain.CurrentDomain.GetData("DataDirectory"), "EJob.db");
+                    saved = Count(db, "SELECT COUNT(*) FROM FollowUp_Task WHERE Request_ID = 'R-77' AND Task_ID = 'T-OIL'") + "/" +
+                        Count(db, "SELECT COUNT(*) FROM FollowUp_Task_Stock WHERE Request_ID = 'R-77' AND Stock_ID = 'S-OIL' AND Quantity = 2");
+                }
+            });
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal("1/1", saved);
+        }
     }
 }

@@ -49,6 +49,9 @@ namespace RalvaLio
             Model = new TextEdit();
             BuildDate = new TextEdit();
             tableLayoutPanel1 = new TableLayoutPanel { Dock = DockStyle.Top, Height = 90, ColumnCount = 2 };
+            tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 120));
+            tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            SerialNumber.Dock = Model.Dock = BuildDate.Dock = DockStyle.Fill;
             tableLayoutPanel1.Controls.AddRange(new Control[] { labelControl1 = new LabelControl { Text = "Serial Number" }, SerialNumber,
                 labelControl2 = new LabelControl { Text = "Model" }, Model, labelControl3 = new LabelControl { Text = "Build Date" }, BuildDate });
             gridControl2 = Grid(out gridView2);
@@ -86,6 +89,10 @@ namespace RalvaLio
             GridControl grid = new GridControl { Dock = DockStyle.Fill };
             view = new GridView();
             view.Columns.AddRange(columns);
+            foreach (GridColumn column in columns)
+            {
+                column.Visible = true;
+            }
             grid.MainView = view;
             if (table != null)
             {

@@ -58,7 +58,7 @@ namespace RalvaLio
             gridView1.FocusedRowChanged += gridView1_FocusedRowChanged;
             simpleButton1 = Button("Next", false, simpleButton1_Click);
             simpleButton3 = Button("Cancel", true, simpleButton3_Click);
-            Page(xtraTabPage1, gridControl1, panelControl2 = new PanelControl(), simpleButton1, simpleButton3);
+            Page(xtraTabPage1, "Find the machine by its serial number", gridControl1, panelControl2 = new PanelControl(), simpleButton1, simpleButton3);
             groupBox1.Controls.AddRange(new Control[] { SerialSearch, labelControl1, simpleButton2 });
             xtraTabPage1.Controls.Add(groupBox1);
 
@@ -67,7 +67,7 @@ namespace RalvaLio
             RAddress = new MemoEdit { Dock = DockStyle.Fill };
             simpleButton4 = Button("Correct", true, simpleButton4_Click);
             simpleButton6 = Button("Incorrect", true, simpleButton6_Click);
-            Page(xtraTabPage2, RAddress, panelControl1 = new PanelControl(), simpleButton4, simpleButton6);
+            Page(xtraTabPage2, "Is this the machine's registered owner?", RAddress, panelControl1 = new PanelControl(), simpleButton4, simpleButton6);
             xtraTabPage2.Controls.Add(RName);
 
             // Page 2: the owner's site addresses.
@@ -76,7 +76,7 @@ namespace RalvaLio
             windowsUIButtonPanel2 = ButtonPanel(windowsUIButtonPanel2_ButtonClick, "Add Address", "Amend Address");
             simpleButton7 = Button("Back", true, simpleButton7_Click);
             simpleButton8 = Button("Next", false, simpleButton8_Click);
-            Page(xtraTabPage3, gridControl2, panelControl3 = new PanelControl(), simpleButton7, simpleButton8);
+            Page(xtraTabPage3, "Choose the site address of the visit", gridControl2, panelControl3 = new PanelControl(), simpleButton7, simpleButton8);
             xtraTabPage3.Controls.Add(windowsUIButtonPanel2);
 
             // Page 3: the machine's open calls and notices, ticked in Process.
@@ -89,7 +89,7 @@ namespace RalvaLio
             windowsUIButtonPanel3 = ButtonPanel(windowsUIButtonPanel3_ButtonClick, "Report Event");
             simpleButton16 = Button("Back", true, simpleButton16_Click);
             simpleButton17 = Button("Next", true, simpleButton17_Click);
-            Page(xtraTabPage6, gridControl3, panelControl6 = new PanelControl(), simpleButton16, simpleButton17);
+            Page(xtraTabPage6, "Tick the open calls and notices to deal with", gridControl3, panelControl6 = new PanelControl(), simpleButton16, simpleButton17);
             xtraTabPage6.Controls.Add(windowsUIButtonPanel3);
 
             // Page 4: the time slot.
@@ -100,7 +100,7 @@ namespace RalvaLio
             windowsUIButtonPanel1 = ButtonPanel(windowsUIButtonPanel1_ButtonClick, "View", "Day", "Month", "Week", "Work Week");
             simpleButton19 = Button("Back", true, simpleButton19_Click);
             simpleButton20 = Button("Next", false, simpleButton20_Click);
-            Page(xtraTabPage8, schedulerControl1, panelControl7 = new PanelControl(), simpleButton19, simpleButton20);
+            Page(xtraTabPage8, "Choose the time slot of the visit", schedulerControl1, panelControl7 = new PanelControl(), simpleButton19, simpleButton20);
             xtraTabPage8.Controls.Add(windowsUIButtonPanel1);
 
             // Page 5: the contact and the submit.
@@ -109,6 +109,9 @@ namespace RalvaLio
             CEmail = new TextEdit();
             PONumber = new TextEdit();
             tableLayoutPanel4 = new TableLayoutPanel { Dock = DockStyle.Top, Height = 90, ColumnCount = 2 };
+            tableLayoutPanel4.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 120));
+            tableLayoutPanel4.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            CName.Dock = CEmail.Dock = PONumber.Dock = DockStyle.Fill;
             tableLayoutPanel4.Controls.AddRange(new Control[] { label4 = new Label { Text = "Contact Name" }, CName, label3 = new Label { Text = "E-mail" }, CEmail, label5 = new Label { Text = "Order Number" }, PONumber });
             memoEdit1 = new MemoEdit { Dock = DockStyle.Fill, Text = "Submit the job request when the details are complete." };
             progressPanel1 = new DevExpress.XtraWaitForm.ProgressPanel { Dock = DockStyle.Top, Visible = false };
@@ -118,9 +121,13 @@ namespace RalvaLio
             simpleButton22 = Button("Back", true, simpleButton22_Click);
             simpleButton23 = Button("Finish", false, simpleButton23_Click);
             simpleButton24 = Button("Cancel", true, simpleButton3_Click);
-            Page(xtraTabPage9, memoEdit1, panelControl8 = new PanelControl(), simpleButton22, simpleButton23, simpleButton24);
+            Page(xtraTabPage9, "Contact details", memoEdit1, panelControl8 = new PanelControl(), simpleButton22, simpleButton23, simpleButton24);
             xtraTabPage9.Controls.AddRange(new Control[] { simpleButton28, labelControl12, progressPanel1, tableLayoutPanel4 });
 
+            foreach (XtraTabPage page in xtraTabControl1.TabPages)
+            {
+                page.Controls.Add(new LabelControl { Text = (string)page.Tag, Dock = DockStyle.Top, Height = 28, Font = new Font(Control.DefaultFont.FontFamily, 11f) });
+            }
             Controls.Add(xtraTabControl1);
             Text = "Self Service Job";
             ClientSize = new Size(900, 600);
@@ -132,6 +139,10 @@ namespace RalvaLio
             GridControl grid = new GridControl { Dock = DockStyle.Fill };
             view = new GridView();
             view.Columns.AddRange(columns);
+            foreach (GridColumn column in columns)
+            {
+                column.Visible = true;
+            }
             grid.MainView = view;
             return grid;
         }
@@ -154,9 +165,10 @@ namespace RalvaLio
             return panel;
         }
 
-        // The page's filling control, then its button bar at the bottom (buttons right to left).
-        private static void Page(XtraTabPage page, Control fill, PanelControl bar, params SimpleButton[] buttons)
+        // The page's caption (shown above its other controls, added last), filling control, and button bar at the bottom (buttons right to left).
+        private static void Page(XtraTabPage page, string caption, Control fill, PanelControl bar, params SimpleButton[] buttons)
         {
+            page.Tag = caption;
             bar.Dock = DockStyle.Bottom;
             bar.Height = 36;
             for (int i = buttons.Length - 1; i >= 0; i--)

@@ -216,8 +216,8 @@ namespace RalvaLio
 
             // The filter is set on the table's shared DefaultView, so it stays in force after the
             // dialog closes, until it is set again or DS is replaced.
-            DS.Tables["Equipment_Configuration"].DefaultView.RowFilter = string.Format("Equipment_ID = '{0}'",gridView1.GetFocusedRowCellValue("ID"));
-            form_MachineCard.gridControl2.DataSource = DS.Tables["Equipment_Configuration"].DefaultView;
+            ((DataTable)gridControl1.DataSource).DataSet.Tables["Equipment_Configuration"].DefaultView.RowFilter = string.Format("Equipment_ID = '{0}'",gridView1.GetFocusedRowCellValue("ID"));
+            form_MachineCard.gridControl2.DataSource = ((DataTable)gridControl1.DataSource).DataSet.Tables["Equipment_Configuration"].DefaultView;
 
             form_MachineCard.ShowDialog();
 

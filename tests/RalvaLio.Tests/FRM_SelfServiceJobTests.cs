@@ -112,6 +112,23 @@ namespace RalvaLio.Tests
         }
 
         [Fact]
+        public void TheMachineCardStillOpensAfterTheAddressesWereLoaded()
+        {
+            int configRows = -1;
+            UI.Run(() => InWizard(f =>
+            {
+                Search(f, "RV1001");
+                UI.Field<GridView>(f, "gridView1").FocusedRowHandle = 0;
+                Click(f, "simpleButton1");
+                Click(f, "simpleButton4");
+                Click(f, "simpleButton7");
+                UI.WhenShown<FRM_MachineCard>(card => { configRows = ((DataView)card.gridControl2.DataSource).Count; card.Close(); });
+                UI.Call(f, "repositoryItemHyperLinkEdit1_OpenLink", null, new DevExpress.XtraEditors.Controls.OpenLinkEventArgs("RV1001"));
+            }));
+            Assert.Equal(2, configRows);
+        }
+
+        [Fact]
         public void WithTheServerDownTheSearchSaysSo()
         {
             string message = null;

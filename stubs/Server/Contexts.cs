@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Mono.Data.Sqlite;
 
 namespace RalvaLio.Stubs
 {
@@ -14,6 +15,17 @@ namespace RalvaLio.Stubs
         //====================================================================================
         static readonly Dictionary<string, (string Table, string Sql)[]> Selects = new Dictionary<string, (string Table, string Sql)[]>(StringComparer.OrdinalIgnoreCase)
         {
+            // ---- MachineReceipt (EPDI) ----
+            { "EPDI-EquipmentSearch", new[] { ("Equipment", "SELECT ID, Model, Description, Customer FROM Equipment ORDER BY ID") } },
+            // Column order as DS_Receipt's tables (the client copies ItemArrays); EVENT.ID filters
+            // each table by its Event_ID.
+            { "EPDI-MachineReceipt", new[] {
+                ("Equipment", "SELECT Equipment.ID, Model, Description, Customer, Event.ID AS Event_ID FROM Equipment JOIN Event ON Event.Equipment_ID = Equipment.ID"),
+                ("Event", "SELECT ID, Equipment_ID, Subject, Status, Type, Created FROM Event"),
+                ("Event_Task", "SELECT ID, Event_ID, Name, Status FROM Event_Task"),
+                ("Event_Task_Document", "SELECT ID, Task_ID, Event_ID, Name, Status FROM Event_Task_Document"),
+                ("Event_Task_Document_Attribute", "SELECT Document_ID, ID, Section_ID, Section_Name, Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, Event_ID FROM Event_Task_Document_Attribute ORDER BY Section_ID, ID") } },
+            // ---- end MachineReceipt ----
         };
 
         //====================================================================================
@@ -23,6 +35,7 @@ namespace RalvaLio.Stubs
         //====================================================================================
         static readonly Dictionary<string, Operation> Operations = new Dictionary<string, Operation>(StringComparer.OrdinalIgnoreCase)
         {
+            { "EPDI-GenerateReceipt", GenerateReceipt }, // MachineReceipt (EPDI)
         };
 
         //====================================================================================
@@ -31,6 +44,62 @@ namespace RalvaLio.Stubs
         //====================================================================================
         static readonly Dictionary<string, Storer> Stores = new Dictionary<string, Storer>(StringComparer.OrdinalIgnoreCase)
         {
+            { "EPDI-MachineReceiptStore", StoreReceipt }, // MachineReceipt (EPDI)
         };
+
+        //====================================================================================
+        // ---- MachineReceipt (EPDI) ----
+        // EPDI-GenerateReceipt (@TYPE=, @EQUIPMENT_ID=): a new receipt event for the machine
+        // with one task, one document and the type's template as its checklist; answers the
+        // event ID, or nothing for an unknown type or machine.
+        //====================================================================================
+        static string[] GenerateReceipt(SqliteConnection db, Guid appId, string user, string[] parameters)
+        {
+            Dictionary<string, string> p = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string parameter in parameters)
+            {
+                int eq = parameter.IndexOf('=');
+                if (eq > 0)
+                {
+                    p[parameter.Substring(0, eq)] = parameter.Substring(eq + 1);
+                }
+            }
+            p.TryGetValue("@TYPE", out string type);
+            p.TryGetValue("@EQUIPMENT_ID", out string machine);
+            DataTable types = Query(db, "Receipt_Type", "SELECT Name FROM Receipt_Type WHERE ID = @p0", type);
+            if (types.Rows.Count == 0 || Query(db, "Equipment", "SELECT ID FROM Equipment WHERE ID = @p0", machine).Rows.Count == 0)
+            {
+                return new string[0];
+            }
+            string name = types.Rows[0]["Name"].ToString();
+            using (SqliteTransaction tx = db.BeginTransaction())
+            {
+                Execute(db, "INSERT INTO Event (Equipment_ID, Subject, Status, Type, Created) VALUES (@p0, @p1, 1, @p2, @p3)", machine, name + " " + machine, type, DateTime.Now);
+                long eventId = (long)Query(db, "Id", "SELECT last_insert_rowid()").Rows[0][0];
+                Execute(db, "INSERT INTO Event_Task (Event_ID, Name, Status) VALUES (@p0, @p1, 1)", eventId, name);
+                long taskId = (long)Query(db, "Id", "SELECT last_insert_rowid()").Rows[0][0];
+                string documentId = Guid.NewGuid().ToString();
+                Execute(db, "INSERT INTO Event_Task_Document (ID, Task_ID, Event_ID, Name, Status) VALUES (@p0, @p1, @p2, @p3, 1)", documentId, taskId, eventId, name);
+                Execute(db, "INSERT INTO Event_Task_Document_Attribute (Document_ID, ID, Section_ID, Section_Name, Name, Public_Description, DataType, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, Event_ID) " +
+                    "SELECT @p0, Attribute_ID, Section_ID, Section_Name, Name, Public_Description, DataType, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, @p1 FROM Receipt_Template WHERE Type = @p2", documentId, eventId, type);
+                tx.Commit();
+                return new[] { eventId.ToString() };
+            }
+        }
+
+        // EPDI-MachineReceiptStore: the receipt's own tables, inserted or replaced.
+        static int StoreReceipt(SqliteConnection db, Guid appId, string user, DataSet data)
+        {
+            DataSet receipt = new DataSet();
+            foreach (string table in new[] { "Equipment", "Equipment_Image", "Event", "Event_Task", "Event_Task_Document", "Event_Task_Document_Attribute" })
+            {
+                if (data.Tables.Contains(table))
+                {
+                    receipt.Tables.Add(data.Tables[table].Copy());
+                }
+            }
+            return Upsert(db, receipt);
+        }
+        // ---- end MachineReceipt ----
     }
 }

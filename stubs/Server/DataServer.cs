@@ -218,7 +218,8 @@ namespace RalvaLio.Stubs
 
         //====================================================================================
         // Criteria is a RowFilter. It filters each table whose columns it names, plain (ID)
-        // or with the table's name (EVENT.ID); a table missing one of them is left whole.
+        // or with the table's name (EVENT.ID), or another table's (EVENT.ID as Event_ID); a table
+        // missing one of them is left whole.
         //====================================================================================
         static readonly Regex Names = new Regex(@"'(?:[^']|'')*'|#[^#]*#|(?<![\w.])([A-Za-z_]\w*)(?:\.([A-Za-z_]\w*))?(?!\s*\()");
         static readonly string[] Words = { "and", "or", "not", "like", "in", "is", "null", "true", "false" };
@@ -238,6 +239,12 @@ namespace RalvaLio.Stubs
                 }
                 string owner = m.Groups[2].Success ? m.Groups[1].Value : table.TableName;
                 string column = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[1].Value;
+                // Another table's column names this table's key to it: EVENT.ID is Event_ID.
+                if (!owner.Equals(table.TableName, StringComparison.OrdinalIgnoreCase) && table.Columns.Contains(owner + "_" + column))
+                {
+                    column = owner + "_" + column;
+                    owner = table.TableName;
+                }
                 bool found = owner.Equals(table.TableName, StringComparison.OrdinalIgnoreCase) && table.Columns.Contains(column);
                 named |= found;
                 return found ? "[" + column + "]" : "\0";

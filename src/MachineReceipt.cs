@@ -614,7 +614,7 @@ namespace RalvaLio
 					DataRow R = DS_Receipt.Equipment_Image.Rows.Find(((SimpleButton)sender).Tag);
 
 					// Example: for ID X the file looked for is BaseDirectory + "X.jpg".
-					Temp = AppDomain.CurrentDomain.BaseDirectory;
+					Temp = (string)AppDomain.CurrentDomain.GetData("ImageDirectory") + "\\";
 					Temp += R["ID"].ToString();
 					Temp += ".jpg";
 					FullPath = R["Comments"].ToString();

@@ -650,7 +650,7 @@ namespace RalvaLio
                             // expected as "<name>.jpg" in the image directory.
                             Row["Value"] = Path.GetFileNameWithoutExtension(sig.FileName);
                             Row.EndEdit();
-                            imageList1.Images.Add(Row["Value"].ToString(), new Bitmap (string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"])));
+                            imageList1.Images.Add(Row["Value"].ToString(), Camera.LoadPicture(string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"])));
                             ImageComboBoxItem ICI = new ImageComboBoxItem();
                             ICI.Value = Row["Value"];
                             // The new image is the last one added, so its index is Count - 1; the

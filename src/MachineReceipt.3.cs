@@ -431,7 +431,10 @@ namespace RalvaLio
                         // The whole receipt DataSet goes up in one call; rows are marked 8999 only
                         // after it returns, so a throw here leaves them marked 8900 by the catch
                         // below.
-                        c.StoreData(Guid.Parse((string)AppDomain.CurrentDomain.GetData("AppID")), string.Format("{0}\\{1}", Environment.UserDomainName, Environment.UserName), "EPDI-MachineReceiptStore", DS_Receipt);
+                        // Sent as a plain DataSet: the service's serializer does not know the typed one.
+                        DataSet Data = new DataSet("DS_Receipt");
+                        Data.Merge(DS_Receipt);
+                        c.StoreData(Guid.Parse((string)AppDomain.CurrentDomain.GetData("AppID")), string.Format("{0}\\{1}", Environment.UserDomainName, Environment.UserName), "EPDI-MachineReceiptStore", Data);
 
                         //Enable all tables on a successful store.
                         foreach (DataRow temp in DS_Receipt.Tables["Event"].Rows)
@@ -542,7 +545,7 @@ namespace RalvaLio
                         frame.Text = String.Format("<backcolor=0,0,0><size=+4>{0}</size>", DS_Receipt.Event.Rows[0]["Subject"]);
                         frame.Text4 = String.Format("<backcolor=108,189,69> {0}", dr["Tag"]);
                         // Image.FromFile keeps the file open while the image lives.
-                        frame.BackgroundImage = Image.FromFile(Img);
+                        frame.BackgroundImage = PCImage.Camera.LoadPicture(Img);
                         newTile.Frames.Add(frame);
                     }
                     newTile.Elements.Add(element);

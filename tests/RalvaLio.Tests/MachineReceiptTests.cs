@@ -228,5 +228,185 @@ namespace RalvaLio.Tests
                 }
             });
         }
+
+        // The generated receipt's checklist (page 3), reached through Skip.
+        private static GridView Checklist(MachineReceipt mr)
+        {
+            Click(mr, "Skip");
+            return F<GridView>(mr, "gridView3");
+        }
+
+        private static void Type(MachineReceipt mr, GridView view, int row, string text)
+        {
+            ClickCell(view, row, "Value");
+            ((TextEdit)Prop(view, "ActiveEditor")).Text = text;
+            view.UpdateCurrentRow();
+        }
+
+        private static string Value(MachineReceipt mr, int attribute)
+        {
+            return Scalar(string.Format("SELECT Value FROM Event_Task_Document_Attribute WHERE Event_ID = {0} AND ID = {1}", F<DS_Receipt>(mr, "DS_Receipt").Event[0].ID, attribute)) as string;
+        }
+
+        private static void PanelButton(MachineReceipt mr, string panel, string caption)
+        {
+            F<WindowsUIButtonPanel>(mr, panel).Controls.OfType<Button>().First(b => b.Text == caption).PerformClick();
+            UI.Pump(100);
+        }
+
+        [Fact]
+        public void ChecklistSectionsRequiredValuesAndEditors()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    MachineReceipt mr = Generate(main, "MR-1001");
+                    GridView list = Checklist(mr);
+                    Assert.Equal(3, F<XtraTabControl>(mr, "xtraTabControl1").SelectedTabPageIndex);
+                    Assert.Equal("Delivery", list.ViewCaption);
+                    Assert.Equal(3, list.RowCount);
+
+                    // The required hours stop Next until given.
+                    Click(mr, "simpleButton4");
+                    Assert.Equal("Delivery", list.ViewCaption);
+                    Type(mr, list, 0, "120");
+                    Assert.Equal("120", Value(mr, 1));
+                    Click(mr, "simpleButton4");
+                    Assert.Equal("Condition", list.ViewCaption);
+
+                    // Each row gets the editor of its DataType.
+                    MethodInfo edit = typeof(GridView).GetMethod("GetCellEdit", BindingFlags.Instance | BindingFlags.NonPublic);
+                    Func<int, string> editor = row => edit.Invoke(list, new object[] { row, list.Columns["Value"] }).GetType().Name;
+                    Assert.Equal(new[] { "RepositoryItemButtonEdit", "RepositoryItemButtonEdit", "RepositoryItemCheckEdit", "RepositoryItemMemoEdit" }, Enumerable.Range(0, 4).Select(editor));
+
+                    ClickCell(list, 0, "Value", "Fail");
+                    Assert.Equal("Fail", Value(mr, 4));
+                    ClickCell(list, 1, "Value", "N/A");
+                    Assert.Equal("N/A", Value(mr, 5));
+                    ClickCell(list, 2, "Value");
+                    Assert.Equal("True", Value(mr, 6));
+
+                    // Back and Next; the last section shows Finish, which goes to the submit page.
+                    Click(mr, "simpleButton5");
+                    Assert.Equal("Delivery", list.ViewCaption);
+                    PanelButton(mr, "windowsUIButtonPanel1", "Sign off");
+                    Assert.Equal("Sign off", list.ViewCaption);
+                    Assert.True(F<SimpleButton>(mr, "simpleButton7").Visible);
+                    Assert.False(F<SimpleButton>(mr, "simpleButton4").Visible);
+
+                    // A read-only row does not edit.
+                    ClickCell(list, 0, "Value");
+                    Assert.Null(Prop(list, "ActiveEditor"));
+                    Click(mr, "simpleButton7");
+                    Assert.Equal(4, F<XtraTabControl>(mr, "xtraTabControl1").SelectedTabPageIndex);
+                }
+            });
+        }
+
+        [Fact]
+        public void ChecklistRowPhotosSignaturesAndTheProcedurePanel()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    MachineReceipt mr = Generate(main, "MR-1001");
+                    GridView list = Checklist(mr);
+                    Type(mr, list, 0, "80");
+                    Click(mr, "simpleButton4");
+
+                    UI.WhenShown<FRM_Picture>(f => f.buttonOK.PerformClick());
+                    ClickCell(list, 0, "CAMCOL", "Photo");
+                    Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Attribute_ID = 4 AND Document_ID = '" + F<DS_Receipt>(mr, "DS_Receipt").Event_Task_Document[0].ID + "'"));
+
+                    // The procedure panel opens on the row's SOP button and shows its text.
+                    Assert.True(F<SplitContainerControl>(mr, "splitContainerControl1").Collapsed);
+                    ClickCell(list, 0, "SOPCOL", "SOP");
+                    Assert.False(F<SplitContainerControl>(mr, "splitContainerControl1").Collapsed);
+                    PanelButton(mr, "windowsUIButtonPanel3", "Procedure");
+                    Assert.Contains("Walk round", F<DevExpress.XtraRichEdit.RichEditControl>(mr, "SOP_Text").Text);
+
+                    ClickCell(list, 0, "Value", "Pass");
+                    PanelButton(mr, "windowsUIButtonPanel1", "Sign off");
+                    UI.WhenShown<FRM_Signature>(f => { f.sketchPad1.DrawLine(new Point(10, 10), new Point(200, 100)); f.buttonOK.PerformClick(); });
+                    ClickCell(list, 1, "CAMCOL", "Sign");
+                    string signature = Value(mr, 9);
+                    Assert.False(string.IsNullOrEmpty(signature));
+                    Assert.True(File.Exists(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), signature + ".jpg")));
+                }
+            });
+        }
+
+        // A receipt with one photo and the hours given, on the submit page.
+        private static MachineReceipt ReadyToSubmit(FRM_Main main, string hours)
+        {
+            MachineReceipt mr = Generate(main, "MR-1001");
+            Photo(mr, "Left", "left side");
+            Type(mr, Checklist(mr), 0, hours);
+            F<XtraTabControl>(mr, "xtraTabControl1").SelectedTabPageIndex = 4;
+            return mr;
+        }
+
+        private static long[] Statuses(long id)
+        {
+            return new[] { "SELECT Status FROM Event WHERE ID = {0}", "SELECT MIN(Status) FROM Event_Task WHERE Event_ID = {0}", "SELECT MAX(Status) FROM Event_Task_Document WHERE Event_ID = {0}" }
+                .Select(q => (long)Scalar(string.Format(q, id))).ToArray();
+        }
+
+        [Fact]
+        public void SubmitSendsRowsAndPhotosClosesLocallyAndAddsTheEventTile()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    MachineReceipt mr = ReadyToSubmit(main, "310");
+                    DS_Receipt ds = F<DS_Receipt>(mr, "DS_Receipt");
+                    long id = ds.Event[0].ID;
+                    string photo = ds.Equipment_Image[0].ID;
+                    Func<string> message = UI.AnswerMessage(DialogResult.OK);
+                    Click(mr, "simpleButton6");
+                    UI.Pump();
+                    Assert.Equal(new[] { 8999L, 8999L, 8999L }, Statuses(id));
+
+                    DataServices.DataServicesClient client = new DataServices.DataServicesClient();
+                    System.Data.DataSet stored = client.RequestData(new Guid(FRM_Main.EPDI_AppID), "test", "EPDI-MachineReceipt", "EVENT.ID = " + id);
+                    Assert.Equal("310", stored.Tables["Event_Task_Document_Attribute"].Select("ID = 1")[0]["Value"]);
+                    Assert.NotNull(client.GetImage(photo));
+                    client.Close();
+
+                    // The event's tile opens it in EventViewer (not in this build: "not available").
+                    Document doc = UI.Field<WindowsUIView>(main, "windowsUIView1").Documents.OfType<Document>().Single(d => id.ToString().Equals(d.Tag));
+                    Assert.Equal("RalvaLio.EventViewer", doc.ControlTypeName);
+                    Assert.Contains("not available", message());
+                }
+            });
+        }
+
+        [Fact]
+        public void SubmitWithTheServerDownLeavesTheReceiptAt8900()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    MachineReceipt mr = ReadyToSubmit(main, "45");
+                    long id = F<DS_Receipt>(mr, "DS_Receipt").Event[0].ID;
+                    m_Server.Stop();
+                    try
+                    {
+                        UI.AnswerMessage(DialogResult.OK);
+                        Click(mr, "simpleButton6");
+                        UI.Pump();
+                        Assert.Equal(new[] { 8900L, 8900L, 8900L }, Statuses(id));
+                    }
+                    finally
+                    {
+                        m_Server.Start();
+                    }
+                }
+            });
+        }
     }
 }

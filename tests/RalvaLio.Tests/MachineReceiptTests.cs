@@ -396,10 +396,11 @@ namespace RalvaLio.Tests
                     m_Server.Stop();
                     try
                     {
-                        UI.AnswerMessage(DialogResult.OK);
+                        Func<string> message = UI.AnswerMessage(DialogResult.OK);
                         Click(mr, "simpleButton6");
                         UI.Pump();
                         Assert.Equal(new[] { 8900L, 8900L, 8900L }, Statuses(id));
+                        Assert.Contains("not available", message());
                     }
                     finally
                     {

@@ -20,13 +20,19 @@ namespace RalvaLio.Tests
     // MachineReceipt: the EPDI receipt wizard, from the app's "Machine Receipt" tile.
     //====================================================================================
     [Collection("Server")]
-    public class MachineReceiptTests
+    public class MachineReceiptTests : IDisposable
     {
         private readonly ServerFixture m_Server;
 
         public MachineReceiptTests(ServerFixture server)
         {
             m_Server = server;
+        }
+
+        // The receipts the tests made leave no open events (Recent tiles) for other tests.
+        public void Dispose()
+        {
+            UI.Run(() => UI.Sql("EPDI.db", "DELETE FROM Event WHERE Equipment_ID LIKE 'MR-%'"));
         }
 
         private static MachineReceipt Open(FRM_Main main)

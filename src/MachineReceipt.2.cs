@@ -296,6 +296,7 @@ namespace RalvaLio
 
                         }
                     }
+                    DA_Image.Update(DS_Receipt);
                 break;
             }
 

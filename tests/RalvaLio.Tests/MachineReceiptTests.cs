@@ -415,5 +415,25 @@ namespace RalvaLio.Tests
                 }
             });
         }
+
+        [Fact]
+        public void ThePhotosButtonOfTheChecklistDeletesAPhoto()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    MachineReceipt mr = Generate(main, "MR-2001");
+                    Photo(mr, "Front", "front");
+                    string front = (string)F<SimpleButton>(mr, "Front").Tag;
+                    Checklist(mr);
+                    int shown = 0;
+                    UI.WhenShown<FRM_Gallery>(g => { shown = g.DeleteChecks.Count; g.DeleteChecks[shown - 1].Checked = true; g.buttonClose.PerformClick(); });
+                    PanelButton(mr, "windowsUIButtonPanel3", "Photos");
+                    Assert.True(shown > 0);
+                    Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Equipment_Image WHERE ID = '" + front + "'"));
+                }
+            });
+        }
     }
 }

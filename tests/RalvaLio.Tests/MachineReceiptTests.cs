@@ -293,6 +293,12 @@ namespace RalvaLio.Tests
                     ClickCell(list, 2, "Value");
                     Assert.Equal("True", Value(mr, 6));
 
+                    // Long text: a double click on the memo opens the text dialog.
+                    ClickCell(list, 3, "Value");
+                    UI.WhenShown<FRM_TextEdit>(f => { f.richEditControl1.Text = "Scuffed bucket, cracked mirror"; f.buttonOK.PerformClick(); });
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Prop(list, "ActiveEditor"), new object[] { EventArgs.Empty });
+                    Assert.Equal("Scuffed bucket, cracked mirror", Value(mr, 7));
+
                     // Back and Next; the last section shows Finish, which goes to the submit page.
                     Click(mr, "simpleButton5");
                     Assert.Equal("Delivery", list.ViewCaption);

@@ -544,7 +544,7 @@ namespace RalvaLio
                         frame.UseText = true;
                         frame.Text = String.Format("<backcolor=0,0,0><size=+4>{0}</size>", DS_Receipt.Event.Rows[0]["Subject"]);
                         frame.Text4 = String.Format("<backcolor=108,189,69> {0}", dr["Tag"]);
-                        // Image.FromFile keeps the file open while the image lives.
+                        // Read through a copy of the file (a path with backslashes loads on Mono too).
                         frame.BackgroundImage = PCImage.Camera.LoadPicture(Img);
                         newTile.Frames.Add(frame);
                     }

@@ -613,7 +613,7 @@ namespace RalvaLio
 					// field holds the full path.
 					DataRow R = DS_Receipt.Equipment_Image.Rows.Find(((SimpleButton)sender).Tag);
 
-					// Example: for ID X the file looked for is BaseDirectory + "X.jpg".
+					// Example: for ID X the file looked for is ImageDirectory + "\\X.jpg".
 					Temp = (string)AppDomain.CurrentDomain.GetData("ImageDirectory") + "\\";
 					Temp += R["ID"].ToString();
 					Temp += ".jpg";

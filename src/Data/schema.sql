@@ -1,13 +1,13 @@
 -- Local database of one app (EJob.db or EPDI.db): only the tables and columns the code uses.
-CREATE TABLE IF NOT EXISTS Event (ID INTEGER PRIMARY KEY, Subject TEXT, Status INTEGER DEFAULT 0, Equipment_ID TEXT, Notes TEXT);
+CREATE TABLE IF NOT EXISTS Event (ID INTEGER PRIMARY KEY, Subject TEXT, Status INTEGER DEFAULT 0, Equipment_ID TEXT, Notes TEXT, Type TEXT, Created DATETIME);
 CREATE TABLE IF NOT EXISTS Task (ID INTEGER PRIMARY KEY, Description TEXT, Type INTEGER);
-CREATE TABLE IF NOT EXISTS Event_Task (ID INTEGER PRIMARY KEY, Event_ID INTEGER, Task_ID INTEGER, Description TEXT, Status INTEGER DEFAULT 1);
+CREATE TABLE IF NOT EXISTS Event_Task (ID INTEGER PRIMARY KEY, Event_ID INTEGER, Task_ID INTEGER, Description TEXT, Status INTEGER DEFAULT 1, Name TEXT);
 CREATE TABLE IF NOT EXISTS Document (ID TEXT PRIMARY KEY, Task_ID INTEGER, Name TEXT, Status INTEGER DEFAULT 1);
 CREATE TABLE IF NOT EXISTS Document_Attribute (Document_ID TEXT, ID INTEGER, Section_Name TEXT, Section_Index INTEGER, "Index" INTEGER, Name TEXT, Public_Description TEXT, DataType INTEGER, Value TEXT, Required BOOLEAN DEFAULT 0, ReadOnly BOOLEAN DEFAULT 0, ImageEnabled BOOLEAN DEFAULT 0, LookUpSet TEXT, KB_Link TEXT, SOP_Text TEXT, PRIMARY KEY (Document_ID, ID));
 CREATE TABLE IF NOT EXISTS Document_Attribute_Image (Document_ID TEXT, Attribute_ID INTEGER, Image_ID TEXT, Comments TEXT, PRIMARY KEY (Document_ID, Attribute_ID, Image_ID));
 CREATE TABLE IF NOT EXISTS Event_Task_Stock (ID INTEGER PRIMARY KEY, Task_ID INTEGER, Stock_ID TEXT, Quantity DECIMAL, Quantity_Used DECIMAL);
 CREATE TABLE IF NOT EXISTS Stock (ID TEXT PRIMARY KEY, Description TEXT, Quantity DECIMAL);
-CREATE TABLE IF NOT EXISTS Equipment_Image (ID TEXT PRIMARY KEY, Equipment_ID TEXT, Tag TEXT, Comments TEXT, Dirty BOOLEAN DEFAULT 0, LastChange DATETIME);
+CREATE TABLE IF NOT EXISTS Equipment_Image (ID TEXT PRIMARY KEY, Equipment_ID TEXT, Tag TEXT, Comments TEXT, Dirty BOOLEAN DEFAULT 0, LastChange DATETIME, Active BOOLEAN, Created DATETIME);
 CREATE TABLE IF NOT EXISTS SYSTEM_LookupSet (LookupSet TEXT, Value TEXT, Description TEXT);
 CREATE TABLE IF NOT EXISTS Hist_Job (ID TEXT PRIMARY KEY, Equipment_ID TEXT, Subject TEXT, Date DATETIME, Status INTEGER, Notes TEXT);
 CREATE TABLE IF NOT EXISTS Hist_Issue (ID INTEGER PRIMARY KEY, Equipment_ID TEXT, Description TEXT, Date DATETIME, Notes TEXT);
@@ -31,3 +31,9 @@ CREATE TABLE IF NOT EXISTS History_Job_Document ("Job_ID" TEXT, "Document_ID" TE
 CREATE TABLE IF NOT EXISTS History_Document ("ID" TEXT, "Description" TEXT, "Dirty" BOOLEAN, PRIMARY KEY (ID));
 CREATE TABLE IF NOT EXISTS History_Document_Attribute ("Document_ID" TEXT, "Attribute_ID" TEXT, "Value" TEXT, "Dirty" BOOLEAN, PRIMARY KEY (Document_ID, Attribute_ID));
 CREATE TABLE IF NOT EXISTS History_Document_Attribute_Images ("Document_ID" TEXT, "Attribute_ID" TEXT, "Image_ID" TEXT, "FileName" TEXT, "Dirty" BOOLEAN, PRIMARY KEY (Document_ID, Attribute_ID, Image_ID));
+CREATE TABLE IF NOT EXISTS Receipt_Type (ID TEXT PRIMARY KEY, Name TEXT);
+CREATE TABLE IF NOT EXISTS Equipment (ID TEXT PRIMARY KEY, Model TEXT, Description TEXT, Customer TEXT);
+CREATE TABLE IF NOT EXISTS System_Model (Model TEXT PRIMARY KEY, Description TEXT, Schematic TEXT);
+CREATE TABLE IF NOT EXISTS Event_Task_Document (ID TEXT PRIMARY KEY, Task_ID INTEGER, Event_ID INTEGER, Name TEXT, Status INTEGER DEFAULT 0);
+CREATE TABLE IF NOT EXISTS Event_Task_Document_Attribute (Document_ID TEXT, ID INTEGER, Section_ID INTEGER, Section_Name TEXT, Name TEXT, Public_Description TEXT, DataType INTEGER, Value TEXT, Required BOOLEAN, ReadOnly BOOLEAN, ImageEnabled BOOLEAN, LookUpSet TEXT, KB_LINK INTEGER, SOP_Text TEXT, Event_ID INTEGER, PRIMARY KEY (Document_ID, ID));
+CREATE TABLE IF NOT EXISTS Event_Task_Document_Attribute_Image (Document_ID TEXT, Attribute_ID INTEGER, Image_ID TEXT, Comments TEXT, PRIMARY KEY (Document_ID, Attribute_ID, Image_ID));

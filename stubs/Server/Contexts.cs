@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Mono.Data.Sqlite;
 
 namespace RalvaLio.Stubs
 {
@@ -28,6 +29,17 @@ namespace RalvaLio.Stubs
                 ("Event_Task_Stock", "SELECT s.*, e.Equipment_ID FROM SS_Event_Task_Stock s JOIN SS_Event e ON e.ID = s.ID") } },
             { "EJob-History-FREE", new[] { ("History_Event", "SELECT * FROM SH_Event"), ("History_Event_Task", "SELECT * FROM SH_Event_Task"), ("History_Job", "SELECT * FROM SH_Job"), ("History_Job_Event", "SELECT * FROM SH_Job_Event") } },
             { "EPDI-History-FREE", new[] { ("History_Event", "SELECT * FROM SH_Event"), ("History_Event_Task", "SELECT * FROM SH_Event_Task"), ("History_Job", "SELECT * FROM SH_Job"), ("History_Job_Event", "SELECT * FROM SH_Job_Event") } },
+            // ---- MachineReceipt (EPDI) ----
+            { "EPDI-EquipmentSearch", new[] { ("Equipment", "SELECT ID, Model, Description, Customer FROM Equipment ORDER BY ID") } },
+            // Column order as DS_Receipt's tables (the client copies ItemArrays); EVENT.ID filters
+            // each table by its Event_ID.
+            { "EPDI-MachineReceipt", new[] {
+                ("Equipment", "SELECT Equipment.ID, Model, Description, Customer, Event.ID AS Event_ID FROM Equipment JOIN Event ON Event.Equipment_ID = Equipment.ID"),
+                ("Event", "SELECT ID, Equipment_ID, Subject, Status, Type, Created FROM Event"),
+                ("Event_Task", "SELECT ID, Event_ID, Name, Status FROM Event_Task"),
+                ("Event_Task_Document", "SELECT ID, Task_ID, Event_ID, Name, Status FROM Event_Task_Document"),
+                ("Event_Task_Document_Attribute", "SELECT Document_ID, ID, Section_ID, Section_Name, Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, Event_ID FROM Event_Task_Document_Attribute ORDER BY Section_ID, ID") } },
+            // ---- end MachineReceipt ----
         };
 
         //====================================================================================
@@ -44,6 +56,7 @@ namespace RalvaLio.Stubs
                 Named(p, "ID", "Address_Line1", "Address_Line2", "Address_Line3", "Address_Line4", "City", "County", "Post_Code", "Country_Code")).ToString() } },
             { "EJob-SelfService_Event_Add", (db, app, user, p) => new[] { Execute(db, "INSERT INTO SS_Event (ID, Equipment_ID, Reference, Creation_Date, Subject, Type, notes) SELECT COALESCE(MAX(ID), 0) + 1, @p0, 'SS-' || (COALESCE(MAX(ID), 0) + 1), datetime('now'), @p2, @p1, @p3 FROM SS_Event",
                 Named(p, "Equipment_ID", "Type", "Subject", "notes")).ToString() } },
+            { "EPDI-GenerateReceipt", GenerateReceipt }, // MachineReceipt (EPDI)
         };
 
         //====================================================================================
@@ -54,6 +67,7 @@ namespace RalvaLio.Stubs
         {
             //==== FRM_SelfServiceJob: the submitted job, its follow-ups and links ====
             { "EJob-SelfService_Job_Store", (db, app, user, data) => Upsert(db, data) },
+            { "EPDI-MachineReceiptStore", StoreReceipt }, // MachineReceipt (EPDI)
         };
     
         // The values of "@Name = value" parameters, in the order of the names asked for.
@@ -67,5 +81,60 @@ namespace RalvaLio.Stubs
             }
             return Array.ConvertAll(names, n => values.TryGetValue(n, out string v) ? (object)v : DBNull.Value);
         }
+
+        //====================================================================================
+        // ---- MachineReceipt (EPDI) ----
+        // EPDI-GenerateReceipt (@TYPE=, @EQUIPMENT_ID=): a new receipt event for the machine
+        // with one task, one document and the type's template as its checklist; answers the
+        // event ID, or nothing for an unknown type or machine.
+        //====================================================================================
+        static string[] GenerateReceipt(SqliteConnection db, Guid appId, string user, string[] parameters)
+        {
+            Dictionary<string, string> p = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string parameter in parameters)
+            {
+                int eq = parameter.IndexOf('=');
+                if (eq > 0)
+                {
+                    p[parameter.Substring(0, eq)] = parameter.Substring(eq + 1);
+                }
+            }
+            p.TryGetValue("@TYPE", out string type);
+            p.TryGetValue("@EQUIPMENT_ID", out string machine);
+            DataTable types = Query(db, "Receipt_Type", "SELECT Name FROM Receipt_Type WHERE ID = @p0", type);
+            if (types.Rows.Count == 0 || Query(db, "Equipment", "SELECT ID FROM Equipment WHERE ID = @p0", machine).Rows.Count == 0)
+            {
+                return new string[0];
+            }
+            string name = types.Rows[0]["Name"].ToString();
+            using (SqliteTransaction tx = db.BeginTransaction())
+            {
+                Execute(db, "INSERT INTO Event (Equipment_ID, Subject, Status, Type, Created) VALUES (@p0, @p1, 1, @p2, @p3)", machine, name + " " + machine, type, DateTime.Now);
+                long eventId = (long)Query(db, "Id", "SELECT last_insert_rowid()").Rows[0][0];
+                Execute(db, "INSERT INTO Event_Task (Event_ID, Name, Status) VALUES (@p0, @p1, 1)", eventId, name);
+                long taskId = (long)Query(db, "Id", "SELECT last_insert_rowid()").Rows[0][0];
+                string documentId = Guid.NewGuid().ToString();
+                Execute(db, "INSERT INTO Event_Task_Document (ID, Task_ID, Event_ID, Name, Status) VALUES (@p0, @p1, @p2, @p3, 1)", documentId, taskId, eventId, name);
+                Execute(db, "INSERT INTO Event_Task_Document_Attribute (Document_ID, ID, Section_ID, Section_Name, Name, Public_Description, DataType, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, Event_ID) " +
+                    "SELECT @p0, Attribute_ID, Section_ID, Section_Name, Name, Public_Description, DataType, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, @p1 FROM Receipt_Template WHERE Type = @p2", documentId, eventId, type);
+                tx.Commit();
+                return new[] { eventId.ToString() };
+            }
+        }
+
+        // EPDI-MachineReceiptStore: the receipt's own tables, inserted or replaced.
+        static int StoreReceipt(SqliteConnection db, Guid appId, string user, DataSet data)
+        {
+            DataSet receipt = new DataSet();
+            foreach (string table in new[] { "Equipment", "Equipment_Image", "Event", "Event_Task", "Event_Task_Document", "Event_Task_Document_Attribute" })
+            {
+                if (data.Tables.Contains(table))
+                {
+                    receipt.Tables.Add(data.Tables[table].Copy());
+                }
+            }
+            return Upsert(db, receipt);
+        }
+        // ---- end MachineReceipt ----
     }
 }

@@ -24,8 +24,6 @@ namespace RalvaLio
     {
         #region Members
 
-        private long m_ActiveTask;
-        private long m_Event;
 
         #endregion Members
 

@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors;
-using RalvaLio.BaseModule;
 
 
 namespace RalvaLio

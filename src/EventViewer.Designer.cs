@@ -139,6 +139,8 @@ namespace RalvaLio
             //==================================================
             imageList1 = new ImageList(components);
             imageList2 = new ImageList(components);
+            imageList2.Images.Add("Open", new System.Drawing.Bitmap(16, 16));
+            imageList2.Images.Add("Closed", new System.Drawing.Bitmap(16, 16));
             BTN_Start = Buttons("Start", 0, "Pause", 1);
             BTN_Complete = Buttons("Complete", 0, "Continue", 1);
             BTN_DOC = Buttons("Edit", 1, "Hold", 2, "Open", 3);

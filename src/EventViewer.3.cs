@@ -416,6 +416,7 @@ namespace RalvaLio
                                 DA_Image.Update(DS_Event);
                             }
                         }
+                        DA_Image.Update(DS_Event);
                         break;
                 }
             }

@@ -447,6 +447,7 @@ namespace RalvaLio
                                         this.DA_Document_Attributes_Images.Update(this.DS_Event);
                                     }
                                 }
+                                this.DA_Document_Attributes_Images.Update(this.DS_Event);
                             }
 
 

@@ -114,7 +114,6 @@ namespace RalvaLio
                     }
                     newTile.Elements.Add(new TileItemElement { Text = doc.Caption });
                     newTile.Document = doc;
-                    (M_Viewer.Container.Components[3] as TileContainer).Items.Add(newTile);
                     M_Viewer.Tiles.Add(newTile);
                     M_Viewer.Documents.Add(doc);
                     M_Viewer.EndUpdate();

@@ -94,6 +94,47 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
             UI.Call(ev, handler, editor, new ButtonPressedEventArgs(item.Buttons.First(b => b.Caption == caption)));
         }
 
+
+        // Clicks a painted cell of a grid view (or the caption button in it) as the mouse does; gives the open editor.
+        public static BaseEdit ClickCell(ColumnView view, int row, string columnName, string button = null)
+        {
+            view.GridControl.Refresh();
+            UI.Pump(200);
+            BindingFlags f = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            Func<object, string, object> get = (o, n) => o.GetType().GetProperty(n, f).GetValue(o);
+            object cell = ((IEnumerable)typeof(ColumnView).GetField("Painted", f).GetValue(view)).Cast<object>()
+                .First(c => (int)get(c, "Row") == row && ((DevExpress.XtraGrid.Columns.GridColumn)get(c, "Column")).Name == columnName);
+            Rectangle r = (Rectangle)get(cell, "Bounds");
+            Point p = new Point(r.X + 3, r.Y + r.Height / 2);
+            if (button != null)
+            {
+                foreach (object kv in (IEnumerable)get(get(cell, "Info"), "Buttons"))
+                {
+                    if (((EditorButton)get(kv, "Value")).Caption == button)
+                    {
+                        Rectangle b = (Rectangle)get(kv, "Key");
+                        p = new Point(b.X + b.Width / 2, b.Y + b.Height / 2);
+                    }
+                }
+            }
+            typeof(ColumnView).GetMethod("SurfaceMouseDown", f).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
+            UI.Pump(100);
+            return (BaseEdit)typeof(ColumnView).GetProperty("ActiveEditor", f).GetValue(view);
+        }
+
+        // Starts task 601 with its row's Start button: its first document opens.
+        public static void StartInspection(EventViewer ev)
+        {
+            ClickCell(UI.Field<GridView>(ev, "gridView1"), 0, "ColStart", "Start");
+        }
+
+        public static GridView Checklist(EventViewer ev) => UI.Field<GridView>(ev, "gridView3");
+
+        public static int Row(GridView view, string description)
+        {
+            return Enumerable.Range(0, view.RowCount).First(i => (string)view.GetRowCellValue(i, "Public_Description") == description);
+        }
+
         [Fact]
         public void OpeningAnEventShowsItsTasksAndTheClosedPicture()
         {
@@ -110,6 +151,295 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.Sql("EPDI.db", "UPDATE Event SET Status = 8900 WHERE ID = 501");
                     ev.ShowModule("501");
                     Assert.Equal(1, UI.Field<SimpleButton>(ev, "simpleButton21").ImageIndex);
+                }
+            });
+        }
+
+        [Fact]
+        public void StartingATaskOpensItsFirstDocumentAndATaskWithoutDocumentsSwapsItsButtons()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    StartInspection(ev);
+                    Assert.Equal(1000L, Db("SELECT Status FROM Event_Task WHERE ID = 601"));
+                    Assert.Equal(1000L, Db("SELECT Status FROM Event WHERE ID = 501"));
+                    Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex);
+                    Assert.Equal("General", Checklist(ev).ViewCaption);
+                    Assert.Equal(5, Checklist(ev).RowCount);
+                    Assert.Equal(new[] { "General", "Checks" }, UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(ev, "windowsUIButtonPanel1").Buttons.Select(b => b.Properties.Caption));
+
+                    RepositoryItemButtonEdit start = UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Start");
+                    Press(ev, "BTN_Start_ButtonClick", start, "602", "Start");
+                    Assert.Equal(1000L, Db("SELECT Status FROM Event_Task WHERE ID = 602"));
+                    Assert.False(start.Buttons[0].Visible);
+                    Assert.True(start.Buttons[1].Visible);
+                    Assert.True(UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Complete").Buttons[0].Visible);
+                }
+            });
+        }
+
+        [Fact]
+        public void PausingCompletingAndContinuingTasks()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main, "UPDATE Event_Task SET Status = 1000 WHERE ID = 602;");
+                using (main)
+                {
+                    StartInspection(ev);
+                    Press(ev, "BTN_Start_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Start"), "601", "Pause");
+                    Assert.Equal(1800L, Db("SELECT Status FROM Event_Task WHERE ID = 601"));
+                    Assert.Equal(1800L, Db("SELECT Status FROM Event_Task_Document WHERE ID = 'D1'"));
+                    Assert.Equal(1800L, Db("SELECT Status FROM Event WHERE ID = 501"));
+
+                    Press(ev, "BTN_Complete_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Complete"), "602", "Complete");
+                    Assert.Equal(8900L, Db("SELECT Status FROM Event_Task WHERE ID = 602"));
+
+                    UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex = 0;
+                    Press(ev, "BTN_Complete_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Complete"), "601", "Continue");
+                    Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex);
+                    Assert.Equal("General", Checklist(ev).ViewCaption);
+                }
+            });
+        }
+
+        [Fact]
+        public void ExpandingATaskShowsOpenDocumentsAllDocumentsAndParts()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main, "UPDATE Event_Task_Document SET Status = 8900 WHERE ID = 'D2';");
+                using (main)
+                {
+                    GridView tasks = UI.Field<GridView>(ev, "gridView1");
+                    tasks.FocusedRowHandle = 0;
+                    UI.Call(ev, "repositoryItemHyperLinkEdit13_OpenLink", null, new OpenLinkEventArgs("Open"));
+                    Assert.Equal(1, ((GridView)tasks.GetDetailView(0, 0)).RowCount);
+                    UI.Call(ev, "repositoryItemHyperLinkEdit15_OpenLink", null, new OpenLinkEventArgs("Documents"));
+                    Assert.Equal(2, ((GridView)tasks.GetDetailView(0, 0)).RowCount);
+                    UI.Call(ev, "repositoryItemHyperLinkEdit12_OpenLink", null, new OpenLinkEventArgs("Parts"));
+                    Assert.Equal("OIL", ((GridView)tasks.GetDetailView(0, 1)).GetRowCellValue(0, "Stock_ID"));
+                    tasks.CollapseAllDetails();
+                    UI.Call(ev, "gridView1_DoubleClick", tasks, EventArgs.Empty);
+                    Assert.NotNull(tasks.GetDetailView(0, 0));
+                }
+            });
+        }
+
+        [Fact]
+        public void DocumentRowButtonsEditHoldAndResume()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    GridView tasks = UI.Field<GridView>(ev, "gridView1");
+                    tasks.ExpandMasterRow(0);
+                    RepositoryItemButtonEdit doc = UI.Field<RepositoryItemButtonEdit>(ev, "BTN_DOC");
+                    Press(ev, "BTN_DOC_ButtonClick", doc, "D2", "Edit");
+                    Assert.Equal(1000L, Db("SELECT Status FROM Event_Task_Document WHERE ID = 'D2'"));
+                    Assert.Equal(1000L, Db("SELECT Status FROM Event_Task WHERE ID = 601"));
+                    Assert.Equal("Sign off", Checklist(ev).ViewCaption);
+                    Press(ev, "BTN_DOC_ButtonClick", doc, "D2", "Hold");
+                    Assert.Equal(1800L, Db("SELECT Status FROM Event_Task_Document WHERE ID = 'D2'"));
+                    Assert.Equal(1800L, Db("SELECT Status FROM Event WHERE ID = 501"));
+                    UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex = 0;
+                    Press(ev, "BTN_DOC_ButtonClick", doc, "D1", "Open");
+                    Assert.Equal("General", Checklist(ev).ViewCaption);
+                }
+            });
+        }
+
+        [Fact]
+        public void SectionsStepWithBackAndNextAndARequiredValueStopsTheStep()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    StartInspection(ev);
+                    DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel sections = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(ev, "windowsUIButtonPanel1");
+                    UI.Call(ev, "windowsUIButtonPanel1_ButtonClick", sections, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(sections.Buttons[1]));
+                    Assert.Equal("General", Checklist(ev).ViewCaption);
+                    IDictionary errors = (IDictionary)typeof(ColumnView).GetField("errors", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Checklist(ev));
+                    Assert.Contains("A value is required in this field", errors.Values.Cast<string>());
+
+                    Checklist(ev).GetDataRow(Row(Checklist(ev), "Serial"))["Value"] = "SN1";
+                    UI.Call(ev, "simpleButton4_Click", null, EventArgs.Empty);
+                    Assert.Equal("Checks", Checklist(ev).ViewCaption);
+                    Assert.True(UI.Field<SimpleButton>(ev, "simpleButton7").Visible);
+                    UI.Call(ev, "simpleButton5_Click", null, EventArgs.Empty);
+                    Assert.Equal("General", Checklist(ev).ViewCaption);
+                    Assert.Equal("SN1", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 1"));
+                }
+            });
+        }
+
+        [Fact]
+        public void TheChecklistEditorsFollowTheDataTypeAndSaveEachChange()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    StartInspection(ev);
+                    GridView list = Checklist(ev);
+                    Assert.IsType<HyperLinkEdit>(ClickCell(list, Row(list, "Manual"), "colValue"));
+                    Assert.IsType<DateEdit>(ClickCell(list, Row(list, "Delivered"), "colValue"));
+                    Assert.Null(ClickCell(list, Row(list, "Fixed"), "colValue"));
+                    BaseEdit text = ClickCell(list, Row(list, "Serial"), "colValue");
+                    Assert.IsType<TextEdit>(text);
+                    text.EditValue = "SN2";
+                    list.UpdateCurrentRow();
+                    Assert.Equal("SN2", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 1"));
+
+                    UI.WhenShown<FRM_TextEdit>(f => { f.richEditControl1.Text = "long text"; f.buttonOK.PerformClick(); });
+                    BaseEdit memo = ClickCell(list, Row(list, "Notes"), "colValue");
+                    UI.Call(ev, "GMemoEdit_DoubleClick", memo, EventArgs.Empty);
+                    Assert.Equal("long text", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 3"));
+
+                    UI.Call(ev, "simpleButton4_Click", null, EventArgs.Empty);
+                    Assert.IsType<CalcEdit>(ClickCell(list, Row(list, "Hours"), "colValue"));
+                    ClickCell(list, Row(list, "Brakes"), "colValue", "No");
+                    Assert.Equal("No", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 14"));
+                    ClickCell(list, Row(list, "Paint"), "colValue", "Repair");
+                    Assert.Equal("Repair", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 15"));
+                    ClickCell(list, Row(list, "Horn"), "colValue");
+                    Assert.Equal("True", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 12"));
+
+                    BaseEdit lookup = ClickCell(list, Row(list, "Tyres"), "colValue");
+                    Assert.IsType<LookUpEdit>(lookup);
+                    UI.Call(ev, "GLookUpEdit_QueryPopUp", lookup, new System.ComponentModel.CancelEventArgs());
+                    Assert.Equal(2, Data(ev).SYSTEM_LookupSet.DefaultView.Count);
+                    UI.Call(ev, "GLookUpEdit_CloseUp", lookup, new CloseUpEventArgs(null, false));
+                    Assert.Equal(3, Data(ev).SYSTEM_LookupSet.DefaultView.Count);
+                }
+            });
+        }
+
+        [Fact]
+        public void APhotoOrSignatureForAnAttributeAndTheEquipmentGallery()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    StartInspection(ev);
+                    GridView list = Checklist(ev);
+                    UI.WhenShown<RalvaLio.PCImage.Forms.FRM_Picture>(f => { f.textComment.Text = "plate"; f.buttonOK.PerformClick(); });
+                    ClickCell(list, Row(list, "Serial"), "CAMCOL", "Photo");
+                    UI.Pump();
+                    Assert.Equal("plate", Db("SELECT Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1"));
+
+                    UI.Call(ev, "simpleButton4_Click", null, EventArgs.Empty);
+                    UI.WhenShown<FRM_Signature>(f => { f.sketchPad1.DrawLine(new Point(10, 10), new Point(200, 100)); f.buttonOK.PerformClick(); });
+                    ClickCell(list, Row(list, "Signature"), "CAMCOL", "Sign");
+                    UI.Pump();
+                    string sig = (string)Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 16");
+                    Assert.True(File.Exists(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), sig + ".jpg")));
+
+                    // The equipment gallery: a new picture, then a delete alone is saved.
+                    DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel panel = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(ev, "windowsUIButtonPanel3");
+                    UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(f =>
+                    {
+                        UI.WhenShown<RalvaLio.PCImage.Forms.FRM_Picture>(p => { p.textComment.Text = "front"; p.buttonOK.PerformClick(); });
+                        f.buttonNew.PerformClick();
+                    });
+                    UI.Call(ev, "windowsUIButtonPanel3_ButtonClick", panel, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(panel.Buttons[1]));
+                    Assert.Equal(1L, Db("SELECT COUNT(*) FROM Equipment_Image WHERE Equipment_ID = 'EQ1' AND Comments = 'front'"));
+                    UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(f => { f.DeleteChecks[0].Checked = true; f.buttonClose.PerformClick(); });
+                    UI.Call(ev, "windowsUIButtonPanel3_ButtonClick", panel, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(panel.Buttons[1]));
+                    Assert.Equal(0L, Db("SELECT COUNT(*) FROM Equipment_Image WHERE Equipment_ID = 'EQ1'"));
+
+                    UI.Call(ev, "windowsUIButtonPanel3_ButtonClick", panel, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(panel.Buttons[0]));
+                    Assert.Equal(0, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex);
+                }
+            });
+        }
+
+        [Fact]
+        public void FinishingTheLastDocumentsRollsUpAndActivatesTheEventsTile()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main, "UPDATE Event_Task SET Status = 8900 WHERE ID = 602; UPDATE Event_Task_Document SET Status = 8900 WHERE ID = 'D2';" +
+                    "UPDATE Event_Task_Document_Attribute SET Value = 'SN' WHERE ID = 1;");
+                using (main)
+                {
+                    StartInspection(ev);
+                    UI.Call(ev, "simpleButton4_Click", null, EventArgs.Empty);
+                    UI.Call(ev, "simpleButton7_Click", null, EventArgs.Empty);
+                    UI.Pump();
+                    Assert.Equal(8900L, Db("SELECT Status FROM Event_Task_Document WHERE ID = 'D1'"));
+                    Assert.Equal(8900L, Db("SELECT Status FROM Event_Task WHERE ID = 601"));
+                    Assert.Equal(8900L, Db("SELECT Status FROM Event WHERE ID = 501"));
+                    Assert.IsType<TileContainer>(UI.Field<WindowsUIView>(main, "windowsUIView1").ActiveContentContainer);
+                }
+            });
+        }
+
+        [Fact]
+        public void CompletingTheJobAsksFirst()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    Func<string> no = UI.AnswerMessage(DialogResult.No);
+                    UI.Call(ev, "simpleButton21_Click", null, EventArgs.Empty);
+                    Assert.StartsWith("Complete Job", no());
+                    Assert.Equal(1L, Db("SELECT Status FROM Event WHERE ID = 501"));
+                    UI.AnswerMessage(DialogResult.Yes);
+                    UI.Call(ev, "simpleButton21_Click", null, EventArgs.Empty);
+                    UI.Pump();
+                    Assert.Equal(8900L, Db("SELECT Status FROM Event WHERE ID = 501"));
+                }
+            });
+        }
+
+        [Fact]
+        public void AddingATaskPlanningPartsAndTheRefreshTimer()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    UI.WhenShown<FRM_AddTask>(f => { UI.Field<ListBox>(f, "listBox1").SelectedIndex = 0; UI.Field<Button>(f, "buttonOK").PerformClick(); });
+                    DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel add = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(ev, "windowsUIButtonPanel2");
+                    UI.Call(ev, "windowsUIButtonPanel2_ButtonClick", add, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(add.Buttons[0]));
+                    Assert.Equal(3, UI.Field<GridView>(ev, "gridView1").RowCount);
+                    Assert.Equal(1L, Db("SELECT COUNT(*) FROM Event_Task WHERE Event_ID = 501 AND Description = 'Grease'"));
+
+                    UI.WhenShown<FRM_EPDI_SetPlanning>(f => { CheckedListBox l = UI.Field<CheckedListBox>(f, "checkedListBox1"); l.SetItemChecked(0, false); UI.Field<Button>(f, "buttonOK").PerformClick(); });
+                    UI.Call(ev, "simpleButton15_Click", null, EventArgs.Empty);
+                    Assert.Equal(0L, Db("SELECT COUNT(*) FROM Event_Task WHERE Event_ID = 501 AND Description = 'Grease'"));
+
+                    Data(ev).Event_Task_Stock.Rows[0]["Quantity_Used"] = 2m;
+                    UI.Call(ev, "gridView11_RowUpdated", null, null);
+                    Assert.Equal(2.0, Convert.ToDouble(Db("SELECT Quantity_Used FROM Event_Task_Stock WHERE ID = 701")));
+
+                    UI.Sql("EPDI.db", "UPDATE Event_Task SET Description = 'Wash and dry' WHERE ID = 602");
+                    UI.Call(ev, "timer3_Tick", null, EventArgs.Empty);
+                    Assert.Equal("Wash and dry", Data(ev).Event_Task.FindByID(602).Description);
                 }
             });
         }

@@ -290,7 +290,7 @@ namespace RalvaLio
                         if (!imageList1.Images.ContainsKey(r["Value"].ToString())
                         && File.Exists(string.Format("{0}\\Images\\{1}.jpg", ((string)AppDomain.CurrentDomain.GetData("AppPath")), r["Value"])))
                         {
-                            imageList1.Images.Add(r["Value"].ToString(), new Bitmap(string.Format("{0}\\Images\\{1}.jpg", ((string)AppDomain.CurrentDomain.GetData("AppPath")), r["Value"])));
+                            imageList1.Images.Add(r["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "Images", r["Value"] + ".jpg")));
                             // Count - 1 is the index of the bitmap just added, so the combo item
                             // points to its own image.
                             ImageComboBoxItem item = new ImageComboBoxItem(r["Value"], imageList1.Images.Count - 1);

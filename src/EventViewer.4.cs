@@ -481,9 +481,8 @@ namespace RalvaLio
                             // The bitmap is added to imageList1 under that key so the signature
                             // combo can show it straight away without reloading.
                             this.imageList1.Images.Add(dr["Value"].ToString(),
-                                new Bitmap(string.Format("{0}\\{1}.jpg",
-                                                (string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
-                                                dr["Value"])));
+                                new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
+                                                dr["Value"] + ".jpg")));
 
                             ImageComboBoxItem ci = new ImageComboBoxItem((object)dr["Value"])
                             {

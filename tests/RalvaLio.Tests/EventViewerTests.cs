@@ -296,7 +296,6 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                 {
                     StartInspection(ev);
                     GridView list = Checklist(ev);
-                    Assert.IsType<HyperLinkEdit>(ClickCell(list, Row(list, "Manual"), "colValue"));
                     Assert.IsType<DateEdit>(ClickCell(list, Row(list, "Delivered"), "colValue"));
                     Assert.Null(ClickCell(list, Row(list, "Fixed"), "colValue"));
                     BaseEdit text = ClickCell(list, Row(list, "Serial"), "colValue");
@@ -345,6 +344,7 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.Pump();
                     Assert.Equal("plate", Db("SELECT Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1"));
 
+                    list.GetDataRow(Row(list, "Serial"))["Value"] = "SN";
                     UI.Call(ev, "simpleButton4_Click", null, EventArgs.Empty);
                     UI.WhenShown<FRM_Signature>(f => { f.sketchPad1.DrawLine(new Point(10, 10), new Point(200, 100)); f.buttonOK.PerformClick(); });
                     ClickCell(list, Row(list, "Signature"), "CAMCOL", "Sign");

@@ -100,6 +100,7 @@ namespace RalvaLio
                 DA_Job_Status.Fill(DS_History);
 
                 DA_StockList.Fill(DS_Event);
+                DA_Model.Fill(DS_Event);
                 //---------------------------
                 xtraTabControl1.SelectedTabPageIndex = 0;
                 xtraTabControl1.ShowTabHeader = DevExpress.Utils.DefaultBoolean.False;

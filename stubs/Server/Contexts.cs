@@ -14,6 +14,11 @@ namespace RalvaLio.Stubs
         //====================================================================================
         static readonly Dictionary<string, (string Table, string Sql)[]> Selects = new Dictionary<string, (string Table, string Sql)[]>(StringComparer.OrdinalIgnoreCase)
         {
+            //==== EventViewer / FRM_DocView: a knowledge-base article and its attachment (by the article's ID)
+            { "KNOWLEDGEBASE_Article", new[] {
+                ("KNOWLEDGEBASE_Article", "SELECT ID, Content_Type, Cat_Description, Type_Description, Subject, Reference, Published, Notes FROM KNOWLEDGEBASE_Article"),
+                ("KNOWLEDGEBASE_Article_Attachment", "SELECT Article_ID AS ID, FileName FROM KNOWLEDGEBASE_Article_Attachment") } },
+            //==== end EventViewer / FRM_DocView
         };
 
         //====================================================================================
@@ -29,6 +34,16 @@ namespace RalvaLio.Stubs
         // StoreData: Context -> handler (db, appId, user, data) => rows written, run in a
         // transaction. Contexts not listed use Upsert (insert-or-replace by table and column).
         //====================================================================================
+        //====================================================================================
+        // Filter owners: a table filtered by Criteria that names another table (Owner.Column).
+        //====================================================================================
+        static readonly Dictionary<string, string> FilterOwners = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            //==== EventViewer / FRM_DocView
+            { "KNOWLEDGEBASE_Article", "KNOWLEDGE_BASE_Article" },
+            { "KNOWLEDGEBASE_Article_Attachment", "KNOWLEDGE_BASE_Article" },
+        };
+
         static readonly Dictionary<string, Storer> Stores = new Dictionary<string, Storer>(StringComparer.OrdinalIgnoreCase)
         {
         };

@@ -236,9 +236,10 @@ namespace RalvaLio.Stubs
                 {
                     return m.Value;
                 }
-                string owner = m.Groups[2].Success ? m.Groups[1].Value : table.TableName;
+                string name = FilterOwners.TryGetValue(table.TableName, out string alias) ? alias : table.TableName;
+                string owner = m.Groups[2].Success ? m.Groups[1].Value : name;
                 string column = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[1].Value;
-                bool found = owner.Equals(table.TableName, StringComparison.OrdinalIgnoreCase) && table.Columns.Contains(column);
+                bool found = owner.Equals(name, StringComparison.OrdinalIgnoreCase) && table.Columns.Contains(column);
                 named |= found;
                 return found ? "[" + column + "]" : "\0";
             });

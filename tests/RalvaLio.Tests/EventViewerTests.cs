@@ -22,6 +22,13 @@ namespace RalvaLio.Tests
     [Collection("Server")]
     public class EventViewerTests
     {
+        private readonly ServerFixture m_Server;
+
+        public EventViewerTests(ServerFixture server)
+        {
+            m_Server = server;
+        }
+
         // One event (501, equipment EQ1) with a task with two documents (601: D1, D2), a task
         // without documents (602), sections, an attribute of each DataType, lookups and parts.
         public const string Seed = @"
@@ -440,6 +447,151 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.Sql("EPDI.db", "UPDATE Event_Task SET Description = 'Wash and dry' WHERE ID = 602");
                     UI.Call(ev, "timer3_Tick", null, EventArgs.Empty);
                     Assert.Equal("Wash and dry", Data(ev).Event_Task.FindByID(602).Description);
+                }
+            });
+        }
+
+        //================================================================================
+        // Issue 6: side panel, viewers, other tabs and the PDI report
+        //================================================================================
+        const string KbRows = "INSERT INTO Event_Task_Document_Attribute (Document_ID, ID, Public_Description, Section_Name, Section_Index, DataType, Required, ReadOnly, ImageEnabled, KB_LINK) VALUES " +
+            "('D2', 21, 'Summary', 'Sign off', 1, 1, 0, 0, 0, '1'), ('D2', 22, 'Torque', 'Sign off', 1, 1, 0, 0, 0, '2'), ('D2', 23, 'Letter', 'Sign off', 1, 1, 0, 0, 0, '3'), ('D2', 24, 'Video', 'Sign off', 1, 1, 0, 0, 0, '4');";
+
+        [Fact]
+        public void TheSidePanelShowsProcedureTextAndEachKindOfArticle()
+        {
+            Directory.CreateDirectory("/tmp/ralvalio-kb");
+            File.WriteAllText("/tmp/ralvalio-kb/torque.pdf", "%PDF-1.4 /Type /Page torque");
+            File.WriteAllText("/tmp/ralvalio-kb/delivery.rtf", @"{\rtf1 Delivery letter}");
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main, KbRows);
+                using (main)
+                {
+                    StartInspection(ev);
+                    UI.Call(ev, "SOPLink_ButtonClick", null, null);
+                    GridView list = Checklist(ev);
+                    list.FocusedRowHandle = Row(list, "Manual");
+                    list.FocusedRowHandle = Row(list, "Serial");
+                    DevExpress.XtraTab.XtraTabControl side = UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl3");
+                    Assert.Contains("Read the plate", UI.Field<DevExpress.XtraRichEdit.RichEditControl>(ev, "SOP_Text").HtmlText);
+
+                    UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex = 0;
+                    Press(ev, "BTN_DOC_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_DOC"), "D2", "Open");
+                    UI.Call(ev, "SOPLink_ButtonClick", null, null);
+                    list.FocusedRowHandle = Row(list, "Summary");
+                    Assert.Equal(1, side.SelectedTabPageIndex);
+                    Assert.Equal("Tyre pressures", UI.Field<LabelControl>(ev, "lab_Subject").Text);
+                    list.FocusedRowHandle = Row(list, "Torque");
+                    Assert.Equal(2, side.SelectedTabPageIndex);
+                    list.FocusedRowHandle = Row(list, "Letter");
+                    Assert.Equal(4, side.SelectedTabPageIndex);
+                    list.FocusedRowHandle = Row(list, "Video");
+                    Assert.Equal(6, side.SelectedTabPageIndex);
+                    Assert.Equal("http://127.0.0.1/kb/hitching.mp4", UI.Field<AxWMPLib.AxWindowsMediaPlayer>(ev, "axWindowsMediaPlayer1").URL);
+                }
+            });
+        }
+
+        [Fact]
+        public void WithTheServerDownAnArticleLinkSaysLinkError()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main, KbRows);
+                using (main)
+                {
+                    UI.Field<GridView>(ev, "gridView1").ExpandMasterRow(0);
+                    Press(ev, "BTN_DOC_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_DOC"), "D2", "Edit");
+                    UI.Call(ev, "SOPLink_ButtonClick", null, null);
+                    m_Server.Stop();
+                    try
+                    {
+                        Func<string> message = UI.AnswerMessage(DialogResult.OK);
+                        GridView list = Checklist(ev);
+                        list.FocusedRowHandle = Row(list, "Summary");
+                        Assert.StartsWith("Link Error", message());
+                    }
+                    finally
+                    {
+                        m_Server.Start();
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void AHyperlinkValueOpensACopyInTheViewerForItsType()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    string file = Path.Combine(Path.GetTempPath(), "manual-501.pdf");
+                    File.WriteAllText(file, "%PDF-1.4 /Type /Page manual");
+                    UI.Call(ev, "GHyperLinkEdit_OpenLink", null, new OpenLinkEventArgs(file));
+                    Assert.True(File.Exists(Path.Combine((string)AppDomain.CurrentDomain.GetData("TempDirectory"), "manual-501.pdf")));
+                    Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl3").SelectedTabPageIndex);
+                    Assert.False(UI.Field<SplitContainerControl>(ev, "splitContainerControl1").Collapsed);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheImagesTrackUnitHistoryAndKnowledgeBaseTabs()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schematic"));
+                    new Bitmap(20, 10).Save(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schematic", "M1.png"));
+                    UI.Call(ev, "simpleButton2_Click", null, EventArgs.Empty);
+                    Assert.Equal(20, UI.Field<PictureEdit>(ev, "pictureEdit1").Image.Width);
+
+                    File.WriteAllText(Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "settings.config"), "Track User = true");
+                    UI.Call(ev, "simpleButton1_Click", null, EventArgs.Empty);
+                    Assert.Equal(true, UI.Field<CheckEdit>(ev, "checkEdit1").EditValue);
+                    File.Delete(Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "settings.config"));
+
+                    UI.Call(ev, "simpleButton3_Click", null, EventArgs.Empty);
+                    Assert.Equal("J801", UI.Field<GridView>(ev, "gridView5").GetRowCellValue(0, "Reference"));
+                    Assert.Equal("PDI 501", UI.Field<GridView>(ev, "gridView6").GetRowCellValue(0, "Subject"));
+                    Assert.Equal("Diesel", UI.Field<GridView>(ev, "gridView8").GetRowCellValue(0, "Value"));
+                    UI.Call(ev, "simpleButton13_Click", null, EventArgs.Empty);
+                    Assert.Equal(1, UI.Field<DevExpress.XtraGrid.Views.Layout.LayoutView>(ev, "layoutView2").RowCount);
+                }
+            });
+        }
+
+        [Fact]
+        public void ThePdiReportPrintsOnlyWhenEveryDocumentIsApproved()
+        {
+            UI.Run(() =>
+            {
+                FRM_Main main;
+                EventViewer ev = Open(out main);
+                using (main)
+                {
+                    Func<string> refused = UI.AnswerMessage(DialogResult.OK);
+                    UI.Call(ev, "simpleButton22_Click", null, EventArgs.Empty);
+                    Assert.StartsWith("Report Server: Some of the documents", refused());
+
+                    foreach (DataRow doc in Data(ev).Event_Task_Document.Rows)
+                    {
+                        doc["Status"] = 8999;
+                    }
+                    UI.Call(ev, "simpleButton22_Click", null, EventArgs.Empty);
+                    CrystalDecisions.Windows.Forms.CrystalReportViewer viewer = UI.Field<CrystalDecisions.Windows.Forms.CrystalReportViewer>(ev, "crystalReportViewer1");
+                    Assert.Equal(10, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex);
+                    Assert.Equal("{Event.ID}=501", viewer.SelectionFormula);
+                    Assert.Equal("PDI-Report", ((CrystalDecisions.CrystalReports.Engine.ReportDocument)viewer.ReportSource).Name);
                 }
             });
         }

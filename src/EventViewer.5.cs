@@ -125,5 +125,63 @@ namespace RalvaLio
             }
             return newDoc;
         }
+
+        //====================================================================================
+        // All documents: a document's link opens it in FRM_DocView; on OK the lists are
+        // reloaded and tasks and event roll up to 8900 when all their documents are complete
+        //====================================================================================
+        private void repositoryItemHyperLinkEdit10_OpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
+        {
+            e.Handled = true;
+            FRM_DocView newForm = null;
+            try
+            {
+                newForm = new FRM_DocView(e.EditValue.ToString());
+                if (newForm.ShowDialog() == DialogResult.OK)
+                {
+                    DA_Document.Fill(DS_Event);
+                    foreach (DataRow dr in DS_Event.Event.Rows)
+                    {
+                        bool all = true;
+                        foreach (DataRow dr1 in DS_Event.Event_Task.Select(string.Format("Event_ID={0}", dr["ID"])))
+                        {
+                            bool all1 = true;
+                            foreach (DataRow dr2 in DS_Event.Event_Task_Document.Select(string.Format("Task_ID={0}", dr1["ID"])))
+                            {
+                                if (int.Parse(dr2["Status"].ToString()) < 8900)
+                                {
+                                    all1 = false;
+                                    all = false;
+                                }
+                            }
+                            if (all1)
+                            {
+                                dr1["Status"] = 8900;
+                                dr1.EndEdit();
+                            }
+                        }
+                        if (all)
+                        {
+                            dr["Status"] = 8900;
+                            dr.EndEdit();
+                        }
+                    }
+                    DA_Event_Task.Update(DS_Event);
+                    DA_Event.Update(DS_Event);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("An error occurred viewing the document\r\nError: " + ex.Message, "View Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if (newForm != null)
+                {
+                    newForm.Close();
+                    newForm.Dispose();
+                }
+            }
+        }
     }
 }

@@ -9,6 +9,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
+using static RalvaLio.DesignerParts;
 
 namespace RalvaLio
 {
@@ -23,75 +24,6 @@ namespace RalvaLio
             base.Dispose(disposing);
         }
 
-        //====================================================================================
-        // Adapters: select with named parameters, table mapping, and (when saved) the write commands
-        //====================================================================================
-        private OleDbDataAdapter Adapter(string table, string sql, params string[] parameters)
-        {
-            OleDbDataAdapter da = new OleDbDataAdapter(new OleDbCommand(sql, DBConnection));
-            foreach (string p in parameters)
-            {
-                da.SelectCommand.Parameters.Add(new OleDbParameter(p, OleDbType.VarWChar));
-            }
-            da.TableMappings.Add("Table", table);
-            return da;
-        }
-
-        private OleDbDataAdapter Writable(OleDbDataAdapter da, string table, string keys, string columns)
-        {
-            string[] k = keys.Split(' ');
-            string[] c = columns.Split(' ');
-            string where = string.Join(" AND ", System.Array.ConvertAll(k, x => x + " = ?"));
-            da.InsertCommand = new OleDbCommand(string.Format("INSERT INTO {0} ({1}, {2}) VALUES ({3})", table, string.Join(", ", k), string.Join(", ", c),
-                string.Join(", ", System.Array.ConvertAll(new string[k.Length + c.Length], x => "?"))), DBConnection);
-            da.UpdateCommand = new OleDbCommand(string.Format("UPDATE {0} SET {1} WHERE {2}", table, string.Join(", ", System.Array.ConvertAll(c, x => x + " = ?")), where), DBConnection);
-            da.DeleteCommand = new OleDbCommand(string.Format("DELETE FROM {0} WHERE {1}", table, where), DBConnection);
-            foreach (string x in k)
-            {
-                da.InsertCommand.Parameters.Add(new OleDbParameter(x, OleDbType.VarWChar, 0, x));
-            }
-            foreach (string x in c)
-            {
-                da.InsertCommand.Parameters.Add(new OleDbParameter(x, OleDbType.VarWChar, 0, x));
-                da.UpdateCommand.Parameters.Add(new OleDbParameter(x, OleDbType.VarWChar, 0, x));
-            }
-            foreach (string x in k)
-            {
-                da.UpdateCommand.Parameters.Add(new OleDbParameter("Original_" + x, OleDbType.VarWChar, 0, x) { SourceVersion = DataRowVersion.Original });
-                da.DeleteCommand.Parameters.Add(new OleDbParameter("Original_" + x, OleDbType.VarWChar, 0, x) { SourceVersion = DataRowVersion.Original });
-            }
-            return da;
-        }
-
-        private static GridColumn Column(string name, string field, RepositoryItem edit = null)
-        {
-            return new GridColumn { Name = name, FieldName = field, Caption = field, ColumnEdit = edit, Visible = true };
-        }
-
-        private static RepositoryItemButtonEdit Buttons(params object[] captionsAndTags)
-        {
-            RepositoryItemButtonEdit b = new RepositoryItemButtonEdit();
-            for (int i = 0; i < captionsAndTags.Length; i += 2)
-            {
-                b.Buttons.Add(new EditorButton(ButtonPredefines.Glyph, (string)captionsAndTags[i]) { Tag = captionsAndTags[i + 1] });
-            }
-            return b;
-        }
-
-        private static XtraTabPage Page(XtraTabControl tabs, string name, params Control[] controls)
-        {
-            XtraTabPage page = new XtraTabPage { Name = name, Text = name };
-            page.Controls.AddRange(controls);
-            tabs.TabPages.Add(page);
-            return page;
-        }
-
-        private static GridControl Grid(DevExpress.XtraGrid.Views.Base.BaseView view, object source, string member)
-        {
-            GridControl grid = new GridControl { Dock = DockStyle.Fill, MainView = view, DataSource = source, DataMember = member };
-            return grid;
-        }
-
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
@@ -102,37 +34,37 @@ namespace RalvaLio
             //==================================================
             // Adapters on EPDI.db
             //==================================================
-            DA_Event = Writable(Adapter("Event", "SELECT ID, Subject, Status, Equipment_ID, Event_Type FROM Event WHERE ID = ?", "ID"),
+            DA_Event = Writable(Adapter(DBConnection, "Event", "SELECT ID, Subject, Status, Equipment_ID, Event_Type FROM Event WHERE ID = ?", "ID"),
                 "Event", "ID", "Subject Status Equipment_ID Event_Type");
-            DA_Event_Task = Writable(Adapter("Event_Task", "SELECT ID, Event_ID, Task_ID, Description, Status FROM Event_Task WHERE Event_ID = ?", "Event_ID"),
+            DA_Event_Task = Writable(Adapter(DBConnection, "Event_Task", "SELECT ID, Event_ID, Task_ID, Description, Status FROM Event_Task WHERE Event_ID = ?", "Event_ID"),
                 "Event_Task", "ID", "Event_ID Task_ID Description Status");
-            DA_Document = Writable(Adapter("Event_Task_Document", "SELECT ID, Event_ID, Task_ID, Description, Status, LastChange FROM Event_Task_Document WHERE Event_ID = ?", "Event_ID"),
+            DA_Document = Writable(Adapter(DBConnection, "Event_Task_Document", "SELECT ID, Event_ID, Task_ID, Description, Status, LastChange FROM Event_Task_Document WHERE Event_ID = ?", "Event_ID"),
                 "Event_Task_Document", "ID", "Event_ID Task_ID Description Status LastChange");
-            DA_Sections = Adapter("Event_Task_Document_Section", "SELECT Document_ID, Section_Name, Section_Index FROM Event_Task_Document_Section WHERE Document_ID = ? ORDER BY Section_Index", "Document_ID");
-            DA_Document_Attributes = Writable(Adapter("Event_Task_Document_Attribute",
+            DA_Sections = Adapter(DBConnection, "Event_Task_Document_Section", "SELECT Document_ID, Section_Name, Section_Index FROM Event_Task_Document_Section WHERE Document_ID = ? ORDER BY Section_Index", "Document_ID");
+            DA_Document_Attributes = Writable(Adapter(DBConnection, "Event_Task_Document_Attribute",
                 "SELECT Document_ID, ID, Name, Public_Description, Section_Name, Section_Index, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text FROM Event_Task_Document_Attribute WHERE Document_ID = ? ORDER BY Section_Index, ID", "Document_ID"),
                 "Event_Task_Document_Attribute", "Document_ID ID", "Name Public_Description Section_Name Section_Index DataType Value Required ReadOnly ImageEnabled LookUpSet KB_LINK SOP_Text");
-            DA_Document_Attributes_Images = Writable(Adapter("Event_Task_Document_Attribute_Image",
+            DA_Document_Attributes_Images = Writable(Adapter(DBConnection, "Event_Task_Document_Attribute_Image",
                 "SELECT Document_ID, Attribute_ID, Image_ID, Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ?", "Document_ID", "Attribute_ID"),
                 "Event_Task_Document_Attribute_Image", "Document_ID Attribute_ID Image_ID", "Comments");
-            DA_Stock = Writable(Adapter("Event_Task_Stock", "SELECT ID, Event_ID, Task_ID, Stock_ID, Quantity, Quantity_Used FROM Event_Task_Stock WHERE Event_ID = ?", "Event_ID"),
+            DA_Stock = Writable(Adapter(DBConnection, "Event_Task_Stock", "SELECT ID, Event_ID, Task_ID, Stock_ID, Quantity, Quantity_Used FROM Event_Task_Stock WHERE Event_ID = ?", "Event_ID"),
                 "Event_Task_Stock", "ID", "Event_ID Task_ID Stock_ID Quantity Quantity_Used");
-            DA_Image = Writable(Adapter("Equipment_Image", "SELECT ID, Equipment_ID, Tag, Comments, Sync, Created FROM Equipment_Image WHERE Equipment_ID = ?", "Equipment_ID"),
+            DA_Image = Writable(Adapter(DBConnection, "Equipment_Image", "SELECT ID, Equipment_ID, Tag, Comments, Sync, Created FROM Equipment_Image WHERE Equipment_ID = ?", "Equipment_ID"),
                 "Equipment_Image", "ID", "Equipment_ID Tag Comments Sync Created");
-            DA_Equipment = Adapter("Equipment", "SELECT ID, Model, Description FROM Equipment WHERE ID = ?", "ID");
-            DA_Config = Adapter("Equipment_Config", "SELECT Equipment_ID, Name, Value FROM Equipment_Config WHERE Equipment_ID = ?", "Equipment_ID");
-            DA_KB = Adapter("Event_KB", "SELECT Event_ID, Article_ID, Subject FROM Event_KB WHERE Event_ID = ?", "Event_ID");
-            DA_Model = Adapter("System_Model", "SELECT Model, Schematic FROM System_Model");
-            DA_Lookup = Adapter("SYSTEM_LookupSet", "SELECT LookupSet, Value, Description FROM SYSTEM_LookupSet");
-            DA_TaskList = Adapter("SYSTEM_Task", "SELECT ID, Description FROM SYSTEM_Task");
-            DA_StockList = Adapter("SYSTEM_Stock", "SELECT ID, Description FROM SYSTEM_Stock");
-            DA_TaskStatus = Adapter("SYSTEM_Status", "SELECT ID, Description FROM SYSTEM_Status");
-            DA_DocStatus = Adapter("SYSTEM_Status", "SELECT ID, Description FROM SYSTEM_Status");
-            DA_Event_Status = Adapter("SYSTEM_Status", "SELECT ID, Description FROM SYSTEM_Status");
-            DA_Event_Type = Adapter("SYSTEM_EventType", "SELECT ID, Description FROM SYSTEM_EventType");
-            DA_Job_Status = Adapter("Job_Status", "SELECT ID, Description FROM SYSTEM_Status");
-            DA_Hist_Job = Adapter("Equipment_Job", "SELECT ID, Equipment_ID, Reference, Customer, Status, Start, End FROM Equipment_Job WHERE Equipment_ID = ?", "Equipment_ID");
-            DA_Hist_Event = Adapter("Equipment_Event", "SELECT ID, Subject, Status, Equipment_ID, Event_Type FROM Event WHERE Equipment_ID = ?", "Equipment_ID");
+            DA_Equipment = Adapter(DBConnection, "Equipment", "SELECT ID, Model, Description FROM Equipment WHERE ID = ?", "ID");
+            DA_Config = Adapter(DBConnection, "Equipment_Config", "SELECT Equipment_ID, Name, Value FROM Equipment_Config WHERE Equipment_ID = ?", "Equipment_ID");
+            DA_KB = Adapter(DBConnection, "Event_KB", "SELECT Event_ID, Article_ID, Subject FROM Event_KB WHERE Event_ID = ?", "Event_ID");
+            DA_Model = Adapter(DBConnection, "System_Model", "SELECT Model, Schematic FROM System_Model");
+            DA_Lookup = Adapter(DBConnection, "SYSTEM_LookupSet", "SELECT LookupSet, Value, Description FROM SYSTEM_LookupSet");
+            DA_TaskList = Adapter(DBConnection, "SYSTEM_Task", "SELECT ID, Description FROM SYSTEM_Task");
+            DA_StockList = Adapter(DBConnection, "SYSTEM_Stock", "SELECT ID, Description FROM SYSTEM_Stock");
+            DA_TaskStatus = Adapter(DBConnection, "SYSTEM_Status", "SELECT ID, Description FROM SYSTEM_Status");
+            DA_DocStatus = Adapter(DBConnection, "SYSTEM_Status", "SELECT ID, Description FROM SYSTEM_Status");
+            DA_Event_Status = Adapter(DBConnection, "SYSTEM_Status", "SELECT ID, Description FROM SYSTEM_Status");
+            DA_Event_Type = Adapter(DBConnection, "SYSTEM_EventType", "SELECT ID, Description FROM SYSTEM_EventType");
+            DA_Job_Status = Adapter(DBConnection, "Job_Status", "SELECT ID, Description FROM SYSTEM_Status");
+            DA_Hist_Job = Adapter(DBConnection, "Equipment_Job", "SELECT ID, Equipment_ID, Reference, Customer, Status, Start, End FROM Equipment_Job WHERE Equipment_ID = ?", "Equipment_ID");
+            DA_Hist_Event = Adapter(DBConnection, "Equipment_Event", "SELECT ID, Subject, Status, Equipment_ID, Event_Type FROM Event WHERE Equipment_ID = ?", "Equipment_ID");
 
             //==================================================
             // Editors
@@ -348,6 +280,7 @@ namespace RalvaLio
             GPDIMultiChoice.ButtonClick += GPDIMultiChoice_ButtonClick;
             SOPLink.ButtonClick += SOPLink_ButtonClick;
             GHyperLinkEdit.OpenLink += GHyperLinkEdit_OpenLink;
+            repositoryItemHyperLinkEdit10.OpenLink += repositoryItemHyperLinkEdit10_OpenLink;
 
             Controls.Add(xtraTabControl1);
             Controls.Add(panelControl3);

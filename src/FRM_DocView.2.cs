@@ -130,7 +130,7 @@ namespace RalvaLio
                             Row["Value"] = Path.GetFileNameWithoutExtension(Sig.FileName);
                             Row.EndEdit();
                             // Add image to imagelist
-                            imageList1.Images.Add(Row["Value"].ToString(), new Bitmap(string.Format("{0}\\{1}.jpg", (String)AppDomain.CurrentDomain.GetData("ImageDirectory"),Row["Value"])));
+                            imageList1.Images.Add(Row["Value"].ToString(), new Bitmap(Path.Combine((String)AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"] + ".jpg")));
                             // ImageIndex is Count - 1 because the bitmap was just appended to
                             // imageList1 under the same key as the value.
                             DevExpress.XtraEditors.Controls.ImageComboBoxItem temp = new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = Row["Value"], ImageIndex = (imageList1.Images.Count - 1) };

@@ -162,8 +162,7 @@ namespace RalvaLio
                            (string)AppDomain.CurrentDomain.GetData("AppPath"), R["Value"])))
                 {
                     imageList1.Images.Add(R["Value"].ToString(), new Bitmap(
-                          string.Format("{0}\\Images\\{1}.jpg",
-                          (string)AppDomain.CurrentDomain.GetData("AppPath"), R["Value"])));
+                          Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "Images", R["Value"] + ".jpg")));
 
                     var ICBI = new ImageComboBoxItem
                     {

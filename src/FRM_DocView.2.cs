@@ -74,7 +74,7 @@ namespace RalvaLio
                                 // Retry from the gallery means the user asked for one more
                                 // picture. It is taken without the attribute description as its
                                 // tag.
-                                if (cam.ShowGallery(ref buff) == DialogResult.Retry)
+                                if (cam.ShowGallery(ref buff) == DialogResult.Yes)
                                 {
                                     FileName = string.Empty;
                                     Comment = string.Empty;
@@ -108,6 +108,7 @@ namespace RalvaLio
                                         DA_Document_Attributes_Images.Update(DS_Event);
                                     }
                                 }
+                                DA_Document_Attributes_Images.Update(DS_Event);
                             }
                             // Post the focused grid row before writing attributes, so edits still
                             // pending in the grid are included.

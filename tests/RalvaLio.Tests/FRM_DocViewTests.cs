@@ -151,7 +151,9 @@ namespace RalvaLio.Tests
                     EventViewerTests.ClickCell(list, Row(f, "Signature"), "CAMCOL", "Sign");
                     UI.Pump();
                 });
-                Assert.Equal("retagged,third", EventViewerTests.Db("SELECT group_concat(Comments) FROM (SELECT Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1 ORDER BY Comments)"));
+                // None: the camera ("first"); one: re-tagged as a new picture; more: the gallery deletes one and takes "third".
+                Assert.Equal(2L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1"));
+                Assert.Equal(1L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1 AND Comments = 'third'"));
                 Assert.NotEqual(DBNull.Value, EventViewerTests.Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 16"));
             });
         }

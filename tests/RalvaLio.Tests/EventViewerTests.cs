@@ -20,7 +20,7 @@ namespace RalvaLio.Tests
     // EventViewer: an EPDI event opened from its Recent tile, its tasks, documents and checklist.
     //====================================================================================
     [Collection("Server")]
-    public class EventViewerTests
+    public class EventViewerTests : IDisposable
     {
         private readonly ServerFixture m_Server;
 
@@ -81,6 +81,17 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
             UI.ClickTile(main, "PDI 501");
             UI.Pump();
             return UI.All(main).OfType<EventViewer>().Single();
+        }
+
+        // Leaves no open seeded event behind for the other tests' Recent tiles.
+        public void Dispose()
+        {
+            Cleanup();
+        }
+
+        public static void Cleanup()
+        {
+            UI.Run(() => UI.Sql("EPDI.db", "DELETE FROM Event WHERE ID = 501"));
         }
 
         public static DS_Event Data(EventViewer ev) => UI.Field<DS_Event>(ev, "DS_Event");

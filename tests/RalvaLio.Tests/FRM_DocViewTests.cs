@@ -17,8 +17,13 @@ namespace RalvaLio.Tests
     // FRM_DocView: one document opened from EventViewer's all-documents list.
     //====================================================================================
     [Collection("Server")]
-    public class FRM_DocViewTests
+    public class FRM_DocViewTests : IDisposable
     {
+        public void Dispose()
+        {
+            EventViewerTests.Cleanup();
+        }
+
         // Opens the EPDI event from the start, goes to all documents and clicks the link of
         // the document; work runs on the dialog, which is closed afterwards if still open.
         static DialogResult? OpenDocument(string extraSql, string documentId, Action<FRM_DocView, EventViewer> work, Action<EventViewer> after = null)

@@ -74,7 +74,7 @@ namespace RalvaLio
                                 // Retry from the gallery means the user asked for one more
                                 // picture. It is taken without the attribute description as its
                                 // tag.
-                                if (cam.ShowGallery(ref buff) == DialogResult.Retry)
+                                if (cam.ShowGallery(ref buff) == DialogResult.Yes)
                                 {
                                     FileName = string.Empty;
                                     Comment = string.Empty;
@@ -108,6 +108,7 @@ namespace RalvaLio
                                         DA_Document_Attributes_Images.Update(DS_Event);
                                     }
                                 }
+                                DA_Document_Attributes_Images.Update(DS_Event);
                             }
                             // Post the focused grid row before writing attributes, so edits still
                             // pending in the grid are included.
@@ -130,7 +131,7 @@ namespace RalvaLio
                             Row["Value"] = Path.GetFileNameWithoutExtension(Sig.FileName);
                             Row.EndEdit();
                             // Add image to imagelist
-                            imageList1.Images.Add(Row["Value"].ToString(), new Bitmap(string.Format("{0}\\{1}.jpg", (String)AppDomain.CurrentDomain.GetData("ImageDirectory"),Row["Value"])));
+                            imageList1.Images.Add(Row["Value"].ToString(), new Bitmap(Path.Combine((String)AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"] + ".jpg")));
                             // ImageIndex is Count - 1 because the bitmap was just appended to
                             // imageList1 under the same key as the value.
                             DevExpress.XtraEditors.Controls.ImageComboBoxItem temp = new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = Row["Value"], ImageIndex = (imageList1.Images.Count - 1) };

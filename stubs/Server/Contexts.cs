@@ -15,12 +15,6 @@ namespace RalvaLio.Stubs
         //====================================================================================
         static readonly Dictionary<string, (string Table, string Sql)[]> Selects = new Dictionary<string, (string Table, string Sql)[]>(StringComparer.OrdinalIgnoreCase)
         {
-            //====================================
-            // KNOWLEDGEBASE_Article (EventGeneric, FRM_EJob_DocView side panel; EventViewer's on branch ev is the same)
-            //====================================
-            { "KNOWLEDGEBASE_Article", new[] {
-                ("KNOWLEDGEBASE_Article", "SELECT * FROM KNOWLEDGEBASE_Article ORDER BY ID"),
-                ("KNOWLEDGEBASE_Article_Attachment", "SELECT * FROM KNOWLEDGEBASE_Article_Attachment ORDER BY ID") } },
             //==== FRM_SelfServiceJob / FRM_MachineCard ====
             { "EJOB-SelfServiceEquipmentSearch", new[] { ("Equipment", "SELECT * FROM SS_Equipment"), ("Equipment_Configuration", "SELECT * FROM SS_Equipment_Configuration") } },
             { "EJOB-SelfServiceLocationList", new[] { ("Locations", "SELECT * FROM SS_Location") } },
@@ -40,6 +34,11 @@ namespace RalvaLio.Stubs
                 ("Event_Task_Document", "SELECT ID, Task_ID, Event_ID, Name, Status FROM Event_Task_Document"),
                 ("Event_Task_Document_Attribute", "SELECT Document_ID, ID, Section_ID, Section_Name, Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, Event_ID FROM Event_Task_Document_Attribute ORDER BY Section_ID, ID") } },
             // ---- end MachineReceipt ----
+            //==== EventViewer / FRM_DocView: a knowledge-base article and its attachment (by the article's ID)
+            { "KNOWLEDGEBASE_Article", new[] {
+                ("KNOWLEDGEBASE_Article", "SELECT ID, Content_Type, Cat_Description, Type_Description, Subject, Reference, Published, Notes FROM KNOWLEDGEBASE_Article"),
+                ("KNOWLEDGEBASE_Article_Attachment", "SELECT Article_ID AS ID, FileName FROM KNOWLEDGEBASE_Article_Attachment") } },
+            //==== end EventViewer / FRM_DocView
         };
 
         //====================================================================================
@@ -63,6 +62,16 @@ namespace RalvaLio.Stubs
         // StoreData: Context -> handler (db, appId, user, data) => rows written, run in a
         // transaction. Contexts not listed use Upsert (insert-or-replace by table and column).
         //====================================================================================
+        //====================================================================================
+        // Filter owners: a table filtered by Criteria that names another table (Owner.Column).
+        //====================================================================================
+        static readonly Dictionary<string, string> FilterOwners = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            //==== EventViewer / FRM_DocView
+            { "KNOWLEDGEBASE_Article", "KNOWLEDGE_BASE_Article" },
+            { "KNOWLEDGEBASE_Article_Attachment", "KNOWLEDGE_BASE_Article" },
+        };
+
         static readonly Dictionary<string, Storer> Stores = new Dictionary<string, Storer>(StringComparer.OrdinalIgnoreCase)
         {
             //==== FRM_SelfServiceJob: the submitted job, its follow-ups and links ====

@@ -377,7 +377,6 @@ namespace RalvaLio.Tests
                     DS_Receipt ds = F<DS_Receipt>(mr, "DS_Receipt");
                     long id = ds.Event[0].ID;
                     string photo = ds.Equipment_Image[0].ID;
-                    Func<string> message = UI.AnswerMessage(DialogResult.OK);
                     Click(mr, "simpleButton6");
                     UI.Pump();
                     Assert.Equal(new[] { 8999L, 8999L, 8999L }, Statuses(id));
@@ -388,10 +387,9 @@ namespace RalvaLio.Tests
                     Assert.NotNull(client.GetImage(photo));
                     client.Close();
 
-                    // The event's tile opens it in EventViewer (not in this build: "not available").
+                    // The event's tile opens it in EventViewer.
                     Document doc = UI.Field<WindowsUIView>(main, "windowsUIView1").Documents.OfType<Document>().Single(d => id.ToString().Equals(d.Tag));
-                    Assert.Equal("RalvaLio.EventViewer", doc.ControlTypeName);
-                    Assert.Contains("not available", message());
+                    Assert.IsType<EventViewer>(doc.Control);
                 }
             });
         }
@@ -408,11 +406,9 @@ namespace RalvaLio.Tests
                     m_Server.Stop();
                     try
                     {
-                        Func<string> message = UI.AnswerMessage(DialogResult.OK);
                         Click(mr, "simpleButton6");
                         UI.Pump();
                         Assert.Equal(new[] { 8900L, 8900L, 8900L }, Statuses(id));
-                        Assert.Contains("not available", message());
                     }
                     finally
                     {

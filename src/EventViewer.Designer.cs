@@ -65,7 +65,7 @@ namespace RalvaLio
             DA_DocStatus = Adapter(DBConnection, "SYSTEM_Status", "SELECT ID, Description FROM SYSTEM_Status");
             DA_Event_Status = Adapter(DBConnection, "SYSTEM_Status", "SELECT ID, Description FROM SYSTEM_Status");
             DA_Event_Type = Adapter(DBConnection, "SYSTEM_EventType", "SELECT ID, Description FROM SYSTEM_EventType");
-            DA_Job_Status = Adapter(DBConnection, "Job_Status", "SELECT ID, Description FROM SYSTEM_Status");
+            DA_Job_Status = Adapter(DBConnection, "Job_Status", "SELECT ID, ID AS Status, Description FROM SYSTEM_Status");
             DA_Hist_Job = Adapter(DBConnection, "Equipment_Job", "SELECT ID, Equipment_ID, Reference, Customer, Status, Start, End FROM Equipment_Job WHERE Equipment_ID = ?", "Equipment_ID");
             DA_Hist_Event = Adapter(DBConnection, "Equipment_Event", "SELECT ID, Subject, Status, Equipment_ID, Event_Type FROM Event WHERE Equipment_ID = ?", "Equipment_ID");
 

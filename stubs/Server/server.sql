@@ -78,7 +78,7 @@ INSERT INTO Receipt_Template VALUES ('RET', 2, 1, 'Return', 'Clean', 'Machine re
 -- EventViewer / FRM_DocView: knowledge-base articles of each Content_Type (1 summary, 10 text document,
 -- 20 Word document, 100 web media) and their attachments (files the client opens as they are named).
 CREATE TABLE KNOWLEDGEBASE_Article (ID INTEGER PRIMARY KEY, Content_Type INTEGER, Cat_Description TEXT, Type_Description TEXT, Subject TEXT, Reference TEXT, Published TEXT, Notes TEXT);
-CREATE TABLE KNOWLEDGEBASE_Article_Attachment (Article_ID INTEGER, FileName TEXT);
+CREATE TABLE KNOWLEDGEBASE_Article_Attachment (Article_ID INTEGER PRIMARY KEY, FileName TEXT);
 INSERT INTO KNOWLEDGEBASE_Article VALUES (7, 1, 'Hydraulics', 'Procedure', 'Steering check', 'KB-7', '2025-03-04', '<p>Turn the wheel lock to lock</p>');
 INSERT INTO KNOWLEDGEBASE_Article VALUES (1, 1, 'Tractors', 'Summary', 'Tyre pressures', 'KB-1', '2026-03-01', '<p>Front 1.6 bar, rear 1.2 bar.</p>');
 INSERT INTO KNOWLEDGEBASE_Article VALUES (2, 10, 'Tractors', 'Text Document', 'Torque table', 'KB-2', '2026-03-02', NULL);

@@ -71,7 +71,7 @@ namespace RalvaLio
                                     FileName = string.Format("{0}\\{1}.jpg", (String)AppDomain.CurrentDomain.GetData("ImageDirectory"), row["Image_ID"]);
                                     buff.Images.AddImagesRow(row["Image_ID"].ToString(), FileName, row["Tag"].ToString(), row["Comments"].ToString(), false, false);
                                 }
-                                // Retry from the gallery means the user asked for one more
+                                // Yes from the gallery means the user asked for one more
                                 // picture. It is taken without the attribute description as its
                                 // tag.
                                 if (cam.ShowGallery(ref buff) == DialogResult.Yes)

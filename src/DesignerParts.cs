@@ -10,7 +10,7 @@ using DevExpress.XtraTab;
 namespace RalvaLio
 {
     //====================================================================================
-    // Small builders the designer parts of EventViewer and FRM_DocView share
+    // Small builders the designer parts share
     //====================================================================================
     internal static class DesignerParts
     {
@@ -51,9 +51,9 @@ namespace RalvaLio
             return da;
         }
 
-        internal static GridColumn Column(string name, string field, RepositoryItem edit = null)
+        internal static GridColumn Column(string name, string field, RepositoryItem edit = null, bool visible = true)
         {
-            return new GridColumn { Name = name, FieldName = field, Caption = field, ColumnEdit = edit, Visible = true };
+            return new GridColumn { Name = name, FieldName = field, Caption = field, ColumnEdit = edit, Visible = visible };
         }
 
         internal static RepositoryItemButtonEdit Buttons(params object[] captionsAndTags)

@@ -219,11 +219,6 @@ namespace RalvaLio
             return da;
         }
 
-        internal static GridColumn Col(string name, string field, RepositoryItem edit = null, bool visible = true)
-        {
-            return new GridColumn { Name = name, FieldName = field, Caption = field, ColumnEdit = edit, Visible = visible };
-        }
-
         internal static RepositoryItemButtonEdit Buttons(params string[] captions)
         {
             RepositoryItemButtonEdit r = new RepositoryItemButtonEdit { TextEditStyle = TextEditStyles.HideTextEditor };
@@ -356,24 +351,24 @@ namespace RalvaLio
 
             // 0: tasks with their documents and parts
             gridView1 = new GridView { Name = "gridView1" };
-            colParts = Col("colParts", "Parts", repositoryItemHyperLinkEdit12);
-            colOpenDocuments = Col("colOpenDocuments", "OpenDocuments", repositoryItemHyperLinkEdit13);
-            colDocuments = Col("colDocuments", "Documents", repositoryItemHyperLinkEdit15);
+            colParts = DesignerParts.Column("colParts", "Parts", repositoryItemHyperLinkEdit12);
+            colOpenDocuments = DesignerParts.Column("colOpenDocuments", "OpenDocuments", repositoryItemHyperLinkEdit13);
+            colDocuments = DesignerParts.Column("colDocuments", "Documents", repositoryItemHyperLinkEdit15);
             foreach (GridColumn c in new[] { colParts, colOpenDocuments, colDocuments }) c.UnboundType = DevExpress.Data.UnboundColumnType.String;
-            colAddParts = Col("colAddParts", "ID", BTN_Parts);
-            ColStart = Col("ColStart", "ID", BTN_Start);
-            ColComplete = Col("ColComplete", "ID", BTN_Complete);
-            gridView1.Columns.AddRange(new[] { Col("colDescription", "Description"), Col("colStatus", "Status"), colOpenDocuments, colDocuments, colParts, colAddParts, ColStart, ColComplete });
+            colAddParts = DesignerParts.Column("colAddParts", "ID", BTN_Parts);
+            ColStart = DesignerParts.Column("ColStart", "ID", BTN_Start);
+            ColComplete = DesignerParts.Column("ColComplete", "ID", BTN_Complete);
+            gridView1.Columns.AddRange(new[] { DesignerParts.Column("colDescription", "Description"), DesignerParts.Column("colStatus", "Status"), colOpenDocuments, colDocuments, colParts, colAddParts, ColStart, ColComplete });
             gridView1.CustomRowCellEdit += gridView1_CustomRowCellEdit;
             gridView1.MasterRowExpanded += gridView1_MasterRowExpanded;
             gridView1.FocusedRowChanged += gridView1_FocusedRowChanged;
             gridView4 = new GridView { Name = "gridView4" };
-            Doc = Col("Doc", "Document_ID", BTN_DOC);
-            gridView4.Columns.AddRange(new[] { Doc, Col("colName", "Name"), Col("colStatus1", "Status") });
+            Doc = DesignerParts.Column("Doc", "Document_ID", BTN_DOC);
+            gridView4.Columns.AddRange(new[] { Doc, DesignerParts.Column("colName", "Name"), DesignerParts.Column("colStatus1", "Status") });
             gridView4.CustomDrawCell += gridView4_CustomDrawCell;
             gridView4.FocusedRowChanged += gridView4_FocusedRowChanged;
             gridView11 = new GridView { Name = "gridView11" };
-            gridView11.Columns.AddRange(new[] { Col("colStock_ID1", "Stock_ID"), Col("colQuantity1", "Quantity"), Col("colQuantity_Used1", "Quantity_Used") });
+            gridView11.Columns.AddRange(new[] { DesignerParts.Column("colStock_ID1", "Stock_ID"), DesignerParts.Column("colQuantity1", "Quantity"), DesignerParts.Column("colQuantity_Used1", "Quantity_Used") });
             gridView11.RowUpdated += gridView11_RowUpdated;
             gridControl9 = new GridControl { Name = "gridControl9", DataSource = DS_Job, DataMember = "Event_Task" };
             gridControl9.LevelTree.Nodes.AddRange(new[] {
@@ -395,10 +390,10 @@ namespace RalvaLio
             // 1: the document's sections and checklist
             Panel doc = Page(xtraTabControl1, "DOCUMENT", new Panel());
             gridView3 = new GridView { Name = "gridView3" };
-            colValue = Col("colValue", "Value");
-            CAMCOL = Col("CAMCOL", "ID", CamBTN);
-            SOPCOL = Col("SOPCOL", "ID", SOPLink);
-            gridView3.Columns.AddRange(new[] { Col("colPublic_Description", "Public_Description"), colValue, CAMCOL, SOPCOL, Col("colImage_Enabled", "ImageEnabled", null, false) });
+            colValue = DesignerParts.Column("colValue", "Value");
+            CAMCOL = DesignerParts.Column("CAMCOL", "ID", CamBTN);
+            SOPCOL = DesignerParts.Column("SOPCOL", "ID", SOPLink);
+            gridView3.Columns.AddRange(new[] { DesignerParts.Column("colPublic_Description", "Public_Description"), colValue, CAMCOL, SOPCOL, DesignerParts.Column("colImage_Enabled", "ImageEnabled", null, false) });
             gridView3.CustomRowCellEdit += gridView3_CustomRowCellEdit;
             gridView3.ShowingEditor += gridView3_ShowingEditor;
             gridView3.CalcRowHeight += gridView3_CalcRowHeight;
@@ -441,11 +436,11 @@ namespace RalvaLio
             // 3: past jobs and issues of the equipment
             Panel hist = Page(xtraTabControl1, "HISTORY", new Panel());
             gridView12 = new GridView { Name = "gridView12" };
-            gridView12.Columns.AddRange(new[] { Col("colHJob", "ID", repositoryItemHyperLinkEdit5), Col("colHSubject", "Subject"), Col("colHDate", "Date"), Col("colHStatus", "Status") });
+            gridView12.Columns.AddRange(new[] { DesignerParts.Column("colHJob", "ID", repositoryItemHyperLinkEdit5), DesignerParts.Column("colHSubject", "Subject"), DesignerParts.Column("colHDate", "Date"), DesignerParts.Column("colHStatus", "Status") });
             gridControl12 = new GridControl { Name = "gridControl12", Dock = DockStyle.Fill, DataSource = DS_Job, DataMember = "Hist_Job" };
             gridControl12.MainView = gridView12;
             gridView13 = new GridView { Name = "gridView13" };
-            gridView13.Columns.AddRange(new[] { Col("colHIssue", "ID", repositoryItemHyperLinkEdit7), Col("colHDescription", "Description"), Col("colHIDate", "Date") });
+            gridView13.Columns.AddRange(new[] { DesignerParts.Column("colHIssue", "ID", repositoryItemHyperLinkEdit7), DesignerParts.Column("colHDescription", "Description"), DesignerParts.Column("colHIDate", "Date") });
             gridControl13 = new GridControl { Name = "gridControl13", Dock = DockStyle.Bottom, Height = 150, DataSource = DS_Job, DataMember = "Hist_Issue" };
             gridControl13.MainView = gridView13;
             hist.Controls.Add(gridControl12);
@@ -454,14 +449,14 @@ namespace RalvaLio
             // 4: equipment pictures
             layoutView3 = new LayoutView { Name = "layoutView3" };
             colImage = new LayoutViewColumn { Name = "colImage", FieldName = "Image", UnboundType = DevExpress.Data.UnboundColumnType.Object, Visible = true };
-            layoutView3.Columns.AddRange(new GridColumn[] { colImage, Col("colTag", "Tag"), Col("colComments", "Comments") });
+            layoutView3.Columns.AddRange(new GridColumn[] { colImage, DesignerParts.Column("colTag", "Tag"), DesignerParts.Column("colComments", "Comments") });
             layoutView3.CustomUnboundColumnData += layoutView3_CustomUnboundColumnData;
             GridControl pictures = Page(xtraTabControl1, "PICTURES", new GridControl { Name = "gridControl10", DataSource = DS_Job, DataMember = "Equipment_Image" });
             pictures.MainView = layoutView3;
 
             // 5: the document list (opens FRM_EJob_DocView)
             GridView docList = new GridView { Name = "gridView5" };
-            docList.Columns.AddRange(new[] { Col("colDocLink", "ID", repositoryItemHyperLinkEdit10), Col("colDocName", "Name"), Col("colDocStatus", "Status") });
+            docList.Columns.AddRange(new[] { DesignerParts.Column("colDocLink", "ID", repositoryItemHyperLinkEdit10), DesignerParts.Column("colDocName", "Name"), DesignerParts.Column("colDocStatus", "Status") });
             gridControl11 = Page(xtraTabControl1, "DOCUMENTS", new GridControl { Name = "gridControl11", DataSource = DS_Job, DataMember = "Document" });
             gridControl11.MainView = docList;
             gridControl11.Click += gridControl11_Click;
@@ -485,7 +480,7 @@ namespace RalvaLio
             // 7: spare; 8: the parts of the finished task
             Page<Control>(xtraTabControl1, "SPARE", null);
             GridView parts = new GridView { Name = "gridView8" };
-            parts.Columns.AddRange(new[] { Col("colPTask", "Task_ID"), Col("colPStock", "Stock_ID"), Col("colPQuantity", "Quantity"), Col("colPUsed", "Quantity_Used") });
+            parts.Columns.AddRange(new[] { DesignerParts.Column("colPTask", "Task_ID"), DesignerParts.Column("colPStock", "Stock_ID"), DesignerParts.Column("colPQuantity", "Quantity"), DesignerParts.Column("colPUsed", "Quantity_Used") });
             GridControl partsGrid = Page(xtraTabControl1, "PARTS", new GridControl { Name = "gridControl8", DataSource = DS_Job, DataMember = "Event_Task_Stock" });
             partsGrid.MainView = parts;
 

@@ -79,12 +79,12 @@ namespace RalvaLio
             //Attribute grid
             //====================================
             gridView3 = new DevExpress.XtraGrid.Views.Grid.GridView { Name = "gridView3" };
-            colPublic_Description = EventGeneric.Col("colPublic_Description", "Public_Description");
-            colValue = EventGeneric.Col("colValue", "Value");
-            CAMCOL = EventGeneric.Col("CAMCOL", "ID", CamBTN);
-            SOPCOL = EventGeneric.Col("SOPCOL", "ID", SOPLink);
-            colImage_Enabled = EventGeneric.Col("colImage_Enabled", "ImageEnabled", null, false);
-            colSection_Name = EventGeneric.Col("colSection_Name", "Section_Name");
+            colPublic_Description = DesignerParts.Column("colPublic_Description", "Public_Description");
+            colValue = DesignerParts.Column("colValue", "Value");
+            CAMCOL = DesignerParts.Column("CAMCOL", "ID", CamBTN);
+            SOPCOL = DesignerParts.Column("SOPCOL", "ID", SOPLink);
+            colImage_Enabled = DesignerParts.Column("colImage_Enabled", "ImageEnabled", null, false);
+            colSection_Name = DesignerParts.Column("colSection_Name", "Section_Name");
             gridView3.Columns.AddRange(new[] { colSection_Name, colPublic_Description, colValue, CAMCOL, SOPCOL, colImage_Enabled });
             gridView3.CustomRowCellEdit += gridView3_CustomRowCellEdit;
             gridView3.ShowingEditor += gridView3_ShowingEditor;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Diagnostics;
+using System.Net.Sockets;
 
 namespace RalvaLio
 {
@@ -9,7 +10,20 @@ namespace RalvaLio
     {
         public static bool CheckServer(string Server, int timeout)
         {
-            return true;
+            // Server is "host:port" ("Report Server" in service.config); it is reachable when a
+            // connection opens within timeout milliseconds.
+            try
+            {
+                string[] address = Server.Split(':');
+                using (TcpClient client = new TcpClient())
+                {
+                    return client.ConnectAsync(address[0], int.Parse(address[1])).Wait(timeout) && client.Connected;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
         public static void LaunchRepair()
         {

@@ -463,14 +463,13 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     UI.Pump(100);
                     Assert.False(portrait);
                     Assert.True(UI.Field<SplitContainerControl>(eg, "splitContainerControl1").Horizontal);
-                    // With the server down: the "Link Error" message, no crash.
+                    // With the server down: the panel says the knowledge base can't be reached.
                     m_Server.Stop();
                     try
                     {
                         doc.FocusedRowHandle = 0;
-                        Func<string> message = UI.AnswerMessage(DialogResult.OK);
                         doc.FocusedRowHandle = HandleOf(doc, "ID", 15);
-                        Assert.StartsWith("Link Error", message());
+                        Assert.Contains("Unable to reach the Knowledge Base Server", UI.Field<DevExpress.XtraRichEdit.RichEditControl>(eg, "SOP_Text").HtmlText);
                     }
                     finally
                     {

@@ -506,7 +506,7 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
         }
 
         [Fact]
-        public void WithTheServerDownAnArticleLinkSaysLinkError()
+        public void WithTheServerDownAnArticleLinkSaysTheServerIsUnreachable()
         {
             UI.Run(() =>
             {
@@ -520,10 +520,9 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     m_Server.Stop();
                     try
                     {
-                        Func<string> message = UI.AnswerMessage(DialogResult.OK);
                         GridView list = Checklist(ev);
                         list.FocusedRowHandle = Row(list, "Summary");
-                        Assert.StartsWith("Link Error", message());
+                        Assert.Contains("Unable to reach the Knowledge Base Server", UI.Field<DevExpress.XtraRichEdit.RichEditControl>(ev, "SOP_Text").HtmlText);
                     }
                     finally
                     {

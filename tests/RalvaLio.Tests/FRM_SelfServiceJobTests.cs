@@ -146,7 +146,7 @@ namespace RalvaLio.Tests
                     m_Server.Start();
                 }
             }));
-            Assert.Contains("An error occurred getting equipment data", message);
+            Assert.StartsWith("Server Connectivity: Unable to connect to the server", message);
         }
 
         [Fact]
@@ -357,7 +357,7 @@ namespace RalvaLio.Tests
         [Fact]
         public void WithTheServerDownTheJobIsKeptLocallyAndCancelCloses()
         {
-            string label = null;
+            string label = null, message = null;
             long saved = -1;
             DialogResult result = DialogResult.None;
             UI.Run(() =>
@@ -371,7 +371,9 @@ namespace RalvaLio.Tests
                     m_Server.Stop();
                     try
                     {
+                        Func<string> answer = UI.AnswerMessage(DialogResult.OK);
                         Click(f, "simpleButton28");
+                        message = answer();
                     }
                     finally
                     {
@@ -383,8 +385,8 @@ namespace RalvaLio.Tests
                     Click(f, "simpleButton3");
                 });
             });
-            // Utils.CheckServer always answers true, so the failed connection lands in the error branch.
-            Assert.StartsWith("Error Submitting Job Request", label);
+            Assert.StartsWith("Server Connectivity: Unable to connect to the server", message);
+            Assert.Equal("Your Job has been queued for later syncronisation", label);
             Assert.Equal(1, saved);
             Assert.Equal(DialogResult.Cancel, result);
         }

@@ -16,6 +16,8 @@ namespace RalvaLio.Tests
     public class ServerFixture : IDisposable
     {
         private Process m_Server;
+        // Kept across restarts, as a real server keeps its store (its event IDs go on).
+        private readonly string m_Store = Path.Combine(Path.GetTempPath(), "ralvalio-tests-" + Guid.NewGuid().ToString("N"), "server.db");
 
         public ServerFixture()
         {
@@ -25,8 +27,7 @@ namespace RalvaLio.Tests
         public void Start()
         {
             string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "Server", "bin", "Debug", "net48");
-            string store = Path.Combine(Path.GetTempPath(), "ralvalio-tests-" + Guid.NewGuid().ToString("N"), "server.db");
-            m_Server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" 8733 \"{1}\"", Path.Combine(dir, "DataServer.exe"), store)) { UseShellExecute = false });
+            m_Server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" 8733 \"{1}\"", Path.Combine(dir, "DataServer.exe"), m_Store)) { UseShellExecute = false });
             // Waits for the port before the first call (Mono keeps refused HTTP connections' slots).
             for (int i = 0; i < 100; i++)
             {

@@ -395,7 +395,7 @@ namespace RalvaLio.Tests
         }
 
         [Fact]
-        public void SubmitWithTheServerDownLeavesTheReceiptAt8900()
+        public void SubmitWithTheServerDownSaysSoAndLeavesTheReceiptUnsent()
         {
             UI.Run(() =>
             {
@@ -406,9 +406,11 @@ namespace RalvaLio.Tests
                     m_Server.Stop();
                     try
                     {
+                        Func<string> message = UI.AnswerMessage(DialogResult.OK);
                         Click(mr, "simpleButton6");
                         UI.Pump();
-                        Assert.Equal(new[] { 8900L, 8900L, 8900L }, Statuses(id));
+                        Assert.StartsWith("Connectivity: Unable to connect to the server", message());
+                        Assert.Equal(new[] { 1000L, 1000L, 1000L }, Statuses(id));
                     }
                     finally
                     {

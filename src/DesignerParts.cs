@@ -1,5 +1,7 @@
+using System;
 using System.Data;
 using System.Data.OleDb;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -14,41 +16,54 @@ namespace RalvaLio
     //====================================================================================
     internal static class DesignerParts
     {
-        internal static OleDbDataAdapter Adapter(OleDbConnection DBConnection, string table, string sql, params string[] parameters)
+        // A command whose ? parameters take the named columns; "Original_X" takes X's original value.
+        internal static OleDbCommand Cmd(OleDbConnection DBConnection, string sql, params string[] parameters)
         {
-            OleDbDataAdapter da = new OleDbDataAdapter(new OleDbCommand(sql, DBConnection));
+            OleDbCommand c = new OleDbCommand(sql, DBConnection);
             foreach (string p in parameters)
             {
-                da.SelectCommand.Parameters.Add(new OleDbParameter(p, OleDbType.VarWChar));
+                bool original = p.StartsWith("Original_");
+                c.Parameters.Add(new OleDbParameter(p, OleDbType.VarWChar, 0, original ? p.Substring(9) : p) { SourceVersion = original ? DataRowVersion.Original : DataRowVersion.Current });
             }
+            return c;
+        }
+
+        internal static OleDbDataAdapter Adapter(string table, OleDbCommand select, OleDbCommand insert = null, OleDbCommand update = null, OleDbCommand delete = null)
+        {
+            OleDbDataAdapter da = new OleDbDataAdapter { SelectCommand = select, InsertCommand = insert, UpdateCommand = update, DeleteCommand = delete };
             da.TableMappings.Add("Table", table);
             return da;
         }
 
+        internal static OleDbDataAdapter Adapter(OleDbConnection DBConnection, string table, string sql, params string[] parameters)
+        {
+            return Adapter(table, Cmd(DBConnection, sql, parameters));
+        }
+
+        // Insert of the keys and columns and, when there are keys, Update and Delete by the keys' original values.
         internal static OleDbDataAdapter Writable(OleDbDataAdapter da, string table, string keys, string columns)
         {
-            string[] k = keys.Split(' ');
-            string[] c = columns.Split(' ');
-            string where = string.Join(" AND ", System.Array.ConvertAll(k, x => x + " = ?"));
-            da.InsertCommand = new OleDbCommand(string.Format("INSERT INTO {0} ({1}, {2}) VALUES ({3})", table, string.Join(", ", k), string.Join(", ", c),
-                string.Join(", ", System.Array.ConvertAll(new string[k.Length + c.Length], x => "?"))), da.SelectCommand.Connection);
-            da.UpdateCommand = new OleDbCommand(string.Format("UPDATE {0} SET {1} WHERE {2}", table, string.Join(", ", System.Array.ConvertAll(c, x => x + " = ?")), where), da.SelectCommand.Connection);
-            da.DeleteCommand = new OleDbCommand(string.Format("DELETE FROM {0} WHERE {1}", table, where), da.SelectCommand.Connection);
-            foreach (string x in k)
+            char[] separators = { ' ', ',' };
+            string[] k = (keys ?? string.Empty).Split(separators, StringSplitOptions.RemoveEmptyEntries);
+            string[] c = k.Concat(columns.Split(separators, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+            string[] original = k.Select(x => "Original_" + x).ToArray();
+            string where = string.Join(" AND ", k.Select(x => "\"" + x + "\" = ?"));
+            OleDbConnection cn = da.SelectCommand.Connection;
+            da.InsertCommand = Cmd(cn, string.Format("INSERT INTO {0} ({1}) VALUES ({2})", table, string.Join(", ", c.Select(x => "\"" + x + "\"")), string.Join(", ", c.Select(x => "?"))), c);
+            if (k.Length > 0)
             {
-                da.InsertCommand.Parameters.Add(new OleDbParameter(x, OleDbType.VarWChar, 0, x));
-            }
-            foreach (string x in c)
-            {
-                da.InsertCommand.Parameters.Add(new OleDbParameter(x, OleDbType.VarWChar, 0, x));
-                da.UpdateCommand.Parameters.Add(new OleDbParameter(x, OleDbType.VarWChar, 0, x));
-            }
-            foreach (string x in k)
-            {
-                da.UpdateCommand.Parameters.Add(new OleDbParameter("Original_" + x, OleDbType.VarWChar, 0, x) { SourceVersion = DataRowVersion.Original });
-                da.DeleteCommand.Parameters.Add(new OleDbParameter("Original_" + x, OleDbType.VarWChar, 0, x) { SourceVersion = DataRowVersion.Original });
+                da.UpdateCommand = Cmd(cn, string.Format("UPDATE {0} SET {1} WHERE {2}", table, string.Join(", ", c.Select(x => "\"" + x + "\" = ?")), where), c.Concat(original).ToArray());
+                da.DeleteCommand = Cmd(cn, string.Format("DELETE FROM {0} WHERE {1}", table, where), original);
             }
             return da;
+        }
+
+        // A whole table's adapter: Select of the columns (WHERE where = ?, if given), and Writable by the keys.
+        internal static OleDbDataAdapter Table(OleDbConnection DBConnection, string table, string columns, string keys, string where = null)
+        {
+            string[] c = columns.Split(',');
+            string select = string.Format("SELECT {0} FROM {1}{2}", string.Join(", ", c.Select(x => "\"" + x + "\"")), table, where == null ? string.Empty : " WHERE " + where + " = ?");
+            return Writable(Adapter(DBConnection, table, select, where == null ? new string[0] : new[] { where }), table, keys, string.Join(",", c.Except((keys ?? string.Empty).Split(','))));
         }
 
         internal static GridColumn Column(string name, string field, RepositoryItem edit = null, bool visible = true)
@@ -56,13 +71,22 @@ namespace RalvaLio
             return new GridColumn { Name = name, FieldName = field, Caption = field, ColumnEdit = edit, Visible = visible };
         }
 
-        internal static RepositoryItemButtonEdit Buttons(params object[] captionsAndTags)
+        // Buttons only (the cell's text hidden), each tagged with its index.
+        internal static RepositoryItemButtonEdit Buttons(params string[] captions)
         {
-            RepositoryItemButtonEdit b = new RepositoryItemButtonEdit();
-            for (int i = 0; i < captionsAndTags.Length; i += 2)
+            RepositoryItemButtonEdit b = new RepositoryItemButtonEdit { TextEditStyle = TextEditStyles.HideTextEditor };
+            for (int i = 0; i < captions.Length; i++)
             {
-                b.Buttons.Add(new EditorButton(ButtonPredefines.Glyph, (string)captionsAndTags[i]) { Tag = captionsAndTags[i + 1] });
+                b.Buttons.Add(new EditorButton(ButtonPredefines.Glyph, captions[i]) { Tag = i.ToString() });
             }
+            return b;
+        }
+
+        // Buttons beside the cell's text (a choice shows the chosen caption).
+        internal static RepositoryItemButtonEdit Choices(params string[] captions)
+        {
+            RepositoryItemButtonEdit b = Buttons(captions);
+            b.TextEditStyle = TextEditStyles.Standard;
             return b;
         }
 

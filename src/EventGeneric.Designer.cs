@@ -12,6 +12,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraTab;
 using DevExpress.XtraBars.Docking2010;
+using static RalvaLio.DesignerParts;
 
 namespace RalvaLio
 {
@@ -199,34 +200,6 @@ namespace RalvaLio
         //====================================
         //Designer helpers
         //====================================
-        internal static OleDbCommand Cmd(OleDbConnection cn, string sql, params string[] pars)
-        {
-            OleDbCommand c = new OleDbCommand(sql, cn);
-            foreach (string p in pars)
-            {
-                bool orig = p.StartsWith("Original_");
-                OleDbParameter op = new OleDbParameter(p, OleDbType.VarWChar, 0, orig ? p.Substring(9) : p);
-                if (orig) op.SourceVersion = System.Data.DataRowVersion.Original;
-                c.Parameters.Add(op);
-            }
-            return c;
-        }
-
-        internal static OleDbDataAdapter Adapter(string table, OleDbCommand select, OleDbCommand insert = null, OleDbCommand update = null, OleDbCommand delete = null)
-        {
-            OleDbDataAdapter da = new OleDbDataAdapter { SelectCommand = select, InsertCommand = insert, UpdateCommand = update, DeleteCommand = delete };
-            da.TableMappings.Add("Table", table);
-            return da;
-        }
-
-        internal static RepositoryItemButtonEdit Buttons(params string[] captions)
-        {
-            RepositoryItemButtonEdit r = new RepositoryItemButtonEdit { TextEditStyle = TextEditStyles.HideTextEditor };
-            for (int i = 0; i < captions.Length; i++)
-                r.Buttons.Add(new EditorButton(ButtonPredefines.Glyph, captions[i]) { Tag = i.ToString() });
-            return r;
-        }
-
         internal static T Page<T>(XtraTabControl tc, string text, T c) where T : Control
         {
             XtraTabPage p = new XtraTabPage { Text = text, Name = text };
@@ -291,19 +264,16 @@ namespace RalvaLio
             BTN_Start.ButtonClick += BTN_Start_ButtonClick;
             BTN_Complete = Buttons("Complete", "Continue");
             BTN_Complete.ButtonClick += BTN_Complete_ButtonClick;
-            BTN_DOC = Buttons("Start", "Pause", "View");
+            BTN_DOC = Choices("Start", "Pause", "View");
             for (int i = 0; i < 3; i++) BTN_DOC.Buttons[i].Tag = (i + 1).ToString();
-            BTN_DOC.TextEditStyle = TextEditStyles.Standard;
             BTN_DOC.ButtonClick += BTN_DOC_ButtonClick;
             CamBTN = Buttons("Photo", "Signature");
             CamBTN.ButtonClick += Camera_ButtonClick;
             SOPLink = Buttons("Procedure");
             SOPLink.ButtonClick += SOPLink_ButtonClick;
-            GMultiChoice1 = Buttons("Yes", "No", "N/A");
-            GMultiChoice1.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+            GMultiChoice1 = Choices("Yes", "No", "N/A");
             GMultiChoice1.ButtonClick += GMultiChoice1_ButtonClick;
-            GPDIMultiChoice = Buttons("OK", "Adjusted", "Replaced");
-            GPDIMultiChoice.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+            GPDIMultiChoice = Choices("OK", "Adjusted", "Replaced");
             GPDIMultiChoice.ButtonClick += GPDIMultiChoice_ButtonClick;
             GHyperLinkEdit = new RepositoryItemHyperLinkEdit();
             GHyperLinkEdit.OpenLink += GHyperLinkEdit_OpenLink;

@@ -36,10 +36,10 @@ namespace RalvaLio
             // Checklist grid and its editors
             //==================================================
             imageList1 = new ImageList(components);
-            CamBTN = Buttons("Photo", 0, "Sign", 1);
-            SOPLink = Buttons("?", 0);
-            GMultiChoice1 = Buttons("Yes", 0, "No", 1, "N/A", 2);
-            GPDIMultiChoice = Buttons("OK", 0, "Repair", 1, "Replace", 2, "N/A", 3);
+            CamBTN = Buttons("Photo", "Sign");
+            SOPLink = Buttons("?");
+            GMultiChoice1 = Choices("Yes", "No", "N/A");
+            GPDIMultiChoice = Choices("OK", "Repair", "Replace", "N/A");
             GTextEdit = new RepositoryItemTextEdit();
             GHyperLinkEdit = new RepositoryItemHyperLinkEdit();
             GMemoEdit = new RepositoryItemMemoEdit();

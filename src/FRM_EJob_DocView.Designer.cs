@@ -5,6 +5,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraTab;
+using static RalvaLio.DesignerParts;
 
 namespace RalvaLio
 {
@@ -29,28 +30,26 @@ namespace RalvaLio
             //====================================
             //Adapters
             //====================================
-            DA_Document = EventGeneric.Adapter("Document", EventGeneric.Cmd(cn, "SELECT ID, Task_ID, Name, Status FROM Document WHERE ID = ?", "ID"), null,
-                EventGeneric.Cmd(cn, "UPDATE Document SET Status = ? WHERE ID = ?", "Status", "Original_ID"));
-            DA_Document_Attributes = EventGeneric.Adapter("Document_Attribute", EventGeneric.Cmd(cn, "SELECT Document_ID, ID, Section_Name, Section_Index, \"Index\", Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_Link, SOP_Text FROM Document_Attribute WHERE Document_ID = ? ORDER BY Section_Index, \"Index\"", "Document_ID"), null,
-                EventGeneric.Cmd(cn, "UPDATE Document_Attribute SET Value = ? WHERE Document_ID = ? AND ID = ?", "Value", "Original_Document_ID", "Original_ID"));
-            DA_Lookup = EventGeneric.Adapter("SYSTEM_LookupSet", EventGeneric.Cmd(cn, "SELECT LookupSet, Value, Description FROM SYSTEM_LookupSet"));
-            DA_Document_Attribute_Image = EventGeneric.Adapter("Document_Attribute_Image", EventGeneric.Cmd(cn, "SELECT Document_ID, Attribute_ID, Image_ID, Comments FROM Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ?", "Document_ID", "Attribute_ID"),
-                EventGeneric.Cmd(cn, "INSERT INTO Document_Attribute_Image (Document_ID, Attribute_ID, Image_ID, Comments) VALUES (?, ?, ?, ?)", "Document_ID", "Attribute_ID", "Image_ID", "Comments"),
-                EventGeneric.Cmd(cn, "UPDATE Document_Attribute_Image SET Comments = ? WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Comments", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"),
-                EventGeneric.Cmd(cn, "DELETE FROM Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"));
+            DA_Document = Adapter("Document", Cmd(cn, "SELECT ID, Task_ID, Name, Status FROM Document WHERE ID = ?", "ID"), null,
+                Cmd(cn, "UPDATE Document SET Status = ? WHERE ID = ?", "Status", "Original_ID"));
+            DA_Document_Attributes = Adapter("Document_Attribute", Cmd(cn, "SELECT Document_ID, ID, Section_Name, Section_Index, \"Index\", Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_Link, SOP_Text FROM Document_Attribute WHERE Document_ID = ? ORDER BY Section_Index, \"Index\"", "Document_ID"), null,
+                Cmd(cn, "UPDATE Document_Attribute SET Value = ? WHERE Document_ID = ? AND ID = ?", "Value", "Original_Document_ID", "Original_ID"));
+            DA_Lookup = Adapter("SYSTEM_LookupSet", Cmd(cn, "SELECT LookupSet, Value, Description FROM SYSTEM_LookupSet"));
+            DA_Document_Attribute_Image = Adapter("Document_Attribute_Image", Cmd(cn, "SELECT Document_ID, Attribute_ID, Image_ID, Comments FROM Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ?", "Document_ID", "Attribute_ID"),
+                Cmd(cn, "INSERT INTO Document_Attribute_Image (Document_ID, Attribute_ID, Image_ID, Comments) VALUES (?, ?, ?, ?)", "Document_ID", "Attribute_ID", "Image_ID", "Comments"),
+                Cmd(cn, "UPDATE Document_Attribute_Image SET Comments = ? WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Comments", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"),
+                Cmd(cn, "DELETE FROM Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"));
 
             //====================================
             //Repository items
             //====================================
-            CamBTN = EventGeneric.Buttons("Photo", "Signature");
+            CamBTN = Buttons("Photo", "Signature");
             CamBTN.ButtonClick += Camera_ButtonClick;
-            SOPLink = EventGeneric.Buttons("Procedure");
+            SOPLink = Buttons("Procedure");
             SOPLink.ButtonClick += SOPLink_ButtonClick;
-            GMultiChoice1 = EventGeneric.Buttons("Yes", "No", "N/A");
-            GMultiChoice1.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+            GMultiChoice1 = Choices("Yes", "No", "N/A");
             GMultiChoice1.ButtonClick += GMultiChoice1_ButtonClick;
-            GPDIMultiChoice = EventGeneric.Buttons("OK", "Adjusted", "Replaced");
-            GPDIMultiChoice.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+            GPDIMultiChoice = Choices("OK", "Adjusted", "Replaced");
             GPDIMultiChoice.ButtonClick += GPDIMultiChoice_ButtonClick;
             GHyperLinkEdit = new RepositoryItemHyperLinkEdit();
             GHyperLinkEdit.OpenLink += GHyperLinkEdit_OpenLink;

@@ -7,6 +7,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
+using static RalvaLio.DesignerParts;
 
 namespace RalvaLio
 {
@@ -23,19 +24,19 @@ namespace RalvaLio
             components = new System.ComponentModel.Container();
             DS_History = new DS_History();
             DbConnection = new System.Data.OleDb.OleDbConnection("Data Source=|DataDirectory|\\EJob.db");
-            DA_EventType = AdapterBuilder.Create(DbConnection, "EventType", "ID,Description", null);
-            DA_Event_Status = AdapterBuilder.Create(DbConnection, "Event_Status", "Status,Description", null);
-            DA_Job_Status = AdapterBuilder.Create(DbConnection, "Job_Status", "Status,Description", null);
-            DA_History_Event = AdapterBuilder.Create(DbConnection, "History_Event", "ID,Equipment_ID,Type,Status,Reference,Subject,Creation_Date,Completion_Date,notes,Dirty", "ID", "Equipment_ID");
-            DA_History_Event_Task = AdapterBuilder.Create(DbConnection, "History_Event_Task", "ID,Task_ID,Description,Status,Dirty", "ID,Task_ID");
-            DA_History_Event_Task_Stock = AdapterBuilder.Create(DbConnection, "History_Event_Task_Stock", "ID,Task_ID,Stock_ID,Quantity,Dirty", "ID,Task_ID,Stock_ID");
-            DA_History_Event_Task_Document = AdapterBuilder.Create(DbConnection, "History_Event_Task_Document", "ID,Task_ID,Document_ID,Dirty", "ID,Task_ID,Document_ID");
-            DA_History_Job = AdapterBuilder.Create(DbConnection, "History_Job", "ID,Equipment_ID,Status,Reference,Customer,Contact,Location,Start,End,Dirty", "ID", "Equipment_ID");
-            DA_History_Job_Event = AdapterBuilder.Create(DbConnection, "History_Job_Event", "Job_ID,Event_ID,Dirty", "Job_ID,Event_ID");
-            DA_History_Job_Document = AdapterBuilder.Create(DbConnection, "History_Job_Document", "Job_ID,Document_ID,Dirty", "Job_ID,Document_ID");
-            DA_History_Document = AdapterBuilder.Create(DbConnection, "History_Document", "ID,Description,Dirty", "ID");
-            DA_History_Document_Attribute = AdapterBuilder.Create(DbConnection, "History_Document_Attribute", "Document_ID,Attribute_ID,Value,Dirty", "Document_ID,Attribute_ID");
-            DA_History_Document_Attribute_Images = AdapterBuilder.Create(DbConnection, "History_Document_Attribute_Images", "Document_ID,Attribute_ID,Image_ID,FileName,Dirty", "Document_ID,Attribute_ID,Image_ID");
+            DA_EventType = Table(DbConnection, "EventType", "ID,Description", null);
+            DA_Event_Status = Table(DbConnection, "Event_Status", "Status,Description", null);
+            DA_Job_Status = Table(DbConnection, "Job_Status", "Status,Description", null);
+            DA_History_Event = Table(DbConnection, "History_Event", "ID,Equipment_ID,Type,Status,Reference,Subject,Creation_Date,Completion_Date,notes,Dirty", "ID", "Equipment_ID");
+            DA_History_Event_Task = Table(DbConnection, "History_Event_Task", "ID,Task_ID,Description,Status,Dirty", "ID,Task_ID");
+            DA_History_Event_Task_Stock = Table(DbConnection, "History_Event_Task_Stock", "ID,Task_ID,Stock_ID,Quantity,Dirty", "ID,Task_ID,Stock_ID");
+            DA_History_Event_Task_Document = Table(DbConnection, "History_Event_Task_Document", "ID,Task_ID,Document_ID,Dirty", "ID,Task_ID,Document_ID");
+            DA_History_Job = Table(DbConnection, "History_Job", "ID,Equipment_ID,Status,Reference,Customer,Contact,Location,Start,End,Dirty", "ID", "Equipment_ID");
+            DA_History_Job_Event = Table(DbConnection, "History_Job_Event", "Job_ID,Event_ID,Dirty", "Job_ID,Event_ID");
+            DA_History_Job_Document = Table(DbConnection, "History_Job_Document", "Job_ID,Document_ID,Dirty", "Job_ID,Document_ID");
+            DA_History_Document = Table(DbConnection, "History_Document", "ID,Description,Dirty", "ID");
+            DA_History_Document_Attribute = Table(DbConnection, "History_Document_Attribute", "Document_ID,Attribute_ID,Value,Dirty", "Document_ID,Attribute_ID");
+            DA_History_Document_Attribute_Images = Table(DbConnection, "History_Document_Attribute_Images", "Document_ID,Attribute_ID,Image_ID,FileName,Dirty", "Document_ID,Attribute_ID,Image_ID");
 
             xtraTabControl1 = new XtraTabControl { Dock = DockStyle.Fill };
             xtraTabPage1 = new XtraTabPage { Text = "Machine" };

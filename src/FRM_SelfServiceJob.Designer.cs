@@ -8,6 +8,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraTab;
+using static RalvaLio.DesignerParts;
 
 namespace RalvaLio
 {
@@ -22,17 +23,17 @@ namespace RalvaLio
             components = new System.ComponentModel.Container();
             DS_Job = new DS_Job();
             DbConnection = new System.Data.OleDb.OleDbConnection("Data Source=|DataDirectory|\\EJob.db");
-            DA_EventType = AdapterBuilder.Create(DbConnection, "EventType", "ID,Description", null);
-            DA_StockList = AdapterBuilder.Create(DbConnection, "Stock", "ID,Description", null);
-            DA_TaskList = AdapterBuilder.Create(DbConnection, "Task", "ID,Description", null);
-            DA_Status = AdapterBuilder.Create(DbConnection, "SYSTEM_Job_Status", "Status,Description", null);
-            DA_Jobs = AdapterBuilder.Create(DbConnection, "SS_Job", "Request_ID,Job_ID,Status,Equipment_ID,Customer,Location,Contact,Email,Reference,Start,End,LastChange,Dirty", "Request_ID");
-            SS_Job = AdapterBuilder.Create(DbConnection, "SS_Job", "Request_ID,Job_ID,Status,Equipment_ID,Customer,Location,Contact,Email,Reference,Start,End,LastChange,Dirty", "Request_ID");
-            DA_FollowUp = AdapterBuilder.Create(DbConnection, "FollowUp", "Request_ID,Job_ID,Status,Equipment_ID,Event_Type,Subject,Active_Date,LastChange,Dirty", "Request_ID");
-            DA_Task = AdapterBuilder.Create(DbConnection, "FollowUp_Task", "Request_ID,Task_ID,Status,LastChange,Dirty", "Request_ID,Task_ID", "Request_ID");
-            DA_Stock = AdapterBuilder.Create(DbConnection, "FollowUp_Task_Stock", "Request_ID,Task_ID,Stock_ID,Quantity,Quantity_Used", "Request_ID,Task_ID,Stock_ID", "Request_ID");
-            SS_Job_Event_Request = AdapterBuilder.Create(DbConnection, "SS_Job_Event_Request", "Job_Request_ID,Event_Request_ID", "Job_Request_ID,Event_Request_ID");
-            SS_Job_Event = AdapterBuilder.Create(DbConnection, "SS_Job_Event", "Job_Request_ID,Event_ID", "Job_Request_ID,Event_ID");
+            DA_EventType = Table(DbConnection, "EventType", "ID,Description", null);
+            DA_StockList = Table(DbConnection, "Stock", "ID,Description", null);
+            DA_TaskList = Table(DbConnection, "Task", "ID,Description", null);
+            DA_Status = Table(DbConnection, "SYSTEM_Job_Status", "Status,Description", null);
+            DA_Jobs = Table(DbConnection, "SS_Job", "Request_ID,Job_ID,Status,Equipment_ID,Customer,Location,Contact,Email,Reference,Start,End,LastChange,Dirty", "Request_ID");
+            SS_Job = Table(DbConnection, "SS_Job", "Request_ID,Job_ID,Status,Equipment_ID,Customer,Location,Contact,Email,Reference,Start,End,LastChange,Dirty", "Request_ID");
+            DA_FollowUp = Table(DbConnection, "FollowUp", "Request_ID,Job_ID,Status,Equipment_ID,Event_Type,Subject,Active_Date,LastChange,Dirty", "Request_ID");
+            DA_Task = Table(DbConnection, "FollowUp_Task", "Request_ID,Task_ID,Status,LastChange,Dirty", "Request_ID,Task_ID", "Request_ID");
+            DA_Stock = Table(DbConnection, "FollowUp_Task_Stock", "Request_ID,Task_ID,Stock_ID,Quantity,Quantity_Used", "Request_ID,Task_ID,Stock_ID", "Request_ID");
+            SS_Job_Event_Request = Table(DbConnection, "SS_Job_Event_Request", "Job_Request_ID,Event_Request_ID", "Job_Request_ID,Event_Request_ID");
+            SS_Job_Event = Table(DbConnection, "SS_Job_Event", "Job_Request_ID,Event_ID", "Job_Request_ID,Event_ID");
 
             xtraTabControl1 = new XtraTabControl { Dock = DockStyle.Fill };
             xtraTabPage1 = new XtraTabPage { Text = "Machine" };

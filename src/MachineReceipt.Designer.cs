@@ -6,6 +6,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraTab;
+using static RalvaLio.DesignerParts;
 
 namespace RalvaLio
 {
@@ -27,47 +28,47 @@ namespace RalvaLio
             //====================================================================================
             // Adapters
             //====================================================================================
-            this.oleDbSelectCommand1 = Cmd("SELECT ID, Name FROM Receipt_Type ORDER BY Name");
+            this.oleDbSelectCommand1 = Cmd(this.DBConnection, "SELECT ID, Name FROM Receipt_Type ORDER BY Name");
             this.DA_ReceiptType = Adapter("Receipt_Type", this.oleDbSelectCommand1, null, null, null);
 
-            this.oleDbSelectCommand4 = Cmd("SELECT ID, Model, Description, Customer FROM Equipment WHERE ID = ?", "ID");
-            this.oleDbInsertCommand3 = Cmd("INSERT INTO Equipment (ID, Model, Description, Customer) VALUES (?, ?, ?, ?)", "ID", "Model", "Description", "Customer");
+            this.oleDbSelectCommand4 = Cmd(this.DBConnection, "SELECT ID, Model, Description, Customer FROM Equipment WHERE ID = ?", "ID");
+            this.oleDbInsertCommand3 = Cmd(this.DBConnection, "INSERT INTO Equipment (ID, Model, Description, Customer) VALUES (?, ?, ?, ?)", "ID", "Model", "Description", "Customer");
             this.DA_Equipment = Adapter("Equipment", this.oleDbSelectCommand4, this.oleDbInsertCommand3, null, null);
 
-            this.oleDbSelectCommand7 = Cmd("SELECT ID, Equipment_ID, Tag, Comments, Active, Created FROM Equipment_Image WHERE Equipment_ID = ?", "Equipment_ID");
-            this.oleDbInsertCommand5 = Cmd("INSERT INTO Equipment_Image (ID, Equipment_ID, Tag, Comments, Active, Created) VALUES (?, ?, ?, ?, ?, ?)", "ID", "Equipment_ID", "Tag", "Comments", "Active", "Created");
-            this.oleDbUpdateCommand6 = Cmd("UPDATE Equipment_Image SET Tag = ?, Comments = ? WHERE ID = ?", "Tag", "Comments", "ID");
-            this.oleDbDeleteCommand6 = Cmd("DELETE FROM Equipment_Image WHERE ID = ?", "ID");
+            this.oleDbSelectCommand7 = Cmd(this.DBConnection, "SELECT ID, Equipment_ID, Tag, Comments, Active, Created FROM Equipment_Image WHERE Equipment_ID = ?", "Equipment_ID");
+            this.oleDbInsertCommand5 = Cmd(this.DBConnection, "INSERT INTO Equipment_Image (ID, Equipment_ID, Tag, Comments, Active, Created) VALUES (?, ?, ?, ?, ?, ?)", "ID", "Equipment_ID", "Tag", "Comments", "Active", "Created");
+            this.oleDbUpdateCommand6 = Cmd(this.DBConnection, "UPDATE Equipment_Image SET Tag = ?, Comments = ? WHERE ID = ?", "Tag", "Comments", "ID");
+            this.oleDbDeleteCommand6 = Cmd(this.DBConnection, "DELETE FROM Equipment_Image WHERE ID = ?", "ID");
             this.DA_Image = Adapter("Equipment_Image", this.oleDbSelectCommand7, this.oleDbInsertCommand5, this.oleDbUpdateCommand6, this.oleDbDeleteCommand6);
 
-            this.oleDbSelectCommand8 = Cmd("SELECT Model, Description, Schematic FROM System_Model");
+            this.oleDbSelectCommand8 = Cmd(this.DBConnection, "SELECT Model, Description, Schematic FROM System_Model");
             this.DA_Model = Adapter("System_Model", this.oleDbSelectCommand8, null, null, null);
 
-            this.oleDbInsertCommand2 = Cmd("INSERT OR REPLACE INTO Event (ID, Equipment_ID, Subject, Status, Type, Created) VALUES (?, ?, ?, ?, ?, ?)", "ID", "Equipment_ID", "Subject", "Status", "Type", "Created");
-            this.oleDbUpdateCommand3 = Cmd("UPDATE Event SET Status = ? WHERE ID = ?", "Status", "ID");
+            this.oleDbInsertCommand2 = Cmd(this.DBConnection, "INSERT OR REPLACE INTO Event (ID, Equipment_ID, Subject, Status, Type, Created) VALUES (?, ?, ?, ?, ?, ?)", "ID", "Equipment_ID", "Subject", "Status", "Type", "Created");
+            this.oleDbUpdateCommand3 = Cmd(this.DBConnection, "UPDATE Event SET Status = ? WHERE ID = ?", "Status", "ID");
             this.DA_Event = Adapter("Event", null, this.oleDbInsertCommand2, this.oleDbUpdateCommand3, null);
 
-            this.oleDbInsertCommand = Cmd("INSERT OR REPLACE INTO Event_Task (ID, Event_ID, Name, Status) VALUES (?, ?, ?, ?)", "ID", "Event_ID", "Name", "Status");
-            this.oleDbUpdateCommand = Cmd("UPDATE Event_Task SET Status = ? WHERE ID = ?", "Status", "ID");
+            this.oleDbInsertCommand = Cmd(this.DBConnection, "INSERT OR REPLACE INTO Event_Task (ID, Event_ID, Name, Status) VALUES (?, ?, ?, ?)", "ID", "Event_ID", "Name", "Status");
+            this.oleDbUpdateCommand = Cmd(this.DBConnection, "UPDATE Event_Task SET Status = ? WHERE ID = ?", "Status", "ID");
             this.DA_Event_Task = Adapter("Event_Task", null, this.oleDbInsertCommand, this.oleDbUpdateCommand, null);
 
-            this.oleDbInsertCommand4 = Cmd("INSERT OR REPLACE INTO Event_Task_Document (ID, Task_ID, Event_ID, Name, Status) VALUES (?, ?, ?, ?, ?)", "ID", "Task_ID", "Event_ID", "Name", "Status");
-            this.oleDbUpdateCommand5 = Cmd("UPDATE Event_Task_Document SET Status = ? WHERE ID = ?", "Status", "ID");
+            this.oleDbInsertCommand4 = Cmd(this.DBConnection, "INSERT OR REPLACE INTO Event_Task_Document (ID, Task_ID, Event_ID, Name, Status) VALUES (?, ?, ?, ?, ?)", "ID", "Task_ID", "Event_ID", "Name", "Status");
+            this.oleDbUpdateCommand5 = Cmd(this.DBConnection, "UPDATE Event_Task_Document SET Status = ? WHERE ID = ?", "Status", "ID");
             this.DA_Document = Adapter("Event_Task_Document", null, this.oleDbInsertCommand4, this.oleDbUpdateCommand5, null);
 
-            this.oleDbInsertCommand1 = Cmd("INSERT OR REPLACE INTO Event_Task_Document_Attribute (Document_ID, ID, Section_ID, Section_Name, Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, Event_ID) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+            this.oleDbInsertCommand1 = Cmd(this.DBConnection, "INSERT OR REPLACE INTO Event_Task_Document_Attribute (Document_ID, ID, Section_ID, Section_Name, Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_LINK, SOP_Text, Event_ID) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
                 "Document_ID", "ID", "Section_ID", "Section_Name", "Name", "Public_Description", "DataType", "Value", "Required", "ReadOnly", "ImageEnabled", "LookUpSet", "KB_LINK", "SOP_Text", "Event_ID");
-            this.oleDbUpdateCommand2 = Cmd("UPDATE Event_Task_Document_Attribute SET Value = ? WHERE Document_ID = ? AND ID = ?", "Value", "Document_ID", "ID");
+            this.oleDbUpdateCommand2 = Cmd(this.DBConnection, "UPDATE Event_Task_Document_Attribute SET Value = ? WHERE Document_ID = ? AND ID = ?", "Value", "Document_ID", "ID");
             this.DA_Document_Attributes = Adapter("Event_Task_Document_Attribute", null, this.oleDbInsertCommand1, this.oleDbUpdateCommand2, null);
 
             // Sections are the distinct sections of the document's checklist.
-            this.oleDbSelectCommand6 = Cmd("SELECT DISTINCT Section_ID, Section_Name FROM Event_Task_Document_Attribute WHERE Document_ID = ? ORDER BY Section_ID", "Document_ID");
+            this.oleDbSelectCommand6 = Cmd(this.DBConnection, "SELECT DISTINCT Section_ID, Section_Name FROM Event_Task_Document_Attribute WHERE Document_ID = ? ORDER BY Section_ID", "Document_ID");
             this.DA_Sections = Adapter("Event_Task_Document_Section", this.oleDbSelectCommand6, null, null, null);
 
-            this.oleDbCommand10 = Cmd("SELECT Document_ID, Attribute_ID, Image_ID, Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ?", "Document_ID", "Attribute_ID");
-            this.oleDbCommand11 = Cmd("INSERT INTO Event_Task_Document_Attribute_Image (Document_ID, Attribute_ID, Image_ID, Comments) VALUES (?, ?, ?, ?)", "Document_ID", "Attribute_ID", "Image_ID", "Comments");
-            this.oleDbCommand5 = Cmd("UPDATE Event_Task_Document_Attribute_Image SET Comments = ? WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Comments", "Document_ID", "Attribute_ID", "Image_ID");
-            this.oleDbCommand6 = Cmd("DELETE FROM Event_Task_Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Document_ID", "Attribute_ID", "Image_ID");
+            this.oleDbCommand10 = Cmd(this.DBConnection, "SELECT Document_ID, Attribute_ID, Image_ID, Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ?", "Document_ID", "Attribute_ID");
+            this.oleDbCommand11 = Cmd(this.DBConnection, "INSERT INTO Event_Task_Document_Attribute_Image (Document_ID, Attribute_ID, Image_ID, Comments) VALUES (?, ?, ?, ?)", "Document_ID", "Attribute_ID", "Image_ID", "Comments");
+            this.oleDbCommand5 = Cmd(this.DBConnection, "UPDATE Event_Task_Document_Attribute_Image SET Comments = ? WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Comments", "Document_ID", "Attribute_ID", "Image_ID");
+            this.oleDbCommand6 = Cmd(this.DBConnection, "DELETE FROM Event_Task_Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Document_ID", "Attribute_ID", "Image_ID");
             this.DA_Document_Attributes_Images = Adapter("Event_Task_Document_Attribute_Image", this.oleDbCommand10, this.oleDbCommand11, this.oleDbCommand5, this.oleDbCommand6);
 
             //====================================================================================
@@ -192,15 +193,15 @@ namespace RalvaLio
             this.GLookUpEdit = new RepositoryItemLookUpEdit { DataSource = this.DS_Receipt.SYSTEM_LookupSet, DisplayMember = "Description", ValueMember = "Value" };
             this.GLookUpEdit.QueryPopUp += this.GLookUpEdit_QueryPopUp;
             this.GLookUpEdit.CloseUp += this.GLookUpEdit_CloseUp;
-            this.GMultiChoice1 = ChoiceButtons("OK", "N/A");
+            this.GMultiChoice1 = Buttons("OK", "N/A");
             this.GMultiChoice1.ButtonClick += this.GMultiChoice1_ButtonClick;
-            this.GPDIMultiChoice = ChoiceButtons("Pass", "Fail");
+            this.GPDIMultiChoice = Buttons("Pass", "Fail");
             this.GPDIMultiChoice.ButtonClick += this.GPDIMultiChoice_ButtonClick;
             this.GSig = new RepositoryItemImageComboBox { SmallImages = this.imageList1 };
             // Button 0 takes a photo of the row, button 1 a signature.
-            this.CamBTN = ChoiceButtons("Photo", "Sign");
+            this.CamBTN = Buttons("Photo", "Sign");
             this.CamBTN.ButtonClick += this.Camera_ButtonClick;
-            this.SOPLink = ChoiceButtons("SOP");
+            this.SOPLink = Buttons("SOP");
             this.SOPLink.ButtonClick += this.SOPLink_ButtonClick;
             this.gridControl4.RepositoryItems.AddRange(new RepositoryItem[] { this.GTextEdit, this.GHyperLinkEdit, this.GMemoEdit, this.GMemoExEdit, this.GRichTextEdit, this.GDateEdit, this.GTimeEdit, this.GCalcEdit, this.GSpinEdit, this.GTrackBar, this.GCheckEdit, this.GToggleSwitch, this.GLookUpEdit, this.GMultiChoice1, this.GPDIMultiChoice, this.GSig, this.CamBTN, this.SOPLink });
 
@@ -256,38 +257,11 @@ namespace RalvaLio
             this.Size = new System.Drawing.Size(900, 600);
         }
 
-        private OleDbCommand Cmd(string sql, params string[] columns)
-        {
-            OleDbCommand cmd = new OleDbCommand(sql, this.DBConnection);
-            foreach (string column in columns)
-            {
-                cmd.Parameters.Add(new OleDbParameter(column, OleDbType.VarWChar, 0, column));
-            }
-            return cmd;
-        }
-
-        private static OleDbDataAdapter Adapter(string table, OleDbCommand select, OleDbCommand insert, OleDbCommand update, OleDbCommand delete)
-        {
-            OleDbDataAdapter da = new OleDbDataAdapter { SelectCommand = select, InsertCommand = insert, UpdateCommand = update, DeleteCommand = delete };
-            da.TableMappings.Add("Table", table);
-            return da;
-        }
-
         private static SimpleButton NewButton(string name, string text, DockStyle dock, System.EventHandler click)
         {
             SimpleButton b = new SimpleButton { Name = name, Text = text, Dock = dock, Height = 36, Width = 140 };
             b.Click += click;
             return b;
-        }
-
-        private static RepositoryItemButtonEdit ChoiceButtons(params string[] captions)
-        {
-            RepositoryItemButtonEdit ri = new RepositoryItemButtonEdit { TextEditStyle = TextEditStyles.HideTextEditor };
-            foreach (string caption in captions)
-            {
-                ri.Buttons.Add(new EditorButton(ButtonPredefines.Glyph, caption));
-            }
-            return ri;
         }
 
         private static XtraTabPage Page(string name, params Control[] controls)

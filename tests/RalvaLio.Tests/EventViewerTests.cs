@@ -441,7 +441,7 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                 EventViewer ev = Open(out main);
                 using (main)
                 {
-                    UI.WhenShown<FRM_AddTask>(f => { UI.Field<ListBox>(f, "listBox1").SelectedIndex = 0; UI.Field<Button>(f, "buttonOK").PerformClick(); });
+                    UI.WhenShown<FRM_AddTask>(f => { UI.Field<GridView>(f, "gridView1").FocusedRowHandle = 0; UI.Field<SimpleButton>(f, "simpleButton1").PerformClick(); });
                     DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel add = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(ev, "windowsUIButtonPanel2");
                     UI.Call(ev, "windowsUIButtonPanel2_ButtonClick", add, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(add.Buttons[0]));
                     Assert.Equal(3, UI.Field<GridView>(ev, "gridView1").RowCount);

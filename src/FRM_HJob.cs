@@ -13,11 +13,17 @@ namespace RalvaLio
         internal MemoEdit memoEdit1 = new MemoEdit { Name = "memoEdit1", Dock = DockStyle.Fill };
 
         public FRM_HJob(string jobId, string connectionString)
+            : this("Job " + jobId, "SELECT ID, Subject, Date, Status, Notes FROM Hist_Job WHERE ID = ?", jobId, connectionString)
         {
-            Text = "Job " + jobId;
-            DataTable t = new DataTable("Hist_Job");
-            OleDbDataAdapter da = new OleDbDataAdapter("SELECT ID, Subject, Date, Status, Notes FROM Hist_Job WHERE ID = ?", new OleDbConnection(connectionString));
-            da.SelectCommand.Parameters.Add("ID", OleDbType.VarWChar).Value = jobId;
+        }
+
+        // Lists each field of the row that the query (its one ? takes id) returns.
+        protected FRM_HJob(string caption, string select, object id, string connectionString)
+        {
+            Text = caption;
+            DataTable t = new DataTable();
+            OleDbDataAdapter da = new OleDbDataAdapter(select, new OleDbConnection(connectionString));
+            da.SelectCommand.Parameters.Add(new OleDbParameter { Value = id });
             da.Fill(t);
             foreach (DataRow dr in t.Rows)
                 foreach (DataColumn c in t.Columns)

@@ -585,12 +585,12 @@ namespace RalvaLio
                     newTile.Properties.BackgroundImageScaleMode = TileItemImageScaleMode.Squeeze;
                     TileItemElement textElement1 = new TileItemElement();
 
-                    // Adds one animated frame per equipment image. Image.FromFile throws if an
+                    // Adds one animated frame per equipment image. LoadPicture throws if an
                     // image file is missing, and the empty catch then returns newDoc as null.
                     foreach (DataRow dr in DS_Job.Equipment_Image.Rows)
                     {
                         TileItemFrame frame1 = new TileItemFrame();
-                        string t_image = $@"{(string)AppDomain.CurrentDomain.GetData("ImageDirectory")}\{dr["ID"]}.jpg";
+                        string t_image = Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), $"{dr["ID"]}.jpg");
                         frame1.AnimateBackgroundImage = true;
                         frame1.UseText = true;
                         frame1.AnimateBackgroundImage = true;
@@ -598,7 +598,7 @@ namespace RalvaLio
                         frame1.UseText = true;
                         frame1.Text = $"<backcolor=0,0,0><size=+4>{DS_Job.Event.Rows[0]["Subject"]}</size>";
                         frame1.Text4 = $"<backcolor=108,189,69> {dr["Tag"]}";
-                        frame1.BackgroundImage = System.Drawing.Image.FromFile(t_image);
+                        frame1.BackgroundImage = PCImage.Camera.LoadPicture(t_image);
                         newTile.Frames.Add(frame1);
                     }
 

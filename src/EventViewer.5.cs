@@ -100,7 +100,7 @@ namespace RalvaLio
                     newTile.Properties.FrameAnimationInterval = 5100;
                     foreach (DataRow dr in DS_Event.Equipment_Image.Rows)
                     {
-                        string image = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["ID"]);
+                        string image = Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["ID"] + ".jpg");
                         if (File.Exists(image))
                         {
                             TileItemFrame frame = new TileItemFrame();
@@ -108,7 +108,7 @@ namespace RalvaLio
                             frame.UseBackgroundImage = true;
                             frame.Text = doc.Caption;
                             frame.Text4 = dr["Tag"].ToString();
-                            frame.BackgroundImage = System.Drawing.Image.FromFile(image);
+                            frame.BackgroundImage = PCImage.Camera.LoadPicture(image);
                             newTile.Frames.Add(frame);
                         }
                     }

@@ -515,22 +515,23 @@ namespace RalvaLio
                 // same records as the preview.
                 rpt.Load($@"{(string)AppDomain.CurrentDomain.GetData("ReportDirectory")}\Job-DocumentPack.rpt");
                 rpt.RecordSelectionFormula = crystalReportViewer1.SelectionFormula;
-                if (!Directory.Exists(@"c:\temp\"))
+                string pack = Path.Combine((string)AppDomain.CurrentDomain.GetData("TempDirectory"), "DocumentPack.pdf");
+                if (!Directory.Exists(Path.GetDirectoryName(pack)))
                 {
-                    Directory.CreateDirectory(@"c:\temp\");
+                    Directory.CreateDirectory(Path.GetDirectoryName(pack));
                 }
                 // The fixed output file is deleted first, so the export always writes a fresh
                 // pack.
-                if (System.IO.File.Exists(@"C:\temp\DocumentPack.pdf"))
+                if (System.IO.File.Exists(pack))
                 {
-                    System.IO.File.Delete(@"C:\temp\DocumentPack.pdf");
+                    System.IO.File.Delete(pack);
                 }
                 // Database credentials come from the viewer's first logon entry, so the report
                 // must already be loaded in the viewer.
                 rpt.SetDatabaseLogon(crystalReportViewer1.LogOnInfo[0].ConnectionInfo.UserID, crystalReportViewer1.LogOnInfo[0].ConnectionInfo.Password);
-                rpt.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, @"C:\temp\DocumentPack.pdf");
+                rpt.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, pack);
                 // Starts the mail client with /a, so the exported PDF opens as an attachment.
-                System.Diagnostics.Process.Start(@"OUTLOOK", @"/a C:\temp\DocumentPack.pdf");
+                System.Diagnostics.Process.Start(@"OUTLOOK", $"/a \"{pack}\"");
             }
             crystalReportViewer1.ShowProgressAnimation(false);
 

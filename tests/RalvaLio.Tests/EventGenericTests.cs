@@ -398,23 +398,35 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     foreach (string b in new[] { "simpleButton29", "simpleButton30", "simpleButton31", "simpleButton32" })
                         UI.Field<SimpleButton>(eg, b).PerformClick();
                     Assert.Contains("Page 1 of 1", UI.All(viewer).OfType<TextBoxBase>().First().Text);
-                    bool printAsked = false, exportAsked = false;
-                    UI.WhenShown<Form>(f => { printAsked = true; f.DialogResult = DialogResult.Cancel; });
+                    // No printer here: the stand-in records what it would print.
+                    string printed = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PRINTER.log");
+                    System.IO.File.Delete(printed);
                     UI.Field<SimpleButton>(eg, "simpleButton23").PerformClick();
+                    Assert.Matches(@"Report: Job-DocumentPack\r\n.*\r\nSelection formula: \{Event.ID\}=901", System.IO.File.ReadAllText(printed));
+                    bool exportAsked = false;
                     UI.WhenShown<Form>(f => { exportAsked = true; f.DialogResult = DialogResult.Cancel; });
                     UI.Field<SimpleButton>(eg, "simpleButton33").PerformClick();
-                    Assert.True(printAsked && exportAsked);
-                    // The pack is written and handed to the mail client found on PATH.
+                    Assert.True(exportAsked);
+                    // The pack is written to the app's Temp folder (here one with a space) and handed
+                    // to the mail client found on PATH.
                     string outlook = System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/OUTLOOK/bin"));
                     string log = System.IO.Path.Combine(outlook, "OUTLOOK.log");
                     System.IO.File.Delete(log);
-                    System.IO.Directory.CreateDirectory("C:/temp");
+                    string temp = (string)AppDomain.CurrentDomain.GetData("TempDirectory");
+                    string pack = System.IO.Path.Combine(temp, "mail pack", "DocumentPack.pdf");
                     Environment.SetEnvironmentVariable("PATH", outlook + ":" + Environment.GetEnvironmentVariable("PATH"));
-                    UI.Field<SimpleButton>(eg, "simpleButton25").PerformClick();
+                    AppDomain.CurrentDomain.SetData("TempDirectory", System.IO.Path.GetDirectoryName(pack));
+                    try
+                    {
+                        UI.Field<SimpleButton>(eg, "simpleButton25").PerformClick();
+                    }
+                    finally
+                    {
+                        AppDomain.CurrentDomain.SetData("TempDirectory", temp);
+                    }
                     for (int i = 0; i < 50 && !System.IO.File.Exists(log); i++) UI.Pump(100);
-                    Assert.Contains("Job-DocumentPack", System.IO.File.ReadAllText("C:/temp/DocumentPack.pdf"));
-                    // Mono's shell start drops the backslashes of the argument on the way.
-                    Assert.Matches(@"attachment C:.*DocumentPack\.pdf", System.IO.File.ReadAllText(log));
+                    Assert.Contains("Job-DocumentPack", System.IO.File.ReadAllText(pack));
+                    Assert.Contains($"attachment {pack} ({new System.IO.FileInfo(pack).Length} bytes)", System.IO.File.ReadAllText(log));
                 }
             });
         }

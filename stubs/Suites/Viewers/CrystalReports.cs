@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -294,17 +293,12 @@ namespace CrystalDecisions.Windows.Forms
             ShowReport();
         }
 
+        // There is no printer here: what would be printed (the report's listing, with its name and
+        // selection formula) is appended to PRINTER.log beside the program.
         public void PrintReport()
         {
-            using (PrintDocument document = new PrintDocument())
-            using (PrintDialog dialog = new PrintDialog { Document = document, UseEXDialog = true })
-            {
-                document.PrintPage += (s, e) => e.Graphics.DrawString(m_Pane.Text, m_Pane.Font, Brushes.Black, e.MarginBounds);
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    document.Print();
-                }
-            }
+            string log = Path.Combine(Path.GetDirectoryName(typeof(CrystalReportViewer).Assembly.Location), "PRINTER.log");
+            File.AppendAllText(log, string.Format("{0:yyyy-MM-dd HH:mm:ss} printed\r\n{1}\r\n", DateTime.Now, m_Report == null ? "" : m_Report.Listing()));
         }
 
         public void ExportReport()

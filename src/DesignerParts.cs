@@ -98,6 +98,20 @@ namespace RalvaLio
             return page;
         }
 
+        // One rich-edit control shows the article text (page 1, in article) and Word files (page 4): it goes with the shown page.
+        internal static void ArticleOrWord(XtraTabControl tabs, Control edit, Control article)
+        {
+            tabs.SelectedPageChanged += (s, e) =>
+            {
+                Control to = tabs.SelectedTabPageIndex == 1 ? article : tabs.SelectedTabPageIndex == 4 ? tabs.SelectedTabPage : null;
+                if (to != null)
+                {
+                    to.Controls.Add(edit);
+                    edit.BringToFront();
+                }
+            };
+        }
+
         internal static GridControl Grid(DevExpress.XtraGrid.Views.Base.BaseView view, object source, string member)
         {
             GridControl grid = new GridControl { Dock = DockStyle.Fill, MainView = view, DataSource = source, DataMember = member };

@@ -565,8 +565,8 @@ namespace RalvaLio
                                         strPicturePath = string.Empty;
                                         strpicDescr = string.Empty;
                                         DataRow updRow = DS_Job.Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), int.Parse(dr["ID"].ToString()), imgRow["ID"].ToString());
-                                        // The file path is built from updRow["ID"], while the
-                                        // gallery was filled by Image_ID.
+                                        // The file path is built from updRow["ID"], the computed
+                                        // copy of Image_ID that the gallery was filled by.
                                         strPicturePath = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["ID"]);
                                         strpicDescr = updRow["Comments"].ToString();
                                         if (cam.TagPicture(ref strPicturePath, string.Empty, ref strpicDescr))

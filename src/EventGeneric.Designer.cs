@@ -247,6 +247,8 @@ namespace RalvaLio
                 Cmd(cn, "INSERT INTO Document_Attribute_Image (Document_ID, Attribute_ID, Image_ID, Comments) VALUES (?, ?, ?, ?)", "Document_ID", "Attribute_ID", "Image_ID", "Comments"),
                 Cmd(cn, "UPDATE Document_Attribute_Image SET Comments = ? WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Comments", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"),
                 Cmd(cn, "DELETE FROM Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"));
+            // The gallery's edit reads each picture's ID (its Image_ID).
+            DS_Job.Document_Attribute_Image.Columns.Add("ID", typeof(string), "Image_ID");
             DA_Image = Adapter("Equipment_Image", Cmd(cn, "SELECT ID, Equipment_ID, Tag, Comments, Dirty, LastChange FROM Equipment_Image WHERE Equipment_ID = ?", "Equipment_ID"),
                 Cmd(cn, "INSERT INTO Equipment_Image (ID, Equipment_ID, Tag, Comments, Dirty, LastChange) VALUES (?, ?, ?, ?, ?, ?)", "ID", "Equipment_ID", "Tag", "Comments", "Dirty", "LastChange"),
                 Cmd(cn, "UPDATE Equipment_Image SET Comments = ?, Dirty = 1 WHERE ID = ?", "Comments", "Original_ID"),
@@ -475,15 +477,7 @@ namespace RalvaLio
             Page<Control>(xtraTabControl3, "Word", null);
             webBrowser1 = Page(xtraTabControl3, "Web", new WebBrowser { Name = "webBrowser1" });
             axWindowsMediaPlayer1 = Page(xtraTabControl3, "Video", new AxWMPLib.AxWindowsMediaPlayer { Name = "axWindowsMediaPlayer1" });
-            // richEditControl3 shows the article text (page 1) and Word files (page 4): it goes with the shown page.
-            xtraTabControl3.SelectedPageChanged += (s, e) =>
-            {
-                if (xtraTabControl3.SelectedTabPageIndex == 1 || xtraTabControl3.SelectedTabPageIndex == 4)
-                {
-                    xtraTabControl3.SelectedTabPage.Controls.Add(richEditControl3);
-                    richEditControl3.BringToFront();
-                }
-            };
+            ArticleOrWord(xtraTabControl3, richEditControl3, article);
 
             //====================================
             //EventGeneric

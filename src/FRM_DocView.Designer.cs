@@ -76,16 +76,16 @@ namespace RalvaLio
             lab_Published = new LabelControl { Dock = DockStyle.Top };
             pdfViewer1 = new DevExpress.XtraPdfViewer.PdfViewer { Dock = DockStyle.Fill };
             spreadsheetControl1 = new DevExpress.XtraSpreadsheet.SpreadsheetControl { Dock = DockStyle.Fill };
-            richEditControl3 = new DevExpress.XtraRichEdit.RichEditControl { Dock = DockStyle.Fill };
             webBrowser1 = new WebBrowser { Dock = DockStyle.Fill };
             axWindowsMediaPlayer1 = new AxWMPLib.AxWindowsMediaPlayer { Dock = DockStyle.Fill };
             xtraTabPage17 = Page(xtraTabControl3, "xtraTabPage17", SOP_Text, progressPanel2);
             xtraTabPage18 = Page(xtraTabControl3, "xtraTabPage18", richEditControl1, lab_Published, lab_Ref, lab_Subject, lab_Type, Lab_Category);
             xtraTabPage19 = Page(xtraTabControl3, "xtraTabPage19", pdfViewer1);
             xtraTabPage20 = Page(xtraTabControl3, "xtraTabPage20", spreadsheetControl1);
-            xtraTabPage21 = Page(xtraTabControl3, "xtraTabPage21", richEditControl3);
+            xtraTabPage21 = Page(xtraTabControl3, "xtraTabPage21");
             xtraTabPage22 = Page(xtraTabControl3, "xtraTabPage22", webBrowser1);
             xtraTabPage16 = Page(xtraTabControl3, "xtraTabPage16", axWindowsMediaPlayer1);
+            ArticleOrWord(xtraTabControl3, richEditControl1, xtraTabPage18);
             splitContainerControl1 = new SplitContainerControl { Dock = DockStyle.Fill, Collapsed = true };
             splitContainerControl1.Panel1.Controls.Add(gridControl4);
             splitContainerControl1.Panel2.Controls.Add(xtraTabControl3);

@@ -85,7 +85,7 @@ namespace RalvaLio
                                 foreach (DataRow drImage in DS_Job.Document_Attribute_Image.Rows)
                                 {
                                     FName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), drImage["Image_ID"]);
-                                    Images.Images.AddImagesRow(drImage["Image_ID"].ToString(), FName, dr["Public_Description"].ToString(), drImage["Comments"].ToString(), false, false);
+                                    Images.Images.AddImagesRow(drImage["Image_ID"].ToString(), FName, drImage["Tag"].ToString(), drImage["Comments"].ToString(), false, false);
                                 }
                                 // Images is passed by ref, so the gallery can replace the dataset
                                 // that the flag loop below reads.
@@ -103,9 +103,8 @@ namespace RalvaLio
                                         DA_Document_Attribute_Image.Update(DS_Job);
                                     }
                                 }
-                                // The flags are applied after any new picture is saved. Deleted
-                                // rows are only marked here and stay unsaved until a later Update
-                                // on this table.
+                                // The flags are applied after any new picture is saved; each
+                                // delete is saved at once.
                                 foreach (DataRow drImage in Images.Images.Rows)
                                 {
                                     if (bool.Parse(drImage["Deleted"].ToString()))
@@ -121,9 +120,8 @@ namespace RalvaLio
                                         FName = String.Empty;
                                         comments = String.Empty;
                                         DataRow dRow = DS_Job.Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), int.Parse(dr["ID"].ToString()), drImage["ID"].ToString());
-                                        // Builds the path from the found row's ID column, while
-                                        // other branches use Image_ID. Both rely on the same
-                                        // ImageDirectory\name.jpg layout.
+                                        // Builds the path from the found row's ID column, the
+                                        // computed copy of Image_ID that the other branches use.
                                         FName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dRow["ID"]);
                                         comments = dRow["Comments"].ToString();
                                         if (cam.TagPicture(ref FName, string.Empty, ref comments))

@@ -39,6 +39,9 @@ namespace RalvaLio
                 Cmd(cn, "INSERT INTO Document_Attribute_Image (Document_ID, Attribute_ID, Image_ID, Comments) VALUES (?, ?, ?, ?)", "Document_ID", "Attribute_ID", "Image_ID", "Comments"),
                 Cmd(cn, "UPDATE Document_Attribute_Image SET Comments = ? WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Comments", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"),
                 Cmd(cn, "DELETE FROM Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"));
+            // The gallery reads each picture's Tag (attribute photos are not tagged) and ID (its Image_ID).
+            DS_Job.Document_Attribute_Image.Columns.Add("Tag", typeof(string), "''");
+            DS_Job.Document_Attribute_Image.Columns.Add("ID", typeof(string), "Image_ID");
 
             //====================================
             //Repository items
@@ -111,9 +114,10 @@ namespace RalvaLio
             pdfViewer1.ScrollPositionChanged += pdfViewer1_ScrollPositionChanged;
             pdfViewer1.CurrentPageChanged += pdfViewer1_CurrentPageChanged;
             spreadsheetControl1 = EventGeneric.Page(xtraTabControl3, "Excel", new DevExpress.XtraSpreadsheet.SpreadsheetControl { Name = "spreadsheetControl1" });
-            richEditControl3 = EventGeneric.Page(xtraTabControl3, "Word", new DevExpress.XtraRichEdit.RichEditControl { Name = "richEditControl3" });
+            EventGeneric.Page<Control>(xtraTabControl3, "Word", null);
             webBrowser1 = EventGeneric.Page(xtraTabControl3, "Web", new WebBrowser { Name = "webBrowser1" });
             axWindowsMediaPlayer1 = EventGeneric.Page(xtraTabControl3, "Video", new AxWMPLib.AxWindowsMediaPlayer { Name = "axWindowsMediaPlayer1" });
+            ArticleOrWord(xtraTabControl3, richEditControl1, panelControl16);
             progressPanel2 = new DevExpress.XtraWaitForm.ProgressPanel { Dock = DockStyle.Top, Visible = false };
 
             splitContainerControl1 = new SplitContainerControl { Name = "splitContainerControl1", Dock = DockStyle.Fill, Horizontal = true, Collapsed = true };

@@ -617,8 +617,7 @@ namespace RalvaLio
                                         photoName = string.Empty;
                                         Comments = string.Empty;
                                         DataRow editRow = DS_Receipt.Event_Task_Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(CurrentDoc["Document_ID"].ToString(), int.Parse(CurrentDoc["ID"].ToString()), dr["ID"].ToString());
-                                        // Uses editRow["ID"], while the gallery paths above use
-                                        // Image_ID.
+                                        // editRow["ID"] is the computed copy of Image_ID.
                                         photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["ID"]);
                                         Comments = editRow["Comments"].ToString();
                                         if (Cpic.TagPicture(ref photoName, string.Empty, ref Comments))
@@ -629,6 +628,8 @@ namespace RalvaLio
 
                                     }
                                 }
+                                // Saves the deletes, also when no picture was edited.
+                                DA_Document_Attributes_Images.Update(DS_Receipt);
                             }
                             // Commits the grid's current row before saving attributes.
                             gridView3.UpdateCurrentRow();

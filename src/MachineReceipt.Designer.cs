@@ -20,8 +20,9 @@ namespace RalvaLio
         {
             this.components = new System.ComponentModel.Container();
             this.DS_Receipt = new DS_Receipt();
-            // The attribute gallery reads a Tag for each photo; attribute photos are not tagged.
+            // The attribute gallery reads each photo's Tag (attribute photos are not tagged) and ID (its Image_ID).
             this.DS_Receipt.Event_Task_Document_Attribute_Image.Columns.Add("Tag", typeof(string), "''");
+            this.DS_Receipt.Event_Task_Document_Attribute_Image.Columns.Add("ID", typeof(string), "Image_ID");
             this.DBConnection = new OleDbConnection("Data Source=|DataDirectory|\\EPDI.db");
             this.imageList1 = new ImageList(this.components);
 
@@ -221,17 +222,17 @@ namespace RalvaLio
             this.pdfViewer1.ScrollPositionChanged += this.pdfViewer1_ScrollPositionChanged;
             this.pdfViewer1.CurrentPageChanged += this.pdfViewer1_CurrentPageChanged;
             this.spreadsheetControl1 = new DevExpress.XtraSpreadsheet.SpreadsheetControl { Name = "spreadsheetControl1", Dock = DockStyle.Fill };
-            this.richEditControl3 = new DevExpress.XtraRichEdit.RichEditControl { Name = "richEditControl3", Dock = DockStyle.Fill };
             this.webBrowser1 = new WebBrowser { Name = "webBrowser1", Dock = DockStyle.Fill };
             this.axWindowsMediaPlayer1 = new AxWMPLib.AxWindowsMediaPlayer { Name = "axWindowsMediaPlayer1", Dock = DockStyle.Fill };
             this.xtraTabPage17 = Page("xtraTabPage17", this.SOP_Text);
             this.xtraTabPage18 = Page("xtraTabPage18", this.richEditControl1, this.panelControl16);
             this.xtraTabPage19 = Page("xtraTabPage19", this.pdfViewer1);
             this.xtraTabPage20 = Page("xtraTabPage20", this.spreadsheetControl1);
-            this.xtraTabPage21 = Page("xtraTabPage21", this.richEditControl3);
+            this.xtraTabPage21 = Page("xtraTabPage21");
             this.xtraTabPage22 = Page("xtraTabPage22", this.webBrowser1);
             this.xtraTabPage16 = Page("xtraTabPage16", this.axWindowsMediaPlayer1);
             this.xtraTabControl3.TabPages.AddRange(this.xtraTabPage17, this.xtraTabPage18, this.xtraTabPage19, this.xtraTabPage20, this.xtraTabPage21, this.xtraTabPage22, this.xtraTabPage16);
+            ArticleOrWord(this.xtraTabControl3, this.richEditControl1, this.xtraTabPage18);
             this.progressPanel2 = new DevExpress.XtraWaitForm.ProgressPanel { Name = "progressPanel2", Dock = DockStyle.Top, Visible = false };
             this.splitContainerControl1.Panel1.Controls.Add(this.gridControl4);
             this.splitContainerControl1.Panel2.Controls.Add(this.xtraTabControl3);

@@ -310,12 +310,15 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     ed = Activate(doc, HandleOf(doc, "ID", 13), "colValue");
                     Raise(ed.Properties, "RaiseQueryPopUp", ed, new System.ComponentModel.CancelEventArgs());
                     Assert.Equal("LookupSet ='Colour'", UI.Field<DS_Job>(eg, "DS_Job").SYSTEM_LookupSet.DefaultView.RowFilter);
-                    // A photo for a row, then the gallery deletes it.
+                    // A photo for a row, then the gallery edits its comment and deletes it.
                     RepositoryItem cam = UI.Field<RepositoryItem>(eg, "CamBTN");
                     doc.FocusedRowHandle = HandleOf(doc, "ID", 10);
                     UI.WhenShown<FRM_Picture>(f => { f.textComment.Text = "dirty"; f.buttonOK.PerformClick(); });
                     Press(cam, 0, 10);
                     Assert.Equal(1L, Db("SELECT COUNT(*) FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10"));
+                    UI.WhenShown<FRM_Gallery>(f => { f.EditChecks[0].Checked = true; UI.WhenShown<FRM_Picture>(p => { p.textComment.Text = "clean"; p.buttonOK.PerformClick(); }); f.buttonClose.PerformClick(); });
+                    Press(cam, 0, 10);
+                    Assert.Equal("clean", Db("SELECT Comments FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10"));
                     UI.WhenShown<FRM_Gallery>(f => { f.DeleteChecks[0].Checked = true; f.buttonClose.PerformClick(); });
                     Press(cam, 0, 10);
                     Assert.Equal(0L, Db("SELECT COUNT(*) FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10"));

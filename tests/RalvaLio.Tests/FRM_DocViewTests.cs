@@ -147,7 +147,13 @@ namespace RalvaLio.Tests
                     UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(g =>
                     {
                         g.DeleteChecks[0].Checked = true;
-                        UI.WhenShown<RalvaLio.PCImage.Forms.FRM_Picture>(p => { p.textComment.Text = "third"; p.buttonOK.PerformClick(); });
+                        g.EditChecks[1].Checked = true;
+                        UI.WhenShown<RalvaLio.PCImage.Forms.FRM_Picture>(p =>
+                        {
+                            p.textComment.Text = "third";
+                            UI.WhenShown<RalvaLio.PCImage.Forms.FRM_Picture>(q => { q.textComment.Text = "edited"; q.buttonOK.PerformClick(); });
+                            p.buttonOK.PerformClick();
+                        });
                         g.buttonNew.PerformClick();
                     });
                     EventViewerTests.ClickCell(list, Row(f, "Serial"), "CAMCOL", "Photo");
@@ -156,9 +162,10 @@ namespace RalvaLio.Tests
                     EventViewerTests.ClickCell(list, Row(f, "Signature"), "CAMCOL", "Sign");
                     UI.Pump();
                 });
-                // None: the camera ("first"); one: re-tagged as a new picture; more: the gallery deletes one and takes "third".
+                // None: the camera ("first"); one: re-tagged as a new picture; more: the gallery deletes one, edits the other's comment and takes "third".
                 Assert.Equal(2L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1"));
                 Assert.Equal(1L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1 AND Comments = 'third'"));
+                Assert.Equal(1L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1 AND Comments = 'edited'"));
                 Assert.NotEqual(DBNull.Value, EventViewerTests.Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 16"));
             });
         }
@@ -168,9 +175,11 @@ namespace RalvaLio.Tests
         {
             string file = Path.Combine(Path.GetTempPath(), "docview-manual.xlsx");
             File.WriteAllText(file, "a,b");
+            string rtf = Path.Combine(Path.GetTempPath(), "docview-letter.rtf");
+            File.WriteAllText(rtf, @"{\rtf1 Delivery letter}");
             UI.Run(() =>
             {
-                string sop = null, subject = null;
+                string sop = null, subject = null, word = null, article = null;
                 int hyperlinkTab = -1;
                 OpenDocument("UPDATE Event_Task_Document_Attribute SET KB_LINK = '1' WHERE ID = 2;", "D1", (f, ev) =>
                 {
@@ -179,13 +188,20 @@ namespace RalvaLio.Tests
                     list.FocusedRowHandle = Row(f, "Delivered");
                     list.FocusedRowHandle = Row(f, "Serial");
                     sop = UI.Field<DevExpress.XtraRichEdit.RichEditControl>(f, "SOP_Text").HtmlText;
+                    // A Word file, then the article: each text shown on its own page.
+                    var rich = UI.Field<DevExpress.XtraRichEdit.RichEditControl>(f, "richEditControl1");
+                    UI.Call(f, "GHyperLinkEdit_OpenLink", null, new OpenLinkEventArgs(rtf));
+                    word = rich.Visible ? rich.Text : null;
                     list.FocusedRowHandle = Row(f, "Manual");
                     subject = UI.Field<LabelControl>(f, "lab_Subject").Text;
+                    article = rich.Visible ? rich.Text : null;
                     UI.Call(f, "GHyperLinkEdit_OpenLink", null, new OpenLinkEventArgs(file));
                     hyperlinkTab = UI.Field<DevExpress.XtraTab.XtraTabControl>(f, "xtraTabControl3").SelectedTabPageIndex;
                 });
                 Assert.Contains("Read the plate", sop);
                 Assert.Equal("Tyre pressures", subject);
+                Assert.Contains("Delivery letter", word);
+                Assert.Contains("1.6 bar", article);
                 Assert.Equal(3, hyperlinkTab);
             });
         }

@@ -76,6 +76,8 @@ namespace RalvaLio.Tests
                     EventGeneric eg = Open(main);
                     string pdf = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "docview-manual.pdf");
                     System.IO.File.WriteAllText(pdf, "%PDF-1.4 manual");
+                    string rtf = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "docview-letter.rtf");
+                    System.IO.File.WriteAllText(rtf, @"{\rtf1 Delivery letter}");
                     var wrong = new System.Collections.Generic.List<string>();
                     var seen = new System.Collections.Generic.Dictionary<string, object>();
                     var types = new System.Collections.Generic.Dictionary<int, Type> {
@@ -95,7 +97,7 @@ namespace RalvaLio.Tests
                         UI.WhenShown<FRM_TextEdit>(t => { t.richEditControl1.Text = "a long text"; t.buttonOK.PerformClick(); });
                         BaseEdit ed = Activate(v, HandleOf(v, "ID", 3), "colValue");
                         Raise(ed.Properties, "RaiseDoubleClick", ed, EventArgs.Empty);
-                        // Photos: none, one, then several through the gallery (one deleted).
+                        // Photos: none, one, then several through the gallery (one deleted, the other's comment edited).
                         RepositoryItem cam = UI.Field<RepositoryItem>(f, "CamBTN");
                         v.FocusedRowHandle = HandleOf(v, "ID", 10);
                         UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick());
@@ -104,17 +106,21 @@ namespace RalvaLio.Tests
                         UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick());
                         Press(cam, 0, 10);
                         seen["two"] = Db(count);
-                        UI.WhenShown<FRM_Gallery>(g => { g.DeleteChecks[0].Checked = true; g.buttonClose.PerformClick(); });
+                        UI.WhenShown<FRM_Gallery>(g => { g.DeleteChecks[0].Checked = true; g.EditChecks[1].Checked = true; UI.WhenShown<FRM_Picture>(p => { p.textComment.Text = "edited"; p.buttonOK.PerformClick(); }); g.buttonClose.PerformClick(); });
                         Press(cam, 0, 10);
                         seen["deleted"] = Db(count);
+                        seen["comment"] = Db("SELECT Comments FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10");
                         v.FocusedRowHandle = HandleOf(v, "ID", 18);
                         UI.WhenShown<FRM_Signature>(s => { s.sketchPad1.DrawLine(new System.Drawing.Point(10, 10), new System.Drawing.Point(90, 60)); s.buttonOK.PerformClick(); });
                         Press(cam, 1, 18);
-                        // Procedure text, article and hyperlink in the side panel.
+                        // Procedure text, a Word hyperlink, the article and a PDF hyperlink in the side panel (each text shown on its page).
+                        var rich = UI.Field<DevExpress.XtraRichEdit.RichEditControl>(f, "richEditControl1");
                         v.FocusedRowHandle = HandleOf(v, "ID", 1);
                         seen["sop"] = UI.Field<DevExpress.XtraRichEdit.RichEditControl>(f, "SOP_Text").HtmlText;
+                        Link(UI.Field<RepositoryItem>(f, "GHyperLinkEdit"), rtf);
+                        seen["word"] = rich.Visible ? rich.Text : null;
                         v.FocusedRowHandle = HandleOf(v, "ID", 15);
-                        seen["article"] = UI.Field<DevExpress.XtraRichEdit.RichEditControl>(f, "richEditControl1").HtmlText;
+                        seen["article"] = rich.Visible ? rich.HtmlText : null;
                         Link(UI.Field<RepositoryItem>(f, "GHyperLinkEdit"), pdf);
                         seen["viewer"] = UI.Field<DevExpress.XtraTab.XtraTabControl>(f, "xtraTabControl3").SelectedTabPageIndex;
                         UI.Field<SimpleButton>(f, "simpleButton3").PerformClick();
@@ -127,9 +133,10 @@ namespace RalvaLio.Tests
                     Assert.Empty(wrong);
                     Assert.True((bool)seen["readonly"]);
                     Assert.Equal("a long text", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 3"));
-                    Assert.Equal("1|2|1", $"{seen["one"]}|{seen["two"]}|{seen["deleted"]}");
+                    Assert.Equal("1|2|1|edited", $"{seen["one"]}|{seen["two"]}|{seen["deleted"]}|{seen["comment"]}");
                     Assert.NotEqual("", Db("SELECT IFNULL(Value, '') FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 18"));
                     Assert.Contains("hour meter", (string)seen["sop"]);
+                    Assert.Contains("Delivery letter", (string)seen["word"]);
                     Assert.Contains("lock to lock", (string)seen["article"]);
                     Assert.Equal(2, seen["viewer"]);
                 }

@@ -330,7 +330,17 @@ namespace RalvaLio.Tests
 
                     UI.WhenShown<FRM_Picture>(f => f.buttonOK.PerformClick());
                     ClickCell(list, 0, "CAMCOL", "Photo");
-                    Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Attribute_ID = 4 AND Document_ID = '" + F<DS_Receipt>(mr, "DS_Receipt").Event_Task_Document[0].ID + "'"));
+                    string photos = "FROM Event_Task_Document_Attribute_Image WHERE Attribute_ID = 4 AND Document_ID = '" + F<DS_Receipt>(mr, "DS_Receipt").Event_Task_Document[0].ID + "'";
+                    Assert.Equal(1L, Scalar("SELECT COUNT(*) " + photos));
+                    // The gallery: a second photo, a delete alone, then an edited comment.
+                    UI.WhenShown<FRM_Gallery>(g => { UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick()); g.buttonNew.PerformClick(); });
+                    ClickCell(list, 0, "CAMCOL", "Photo");
+                    UI.WhenShown<FRM_Gallery>(g => { g.DeleteChecks[0].Checked = true; g.buttonClose.PerformClick(); });
+                    ClickCell(list, 0, "CAMCOL", "Photo");
+                    Assert.Equal(1L, Scalar("SELECT COUNT(*) " + photos));
+                    UI.WhenShown<FRM_Gallery>(g => { g.EditChecks[0].Checked = true; UI.WhenShown<FRM_Picture>(p => { p.textComment.Text = "edited"; p.buttonOK.PerformClick(); }); g.buttonClose.PerformClick(); });
+                    ClickCell(list, 0, "CAMCOL", "Photo");
+                    Assert.Equal("edited", Scalar("SELECT Comments " + photos));
 
                     // The procedure panel opens on the row's SOP button and shows its text.
                     Assert.True(F<SplitContainerControl>(mr, "splitContainerControl1").Collapsed);
@@ -338,6 +348,15 @@ namespace RalvaLio.Tests
                     Assert.False(F<SplitContainerControl>(mr, "splitContainerControl1").Collapsed);
                     PanelButton(mr, "windowsUIButtonPanel3", "Procedure");
                     Assert.Contains("Walk round", F<DevExpress.XtraRichEdit.RichEditControl>(mr, "SOP_Text").Text);
+                    // A Word file, then a summary article: each text shown on its own page.
+                    string rtf = Path.Combine(Path.GetTempPath(), "receipt-letter.rtf");
+                    File.WriteAllText(rtf, @"{\rtf1 Delivery letter}");
+                    var rich = F<DevExpress.XtraRichEdit.RichEditControl>(mr, "richEditControl1");
+                    UI.Call(mr, "GHyperLinkEdit_OpenLink", null, new DevExpress.XtraEditors.Controls.OpenLinkEventArgs(rtf));
+                    Assert.Contains("Delivery letter", rich.Visible ? rich.Text : null);
+                    list.GetDataRow(1)["KB_LINK"] = 1;
+                    list.FocusedRowHandle = 1;
+                    Assert.Contains("1.6 bar", rich.Visible ? rich.Text : null);
 
                     ClickCell(list, 0, "Value", "Pass");
                     PanelButton(mr, "windowsUIButtonPanel1", "Sign off");

@@ -71,6 +71,14 @@ namespace RalvaLio
             return new GridColumn { Name = name, FieldName = field, Caption = field, ColumnEdit = edit, Visible = visible };
         }
 
+        // A column the code only shows: its cells open no editor.
+        internal static GridColumn ReadOnlyColumn(string name, string field)
+        {
+            GridColumn c = Column(name, field);
+            c.OptionsColumn.AllowEdit = false;
+            return c;
+        }
+
         // Buttons only (the cell's text hidden), each tagged with its index.
         internal static RepositoryItemButtonEdit Buttons(params string[] captions)
         {

@@ -289,7 +289,7 @@ namespace RalvaLio
             repositoryItemHyperLinkEdit13.OpenLink += repositoryItemHyperLinkEdit13_OpenLink;
             repositoryItemHyperLinkEdit15 = new RepositoryItemHyperLinkEdit { NullText = "All Documents" };
             repositoryItemHyperLinkEdit15.OpenLink += repositoryItemHyperLinkEdit15_OpenLink;
-            GTextEdit = new RepositoryItemTextEdit();
+            GTextEdit = new RepositoryItemTextEdit { Mask = { MaskType = DevExpress.XtraEditors.Mask.MaskType.Simple } };
             GMemoEdit = new RepositoryItemMemoEdit();
             GMemoEdit.DoubleClick += GMemoEdit_DoubleClick;
             GMemoExEdit = new RepositoryItemMemoExEdit();
@@ -328,7 +328,7 @@ namespace RalvaLio
             colAddParts = DesignerParts.Column("colAddParts", "ID", BTN_Parts);
             ColStart = DesignerParts.Column("ColStart", "ID", BTN_Start);
             ColComplete = DesignerParts.Column("ColComplete", "ID", BTN_Complete);
-            gridView1.Columns.AddRange(new[] { DesignerParts.Column("colDescription", "Description"), DesignerParts.Column("colStatus", "Status"), colOpenDocuments, colDocuments, colParts, colAddParts, ColStart, ColComplete });
+            gridView1.Columns.AddRange(new[] { DesignerParts.ReadOnlyColumn("colDescription", "Description"), DesignerParts.ReadOnlyColumn("colStatus", "Status"), colOpenDocuments, colDocuments, colParts, colAddParts, ColStart, ColComplete });
             gridView1.CustomRowCellEdit += gridView1_CustomRowCellEdit;
             gridView1.MasterRowExpanded += gridView1_MasterRowExpanded;
             gridView1.FocusedRowChanged += gridView1_FocusedRowChanged;
@@ -363,7 +363,7 @@ namespace RalvaLio
             colValue = DesignerParts.Column("colValue", "Value");
             CAMCOL = DesignerParts.Column("CAMCOL", "ID", CamBTN);
             SOPCOL = DesignerParts.Column("SOPCOL", "ID", SOPLink);
-            gridView3.Columns.AddRange(new[] { DesignerParts.Column("colPublic_Description", "Public_Description"), colValue, CAMCOL, SOPCOL, DesignerParts.Column("colImage_Enabled", "ImageEnabled", null, false) });
+            gridView3.Columns.AddRange(new[] { DesignerParts.ReadOnlyColumn("colPublic_Description", "Public_Description"), colValue, CAMCOL, SOPCOL, DesignerParts.Column("colImage_Enabled", "ImageEnabled", null, false) });
             gridView3.CustomRowCellEdit += gridView3_CustomRowCellEdit;
             gridView3.ShowingEditor += gridView3_ShowingEditor;
             gridView3.CalcRowHeight += gridView3_CalcRowHeight;

@@ -84,7 +84,7 @@ namespace RalvaLio
             SOPLink = Buttons("?");
             GMultiChoice1 = Choices("Yes", "No", "N/A");
             GPDIMultiChoice = Choices("OK", "Repair", "Replace", "N/A");
-            GTextEdit = new RepositoryItemTextEdit();
+            GTextEdit = new RepositoryItemTextEdit { Mask = { MaskType = DevExpress.XtraEditors.Mask.MaskType.Simple } };
             GHyperLinkEdit = new RepositoryItemHyperLinkEdit();
             GMemoEdit = new RepositoryItemMemoEdit();
             GMemoExEdit = new RepositoryItemMemoExEdit();
@@ -114,13 +114,13 @@ namespace RalvaLio
             colParts = Column("colParts", "Parts", repositoryItemHyperLinkEdit12);
             colOpenDocuments = Column("colOpenDocuments", "Open", repositoryItemHyperLinkEdit13);
             colDocuments = Column("colDocuments", "Documents", repositoryItemHyperLinkEdit15);
-            gridView1.Columns.AddRange(new GridColumn[] { Column("colID", "ID"), Column("colDescription", "Description"), Column("colStatus", "Status"),
+            gridView1.Columns.AddRange(new GridColumn[] { ReadOnlyColumn("colID", "ID"), ReadOnlyColumn("colDescription", "Description"), ReadOnlyColumn("colStatus", "Status"),
                 ColStart, ColComplete, colOpenDocuments, colDocuments, colParts });
             foreach (GridColumn c in new[] { colParts, colOpenDocuments, colDocuments })
             {
                 c.UnboundType = DevExpress.Data.UnboundColumnType.String;
             }
-            gridView4.Columns.AddRange(new GridColumn[] { Column("colDescription1", "Description"), Column("colStatus1", "Status"), Column("Doc", "ID", BTN_DOC) });
+            gridView4.Columns.AddRange(new GridColumn[] { ReadOnlyColumn("colDescription1", "Description"), ReadOnlyColumn("colStatus1", "Status"), Column("Doc", "ID", BTN_DOC) });
             gridView11.Columns.AddRange(new GridColumn[] { Column("colStock_ID1", "Stock_ID"), Column("colQuantity1", "Quantity"), Column("colQuantity_Used1", "Quantity_Used") });
             gridControl1 = Grid(gridView1, DS_Event, "Event_Task");
             gridControl1.LevelTree.Nodes.AddRange(new GridLevelNode[] {
@@ -138,7 +138,7 @@ namespace RalvaLio
             SOPCOL = Column("SOPCOL", string.Empty, SOPLink);
             CAMCOL.UnboundType = DevExpress.Data.UnboundColumnType.String;
             SOPCOL.UnboundType = DevExpress.Data.UnboundColumnType.String;
-            gridView3.Columns.AddRange(new GridColumn[] { Column("colPublic_Description", "Public_Description"), Column("colValue", "Value"), CAMCOL, SOPCOL });
+            gridView3.Columns.AddRange(new GridColumn[] { ReadOnlyColumn("colPublic_Description", "Public_Description"), Column("colValue", "Value"), CAMCOL, SOPCOL });
             gridControl4 = Grid(gridView3, DS_Event, "Event_Task_Document_Attribute");
             windowsUIButtonPanel1 = new WindowsUIButtonPanel { Dock = DockStyle.Top };
             windowsUIButtonPanel3 = new WindowsUIButtonPanel { Dock = DockStyle.Bottom };
@@ -235,7 +235,7 @@ namespace RalvaLio
             }
             timer1 = new Timer(components);
             timer2 = new Timer(components);
-            timer3 = new Timer(components) { Interval = 30000 };
+            timer3 = new Timer(components) { Interval = 30000, Enabled = true };
 
             //==================================================
             // Handlers

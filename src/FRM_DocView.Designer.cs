@@ -40,7 +40,7 @@ namespace RalvaLio
             SOPLink = Buttons("?");
             GMultiChoice1 = Choices("Yes", "No", "N/A");
             GPDIMultiChoice = Choices("OK", "Repair", "Replace", "N/A");
-            GTextEdit = new RepositoryItemTextEdit();
+            GTextEdit = new RepositoryItemTextEdit { Mask = { MaskType = DevExpress.XtraEditors.Mask.MaskType.Simple } };
             GHyperLinkEdit = new RepositoryItemHyperLinkEdit();
             GMemoEdit = new RepositoryItemMemoEdit();
             GMemoExEdit = new RepositoryItemMemoExEdit();
@@ -59,7 +59,7 @@ namespace RalvaLio
             SOPCOL = Column("SOPCOL", string.Empty, SOPLink);
             CAMCOL.UnboundType = DevExpress.Data.UnboundColumnType.String;
             SOPCOL.UnboundType = DevExpress.Data.UnboundColumnType.String;
-            gridView3.Columns.AddRange(new GridColumn[] { Column("colSection_Name", "Section_Name"), Column("colPublic_Description", "Public_Description"), Column("colValue", "Value"), CAMCOL, SOPCOL });
+            gridView3.Columns.AddRange(new GridColumn[] { ReadOnlyColumn("colSection_Name", "Section_Name"), ReadOnlyColumn("colPublic_Description", "Public_Description"), Column("colValue", "Value"), CAMCOL, SOPCOL });
             gridControl4 = Grid(gridView3, DS_Event, "Event_Task_Document_Attribute");
 
             //==================================================

@@ -53,7 +53,7 @@ namespace RalvaLio
             GPDIMultiChoice.ButtonClick += GPDIMultiChoice_ButtonClick;
             GHyperLinkEdit = new RepositoryItemHyperLinkEdit();
             GHyperLinkEdit.OpenLink += GHyperLinkEdit_OpenLink;
-            GTextEdit = new RepositoryItemTextEdit();
+            GTextEdit = new RepositoryItemTextEdit { Mask = { MaskType = DevExpress.XtraEditors.Mask.MaskType.Simple } };
             GMemoEdit = new RepositoryItemMemoEdit();
             GMemoEdit.DoubleClick += GMemoEdit_DoubleClick;
             GMemoExEdit = new RepositoryItemMemoExEdit();
@@ -78,12 +78,12 @@ namespace RalvaLio
             //Attribute grid
             //====================================
             gridView3 = new DevExpress.XtraGrid.Views.Grid.GridView { Name = "gridView3" };
-            colPublic_Description = DesignerParts.Column("colPublic_Description", "Public_Description");
+            colPublic_Description = DesignerParts.ReadOnlyColumn("colPublic_Description", "Public_Description");
             colValue = DesignerParts.Column("colValue", "Value");
             CAMCOL = DesignerParts.Column("CAMCOL", "ID", CamBTN);
             SOPCOL = DesignerParts.Column("SOPCOL", "ID", SOPLink);
             colImage_Enabled = DesignerParts.Column("colImage_Enabled", "ImageEnabled", null, false);
-            colSection_Name = DesignerParts.Column("colSection_Name", "Section_Name");
+            colSection_Name = DesignerParts.ReadOnlyColumn("colSection_Name", "Section_Name");
             gridView3.Columns.AddRange(new[] { colSection_Name, colPublic_Description, colValue, CAMCOL, SOPCOL, colImage_Enabled });
             gridView3.CustomRowCellEdit += gridView3_CustomRowCellEdit;
             gridView3.ShowingEditor += gridView3_ShowingEditor;

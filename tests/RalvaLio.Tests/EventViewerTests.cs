@@ -309,7 +309,8 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
             UI.Run(() =>
             {
                 FRM_Main main;
-                EventViewer ev = Open(out main);
+                EventViewer ev = Open(out main, "INSERT INTO Event_Task_Document_Attribute (Document_ID, ID, Public_Description, Section_Name, Section_Index, DataType, Required, ReadOnly, ImageEnabled, LookUpSet) " +
+                    "VALUES ('D1', 6, 'Hour meter', 'General', 1, 1, 0, 0, 0, 'HOURS'); INSERT INTO SYSTEM_LookupSet (LookupSet, Value, Description) VALUES ('HOURS', '000000', 'False');");
                 using (main)
                 {
                     StartInspection(ev);
@@ -321,6 +322,21 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     text.EditValue = "SN2";
                     list.UpdateCurrentRow();
                     Assert.Equal("SN2", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 1"));
+
+                    // The lookup set's mask "000000": letters are refused as typed, and a part-filled value is not saved.
+                    Action<string> type = typed =>
+                    {
+                        BaseEdit masked = ClickCell(list, Row(list, "Hour meter"), "colValue");
+                        foreach (char c in typed)
+                        {
+                            typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(masked.Controls[0], new object[] { new KeyPressEventArgs(c) });
+                        }
+                        list.UpdateCurrentRow();
+                    };
+                    type("ab12x34");
+                    Assert.Equal(DBNull.Value, Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 6"));
+                    type("ab123456");
+                    Assert.Equal("123456", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 6"));
 
                     UI.WhenShown<FRM_TextEdit>(f => { f.richEditControl1.Text = "long text"; f.buttonOK.PerformClick(); });
                     BaseEdit memo = ClickCell(list, Row(list, "Notes"), "colValue");
@@ -341,7 +357,7 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.Call(ev, "GLookUpEdit_QueryPopUp", lookup, new System.ComponentModel.CancelEventArgs());
                     Assert.Equal(2, Data(ev).SYSTEM_LookupSet.DefaultView.Count);
                     UI.Call(ev, "GLookUpEdit_CloseUp", lookup, new CloseUpEventArgs(null, false));
-                    Assert.Equal(3, Data(ev).SYSTEM_LookupSet.DefaultView.Count);
+                    Assert.Equal(4, Data(ev).SYSTEM_LookupSet.DefaultView.Count);
                 }
             });
         }
@@ -441,10 +457,18 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                 EventViewer ev = Open(out main);
                 using (main)
                 {
+                    // The refresh timer runs from the opening: a task added by hand shows on a tick.
+                    Timer refresh = UI.Field<Timer>(ev, "timer3");
+                    refresh.Interval = 100;
+                    UI.Sql("EPDI.db", "INSERT INTO Event_Task (ID, Event_ID, Task_ID, Description, Status) VALUES (603, 501, 9, 'Oil change', 1)");
+                    UI.Pump(500);
+                    refresh.Interval = 30000;
+                    Assert.NotNull(Data(ev).Event_Task.FindByID(603));
+
                     UI.WhenShown<FRM_AddTask>(f => { UI.Field<GridView>(f, "gridView1").FocusedRowHandle = 0; UI.Field<SimpleButton>(f, "simpleButton1").PerformClick(); });
                     DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel add = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(ev, "windowsUIButtonPanel2");
                     UI.Call(ev, "windowsUIButtonPanel2_ButtonClick", add, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(add.Buttons[0]));
-                    Assert.Equal(3, UI.Field<GridView>(ev, "gridView1").RowCount);
+                    Assert.Equal(4, UI.Field<GridView>(ev, "gridView1").RowCount);
                     Assert.Equal(1L, Db("SELECT COUNT(*) FROM Event_Task WHERE Event_ID = 501 AND Description = 'Grease'"));
 
                     UI.WhenShown<FRM_EPDI_SetPlanning>(f => { CheckedListBox l = UI.Field<CheckedListBox>(f, "checkedListBox1"); l.SetItemChecked(0, false); UI.Field<Button>(f, "buttonOK").PerformClick(); });
@@ -454,10 +478,6 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     Data(ev).Event_Task_Stock.Rows[0]["Quantity_Used"] = 2m;
                     UI.Call(ev, "gridView11_RowUpdated", null, null);
                     Assert.Equal(2.0, Convert.ToDouble(Db("SELECT Quantity_Used FROM Event_Task_Stock WHERE ID = 701")));
-
-                    UI.Sql("EPDI.db", "UPDATE Event_Task SET Description = 'Wash and dry' WHERE ID = 602");
-                    UI.Call(ev, "timer3_Tick", null, EventArgs.Empty);
-                    Assert.Equal("Wash and dry", Data(ev).Event_Task.FindByID(602).Description);
                 }
             });
         }

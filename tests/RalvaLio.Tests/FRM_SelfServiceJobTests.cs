@@ -246,7 +246,8 @@ namespace RalvaLio.Tests
             SchedulerViewType[] views = new SchedulerViewType[4];
             bool before = true, after = false;
             int page = -1;
-            string subject = null;
+            string subject = null, shown = null, refused = null;
+            bool stayed = false;
             UI.Run(() => InWizard(f =>
             {
                 ToScheduler(f);
@@ -264,17 +265,32 @@ namespace RalvaLio.Tests
                 scheduler.Storage.Appointments.Add(apt);
                 UI.WhenShown<CustomAppointmentForm1>(d =>
                 {
+                    DateTimePicker start = UI.Field<DateTimePicker>(d, "m_Start"), end = UI.Field<DateTimePicker>(d, "m_End");
+                    SimpleButton ok = UI.All(d).OfType<SimpleButton>().First(b => b.Text == "OK");
+                    shown = start.Text;
                     UI.Field<TextEdit>(d, "m_Subject").Text = "Service visit";
-                    UI.All(d).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick();
+                    end.Value = start.Value.AddHours(-1);
+                    Func<string> answer = UI.AnswerMessage(DialogResult.OK);
+                    bool closing = false;
+                    d.FormClosing += (s, e) => closing = true;
+                    ok.PerformClick();
+                    refused = answer();
+                    stayed = !closing;
+                    start.Value = DateTime.Today.AddHours(13);
+                    end.Value = DateTime.Today.AddHours(15);
+                    ok.PerformClick();
                 });
                 UI.Call(f, "schedulerControl1_EditAppointmentFormShowing_1", scheduler, new AppointmentFormEventArgs(apt, false));
-                subject = apt.Subject;
+                subject = apt.Subject + " " + apt.Start.Hour + "-" + apt.End.Hour;
             }));
             Assert.Equal(4, page);
             Assert.Equal(new[] { SchedulerViewType.Day, SchedulerViewType.Month, SchedulerViewType.Week, SchedulerViewType.WorkWeek }, views);
             Assert.False(before);
             Assert.True(after);
-            Assert.Equal("Service visit", subject);
+            Assert.Equal(DateTime.Today.ToString("dd/MM/yyyy") + " 09:00", shown);
+            Assert.Contains("The end must not be before the start", refused);
+            Assert.True(stayed);
+            Assert.Equal("Service visit 13-15", subject);
         }
 
         [Fact]

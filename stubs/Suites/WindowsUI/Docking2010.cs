@@ -88,8 +88,9 @@ namespace DevExpress.XtraBars.Docking2010
             b.Enabled = enabled;
             b.BackColor = selected ? SystemColors.Highlight : Color.Empty;
             b.ForeColor = selected ? SystemColors.HighlightText : Color.Empty;
-            Size s = b.GetPreferredSize(Size.Empty);
-            b.Size = new Size(Math.Max(s.Width + 8, 60), Math.Max(s.Height + 4, 24));
+            // Measured from the text and image: Mono's GetPreferredSize answers a plain button's current size.
+            Size t = TextRenderer.MeasureText(text ?? string.Empty, b.Font);
+            b.Size = new Size(Math.Max(Math.Max(t.Width, image?.Width ?? 0) + 16, 60), Math.Max(t.Height + (image?.Height ?? 0) + 12, 24));
         }
     }
 

@@ -195,7 +195,9 @@ namespace DevExpress.XtraEditors
             dirty = false;
             MaskProperties m = Properties.Mask;
             string t = Box.Text;
-            if (m.MaskType == MaskType.RegEx && m.EditMask.Length > 0 && !Regex.IsMatch(t, "^(" + m.EditMask + ")$"))
+            // A simple mask's box takes only the characters the mask allows; a part-filled value is refused.
+            if (m.MaskType == MaskType.RegEx && m.EditMask.Length > 0 && !Regex.IsMatch(t, "^(" + m.EditMask + ")$")
+                || Box is MaskedTextBox mb && !mb.MaskCompleted && t.Length > 0)
             {
                 UpdateDisplay();
                 return;

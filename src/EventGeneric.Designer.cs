@@ -252,8 +252,8 @@ namespace RalvaLio
                 Cmd(cn, "UPDATE Equipment_Image SET Comments = ?, Dirty = 1 WHERE ID = ?", "Comments", "Original_ID"),
                 Cmd(cn, "DELETE FROM Equipment_Image WHERE ID = ?", "Original_ID"));
             DA_Lookup = Adapter("SYSTEM_LookupSet", Cmd(cn, "SELECT LookupSet, Value, Description FROM SYSTEM_LookupSet"));
-            DA_Hist_Job = Adapter("Hist_Job", Cmd(cn, "SELECT ID, Subject, Date, Status FROM Hist_Job WHERE Equipment_ID = ?", "Equipment_ID"));
-            DA_Hist_Issue = Adapter("Hist_Issue", Cmd(cn, "SELECT ID, Description, Date FROM Hist_Issue WHERE Equipment_ID = ?", "Equipment_ID"));
+            DA_Hist_Job = Adapter("History_Job", Cmd(cn, "SELECT ID, Reference, Start, Status FROM History_Job WHERE Equipment_ID = ?", "Equipment_ID"));
+            DA_Hist_Issue = Adapter("History_Event", Cmd(cn, "SELECT ID, Subject, Creation_Date FROM History_Event WHERE Equipment_ID = ?", "Equipment_ID"));
 
             //====================================
             //Repository items
@@ -406,12 +406,12 @@ namespace RalvaLio
             // 3: past jobs and issues of the equipment
             Panel hist = Page(xtraTabControl1, "HISTORY", new Panel());
             gridView12 = new GridView { Name = "gridView12" };
-            gridView12.Columns.AddRange(new[] { DesignerParts.Column("colHJob", "ID", repositoryItemHyperLinkEdit5), DesignerParts.Column("colHSubject", "Subject"), DesignerParts.Column("colHDate", "Date"), DesignerParts.Column("colHStatus", "Status") });
-            gridControl12 = new GridControl { Name = "gridControl12", Dock = DockStyle.Fill, DataSource = DS_Job, DataMember = "Hist_Job" };
+            gridView12.Columns.AddRange(new[] { DesignerParts.Column("colHJob", "ID", repositoryItemHyperLinkEdit5), DesignerParts.Column("colHReference", "Reference"), DesignerParts.Column("colHStart", "Start"), DesignerParts.Column("colHStatus", "Status") });
+            gridControl12 = new GridControl { Name = "gridControl12", Dock = DockStyle.Fill, DataSource = DS_Job, DataMember = "History_Job" };
             gridControl12.MainView = gridView12;
             gridView13 = new GridView { Name = "gridView13" };
-            gridView13.Columns.AddRange(new[] { DesignerParts.Column("colHIssue", "ID", repositoryItemHyperLinkEdit7), DesignerParts.Column("colHDescription", "Description"), DesignerParts.Column("colHIDate", "Date") });
-            gridControl13 = new GridControl { Name = "gridControl13", Dock = DockStyle.Bottom, Height = 150, DataSource = DS_Job, DataMember = "Hist_Issue" };
+            gridView13.Columns.AddRange(new[] { DesignerParts.Column("colHIssue", "ID", repositoryItemHyperLinkEdit7), DesignerParts.Column("colHSubject", "Subject"), DesignerParts.Column("colHCreated", "Creation_Date") });
+            gridControl13 = new GridControl { Name = "gridControl13", Dock = DockStyle.Bottom, Height = 150, DataSource = DS_Job, DataMember = "History_Event" };
             gridControl13.MainView = gridView13;
             hist.Controls.Add(gridControl12);
             hist.Controls.Add(gridControl13);

@@ -8,6 +8,17 @@ namespace RalvaLio.Stubs
 {
     public partial class DataServer
     {
+        // FRM_MachineCard's history sync: the machine's past events and jobs; their tasks and
+        // job-event links carry the event's or job's Equipment_ID (see FilterColumns), so the
+        // Criteria keeps only the machine's.
+        static readonly (string Table, string Sql)[] History =
+        {
+            ("History_Event", "SELECT * FROM SH_Event"),
+            ("History_Event_Task", "SELECT t.*, e.Equipment_ID FROM SH_Event_Task t JOIN SH_Event e ON e.ID = t.ID"),
+            ("History_Job", "SELECT * FROM SH_Job"),
+            ("History_Job_Event", "SELECT l.*, j.Equipment_ID FROM SH_Job_Event l JOIN SH_Job j ON j.ID = l.Job_ID"),
+        };
+
         //====================================================================================
         // RequestData: Context -> tables returned, each (name the caller reads, SQL select).
         // The caller's Criteria then filters them (DataServer.Filter). Example:
@@ -21,8 +32,8 @@ namespace RalvaLio.Stubs
             { "EJOB-SelfServiceOpenEvents", new[] { ("Event", "SELECT ID, Equipment_ID, Reference, Creation_Date, Subject, Type, notes, 'False' AS Process FROM SS_Event"),
                 ("Event_Task", "SELECT t.*, e.Equipment_ID FROM SS_Event_Task t JOIN SS_Event e ON e.ID = t.ID"),
                 ("Event_Task_Stock", "SELECT s.*, e.Equipment_ID FROM SS_Event_Task_Stock s JOIN SS_Event e ON e.ID = s.ID") } },
-            { "EJob-History-FREE", new[] { ("History_Event", "SELECT * FROM SH_Event"), ("History_Event_Task", "SELECT * FROM SH_Event_Task"), ("History_Job", "SELECT * FROM SH_Job"), ("History_Job_Event", "SELECT * FROM SH_Job_Event") } },
-            { "EPDI-History-FREE", new[] { ("History_Event", "SELECT * FROM SH_Event"), ("History_Event_Task", "SELECT * FROM SH_Event_Task"), ("History_Job", "SELECT * FROM SH_Job"), ("History_Job_Event", "SELECT * FROM SH_Job_Event") } },
+            { "EJob-History-FREE", History },
+            { "EPDI-History-FREE", History },
             // ---- MachineReceipt (EPDI) ----
             { "EPDI-EquipmentSearch", new[] { ("Equipment", "SELECT ID, Model, Description, Customer FROM Equipment ORDER BY ID") } },
             // Column order as DS_Receipt's tables (the client copies ItemArrays); EVENT.ID filters
@@ -70,6 +81,16 @@ namespace RalvaLio.Stubs
             //==== EventViewer / FRM_DocView
             { "KNOWLEDGEBASE_Article", "KNOWLEDGE_BASE_Article" },
             { "KNOWLEDGEBASE_Article_Attachment", "KNOWLEDGE_BASE_Article" },
+        };
+
+        //====================================================================================
+        // Filter columns: a column a table carries only for the Criteria to filter it by,
+        // dropped before the table is returned (the caller copies rows by position).
+        //====================================================================================
+        static readonly Dictionary<string, string> FilterColumns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "History_Event_Task", "Equipment_ID" },
+            { "History_Job_Event", "Equipment_ID" },
         };
 
         static readonly Dictionary<string, Storer> Stores = new Dictionary<string, Storer>(StringComparer.OrdinalIgnoreCase)

@@ -139,6 +139,10 @@ namespace RalvaLio.Stubs
                     {
                         DataTable table = Query(db, select.Table, select.Sql);
                         Filter(table, Criteria);
+                        if (FilterColumns.TryGetValue(table.TableName, out string column))
+                        {
+                            table.Columns.Remove(column);
+                        }
                         result.Tables.Add(table);
                     }
                 }

@@ -56,7 +56,7 @@ namespace RalvaLio.Tests
 DELETE FROM Event WHERE ID = 901; DELETE FROM Event_Task WHERE Event_ID = 901; DELETE FROM Document WHERE ID = 'D901';
 DELETE FROM Document_Attribute WHERE Document_ID = 'D901'; DELETE FROM Document_Attribute_Image WHERE Document_ID = 'D901';
 DELETE FROM Event_Task_Stock WHERE Task_ID IN (9011, 9012, 9013); DELETE FROM Task; DELETE FROM Stock; DELETE FROM SYSTEM_LookupSet;
-DELETE FROM Equipment_Image; DELETE FROM Hist_Job; DELETE FROM Hist_Issue;
+DELETE FROM Equipment_Image; DELETE FROM History_Job WHERE ID = 'J77'; DELETE FROM History_Event WHERE ID = 55;
 INSERT INTO Event (ID, Subject, Status, Equipment_ID, Notes) VALUES (901, 'Job 901', {eventStatus}, 'EQ1', 'first notes');
 INSERT INTO Task (ID, Description, Type) VALUES (1, 'Service', 1000), (2, 'Fit parts', 2000), (3, 'Inspect', 1000);
 INSERT INTO Event_Task (ID, Event_ID, Task_ID, Description, Status) VALUES (9011, 901, 1, 'Service', 1), (9012, 901, 2, 'Fit parts', 1), (9013, 901, 3, 'Inspect', 1);
@@ -83,8 +83,8 @@ INSERT INTO Document_Attribute (Document_ID, ID, Section_Name, Section_Index, ""
 INSERT INTO Stock (ID, Description, Quantity) VALUES ('P1', 'Oil filter', 10);
 INSERT INTO SYSTEM_LookupSet (LookupSet, Value, Description) VALUES ('Colour', 'R', 'Red'), ('Colour', 'G', 'Green');
 INSERT INTO Equipment_Image (ID, Equipment_ID, Tag, Comments, Dirty) VALUES ('EQIMG1', 'EQ1', 'Front', 'front view', 0);
-INSERT INTO Hist_Job (ID, Equipment_ID, Subject, Date, Status, Notes) VALUES ('J77', 'EQ1', 'Old service', '2025-01-02', 8900, 'done');
-INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 'EQ1', 'Leaking hose', '2025-02-03', 'fixed');");
+INSERT INTO History_Job (ID, Equipment_ID, Status, Reference, Start) VALUES ('J77', 'EQ1', 8900, 'Old service', '2025-01-02');
+INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VALUES (55, 'EQ1', 9000, 'Leaking hose', '2025-02-03');");
             main.OpenApp(EJob, "Service Jobs");
             UI.Pump();
             UI.ClickTile(main, "Job 901");
@@ -488,6 +488,7 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                 {
                     EventGeneric eg = Open(main);
                     string job = null, issue = null;
+                    Assert.Equal("J77/55", UI.Field<GridView>(eg, "gridView12").GetRowCellValue(0, "ID") + "/" + UI.Field<GridView>(eg, "gridView13").GetRowCellValue(0, "ID"));
                     UI.WhenShown<FRM_HJob>(f => { job = UI.Field<MemoEdit>(f, "memoEdit1").Text; f.Close(); });
                     Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit5"), "J77");
                     UI.WhenShown<FRM_HViewIssue>(f => { issue = UI.Field<MemoEdit>(f, "memoEdit1").Text; f.Close(); });

@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Docking2010;
+using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
@@ -22,13 +23,13 @@ namespace RalvaLio.Tests
             m_Server = server;
         }
 
-        // Opens RV1001's card from the wizard (before: run on the wizard first) and runs the steps on it.
-        private static void OnCard(Action<FRM_MachineCard> steps, Action before = null)
+        // Opens the machine's card from the wizard (before: run on the wizard first) and runs the steps on it.
+        private static void OnCard(Action<FRM_MachineCard> steps, Action before = null, string serial = "RV1001")
         {
             Exception error = null;
             FRM_SelfServiceJobTests.InWizard(f =>
             {
-                FRM_SelfServiceJobTests.Search(f, "RV1001");
+                FRM_SelfServiceJobTests.Search(f, serial);
                 UI.Field<GridView>(f, "gridView1").FocusedRowHandle = 0;
                 before?.Invoke();
                 UI.WhenShown<FRM_MachineCard>(card =>
@@ -37,7 +38,7 @@ namespace RalvaLio.Tests
                     catch (Exception ex) { error = ex; }
                     finally { if (card.Visible) card.Close(); }
                 });
-                UI.Call(f, "repositoryItemHyperLinkEdit1_OpenLink", null, new OpenLinkEventArgs("RV1001"));
+                UI.Call(f, "repositoryItemHyperLinkEdit1_OpenLink", null, new OpenLinkEventArgs(serial));
             });
             if (error != null)
             {
@@ -59,22 +60,31 @@ namespace RalvaLio.Tests
         {
             string[] details = null;
             int open = -1, closed = -1, jobs = -1;
-            string stored = null;
-            UI.Run(() => OnCard(card =>
+            string stored = null, other = null;
+            UI.Run(() =>
             {
-                details = new[] { card.SerialNumber.Text, card.Model.Text, card.BuildDate.Text };
-                open = UI.Field<GridView>(card, "gridView3").RowCount;
-                closed = UI.Field<GridView>(card, "gridView8").RowCount;
-                jobs = UI.Field<GridView>(card, "gridView6").RowCount;
-                stored = Local("SELECT group_concat(ID) FROM (SELECT ID FROM History_Event ORDER BY ID)") + "/" + Local("SELECT group_concat(ID) FROM History_Job");
-            }));
+                // RV1002's card brings its own closed event and none of RV1001's tasks or job links.
+                OnCard(card => other = UI.Field<GridView>(card, "gridView8").GetRowCellValue(0, "ID") + "/" + UI.Field<GridView>(card, "gridView6").RowCount
+                    + "/" + Local("SELECT COUNT(*) FROM History_Event_Task") + Local("SELECT COUNT(*) FROM History_Job_Event"),
+                    () => UI.Sql("EJob.db", "DELETE FROM History_Event_Task; DELETE FROM History_Job_Event"), "RV1002");
+                OnCard(card =>
+                {
+                    details = new[] { card.SerialNumber.Text, card.Model.Text, card.BuildDate.Text };
+                    open = UI.Field<GridView>(card, "gridView3").RowCount;
+                    closed = UI.Field<GridView>(card, "gridView8").RowCount;
+                    jobs = UI.Field<GridView>(card, "gridView6").RowCount;
+                    stored = Local("SELECT group_concat(ID) FROM (SELECT ID FROM History_Event WHERE Equipment_ID = 'RV1001' ORDER BY ID)") + "/" + Local("SELECT group_concat(ID) FROM History_Job WHERE Equipment_ID = 'RV1001'")
+                        + "/" + Local("SELECT group_concat(ID || Task_ID) FROM History_Event_Task") + "/" + Local("SELECT group_concat(Job_ID || Event_ID) FROM History_Job_Event");
+                });
+            });
             Assert.Equal("RV1001", details[0]);
             Assert.Equal("RX 500", details[1]);
             Assert.StartsWith(new DateTime(2021, 3, 15).ToString().Substring(0, 6), details[2]);
             Assert.Equal(1, open);
             Assert.Equal(1, closed);
             Assert.Equal(1, jobs);
-            Assert.Equal("301,302/J-100", stored);
+            Assert.Equal("303/0/00", other);
+            Assert.Equal("301,302/J-100/302T-SERV/J-100302", stored);
         }
 
         [Fact]
@@ -124,16 +134,19 @@ namespace RalvaLio.Tests
             bool closed = false;
             UI.Run(() => OnCard(card =>
             {
-                UI.WhenShown<FRM_HJob>(d => { job = d.Text; d.Close(); });
+                // Each shows its row's fields and closes with its Close button.
+                UI.WhenShown<FRM_HJob>(d => { job = d.Text + UI.Field<MemoEdit>(d, "memoEdit1").Text; ((Button)d.CancelButton).PerformClick(); });
                 UI.Call(card, "repositoryItemHyperLinkEdit5_OpenLink", null, new OpenLinkEventArgs("J-100"));
-                UI.WhenShown<FRM_HViewIssue>(d => { issue = d.Text; d.Close(); });
+                UI.WhenShown<FRM_HViewIssue>(d => { issue = d.Text + UI.Field<MemoEdit>(d, "memoEdit1").Text; ((Button)d.CancelButton).PerformClick(); });
                 UI.Call(card, "repositoryItemHyperLinkEdit7_OpenLink", null, new OpenLinkEventArgs(302L));
                 WindowsUIButtonPanel panel = UI.Field<WindowsUIButtonPanel>(card, "windowsUIButtonPanel1");
                 UI.Call(card, "windowsUIButtonPanel1_ButtonClick", panel, new ButtonEventArgs(panel.Buttons[0]));
                 closed = !card.Visible;
             }));
-            Assert.Contains("J-100", job);
-            Assert.Contains("302", issue);
+            Assert.Contains("Job J-100", job);
+            Assert.Contains("Contact: Ann Smith", job);
+            Assert.Contains("Issue 302", issue);
+            Assert.Contains("Subject: Annual service", issue);
             Assert.True(closed);
         }
     }

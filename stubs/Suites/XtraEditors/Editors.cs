@@ -220,7 +220,8 @@ namespace DevExpress.XtraEditors
 
         internal override RepositoryItem CreateItem() => new RepositoryItemMemoEdit();
 
-        internal override TextBoxBase CreateBox() => new TextBox { Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical };
+        // Made at the editor's size: Mono keeps a box's first height once its handle is made.
+        internal override TextBoxBase CreateBox() => new TextBox { Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical, Size = ClientSize };
     }
 
     public class MemoExEdit : MemoEdit

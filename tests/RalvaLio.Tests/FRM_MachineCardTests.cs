@@ -146,7 +146,7 @@ namespace RalvaLio.Tests
             Assert.Contains("Job J-100", job);
             Assert.Contains("Contact: Ann Smith", job);
             Assert.Contains("Issue 302", issue);
-            Assert.Contains("Subject: Annual service", issue);
+            Assert.Contains("Reference: C-302", issue);
             Assert.True(closed);
         }
     }

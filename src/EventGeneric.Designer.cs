@@ -24,7 +24,7 @@ namespace RalvaLio
         private System.ComponentModel.IContainer components;
         private OleDbConnection DbConnection;
         private OleDbDataAdapter DA_Event, DA_Tasks, DA_Task, DA_Document, DA_Event_Task_Document, DA_Sections, DA_Document_Attributes;
-        private OleDbDataAdapter DA_Document_Attribute_Image, DA_Image, DA_Stock, DA_Lookup, DA_Hist_Job, DA_Hist_Issue;
+        private OleDbDataAdapter DA_Document_Attribute_Image, DA_Image, DA_Lookup, DA_Hist_Job, DA_Hist_Issue;
         private DS_Job DS_Job;
 
         //====================================
@@ -97,14 +97,13 @@ namespace RalvaLio
                 DS_Job.Clear();
                 m_Job = long.Parse(item.ToString());
                 DA_Event.SelectCommand.Parameters["ID"].Value = item;
-                foreach (OleDbDataAdapter da in new[] { DA_Tasks, DA_Document, DA_Event_Task_Document, DA_Stock })
+                foreach (OleDbDataAdapter da in new[] { DA_Tasks, DA_Document, DA_Event_Task_Document })
                     da.SelectCommand.Parameters["Event_ID"].Value = item;
                 DA_Event.Fill(DS_Job);
                 DA_Task.Fill(DS_Job);
                 DA_Tasks.Fill(DS_Job);
                 DA_Document.Fill(DS_Job);
                 DA_Event_Task_Document.Fill(DS_Job, "Event_Task_Document");
-                DA_Stock.Fill(DS_Job);
                 DA_Lookup.Fill(DS_Job);
                 DA_Image.SelectCommand.Parameters["Equipment_ID"].Value = DS_Job.Event.Rows[0]["Equipment_ID"];
                 DA_Hist_Job.SelectCommand.Parameters["Equipment_ID"].Value = DS_Job.Event.Rows[0]["Equipment_ID"];
@@ -234,12 +233,14 @@ namespace RalvaLio
             DA_Event = Adapter("Event", Cmd(cn, "SELECT ID, Subject, Status, Equipment_ID, Notes FROM Event WHERE ID = ?", "ID"), null,
                 Cmd(cn, "UPDATE Event SET Status = ?, Notes = ? WHERE ID = ?", "Status", "Notes", "Original_ID"));
             DA_Task = Adapter("Task", Cmd(cn, "SELECT ID, Description, Type FROM Task"));
-            DA_Tasks = Adapter("Event_Task", Cmd(cn, "SELECT ID, Event_ID, Task_ID, Description, Status FROM Event_Task WHERE Event_ID = ?", "Event_ID"), null,
+            // The tasks bring their parts: each refill of DA_Tasks fills Event_Task_Stock again.
+            DA_Tasks = Adapter("Event_Task", Cmd(cn, "SELECT ID, Event_ID, Task_ID, Description, Status FROM Event_Task WHERE Event_ID = ?; " +
+                "SELECT ID, Task_ID, Stock_ID, Quantity, Quantity_Used FROM Event_Task_Stock WHERE " + tasksOf, "Event_ID"), null,
                 Cmd(cn, "UPDATE Event_Task SET Status = ? WHERE ID = ?", "Status", "Original_ID"));
+            DA_Tasks.TableMappings.Add("Table1", "Event_Task_Stock");
             DA_Document = Adapter("Document", Cmd(cn, "SELECT ID, Task_ID, Name, Status FROM Document WHERE " + tasksOf, "Event_ID"), null,
                 Cmd(cn, "UPDATE Document SET Status = ? WHERE ID = ?", "Status", "Original_ID"));
             DA_Event_Task_Document = Adapter("Event_Task_Document", Cmd(cn, "SELECT Task_ID, ID AS Document_ID, Name, Status FROM Document WHERE " + tasksOf, "Event_ID"));
-            DA_Stock = Adapter("Event_Task_Stock", Cmd(cn, "SELECT ID, Task_ID, Stock_ID, Quantity, Quantity_Used FROM Event_Task_Stock WHERE " + tasksOf, "Event_ID"));
             DA_Sections = Adapter("Document_Section", Cmd(cn, "SELECT DISTINCT Document_ID, Section_Name, Section_Index FROM Document_Attribute WHERE Document_ID = ? ORDER BY Section_Index", "Document_ID"));
             DA_Document_Attributes = Adapter("Document_Attribute", Cmd(cn, "SELECT Document_ID, ID, Section_Name, Section_Index, \"Index\", Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled, LookUpSet, KB_Link, SOP_Text FROM Document_Attribute WHERE Document_ID = ? ORDER BY Section_Index, \"Index\"", "Document_ID"), null,
                 Cmd(cn, "UPDATE Document_Attribute SET Value = ? WHERE Document_ID = ? AND ID = ?", "Value", "Original_Document_ID", "Original_ID"));

@@ -422,6 +422,7 @@ namespace RalvaLio
                             drDoc["Status"] = 1000;
                             dr["Status"] = 1000;
                             BuildDocumentMenu(m_ActiveDoc);
+                            xtraTabControl1.SelectedTabPageIndex = 1;
                             LogStatusChange("Task", m_ActiveTask.ToString(), 1000);
                             LogStatusChange("Document", m_ActiveDoc, 1000);
                             StepDoc(0);
@@ -525,7 +526,7 @@ namespace RalvaLio
                     // was and the view is redrawn for it.
                     if (ID > 0 && ID <= windowsUIButtonPanel1.Buttons.Count && Validate())
                     {
-                        for (int ix = 2; ix <= windowsUIButtonPanel1.Buttons.Count; ix++)
+                        for (int ix = 1; ix <= windowsUIButtonPanel1.Buttons.Count; ix++)
                         {
                             if (ix != ID)
                             {

@@ -237,7 +237,7 @@ namespace RalvaLio
                     // current section.
                     if (Validate())
                     {
-                        for (int ctr = 2; ctr <= windowsUIButtonPanel1.Buttons.Count; ctr++)
+                        for (int ctr = 1; ctr <= windowsUIButtonPanel1.Buttons.Count; ctr++)
                         {
                             if (ctr != ID)
                             {

@@ -8,7 +8,8 @@ namespace System.Data.OleDb
     //====================================================================================
     // OleDbCommand: runs its text on the connection's SQLite file. Each '?' outside string
     // literals, quoted names and comments becomes @p0, @p1 ... bound in order to the
-    // Parameters collection, as OLE DB binds them by position.
+    // Parameters collection, as OLE DB binds them by position; each statement of a batch
+    // binds them from the first again.
     //====================================================================================
     public sealed class OleDbCommand : DbCommand
     {
@@ -111,6 +112,7 @@ namespace System.Data.OleDb
             StringBuilder sql = new StringBuilder();
             string text = m_CommandText;
             char close = '\0';
+            int n = 0;
             for (int i = 0; i < text.Length; i++)
             {
                 char c = text[i];
@@ -138,18 +140,22 @@ namespace System.Data.OleDb
                 {
                     close = c == '-' ? '\n' : '*';
                 }
+                else if (c == ';')
+                {
+                    n = 0;
+                }
                 else if (c == '?')
                 {
-                    int n = command.Parameters.Count;
                     if (n >= m_Parameters.Count)
                     {
                         command.Dispose();
                         throw new InvalidOperationException("No value given for one or more required parameters.");
                     }
-                    SqliteParameter parameter = new SqliteParameter("@p" + n);
-                    parameter.Value = Bind(m_Parameters[n].Value);
-                    command.Parameters.Add(parameter);
-                    sql.Append(parameter.ParameterName);
+                    if (n == command.Parameters.Count)
+                    {
+                        command.Parameters.Add(new SqliteParameter("@p" + n) { Value = Bind(m_Parameters[n].Value) });
+                    }
+                    sql.Append("@p" + n++);
                     continue;
                 }
                 sql.Append(c);

@@ -348,7 +348,9 @@ namespace DevExpress.XtraBars.Docking2010.Views.WindowsUI
     }
 
     // One tile: the current frame's background image placed as Properties say, the document's
-    // caption (or the first element's text) and the frame's Text4; frames cycle on a timer.
+    // caption (or the first element's text) and the frame's Text4; frames cycle on a timer. A tile
+    // takes no focus: under Mono a focused control that is disposed (old tiles, when the view
+    // rebuilds them) leaves the window unable to focus any other, so typing reaches nothing.
     internal class TileControl : Control
     {
         private readonly Tile tile;
@@ -358,6 +360,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.WindowsUI
         public TileControl(Tile tile)
         {
             this.tile = tile;
+            SetStyle(ControlStyles.Selectable, false);
             DoubleBuffered = true;
             Cursor = Cursors.Hand;
             BackColor = Color.FromArgb(0, 114, 198);

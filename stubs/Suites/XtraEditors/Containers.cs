@@ -52,17 +52,34 @@ namespace DevExpress.XtraEditors
 
     public enum SplitCollapsePanel { None, Panel1, Panel2 }
 
-    // Horizontal means the two panels sit side by side; Collapsed hides CollapsePanel.
+    // Horizontal means the two panels sit side by side; Collapsed hides CollapsePanel. Panel1 keeps its
+    // share of the length (half until the splitter is dragged) through resizes and turns: Mono's own
+    // ratio goes stale on a turn and can put Panel2 thousands of pixels outside.
     public class SplitContainerControl : SplitContainer
     {
-        bool collapsed;
+        bool collapsed, placing;
+        double share = 0.5;
+
+        public SplitContainerControl()
+        {
+            SplitterMoved += (s, e) =>
+            {
+                if (Fits && !placing) share = (double)SplitterDistance / Length;
+            };
+        }
 
         public SplitCollapsePanel CollapsePanel { get; set; } = SplitCollapsePanel.Panel2;
 
         public bool Horizontal
         {
             get => Orientation == Orientation.Vertical;
-            set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal;
+            set
+            {
+                double keep = share;
+                Orientation = value ? Orientation.Vertical : Orientation.Horizontal;
+                share = keep;
+                PerformLayout();
+            }
         }
 
         public bool Collapsed
@@ -81,6 +98,18 @@ namespace DevExpress.XtraEditors
             get => SplitterDistance;
             set => SplitterDistance = value;
         }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            placing = true;
+            if (Fits) SplitterDistance = (int)(Length * share);
+            placing = false;
+        }
+
+        int Length => Horizontal ? Width : Height;
+
+        bool Fits => Length > Panel1MinSize + Panel2MinSize + SplitterWidth;
     }
 
     // A list whose SelectedValue follows ValueMember over its DataSource.

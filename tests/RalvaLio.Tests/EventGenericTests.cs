@@ -224,6 +224,7 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     // Start, pause and view the document from its row.
                     RepositoryItem btn = UI.Field<RepositoryItem>(eg, "BTN_DOC");
                     Press(btn, 0, "D901");
+                    Assert.Equal(1, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
                     Assert.Equal("1000|1000", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}");
                     Press(btn, 1, "D901");
                     Assert.Equal("1800|1800|1800", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}|{Db("SELECT Status FROM Event WHERE ID = 901")}");
@@ -243,21 +244,34 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                 {
                     EventGeneric eg = Open(main);
                     GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    UI.Field<SimpleButton>(eg, "simpleButton13").PerformClick();
+                    var tabs = UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1");
+                    Assert.Equal(2, tabs.SelectedTabPageIndex);
+                    Control notes = UI.Field<Control>(eg, "richEditControl4");
+                    Assert.Equal("first notes", notes.Text);
+                    // A click selects the editor, so what is typed goes into it.
+                    notes.Select();
+                    Assert.True(notes.Focused);
+                    notes.Text = "new notes";
+                    typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(notes, new object[] { EventArgs.Empty });
+                    Assert.Equal("new notes", Db("SELECT Notes FROM Event WHERE ID = 901"));
+                    tabs.SelectedTabPageIndex = 0;
                     UI.WhenShown<FRM_AddParts>(f => { UI.Field<SpinEdit>(f, "spinEdit1").EditValue = 3m; UI.Field<SimpleButton>(f, "simpleButton1").PerformClick(); });
                     Press(Edit(tasks, HandleOf(tasks, "ID", 9012), "colAddParts"), 0, 9012L);
                     Assert.Equal(3m, Convert.ToDecimal(Db("SELECT Quantity FROM Event_Task_Stock WHERE Task_ID = 9012 AND Stock_ID = 'P1'")));
+                    DS_Job ds = UI.Field<DS_Job>(eg, "DS_Job");
+                    Assert.Single(ds.Event_Task_Stock.Select("Task_ID = 9012"));
+                    // Clock-in empties the parts; the next refill brings them back with the tasks.
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9013), "ColStart"), 0, 9013L);
+                    Assert.Equal(0, ds.Event_Task_Stock.Rows.Count);
+                    UI.WhenShown<FRM_AddParts>(f => UI.Field<SimpleButton>(f, "simpleButton1").PerformClick());
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9012), "colAddParts"), 0, 9012L);
+                    Assert.Equal(2, ds.Event_Task_Stock.Select("Task_ID = 9012").Length);
                     UI.WhenShown<FRM_EJob_TaskAdd>(f => { UI.Field<GridView>(f, "gridView1").FocusedRowHandle = 0; UI.Field<SimpleButton>(f, "simpleButton1").PerformClick(); });
                     UI.Field<SimpleButton>(eg, "simpleButton17").PerformClick();
                     UI.Pump();
                     Assert.Equal(4, tasks.RowCount);
                     Assert.Equal(4L, Db("SELECT COUNT(*) FROM Event_Task WHERE Event_ID = 901"));
-                    UI.Field<SimpleButton>(eg, "simpleButton13").PerformClick();
-                    Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
-                    Control notes = UI.Field<Control>(eg, "richEditControl4");
-                    Assert.Equal("first notes", notes.Text);
-                    notes.Text = "new notes";
-                    typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(notes, new object[] { EventArgs.Empty });
-                    Assert.Equal("new notes", Db("SELECT Notes FROM Event WHERE ID = 901"));
                 }
             });
         }
@@ -287,8 +301,11 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     ed = Activate(doc, HandleOf(doc, "ID", 3), "colValue");
                     Raise(ed.Properties, "RaiseDoubleClick", ed, EventArgs.Empty);
                     Assert.Equal("a long text", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 3"));
+                    Assert.InRange(UI.Field<Control>(eg, "gridControl4").Width, 100, eg.Width);
                     next.PerformClick();
                     Assert.Equal(2, UI.Field<int>(eg, "m_Step"));
+                    var sections = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(eg, "windowsUIButtonPanel1").Buttons;
+                    Assert.Equal("False|True", $"{sections[0].Properties.Checked}|{sections[1].Properties.Checked}");
                     Assert.Equal(14, doc.RowCount);
                     Assert.True(UI.Field<SimpleButton>(eg, "simpleButton9").Visible);
                     // Each DataType gets its editor.
@@ -432,7 +449,9 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
                     var panel = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(eg, "windowsUIButtonPanel3");
                     UI.Call(panel, "Press", 1);
-                    Assert.False(UI.Field<SplitContainerControl>(eg, "splitContainerControl1").Collapsed);
+                    SplitContainerControl split = UI.Field<SplitContainerControl>(eg, "splitContainerControl1");
+                    Assert.False(split.Collapsed);
+                    Assert.True(split.Panel2.Width > 100 && split.Panel2.Right <= split.Width);
                     Assert.Contains("hour meter", UI.Field<DevExpress.XtraRichEdit.RichEditControl>(eg, "SOP_Text").HtmlText);
                     // A hyperlink value is copied to the temp folder and shown in its viewer.
                     string pdf = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "eg-manual.pdf");
@@ -458,11 +477,12 @@ INSERT INTO Hist_Issue (ID, Equipment_ID, Description, Date, Notes) VALUES (55, 
                     main.WindowState = FormWindowState.Normal;
                     main.Size = new System.Drawing.Size(600, 900);
                     UI.Pump(100);
-                    bool portrait = UI.Field<SplitContainerControl>(eg, "splitContainerControl1").Horizontal;
+                    Assert.False(split.Horizontal);
+                    Assert.True(split.Panel2.Height > 100 && split.Panel2.Bottom <= split.Height);
                     main.Size = new System.Drawing.Size(1100, 700);
                     UI.Pump(100);
-                    Assert.False(portrait);
-                    Assert.True(UI.Field<SplitContainerControl>(eg, "splitContainerControl1").Horizontal);
+                    Assert.True(split.Horizontal);
+                    Assert.True(split.Panel2.Width > 100 && split.Panel2.Right <= split.Width);
                     // With the server down: the panel says the knowledge base can't be reached.
                     m_Server.Stop();
                     try

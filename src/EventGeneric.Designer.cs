@@ -337,7 +337,7 @@ namespace RalvaLio
             gridView1.FocusedRowChanged += gridView1_FocusedRowChanged;
             gridView4 = new GridView { Name = "gridView4" };
             Doc = DesignerParts.Column("Doc", "Document_ID", BTN_DOC);
-            gridView4.Columns.AddRange(new[] { Doc, DesignerParts.Column("colName", "Name"), DesignerParts.Column("colStatus1", "Status") });
+            gridView4.Columns.AddRange(new[] { Doc, DesignerParts.ReadOnlyColumn("colName", "Name"), DesignerParts.ReadOnlyColumn("colStatus1", "Status") });
             gridView4.CustomDrawCell += gridView4_CustomDrawCell;
             gridView4.FocusedRowChanged += gridView4_FocusedRowChanged;
             gridView11 = new GridView { Name = "gridView11" };
@@ -409,11 +409,11 @@ namespace RalvaLio
             // 3: past jobs and issues of the equipment
             Panel hist = Page(xtraTabControl1, "HISTORY", new Panel());
             gridView12 = new GridView { Name = "gridView12" };
-            gridView12.Columns.AddRange(new[] { DesignerParts.Column("colHJob", "ID", repositoryItemHyperLinkEdit5), DesignerParts.Column("colHReference", "Reference"), DesignerParts.Column("colHStart", "Start"), DesignerParts.Column("colHStatus", "Status") });
+            gridView12.Columns.AddRange(new[] { DesignerParts.Column("colHJob", "ID", repositoryItemHyperLinkEdit5), DesignerParts.ReadOnlyColumn("colHReference", "Reference"), DesignerParts.ReadOnlyColumn("colHStart", "Start"), DesignerParts.ReadOnlyColumn("colHStatus", "Status") });
             gridControl12 = new GridControl { Name = "gridControl12", Dock = DockStyle.Fill, DataSource = DS_Job, DataMember = "History_Job" };
             gridControl12.MainView = gridView12;
             gridView13 = new GridView { Name = "gridView13" };
-            gridView13.Columns.AddRange(new[] { DesignerParts.Column("colHIssue", "ID", repositoryItemHyperLinkEdit7), DesignerParts.Column("colHSubject", "Subject"), DesignerParts.Column("colHCreated", "Creation_Date") });
+            gridView13.Columns.AddRange(new[] { DesignerParts.Column("colHIssue", "ID", repositoryItemHyperLinkEdit7), DesignerParts.ReadOnlyColumn("colHSubject", "Subject"), DesignerParts.ReadOnlyColumn("colHCreated", "Creation_Date") });
             gridControl13 = new GridControl { Name = "gridControl13", Dock = DockStyle.Bottom, Height = 150, DataSource = DS_Job, DataMember = "History_Event" };
             gridControl13.MainView = gridView13;
             hist.Controls.Add(gridControl12);
@@ -429,7 +429,7 @@ namespace RalvaLio
 
             // 5: the document list (opens FRM_EJob_DocView)
             GridView docList = new GridView { Name = "gridView5" };
-            docList.Columns.AddRange(new[] { DesignerParts.Column("colDocLink", "ID", repositoryItemHyperLinkEdit10), DesignerParts.Column("colDocName", "Name"), DesignerParts.Column("colDocStatus", "Status") });
+            docList.Columns.AddRange(new[] { DesignerParts.Column("colDocLink", "ID", repositoryItemHyperLinkEdit10), DesignerParts.ReadOnlyColumn("colDocName", "Name"), DesignerParts.ReadOnlyColumn("colDocStatus", "Status") });
             gridControl11 = Page(xtraTabControl1, "DOCUMENTS", new GridControl { Name = "gridControl11", DataSource = DS_Job, DataMember = "Document" });
             gridControl11.MainView = docList;
             gridControl11.Click += gridControl11_Click;

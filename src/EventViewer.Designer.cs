@@ -193,8 +193,8 @@ namespace RalvaLio
             Page(xtraTabControl2, "xtraTabPage7", gridControl5);
             Page(xtraTabControl2, "xtraTabPage9", gridControl6);
             gridView10 = new GridView { Name = "gridView10" };
-            gridView10.Columns.AddRange(new GridColumn[] { Column("gridColumn16", "Task_ID"), Column("colDescription2", "Description"), Column("gridColumn15", "Status"),
-                Column("colLastChange1", "LastChange"), Column("gridColumn10", "ID", repositoryItemHyperLinkEdit10) });
+            gridView10.Columns.AddRange(new GridColumn[] { ReadOnlyColumn("gridColumn16", "Task_ID"), ReadOnlyColumn("colDescription2", "Description"), ReadOnlyColumn("gridColumn15", "Status"),
+                ReadOnlyColumn("colLastChange1", "LastChange"), Column("gridColumn10", "ID", repositoryItemHyperLinkEdit10) });
             gridControl9 = Grid(gridView10, DS_Event, "Event_Task_Document");
             layoutView2 = new DevExpress.XtraGrid.Views.Layout.LayoutView();
             gridControl3 = Grid(layoutView2, DS_Event, "Event_KB");

@@ -15,7 +15,7 @@ namespace RalvaLio
     //====================================================================================
     public abstract class PickDialog : XtraForm
     {
-        internal GridView gridView1 = new GridView { Name = "gridView1" };
+        internal GridView gridView1 = new GridView { Name = "gridView1", OptionsBehavior = { Editable = false } };
         internal SimpleButton simpleButton1 = new SimpleButton { Name = "simpleButton1", Text = "Add", Dock = DockStyle.Right };
         protected readonly Panel bar = new Panel { Dock = DockStyle.Bottom, Height = 36 };
         private readonly DataTable m_List = new DataTable();

@@ -337,7 +337,7 @@ namespace RalvaLio
             gridView1.FocusedRowChanged += gridView1_FocusedRowChanged;
             gridView4 = new GridView { Name = "gridView4" };
             Doc = DesignerParts.Column("Doc", "Document_ID", BTN_DOC);
-            gridView4.Columns.AddRange(new[] { Doc, DesignerParts.ReadOnlyColumn("colName", "Name"), DesignerParts.ReadOnlyColumn("colStatus1", "Status") });
+            gridView4.Columns.AddRange(new[] { DesignerParts.ReadOnlyColumn("colName", "Name"), DesignerParts.ReadOnlyColumn("colStatus1", "Status"), Doc });
             gridView4.CustomDrawCell += gridView4_CustomDrawCell;
             gridView4.FocusedRowChanged += gridView4_FocusedRowChanged;
             gridView11 = new GridView { Name = "gridView11" };

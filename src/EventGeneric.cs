@@ -218,12 +218,12 @@ namespace RalvaLio
                         break;
                 }
                 // All three adapters are saved after either button. Event_Task_Stock is then
-                // emptied, so the Next/Finish check in StepDoc sees no stock for any task until it
-                // is filled again.
+                // emptied and filled again with the tasks' parts.
                 DA_Event.Update(DS_Job);
                 DA_Tasks.Update(DS_Job);
                 DA_Document.Update(DS_Job);
                 DS_Job.Event_Task_Stock.Clear();
+                DA_Tasks.Fill(DS_Job);
             }
             catch (Exception) { }
         }

@@ -98,9 +98,9 @@ namespace RalvaLio
             GToggleSwitch = new RepositoryItemToggleSwitch();
             GLookUpEdit = new RepositoryItemLookUpEdit { DataSource = DS_Event.SYSTEM_LookupSet, DisplayMember = "Value", ValueMember = "Value" };
             GSig = new RepositoryItemImageComboBox { SmallImages = imageList1 };
-            repositoryItemHyperLinkEdit12 = new RepositoryItemHyperLinkEdit();
-            repositoryItemHyperLinkEdit13 = new RepositoryItemHyperLinkEdit();
-            repositoryItemHyperLinkEdit15 = new RepositoryItemHyperLinkEdit();
+            repositoryItemHyperLinkEdit12 = new RepositoryItemHyperLinkEdit { NullText = "Parts" };
+            repositoryItemHyperLinkEdit13 = new RepositoryItemHyperLinkEdit { NullText = "Open Documents" };
+            repositoryItemHyperLinkEdit15 = new RepositoryItemHyperLinkEdit { NullText = "All Documents" };
             repositoryItemHyperLinkEdit10 = new RepositoryItemHyperLinkEdit();
 
             //==================================================
@@ -189,9 +189,9 @@ namespace RalvaLio
             gridView8 = new GridView { Name = "gridView8" };
             gridControl6 = Grid(gridView8, DS_Event, "Equipment_Config");
             xtraTabControl2 = new XtraTabControl { Dock = DockStyle.Fill };
-            Page(xtraTabControl2, "xtraTabPage6", gridControl2);
-            Page(xtraTabControl2, "xtraTabPage7", gridControl5);
-            Page(xtraTabControl2, "xtraTabPage9", gridControl6);
+            Page(xtraTabControl2, "xtraTabPage6", gridControl2).Text = "Jobs";
+            Page(xtraTabControl2, "xtraTabPage7", gridControl5).Text = "Events";
+            Page(xtraTabControl2, "xtraTabPage9", gridControl6).Text = "Configuration";
             gridView10 = new GridView { Name = "gridView10" };
             gridView10.Columns.AddRange(new GridColumn[] { ReadOnlyColumn("gridColumn16", "Task_ID"), ReadOnlyColumn("colDescription2", "Description"), ReadOnlyColumn("gridColumn15", "Status"),
                 ReadOnlyColumn("colLastChange1", "LastChange"), Column("gridColumn10", "ID", repositoryItemHyperLinkEdit10) });

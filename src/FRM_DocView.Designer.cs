@@ -85,6 +85,13 @@ namespace RalvaLio
             xtraTabPage21 = Page(xtraTabControl3, "xtraTabPage21");
             xtraTabPage22 = Page(xtraTabControl3, "xtraTabPage22", webBrowser1);
             xtraTabPage16 = Page(xtraTabControl3, "xtraTabPage16", axWindowsMediaPlayer1);
+            xtraTabPage17.Text = "Text";
+            xtraTabPage18.Text = "Article";
+            xtraTabPage19.Text = "PDF";
+            xtraTabPage20.Text = "Excel";
+            xtraTabPage21.Text = "Word";
+            xtraTabPage22.Text = "Web";
+            xtraTabPage16.Text = "Video";
             ArticleOrWord(xtraTabControl3, richEditControl1, xtraTabPage18);
             splitContainerControl1 = new SplitContainerControl { Dock = DockStyle.Fill, Collapsed = true };
             splitContainerControl1.Panel1.Controls.Add(gridControl4);

@@ -261,9 +261,9 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
                     Assert.Equal(3m, Convert.ToDecimal(Db("SELECT Quantity FROM Event_Task_Stock WHERE Task_ID = 9012 AND Stock_ID = 'P1'")));
                     DS_Job ds = UI.Field<DS_Job>(eg, "DS_Job");
                     Assert.Single(ds.Event_Task_Stock.Select("Task_ID = 9012"));
-                    // Clock-in empties the parts; the next refill brings them back with the tasks.
+                    // Clock-in empties the parts and fills them again with the tasks.
                     Press(Edit(tasks, HandleOf(tasks, "ID", 9013), "ColStart"), 0, 9013L);
-                    Assert.Equal(0, ds.Event_Task_Stock.Rows.Count);
+                    Assert.Single(ds.Event_Task_Stock.Select("Task_ID = 9012"));
                     UI.WhenShown<FRM_AddParts>(f => UI.Field<SimpleButton>(f, "simpleButton1").PerformClick());
                     Press(Edit(tasks, HandleOf(tasks, "ID", 9012), "colAddParts"), 0, 9012L);
                     Assert.Equal(2, ds.Event_Task_Stock.Select("Task_ID = 9012").Length);

@@ -450,7 +450,7 @@ namespace RalvaLio
             simpleButton33 = Button(reportBar, "Export", simpleButton33_Click);
             simpleButton25 = Button(reportBar, "E-mail", simpleButton25_Click);
 
-            // 7: spare; 8: the parts of the finished task
+            // 7: spare; 8: the job's parts (no filter is put on it)
             Page<Control>(xtraTabControl1, "SPARE", null);
             GridView parts = new GridView { Name = "gridView8" };
             parts.Columns.AddRange(new[] { DesignerParts.Column("colPTask", "Task_ID"), DesignerParts.Column("colPStock", "Stock_ID"), DesignerParts.Column("colPQuantity", "Quantity"), DesignerParts.Column("colPUsed", "Quantity_Used") });

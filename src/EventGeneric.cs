@@ -217,13 +217,15 @@ namespace RalvaLio
                         LogStatusChange("Event", drTask3["Event_ID"].ToString(), 1800);
                         break;
                 }
-                // All three adapters are saved after either button. Event_Task_Stock is then
-                // emptied and filled again with the tasks' parts.
+                // All three adapters are saved after either button. Event_Task_Stock and the
+                // task-document links are then emptied and filled again from the store.
                 DA_Event.Update(DS_Job);
                 DA_Tasks.Update(DS_Job);
                 DA_Document.Update(DS_Job);
                 DS_Job.Event_Task_Stock.Clear();
                 DA_Tasks.Fill(DS_Job);
+                DS_Job.Event_Task_Document.Clear();
+                DA_Event_Task_Document.Fill(DS_Job, "Event_Task_Document");
             }
             catch (Exception) { }
         }
@@ -449,6 +451,9 @@ namespace RalvaLio
                     DA_Document.Update(DS_Job);
                     DA_Tasks.Update(DS_Job);
                     DA_Event.Update(DS_Job);
+                    // The document rows under the task read the saved status back.
+                    DS_Job.Event_Task_Document.Clear();
+                    DA_Event_Task_Document.Fill(DS_Job, "Event_Task_Document");
                 }
             }
             catch { }

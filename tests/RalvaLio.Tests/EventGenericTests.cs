@@ -228,6 +228,7 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
                     Assert.Equal("1000|1000", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}");
                     Press(btn, 1, "D901");
                     Assert.Equal("1800|1800|1800", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}|{Db("SELECT Status FROM Event WHERE ID = 901")}");
+                    Assert.Equal("1800", docs.GetRowCellValue(0, "Status").ToString());
                     Press(btn, 2, "D901");
                     Assert.Equal(1, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
                     Assert.Equal(4, UI.Field<GridView>(eg, "gridView3").RowCount);

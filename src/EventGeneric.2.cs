@@ -29,7 +29,7 @@ namespace RalvaLio
                     CreateTile();
 
                     // Rows.Find returns null for an unknown key; TaskRow or EventRow being null
-                    // would throw only when that level is reached, and the empty catch hides it.
+                    // would throw only when that level is reached, and the catch shows the error.
                     DataRow TaskRow = DS_Job.Tables["Event_Task"].Rows.Find(m_ActiveTask);
                     DataRow DocRow = DS_Job.Tables["Document"].Rows.Find(m_ActiveDoc);
                     DataRow EventRow = DS_Job.Tables["Event"].Rows.Find(m_ActiveEvent);
@@ -97,7 +97,7 @@ namespace RalvaLio
                             {
                                 // Rows[0] of the Event table is assumed to hold the job-level
                                 // event row; an empty Event table would throw here and the outer
-                                // catch would swallow it.
+                                // catch would show it.
                                 this.DS_Job.Event.Rows[0]["Status"] = 8900;
                                 this.DS_Job.Event.Rows[0].EndEdit();
                                 this.DA_Event.Update(this.DS_Job);
@@ -137,7 +137,10 @@ namespace RalvaLio
                     m_ActiveDoc = string.Empty;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("An error occurred finishing the document\r\nError: {0}", ex.Message), "Document Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
@@ -183,8 +186,8 @@ namespace RalvaLio
                             }
                         }
                         // Deletions and edits are applied after the gallery closes, whatever its
-                        // result; FindByID returning null for an unknown ID would throw and end
-                        // the loop silently.
+                        // result; FindByID returning null for an unknown ID would throw, and the
+                        // error is shown.
                         foreach (DataRow dr in ds.Images.Rows)
                         {
                             if (bool.Parse(dr["Deleted"].ToString()))
@@ -213,9 +216,9 @@ namespace RalvaLio
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(string.Format("An error occurred saving the document or its pictures\r\nError: {0}", ex.Message), "Save Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -239,11 +242,10 @@ namespace RalvaLio
                             // those cases the filter finds nothing and the plain GTextEdit stays.
                             if ((dr["LookUpSet"] != DBNull.Value) || dr["LookUpSet"].ToString() != string.Empty)
                             {
-                                // The filter uses the focused row's LookUpSet, not dr; while the
-                                // grid paints rows other than the focused one, the mask can come
-                                // from the wrong set.
-                                DS_Job.Tables["SYSTEM_LookupSet"].DefaultView.RowFilter = string.Format("LookupSet ='{0}'", gridView3.GetFocusedRowCellValue("LookUpSet"));
-                                DataTable dt = DS_Job.Tables["SYSTEM_LookupSet"].DefaultView.ToTable();
+                                // The mask comes from this row's LookUpSet, read through a view of
+                                // its own, so the lookup list's shared DefaultView stays unfiltered.
+                                DataView lv = new DataView(DS_Job.Tables["SYSTEM_LookupSet"]) { RowFilter = string.Format("LookupSet ='{0}'", dr["LookUpSet"]) };
+                                DataTable dt = lv.ToTable();
                                 if (dt != null && dt.Rows.Count > 0)
                                 {
                                     DataRow r = dt.Rows[0];
@@ -310,43 +312,61 @@ namespace RalvaLio
                             e.RepositoryItem = GCheckEdit;
                             gridView3.BeginDataUpdate();
                             // Check and toggle rows normalise Value to a bool, with empty becoming
-                            // false; a non-boolean string makes bool.Parse throw, leaving the
-                            // cell's editor unassigned.
-                            if (e.CellValue.ToString() != string.Empty)
+                            // false; a non-boolean string makes bool.Parse throw, and the data
+                            // update still ends.
+                            try
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                if (e.CellValue.ToString() != string.Empty)
+                                {
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                }
+                                else
+                                {
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                                }
                             }
-                            else
+                            finally
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                                gridView3.EndDataUpdate();
                             }
-                            gridView3.EndDataUpdate();
                             break;
                         case 41: //Check Switch Left
                             e.RepositoryItem = GToggleSwitch;
                             gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
+                            try
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                if (e.CellValue.ToString() != string.Empty)
+                                {
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                }
+                                else
+                                {
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                                }
                             }
-                            else
+                            finally
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                                gridView3.EndDataUpdate();
                             }
-                            gridView3.EndDataUpdate();
                             break;
                         case 42: //Check Switch Right
                             e.RepositoryItem = GToggleSwitch;
                             gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
+                            try
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                if (e.CellValue.ToString() != string.Empty)
+                                {
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                }
+                                else
+                                {
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                                }
                             }
-                            else
+                            finally
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                                gridView3.EndDataUpdate();
                             }
-                            gridView3.EndDataUpdate();
                             break;
                         case 50: //Lookup
                             e.RepositoryItem = GLookUpEdit;
@@ -565,9 +585,9 @@ namespace RalvaLio
                                         strPicturePath = string.Empty;
                                         strpicDescr = string.Empty;
                                         DataRow updRow = DS_Job.Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), int.Parse(dr["ID"].ToString()), imgRow["ID"].ToString());
-                                        // The file path is built from updRow["ID"], the computed
-                                        // copy of Image_ID that the gallery was filled by.
-                                        strPicturePath = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["ID"]);
+                                        // The file path is built from updRow["Image_ID"], as the
+                                        // gallery was filled.
+                                        strPicturePath = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["Image_ID"]);
                                         strpicDescr = updRow["Comments"].ToString();
                                         if (cam.TagPicture(ref strPicturePath, string.Empty, ref strpicDescr))
                                         {
@@ -605,7 +625,10 @@ namespace RalvaLio
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("An error occurred saving the signature\r\nError: {0}", ex.Message), "Signature Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void GLookUpEdit_QueryPopUp(object sender, System.ComponentModel.CancelEventArgs e)

@@ -138,7 +138,7 @@ namespace RalvaLio
                         }
                         finally
                         {
-                            if (client != null && client.State != CommunicationState.Opened)
+                            if (client != null && client.State == CommunicationState.Opened)
                             {
                                 client.Close();
                             }
@@ -193,9 +193,9 @@ namespace RalvaLio
             {
                 this.DA_Document_Attributes.Update(DS_Job);
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(string.Format("An error occurred saving the document\r\nError: {0}", ex.Message), "Save Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         /// <summary>
@@ -508,32 +508,42 @@ namespace RalvaLio
         private void simpleButton25_Click(object sender, EventArgs e)
         {
             crystalReportViewer1.ShowProgressAnimation(true);
-            CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = null;
-            using (rpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument())
+            try
             {
-                // The export uses the viewer's current selection formula, so the pack contains the
-                // same records as the preview.
-                rpt.Load($@"{(string)AppDomain.CurrentDomain.GetData("ReportDirectory")}\Job-DocumentPack.rpt");
-                rpt.RecordSelectionFormula = crystalReportViewer1.SelectionFormula;
-                string pack = Path.Combine((string)AppDomain.CurrentDomain.GetData("TempDirectory"), "DocumentPack.pdf");
-                if (!Directory.Exists(Path.GetDirectoryName(pack)))
+                CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = null;
+                using (rpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument())
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(pack));
+                    // The export uses the viewer's current selection formula, so the pack contains the
+                    // same records as the preview.
+                    rpt.Load($@"{(string)AppDomain.CurrentDomain.GetData("ReportDirectory")}\Job-DocumentPack.rpt");
+                    rpt.RecordSelectionFormula = crystalReportViewer1.SelectionFormula;
+                    string pack = Path.Combine((string)AppDomain.CurrentDomain.GetData("TempDirectory"), "DocumentPack.pdf");
+                    if (!Directory.Exists(Path.GetDirectoryName(pack)))
+                    {
+                        Directory.CreateDirectory(Path.GetDirectoryName(pack));
+                    }
+                    // The fixed output file is deleted first, so the export always writes a fresh
+                    // pack.
+                    if (System.IO.File.Exists(pack))
+                    {
+                        System.IO.File.Delete(pack);
+                    }
+                    // Database credentials come from the viewer's first logon entry, so the report
+                    // must already be loaded in the viewer.
+                    rpt.SetDatabaseLogon(crystalReportViewer1.LogOnInfo[0].ConnectionInfo.UserID, crystalReportViewer1.LogOnInfo[0].ConnectionInfo.Password);
+                    rpt.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, pack);
+                    // Starts the mail client with /a, so the exported PDF opens as an attachment.
+                    System.Diagnostics.Process.Start(@"OUTLOOK", $"/a \"{pack}\"");
                 }
-                // The fixed output file is deleted first, so the export always writes a fresh
-                // pack.
-                if (System.IO.File.Exists(pack))
-                {
-                    System.IO.File.Delete(pack);
-                }
-                // Database credentials come from the viewer's first logon entry, so the report
-                // must already be loaded in the viewer.
-                rpt.SetDatabaseLogon(crystalReportViewer1.LogOnInfo[0].ConnectionInfo.UserID, crystalReportViewer1.LogOnInfo[0].ConnectionInfo.Password);
-                rpt.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, pack);
-                // Starts the mail client with /a, so the exported PDF opens as an attachment.
-                System.Diagnostics.Process.Start(@"OUTLOOK", $"/a \"{pack}\"");
             }
-            crystalReportViewer1.ShowProgressAnimation(false);
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("An error occurred e-mailing the document pack\r\nError: {0}", ex.Message), "Report Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                crystalReportViewer1.ShowProgressAnimation(false);
+            }
 
         }
 
@@ -570,47 +580,52 @@ namespace RalvaLio
 
                     newTile = new Tile();
                     Document doc = new Document();
-                    // Name, ControlName and both tags all hold the event ID. The lookup above
-                    // relies on this.
-                    newTile.Name = DS_Job.Event.Rows[0]["ID"].ToString();
-                    doc.ControlName = newTile.Name;
-                    doc.ControlTypeName = "RalvaLio.EventGeneric";
-                    doc.Caption = DS_Job.Event.Rows[0]["Subject"].ToString();
-                    doc.Tag = DS_Job.Event.Rows[0]["ID"].ToString();
-                    newTile.Group = "Recent";
-
-                    newTile.Tag = DS_Job.Event.Rows[0]["ID"].ToString();
-                    newTile.Properties.ItemSize = TileItemSize.Medium;
-                    newTile.Properties.FrameAnimationInterval = 5100;
-                    newTile.Properties.BackgroundImageAlignment = TileItemContentAlignment.MiddleLeft;
-                    newTile.Properties.BackgroundImageScaleMode = TileItemImageScaleMode.Squeeze;
-                    TileItemElement textElement1 = new TileItemElement();
-
-                    // Adds one animated frame per equipment image. LoadPicture throws if an
-                    // image file is missing, and the empty catch then returns newDoc as null.
-                    foreach (DataRow dr in DS_Job.Equipment_Image.Rows)
+                    try
                     {
-                        TileItemFrame frame1 = new TileItemFrame();
-                        string t_image = Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), $"{dr["ID"]}.jpg");
-                        frame1.AnimateBackgroundImage = true;
-                        frame1.UseText = true;
-                        frame1.AnimateBackgroundImage = true;
-                        frame1.UseBackgroundImage = true;
-                        frame1.UseText = true;
-                        frame1.Text = $"<backcolor=0,0,0><size=+4>{DS_Job.Event.Rows[0]["Subject"]}</size>";
-                        frame1.Text4 = $"<backcolor=108,189,69> {dr["Tag"]}";
-                        frame1.BackgroundImage = PCImage.Camera.LoadPicture(t_image);
-                        newTile.Frames.Add(frame1);
+                        // Name, ControlName and both tags all hold the event ID. The lookup above
+                        // relies on this.
+                        newTile.Name = DS_Job.Event.Rows[0]["ID"].ToString();
+                        doc.ControlName = newTile.Name;
+                        doc.ControlTypeName = "RalvaLio.EventGeneric";
+                        doc.Caption = DS_Job.Event.Rows[0]["Subject"].ToString();
+                        doc.Tag = DS_Job.Event.Rows[0]["ID"].ToString();
+                        newTile.Group = "Recent";
+
+                        newTile.Tag = DS_Job.Event.Rows[0]["ID"].ToString();
+                        newTile.Properties.ItemSize = TileItemSize.Medium;
+                        newTile.Properties.FrameAnimationInterval = 5100;
+                        newTile.Properties.BackgroundImageAlignment = TileItemContentAlignment.MiddleLeft;
+                        newTile.Properties.BackgroundImageScaleMode = TileItemImageScaleMode.Squeeze;
+                        TileItemElement textElement1 = new TileItemElement();
+
+                        // Adds one animated frame per equipment image. A frame whose image file is
+                        // missing keeps its text and has no picture.
+                        foreach (DataRow dr in DS_Job.Equipment_Image.Rows)
+                        {
+                            TileItemFrame frame1 = new TileItemFrame();
+                            string t_image = Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), $"{dr["ID"]}.jpg");
+                            frame1.AnimateBackgroundImage = true;
+                            frame1.UseText = true;
+                            frame1.AnimateBackgroundImage = true;
+                            frame1.UseBackgroundImage = true;
+                            frame1.UseText = true;
+                            frame1.Text = $"<backcolor=0,0,0><size=+4>{DS_Job.Event.Rows[0]["Subject"]}</size>";
+                            frame1.Text4 = $"<backcolor=108,189,69> {dr["Tag"]}";
+                            frame1.BackgroundImage = File.Exists(t_image) ? PCImage.Camera.LoadPicture(t_image) : null;
+                            newTile.Frames.Add(frame1);
+                        }
+
+                        newTile.Elements.Add(textElement1);
+
+                        newTile.Document = doc;
+                        newDoc = doc;
+                        M_Viewer.Tiles.Add(newTile);
+                        M_Viewer.Documents.Add(doc);
                     }
-
-                    newTile.Elements.Add(textElement1);
-
-                    newTile.Document = doc;
-                    newDoc = doc;
-                    M_Viewer.Tiles.Add(newTile);
-                    M_Viewer.Documents.Add(doc);
-
-                    M_Viewer.EndUpdate();
+                    finally
+                    {
+                        M_Viewer.EndUpdate();
+                    }
                     M_Viewer.Manager.Update();
                     newDoc = doc;
                 }

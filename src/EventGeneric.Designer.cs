@@ -248,8 +248,6 @@ namespace RalvaLio
                 Cmd(cn, "INSERT INTO Document_Attribute_Image (Document_ID, Attribute_ID, Image_ID, Comments) VALUES (?, ?, ?, ?)", "Document_ID", "Attribute_ID", "Image_ID", "Comments"),
                 Cmd(cn, "UPDATE Document_Attribute_Image SET Comments = ? WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Comments", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"),
                 Cmd(cn, "DELETE FROM Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"));
-            // The gallery's edit reads each picture's ID (its Image_ID).
-            DS_Job.Document_Attribute_Image.Columns.Add("ID", typeof(string), "Image_ID");
             DA_Image = Adapter("Equipment_Image", Cmd(cn, "SELECT ID, Equipment_ID, Tag, Comments, Dirty, LastChange FROM Equipment_Image WHERE Equipment_ID = ?", "Equipment_ID"),
                 Cmd(cn, "INSERT INTO Equipment_Image (ID, Equipment_ID, Tag, Comments, Dirty, LastChange) VALUES (?, ?, ?, ?, ?, ?)", "ID", "Equipment_ID", "Tag", "Comments", "Dirty", "LastChange"),
                 Cmd(cn, "UPDATE Equipment_Image SET Comments = ?, Dirty = 1 WHERE ID = ?", "Comments", "Original_ID"),
@@ -339,6 +337,7 @@ namespace RalvaLio
             Doc = DesignerParts.Column("Doc", "Document_ID", BTN_DOC);
             gridView4.Columns.AddRange(new[] { DesignerParts.ReadOnlyColumn("colName", "Name"), DesignerParts.ReadOnlyColumn("colStatus1", "Status"), Doc });
             gridView4.CustomDrawCell += gridView4_CustomDrawCell;
+            gridView4.CustomRowCellEdit += gridView4_CustomRowCellEdit;
             gridView4.FocusedRowChanged += gridView4_FocusedRowChanged;
             gridView11 = new GridView { Name = "gridView11" };
             gridView11.Columns.AddRange(new[] { DesignerParts.Column("colStock_ID1", "Stock_ID"), DesignerParts.Column("colQuantity1", "Quantity"), DesignerParts.Column("colQuantity_Used1", "Quantity_Used") });

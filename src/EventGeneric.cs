@@ -170,8 +170,7 @@ namespace RalvaLio
                             {
                                 m_ActiveTask = long.Parse(gridView1.GetRowCellValue(gridView1.FocusedRowHandle, "ID").ToString());
                                 // Select(...)[0] throws when the task has no linked document. The
-                                // outer catch then ends the click silently, before anything is
-                                // saved.
+                                // outer catch then shows the error, before anything is saved.
                                 m_ActiveDoc = DS_Job.Tables["Event_Task_Document"].Select(string.Format("Task_ID={0}", m_ActiveTask))[0]["Document_ID"].ToString();
                             }
                             // drDoc is set only by the first two searches, so the fallback
@@ -181,7 +180,7 @@ namespace RalvaLio
                                 drDoc["Status"] = 1000;
                                 drDoc.EndEdit();
                                 DS_Job.Document.Rows.Find(m_ActiveDoc)["Status"] = 1000;
-                                LogStatusChange("Event", m_ActiveTask.ToString(), 1000);
+                                LogStatusChange("Document", m_ActiveDoc, 1000);
                             }
                             BuildDocumentMenu(m_ActiveDoc);
                             xtraTabControl1.SelectedTabPageIndex = 1;
@@ -227,15 +226,18 @@ namespace RalvaLio
                 DS_Job.Event_Task_Document.Clear();
                 DA_Event_Task_Document.Fill(DS_Job, "Event_Task_Document");
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("An error occurred clocking in or finishing the task\r\nError: {0}", ex.Message), "Task Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void BTN_Complete_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
             try
             {
-                // The Tag must hold an integer. A missing or non-numeric Tag throws and is
-                // swallowed, so the click does nothing.
+                // The Tag must hold an integer. A missing or non-numeric Tag throws, and the
+                // error is shown.
                 int BtnIndex = int.Parse(e.Button.Tag.ToString());
                 switch (BtnIndex)
                 {
@@ -294,7 +296,10 @@ namespace RalvaLio
                         break;
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("An error occurred completing or continuing the task\r\nError: {0}", ex.Message), "Task Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
@@ -402,6 +407,28 @@ namespace RalvaLio
             catch { }
         }
 
+        /// <summary>
+        /// Each document button cell gets its own copy of BTN_DOC with the buttons of its row's
+        /// Status, as gridView4_CustomDrawCell sets them, so an editor opened on the cell keeps that
+        /// row's buttons and not those of the row drawn last.
+        /// </summary>
+        private void gridView4_CustomRowCellEdit(object sender, DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventArgs e)
+        {
+            try
+            {
+                if (e.Column.Name.ToUpper() == "DOC")
+                {
+                    int Status = int.Parse((sender as DevExpress.XtraGrid.Views.Grid.GridView).GetRowCellValue(e.RowHandle, "Status").ToString());
+                    DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit t = (DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)BTN_DOC.Clone();
+                    t.Buttons[0].Visible = Status == 1 || Status == 1800;
+                    t.Buttons[1].Visible = Status == 1000;
+                    t.Buttons[2].Visible = !t.Buttons[0].Visible && !t.Buttons[1].Visible;
+                    e.RepositoryItem = t;
+                }
+            }
+            catch { }
+        }
+
         private void BTN_DOC_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
             try
@@ -432,7 +459,7 @@ namespace RalvaLio
                         case 2:
                             drDoc["Status"] = 1800;
                             dr["Status"] = 1800;
-                            LogStatusChange("Document", dr["ID"].ToString(), 1800);
+                            LogStatusChange("Document", m_ActiveDoc, 1800);
                             LogStatusChange("Task", dr["ID"].ToString(), 1800);
                             break;
                         case 3:
@@ -456,13 +483,16 @@ namespace RalvaLio
                     DA_Event_Task_Document.Fill(DS_Job, "Event_Task_Document");
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("An error occurred changing the document\r\nError: {0}", ex.Message), "Document Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void gridView4_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
         {
-            // This keeps the master grid's focus on the parent of the focused document row.
-            gridView1.FocusedRowHandle = gridView4.GetParentRowHandle(e.FocusedRowHandle);
+            // This keeps the master grid's focus on the master row of the focused document row.
+            gridView1.FocusedRowHandle = (sender as DevExpress.XtraGrid.Views.Grid.GridView).SourceRowHandle;
         }
 
         /// <summary>
@@ -569,6 +599,7 @@ namespace RalvaLio
                 gridView3.ActiveFilterEnabled = true;
                 gridView3.Focus();
                 imageList1.Images.Clear();
+                GSig.Items.Clear();
                 for (int ix = 1; ix <= gridView3.RowCount; ix++)
                 {
                     DataRow dr = gridView3.GetDataRow(gridView3.GetVisibleRowHandle(ix - 1));

@@ -53,7 +53,7 @@ namespace RalvaLio.Tests
         {
             main.OpenApp(EJob, "Service Jobs");
             UI.Sql("EJob.db", $@"
-DELETE FROM Event WHERE ID = 901; DELETE FROM Event_Task WHERE Event_ID = 901; DELETE FROM Document WHERE ID = 'D901';
+DELETE FROM Event WHERE ID = 901; DELETE FROM Event_Task WHERE Event_ID = 901; DELETE FROM Document WHERE ID IN ('D901', 'D902');
 DELETE FROM Document_Attribute WHERE Document_ID = 'D901'; DELETE FROM Document_Attribute_Image WHERE Document_ID = 'D901';
 DELETE FROM Event_Task_Stock WHERE Task_ID IN (9011, 9012, 9013); DELETE FROM Task; DELETE FROM Stock; DELETE FROM SYSTEM_LookupSet;
 DELETE FROM Equipment_Image; DELETE FROM History_Job WHERE ID = 'J77'; DELETE FROM History_Event WHERE ID = 55;
@@ -209,7 +209,7 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
                 using (FRM_Main main = StartTests.Start())
                 {
                     EventGeneric eg = Open(main);
-                    UI.Sql("EJob.db", "INSERT INTO Event_Task_Stock (Task_ID, Stock_ID, Quantity, Quantity_Used) VALUES (9011, 'P1', 2, 0)");
+                    UI.Sql("EJob.db", "INSERT INTO Event_Task_Stock (Task_ID, Stock_ID, Quantity, Quantity_Used) VALUES (9011, 'P1', 2, 0); INSERT INTO Document (ID, Task_ID, Name, Status) VALUES ('D902', 9011, 'Done sheet', 8900)");
                     UI.Call(eg, "ShowModule", "901");
                     GridView tasks = UI.Field<GridView>(eg, "gridView1");
                     GridView docs = UI.Field<GridView>(eg, "gridView4");
@@ -221,6 +221,11 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
                     Assert.Equal("Status < 8900", docs.ActiveFilterString);
                     Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit15"), "All");
                     Assert.Equal("", docs.ActiveFilterString);
+                    // Each document row's button cell has the buttons of its own status: Start for D901, View for D902.
+                    UI.Pump();
+                    var start = (RepositoryItemButtonEdit)Edit(docs, HandleOf(docs, "Document_ID", "D901"), "Doc");
+                    var view = (RepositoryItemButtonEdit)Edit(docs, HandleOf(docs, "Document_ID", "D902"), "Doc");
+                    Assert.Equal("True|False|False|True", $"{start.Buttons[0].Visible}|{start.Buttons[2].Visible}|{view.Buttons[0].Visible}|{view.Buttons[2].Visible}");
                     // Start, pause and view the document from its row.
                     RepositoryItem btn = UI.Field<RepositoryItem>(eg, "BTN_DOC");
                     Press(btn, 0, "D901");
@@ -355,6 +360,11 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
                     UI.Call(panel, "Press", 2);
                     UI.Pump();
                     Assert.Equal(2L, Db("SELECT COUNT(*) FROM Equipment_Image WHERE Equipment_ID = 'EQ1'"));
+                    // A delete alone in the equipment gallery is saved.
+                    UI.WhenShown<FRM_Gallery>(f => { f.DeleteChecks[0].Checked = true; f.buttonClose.PerformClick(); });
+                    UI.Call(panel, "Press", 2);
+                    UI.Pump();
+                    Assert.Equal(1L, Db("SELECT COUNT(*) FROM Equipment_Image WHERE Equipment_ID = 'EQ1'"));
                     UI.Call(panel, "Press", 0);
                     Assert.Equal(0, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
                 }
@@ -365,14 +375,20 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
         private static void FinishDocument(EventGeneric eg)
         {
             GridView tasks = UI.Field<GridView>(eg, "gridView1");
-            GridView doc = UI.Field<GridView>(eg, "gridView3");
             Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
+            FillHoursAndNext(eg);
+            UI.Field<SimpleButton>(eg, "simpleButton9").PerformClick();
+            UI.Pump();
+        }
+
+        // Fills the required value of the first section and moves on to the last one.
+        private static void FillHoursAndNext(EventGeneric eg)
+        {
+            GridView doc = UI.Field<GridView>(eg, "gridView3");
             BaseEdit ed = Activate(doc, HandleOf(doc, "ID", 1), "colValue");
             ed.EditValue = "12";
             doc.UpdateCurrentRow();
             UI.Field<SimpleButton>(eg, "simpleButton11").PerformClick();
-            UI.Field<SimpleButton>(eg, "simpleButton9").PerformClick();
-            UI.Pump();
         }
 
         [Fact]
@@ -384,8 +400,14 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
                 {
                     // Other tasks still open: document and task complete, the event stays in progress.
                     EventGeneric eg = Open(main);
+                    // With no tile for the job and an equipment picture's file missing, finishing makes the tile.
+                    var tiles = ((DevExpress.XtraBars.Docking2010.Views.WindowsUI.TileContainer)eg.M_Viewer.Container.Components[3]).Items;
+                    eg.M_Viewer.Tiles.Remove(tiles.First(t => "901".Equals(t.Tag)));
+                    tiles.Remove(tiles.First(t => "901".Equals(t.Tag)));
+                    System.IO.File.Delete(System.IO.Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), "EQIMG1.jpg"));
                     FinishDocument(eg);
                     Assert.Equal("8900|8900|1000", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}|{Db("SELECT Status FROM Event WHERE ID = 901")}");
+                    Assert.Contains(eg.M_Viewer.Tiles, t => "901".Equals(t.Tag));
                     Assert.Equal(0, UI.Field<SimpleButton>(eg, "simpleButton21").ImageIndex);
                     Assert.Equal(0, UI.Field<DevExpress.XtraTab.XtraTabControl>(eg, "xtraTabControl1").SelectedTabPageIndex);
 
@@ -448,6 +470,20 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
                     for (int i = 0; i < 50 && !System.IO.File.Exists(log); i++) UI.Pump(100);
                     Assert.Contains("Job-DocumentPack", System.IO.File.ReadAllText(pack));
                     Assert.Contains($"attachment {pack} ({new System.IO.FileInfo(pack).Length} bytes)", System.IO.File.ReadAllText(log));
+                    // A pack whose report can't be loaded is told, and the progress animation stops.
+                    string reports = (string)AppDomain.CurrentDomain.GetData("ReportDirectory");
+                    AppDomain.CurrentDomain.SetData("ReportDirectory", temp);
+                    Func<string> said = UI.AnswerMessage(DialogResult.OK);
+                    try
+                    {
+                        UI.Field<SimpleButton>(eg, "simpleButton25").PerformClick();
+                    }
+                    finally
+                    {
+                        AppDomain.CurrentDomain.SetData("ReportDirectory", reports);
+                    }
+                    Assert.StartsWith("Report Error: An error occurred e-mailing", said());
+                    Assert.False(UI.Field<Label>(viewer, "m_Progress").Visible);
                 }
             });
         }
@@ -536,6 +572,86 @@ INSERT INTO History_Event (ID, Equipment_ID, Status, Subject, Creation_Date) VAL
                         bmp.Save(System.IO.Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), "EQIMG1.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
                     var layout = UI.Field<DevExpress.XtraGrid.Views.Layout.LayoutView>(eg, "layoutView3");
                     Assert.IsAssignableFrom<System.Drawing.Image>(layout.GetRowCellValue(0, "Image"));
+                }
+            });
+        }
+
+        [Fact]
+        public void SectionEditorsFollowTheirOwnRows()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    // A serial with a mask set, a check stored as "yes", and picture SIGV signed in both sections.
+                    EventGeneric eg = Open(main);
+                    UI.Sql("EJob.db", @"UPDATE Document_Attribute SET LookUpSet = 'Serial' WHERE ID = 4; UPDATE Document_Attribute SET Value = 'yes' WHERE ID = 10;
+UPDATE Document_Attribute SET Value = 'SIGV' WHERE ID = 18; INSERT INTO SYSTEM_LookupSet (LookupSet, Value, Description) VALUES ('Serial', 'S-0', 'true');
+INSERT INTO Document_Attribute (Document_ID, ID, Section_Name, Section_Index, ""Index"", Name, Public_Description, DataType, Value, Required, ReadOnly, ImageEnabled) VALUES
+ ('D901', 19, 'General', 1, 5, 'SignA', 'Sign A', 999, 'SIGA', 0, 0, 0), ('D901', 20, 'General', 1, 6, 'SignV', 'Sign V', 999, 'SIGV', 0, 0, 0)");
+                    foreach (string sig in new[] { "SIGA", "SIGV" })
+                        using (var bmp = new System.Drawing.Bitmap(20, 10))
+                            bmp.Save(System.IO.Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), sig + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+                    UI.Call(eg, "ShowModule", "901");
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    GridView doc = UI.Field<GridView>(eg, "gridView3");
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
+                    // Drawn while row 1 has the focus, the serial takes its own set's mask and the lookup list stays whole.
+                    Assert.Equal("S-0", ((RepositoryItemTextEdit)Edit(doc, HandleOf(doc, "ID", 4), "colValue")).Mask.EditMask);
+                    Assert.Equal("", UI.Field<DS_Job>(eg, "DS_Job").SYSTEM_LookupSet.DefaultView.RowFilter);
+                    FillHoursAndNext(eg);
+                    // The check that can't be read as true/false leaves no data update open.
+                    Edit(doc, HandleOf(doc, "ID", 10), "colValue");
+                    Assert.Equal(0, typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetField("updateLock", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(doc));
+                    // SIGV's item points at its picture of this section.
+                    var sigv = UI.Field<RepositoryItemImageComboBox>(eg, "GSig").Items.First(i => "SIGV".Equals(i.Value));
+                    Assert.Equal(UI.Field<ImageList>(eg, "imageList1").Images.IndexOfKey("SIGV"), sigv.ImageIndex);
+                }
+            });
+        }
+
+        [Fact]
+        public void FailedSavesAreShown()
+        {
+            UI.Run(() =>
+            {
+                using (FRM_Main main = StartTests.Start())
+                {
+                    EventGeneric eg = Open(main);
+                    GridView tasks = UI.Field<GridView>(eg, "gridView1");
+                    GridView doc = UI.Field<GridView>(eg, "gridView3");
+                    Press(Edit(tasks, HandleOf(tasks, "ID", 9011), "ColStart"), 0, 9011L);
+                    FillHoursAndNext(eg);
+                    UI.Sql("EJob.db", string.Concat(new[] { "Event", "Event_Task", "Document", "Document_Attribute" }.Select(t => $"CREATE TRIGGER Fail_{t} BEFORE UPDATE ON {t} BEGIN SELECT RAISE(ABORT, 'disk full'); END;")));
+                    try
+                    {
+                        Func<string> said = UI.AnswerMessage(DialogResult.OK);
+                        UI.Field<SimpleButton>(eg, "simpleButton9").PerformClick();
+                        Assert.StartsWith("Document Error: An error occurred finishing", said());
+                        said = UI.AnswerMessage(DialogResult.OK);
+                        Activate(doc, HandleOf(doc, "ID", 7), "colValue").EditValue = 3m;
+                        doc.UpdateCurrentRow();
+                        Assert.StartsWith("Save Error: An error occurred saving the document", said());
+                        said = UI.AnswerMessage(DialogResult.OK);
+                        UI.Call(UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(eg, "windowsUIButtonPanel3"), "Press", 0);
+                        Assert.StartsWith("Save Error: An error occurred saving the document or its pictures", said());
+                        said = UI.AnswerMessage(DialogResult.OK);
+                        Press(Edit(tasks, HandleOf(tasks, "ID", 9013), "ColStart"), 0, 9013L);
+                        Assert.StartsWith("Task Error: An error occurred clocking in", said());
+                        said = UI.AnswerMessage(DialogResult.OK);
+                        Press(Edit(tasks, HandleOf(tasks, "ID", 9013), "ColComplete"), 0, 9013L);
+                        Assert.StartsWith("Task Error: An error occurred completing", said());
+                        tasks.FocusedRowHandle = HandleOf(tasks, "ID", 9011);
+                        Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit15"), "All");
+                        said = UI.AnswerMessage(DialogResult.OK);
+                        Press(UI.Field<RepositoryItem>(eg, "BTN_DOC"), 1, "D901");
+                        Assert.StartsWith("Document Error: An error occurred changing the document", said());
+                        Assert.Equal("1000|1000|1000", $"{Db("SELECT Status FROM Document WHERE ID = 'D901'")}|{Db("SELECT Status FROM Event_Task WHERE ID = 9011")}|{Db("SELECT Status FROM Event WHERE ID = 901")}");
+                    }
+                    finally
+                    {
+                        UI.Sql("EJob.db", "DROP TRIGGER Fail_Event; DROP TRIGGER Fail_Event_Task; DROP TRIGGER Fail_Document; DROP TRIGGER Fail_Document_Attribute");
+                    }
                 }
             });
         }

@@ -160,6 +160,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             return detail != null && item != null && relationIndex == expandedRelation && Equals(KeyOf(item), expandedKey) ? detail : null;
         }
 
+        // In a detail view: the master row whose details it shows.
+        public int SourceRowHandle => MasterView == null ? GridControl.InvalidRowHandle : MasterView.HandleOf(MasterView.expandedKey);
+
         // In a detail view: the master row its rows belong to.
         public int GetParentRowHandle(int rowHandle)
         {

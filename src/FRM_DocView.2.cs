@@ -56,8 +56,12 @@ namespace RalvaLio
                                 if (cam.TagPicture(ref FileName, dr["Public_Description"].ToString(), ref Comment))
                                 {
                                     // The tagged result is added as a new image row, named from
-                                    // the file name that TagPicture hands back.
-                                    DS_Event.Event_Task_Document_Attribute_Image.AddEvent_Task_Document_Attribute_ImageRow(dr["Document_ID"].ToString(), Int32.Parse(dr["ID"].ToString()), Path.GetFileNameWithoutExtension(FileName), Comment);
+                                    // the file name that TagPicture hands back; the same name
+                                    // updates the existing row's comment instead.
+                                    if (this.DS_Event.Event_Task_Document_Attribute_Image.Rows[0]["Image_ID"].ToString() == Path.GetFileNameWithoutExtension(FileName))
+                                        this.DS_Event.Event_Task_Document_Attribute_Image.Rows[0]["Comments"] = Comment;
+                                    else
+                                        DS_Event.Event_Task_Document_Attribute_Image.AddEvent_Task_Document_Attribute_ImageRow(dr["Document_ID"].ToString(), Int32.Parse(dr["ID"].ToString()), Path.GetFileNameWithoutExtension(FileName), Comment);
                                     DA_Document_Attributes_Images.Update(DS_Event);
                                 }
                             }
@@ -99,7 +103,7 @@ namespace RalvaLio
                                         FileName = string.Empty;
                                         Comment = string.Empty;
                                         DataRow updaterow = DS_Event.Event_Task_Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), Int32.Parse(dr["ID"].ToString()), row["ID"].ToString());
-                                        FileName = string.Format("{0}\\{1}.jpg", (String)AppDomain.CurrentDomain.GetData("ImageDirectory"), updaterow["ID"]);
+                                        FileName = string.Format("{0}\\{1}.jpg", (String)AppDomain.CurrentDomain.GetData("ImageDirectory"), updaterow["Image_ID"]);
                                         Comment = updaterow["Comments"].ToString();
                                         if (cam.TagPicture(ref FileName, string.Empty, ref Comment))
                                         {
@@ -139,10 +143,14 @@ namespace RalvaLio
                             DA_Document_Attributes.Update(DS_Event);
                             gridControl4.RefreshDataSource();
                         }
+                        Sig.Dispose();
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("An error occurred saving signature or picture\r\nError: " + ex.Message, "Picture Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         #endregion
@@ -367,7 +375,8 @@ namespace RalvaLio
                 e.Handled = true;
                 string DestDir;
                 // DownloadFile sets DestDir to a local path. The file is shown only when the
-                // download reports success and the file exists.
+                // download reports success and the file exists; otherwise Handled stays false and
+                // the editor opens the link itself.
                 e.Handled = DownloadFile(e.EditValue.ToString(), out DestDir);
                 if (e.Handled && File.Exists(DestDir))
                 {
@@ -381,9 +390,6 @@ namespace RalvaLio
             finally
             {
                 progressPanel2.Visible = false;
-                // Handled is forced to true on every path, so the editor never opens the link
-                // itself.
-                e.Handled = true;
             }
         }
         #endregion
@@ -490,13 +496,14 @@ namespace RalvaLio
             try
             {
                 bool saved = true;
-                // Only visible rows are checked. Every failing row is focused in turn, so the last
-                // failing row ends up focused with the column error on it.
+                // Every data row is checked, also one scrolled out of view. Every failing row is
+                // focused in turn, so the last failing row ends up focused with the column error on
+                // it.
                 for (int x = 0; x < gridView3.RowCount; x++)
                 {
                     // A null Required value makes bool.Parse throw. The save then stops with the
                     // error message and nothing is written.
-                    if ((gridView3.IsRowVisible(x) == DevExpress.XtraGrid.Views.Grid.RowVisibleState.Visible) && (bool.Parse(gridView3.GetRowCellValue(x, "Required").ToString())) && (gridView3.GetRowCellValue(x,"Value")==DBNull.Value))
+                    if ((gridView3.GetDataRow(x) != null) && (bool.Parse(gridView3.GetRowCellValue(x, "Required").ToString())) && (gridView3.GetRowCellValue(x,"Value")==DBNull.Value))
                     {
                         saved = false;
                         gridView3.FocusedRowHandle = x;
@@ -507,7 +514,7 @@ namespace RalvaLio
                 if (saved)
                 {
                     // Attribute values are written before the document status changes. The status
-                    // is set only once every visible required value is present.
+                    // is set only once every required value is present.
                     DA_Document_Attributes.Update(DS_Event);
                     DS_Event.Event_Task_Document.Rows[0]["Status"] = 8900;
                     DS_Event.Event_Task_Document.Rows[0].EndEdit();

@@ -27,9 +27,8 @@ namespace RalvaLio
             DA_Document_Attributes_Images = Writable(Adapter(DbConnection, "Event_Task_Document_Attribute_Image",
                 "SELECT Document_ID, Attribute_ID, Image_ID, Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ?", "Document_ID", "Attribute_ID"),
                 "Event_Task_Document_Attribute_Image", "Document_ID Attribute_ID Image_ID", "Comments");
-            // The picture galleries read each picture's Tag and ID (computed, not stored).
+            // The picture gallery reads each picture's Tag (computed, not stored).
             DS_Event.Event_Task_Document_Attribute_Image.Columns.Add("Tag", typeof(string), "''");
-            DS_Event.Event_Task_Document_Attribute_Image.Columns.Add("ID", typeof(string), "Image_ID");
             DA_Lookup = Adapter(DbConnection, "SYSTEM_LookupSet", "SELECT LookupSet, Value, Description FROM SYSTEM_LookupSet");
 
             //==================================================

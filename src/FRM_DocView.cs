@@ -152,11 +152,11 @@ namespace RalvaLio
             // whose file is missing gets no item, so its cell shows no image.
             for (int i = 1; i <= gridView3.RowCount; i++)
             {
-                // i runs from 1, so i - 1 is the zero-based visible index; a group row here would
-                // give a null DataRow and throw.
+                // i runs from 1, so i - 1 is the zero-based visible index; a group row here gives
+                // a null DataRow and is skipped.
                 DataRow R = gridView3.GetDataRow(gridView3.GetVisibleRowHandle(i - 1));
 
-                if (R["DataType"].ToString() == "999" && R["Value"].ToString() != string.Empty &&
+                if (R != null && R["DataType"].ToString() == "999" && R["Value"].ToString() != string.Empty &&
                     !imageList1.Images.ContainsKey(R["Value"].ToString()) && File.Exists(
                            string.Format("{0}\\Images\\{1}.jpg",
                            (string)AppDomain.CurrentDomain.GetData("AppPath"), R["Value"])))
@@ -220,13 +220,13 @@ namespace RalvaLio
                         // so two sources that share a file name resolve to the same temp copy.
                         if (!File.Exists(Dest))
                         {
-                            WebClient WC = new WebClient();
-
-                            // The progress panel is shown but never hidden in this method, and the
-                            // download blocks the UI thread.
-                            progressPanel2.Visible = true;
-                            WC.DownloadFile(Source, Dest);
-                            WC.Dispose();
+                            using (WebClient WC = new WebClient())
+                            {
+                                // The progress panel is shown but never hidden in this method, and
+                                // the download blocks the UI thread.
+                                progressPanel2.Visible = true;
+                                WC.DownloadFile(Source, Dest);
+                            }
                         }
                     }
                 }
@@ -324,10 +324,11 @@ namespace RalvaLio
 
                             // Date text that parses is written back into the row as a DateTime so
                             // the date editor gets a typed value. This runs on every editor
-                            // request for the cell and changes the row's state.
+                            // request for the cell, so the row is written only when its text
+                            // changes.
                             DateTime CCV; ;
                             if (e.CellValue.ToString() != string.Empty &&
-                                DateTime.TryParse(e.CellValue.ToString(), out CCV))
+                                DateTime.TryParse(e.CellValue.ToString(), out CCV) && CCV.ToString() != e.CellValue.ToString())
                             {
                                 gridView3.BeginDataUpdate();
                                 gridView3.GetDataRow(e.RowHandle)["Value"] = CCV;
@@ -359,42 +360,40 @@ namespace RalvaLio
                             #region case CheckEdit
                             e.RepositoryItem = GCheckEdit;
                             // Types 40 to 42 normalise Value to a boolean and treat empty as
-                            // false; a non-boolean string makes bool.Parse throw, and the catch
-                            // below leaves the default editor.
-                            gridView3.BeginDataUpdate();
-
-                            if (e.CellValue.ToString() != string.Empty)
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
-                            else
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-
-                            gridView3.EndDataUpdate();
+                            // false; a non-boolean string makes bool.Parse throw before the data
+                            // update begins, and the catch below leaves the default editor. The
+                            // row is written only when its text changes.
+                            bool Checked = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Checked.ToString() != e.CellValue.ToString())
+                            {
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Checked;
+                                gridView3.EndDataUpdate();
+                            }
                             break;
                         #endregion
                         case 41:
                             #region case Toggle Switch
                             e.RepositoryItem = GToggleSwitch;
-                            gridView3.BeginDataUpdate();
-
-                            if (e.CellValue.ToString() != string.Empty)
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
-                            else
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-
-                            gridView3.EndDataUpdate();
+                            bool Switched = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Switched.ToString() != e.CellValue.ToString())
+                            {
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Switched;
+                                gridView3.EndDataUpdate();
+                            }
                             break;
                         #endregion
                         case 42:
                             #region case NUMBER Toggle Switch
                             e.RepositoryItem = GToggleSwitch;
-                            gridView3.BeginDataUpdate();
-
-                            if (e.CellValue.ToString() != string.Empty)
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
-                            else
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-
-                            gridView3.EndDataUpdate();
+                            bool Numbered = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Numbered.ToString() != e.CellValue.ToString())
+                            {
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Numbered;
+                                gridView3.EndDataUpdate();
+                            }
                             break;
                         #endregion
                         case 50:

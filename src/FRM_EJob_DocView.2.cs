@@ -22,9 +22,8 @@ namespace RalvaLio
         /// <param name="e">The <see cref="DevExpress.XtraEditors.Controls.ButtonPressedEventArgs"/> instance containing the event data.</param>
         private void Camera_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
-            // Swallows every exception, so a failure outside the inner picture handler, such as a
-            // bad DataType or a signature image that will not load, leaves the grid unchanged with
-            // no message.
+            // A failure outside the inner picture handler, such as a bad DataType or a signature
+            // image that will not load, is reported with a message.
             try
             {
                 String FName = String.Empty;
@@ -69,10 +68,13 @@ namespace RalvaLio
                                 if (cam.TagPicture(ref FName, dr["Public_Description"].ToString(), ref comments))
                                 {
                                     // Adds a new row keyed on the name TagPicture returns through
-                                    // FName. If that name equals the existing Image_ID, the key
-                                    // repeats the existing row's key.
-                                    DS_Job.Document_Attribute_Image.AddDocument_Attribute_ImageRow(dr["Document_ID"].ToString(),
-                                        int.Parse(dr["ID"].ToString()), Path.GetFileNameWithoutExtension(FName), comments);
+                                    // FName. If that name equals the existing Image_ID, the
+                                    // existing row takes the new comments instead.
+                                    if (DS_Job.Document_Attribute_Image.Rows[0]["Image_ID"].ToString() == Path.GetFileNameWithoutExtension(FName))
+                                        DS_Job.Document_Attribute_Image.Rows[0]["Comments"] = comments;
+                                    else
+                                        DS_Job.Document_Attribute_Image.AddDocument_Attribute_ImageRow(dr["Document_ID"].ToString(),
+                                            int.Parse(dr["ID"].ToString()), Path.GetFileNameWithoutExtension(FName), comments);
                                     DA_Document_Attribute_Image.Update(DS_Job);
                                 }
                             }
@@ -120,9 +122,9 @@ namespace RalvaLio
                                         FName = String.Empty;
                                         comments = String.Empty;
                                         DataRow dRow = DS_Job.Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), int.Parse(dr["ID"].ToString()), drImage["ID"].ToString());
-                                        // Builds the path from the found row's ID column, the
-                                        // computed copy of Image_ID that the other branches use.
-                                        FName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dRow["ID"]);
+                                        // Builds the path from the found row's Image_ID, as the other
+                                        // branches do.
+                                        FName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dRow["Image_ID"]);
                                         comments = dRow["Comments"].ToString();
                                         if (cam.TagPicture(ref FName, string.Empty, ref comments))
                                         {
@@ -167,10 +169,14 @@ namespace RalvaLio
                             // reopening the form.
                             this.gridControl4.RefreshDataSource();
                         }
+                        Signature.Dispose();
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("An error occurred saving signature or picture\r\nError: " + ex.Message, "Picture Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
@@ -412,9 +418,9 @@ namespace RalvaLio
                         {
                             if (KB_Client != null)
                             {
-                                // The client is closed only when its state is not Opened, so a
-                                // client that opened successfully is left open here.
-                                if (KB_Client.State != CommunicationState.Opened)
+                                // Close is called only in the Opened state; calling Close on a
+                                // faulted WCF channel throws.
+                                if (KB_Client.State == CommunicationState.Opened)
                                 {
                                     KB_Client.Close();
                                 }
@@ -447,8 +453,8 @@ namespace RalvaLio
         {
             try
             {
-                // Handled is set to true again in finally, so the control never opens the link
-                // itself, even when the download fails.
+                // Handled stays false when the download fails, so the control opens the link
+                // itself.
                 e.Handled = true;
                 String Dest;
                 e.Handled = DownloadFile(e.EditValue.ToString(), out Dest);
@@ -465,7 +471,6 @@ namespace RalvaLio
             finally
             {
                 progressPanel2.Visible = false;
-                e.Handled = true;
             }
         }
 
@@ -614,9 +619,9 @@ namespace RalvaLio
 
                 for (int i = 0; i < gridView3.RowCount; i++)
                 {
-                    // Only visible rows are checked, so required fields hidden by filtering or
-                    // grouping do not block saving.
-                    if (this.gridView3.IsRowVisible(i) == RowVisibleState.Visible)
+                    // Every data row is checked, also one scrolled out of view; group rows have
+                    // no DataRow and are skipped.
+                    if (this.gridView3.GetDataRow(i) != null)
                     {
                         // A required row counts as empty only when its Value is DBNull. An empty
                         // string passes.

@@ -39,9 +39,8 @@ namespace RalvaLio
                 Cmd(cn, "INSERT INTO Document_Attribute_Image (Document_ID, Attribute_ID, Image_ID, Comments) VALUES (?, ?, ?, ?)", "Document_ID", "Attribute_ID", "Image_ID", "Comments"),
                 Cmd(cn, "UPDATE Document_Attribute_Image SET Comments = ? WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Comments", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"),
                 Cmd(cn, "DELETE FROM Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ? AND Image_ID = ?", "Original_Document_ID", "Original_Attribute_ID", "Original_Image_ID"));
-            // The gallery reads each picture's Tag (attribute photos are not tagged) and ID (its Image_ID).
+            // The gallery reads each picture's Tag (attribute photos are not tagged).
             DS_Job.Document_Attribute_Image.Columns.Add("Tag", typeof(string), "''");
-            DS_Job.Document_Attribute_Image.Columns.Add("ID", typeof(string), "Image_ID");
 
             //====================================
             //Repository items

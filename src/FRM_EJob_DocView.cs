@@ -152,14 +152,15 @@ namespace RalvaLio
             imageList1.Images.Clear();
             // Loops over visible row handles 0..RowCount-1, after groups are expanded, so rows
             // inside collapsed groups are not skipped. The loop variable is one-based only to
-            // count rows; GetVisibleRowHandle takes i - 1.
+            // count rows; GetVisibleRowHandle takes i - 1. Group rows have no DataRow and are
+            // skipped.
             for (int i = 1; i <= gridView3.RowCount; i++)
             {
                 DataRow Fr = gridView3.GetDataRow(gridView3.GetVisibleRowHandle(i - 1));
                 // DataType 999 marks a signature row whose Value names a picture file. Each
                 // distinct value is loaded once, keyed by that value, so several rows sharing a
                 // signature share one image and one combo item.
-                if (Fr["DataType"].ToString() == "999" && Fr["Value"].ToString() != string.Empty && !imageList1.Images.ContainsKey(Fr["Value"].ToString()))
+                if (Fr != null && Fr["DataType"].ToString() == "999" && Fr["Value"].ToString() != string.Empty && !imageList1.Images.ContainsKey(Fr["Value"].ToString()))
                     if (File.Exists(string.Format("{0}\\Images\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("AppPath"), Fr["Value"])))
                     {
                         // The bitmap is kept open by the image list, which locks the jpg file for
@@ -207,12 +208,13 @@ namespace RalvaLio
                         Dest = string.Format("{0}\\{1}", AppDomain.CurrentDomain.GetData("TempDirectory"), Path.GetFileName(Path1[Path1.Length - 1]));
                         if (!File.Exists(Dest))
                         {
-                            WebClient webClient = new WebClient();
-                            // The progress panel is shown here but not hidden in this method.
-                            // DownloadFile blocks the UI thread until the transfer ends.
-                            progressPanel2.Visible = true;
-                            webClient.DownloadFile(Source, Dest);
-                            webClient.Dispose();
+                            using (WebClient webClient = new WebClient())
+                            {
+                                // The progress panel is shown here but not hidden in this method.
+                                // DownloadFile blocks the UI thread until the transfer ends.
+                                progressPanel2.Visible = true;
+                                webClient.DownloadFile(Source, Dest);
+                            }
                         }
                     }
                 }
@@ -316,8 +318,8 @@ namespace RalvaLio
                             DateTime DateX;
                             // A stored string that parses as a date is written back as a DateTime
                             // so the date editor can bind to it. This runs while the cell is being
-                            // drawn, which changes the row itself.
-                            if (e.CellValue.ToString() != string.Empty && (DateTime.TryParse(e.CellValue.ToString(), out DateX)))
+                            // drawn, so the row is written only when its text changes.
+                            if (e.CellValue.ToString() != string.Empty && (DateTime.TryParse(e.CellValue.ToString(), out DateX)) && DateX.ToString() != e.CellValue.ToString())
                             {
                                 gridView3.BeginDataUpdate();
                                 gridView3.GetDataRow(e.RowHandle)["Value"] = DateX;
@@ -346,45 +348,38 @@ namespace RalvaLio
                             e.RepositoryItem = GCheckEdit;
                             // Check and toggle editors need a real boolean, so an empty value is
                             // stored as false and any other value must parse as "True" or "False".
-                            // Other text throws, and the catch then leaves the default editor.
-                            gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
+                            // Other text throws before the data update begins, and the catch then
+                            // leaves the default editor. The row is written only when its text
+                            // changes, as this runs while the cell is being drawn.
+                            bool Checked = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Checked.ToString() != e.CellValue.ToString())
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse( e.CellValue.ToString());
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Checked;
+                                gridView3.EndDataUpdate();
                             }
-                            else
-                            {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            }
-                            gridView3.EndDataUpdate();
                             break;
 
                         case (int)DataType.Slide:
                             e.RepositoryItem = GToggleSwitch;
-                            gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
+                            bool Slid = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Slid.ToString() != e.CellValue.ToString())
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Slid;
+                                gridView3.EndDataUpdate();
                             }
-                            else
-                            {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            }
-                            gridView3.EndDataUpdate();
                             break;
 
                         case (int)DataType.Switch:
                             e.RepositoryItem = GToggleSwitch;
-                            gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
+                            bool Switched = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Switched.ToString() != e.CellValue.ToString())
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse( e.CellValue.ToString());
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Switched;
+                                gridView3.EndDataUpdate();
                             }
-                            else
-                            {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            }
-                            gridView3.EndDataUpdate();
                             break;
 
                         case (int)DataType.Link:

@@ -160,11 +160,11 @@ namespace RalvaLio
             {
                 //check for required field
                 bool gotNext = true;
-                // Only rows visible under the current section filter are checked, so required
-                // answers in other sections never block navigation.
+                // Every row under the current section filter is checked, also one scrolled out of
+                // view; required answers in other sections never block navigation.
                 for (int Row = 0; Row < gridView3.RowCount; Row++)
                 {
-                    if (gridView3.IsRowVisible(Row) == RowVisibleState.Visible)
+                    if (gridView3.GetDataRow(Row) != null)
                     {
                         if (bool.Parse(gridView3.GetRowCellValue(Row, "Required").ToString()))
                         {
@@ -337,8 +337,8 @@ namespace RalvaLio
                             DateTime newDate;
                             // Date values stored as text are converted to DateTime when they
                             // parse, so the date editor gets a typed value; the row itself is
-                            // written, inside a data-update block.
-                            if (e.CellValue.ToString() != string.Empty && DateTime.TryParse(e.CellValue.ToString(), out newDate))
+                            // written, inside a data-update block, only when its text changes.
+                            if (e.CellValue.ToString() != string.Empty && DateTime.TryParse(e.CellValue.ToString(), out newDate) && newDate.ToString() != e.CellValue.ToString())
                             {
                                 gridView3.BeginDataUpdate();
                                 
@@ -362,44 +362,36 @@ namespace RalvaLio
                         case 40:
                             e.RepositoryItem = GCheckEdit;
                             // Check and toggle answers are normalised to bool, with blank becoming
-                            // false; a non-empty value that is not "True" or "False" throws and is
-                            // swallowed by the catch below.
-                            gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
+                            // false; a non-empty value that is not "True" or "False" throws before
+                            // the data update begins and is swallowed by the catch below. The row
+                            // is written only when its text changes.
+                            bool Checked = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Checked.ToString() != e.CellValue.ToString())
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Checked;
+                                gridView3.EndDataUpdate();
                             }
-                            else
-                            {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            }
-                            gridView3.EndDataUpdate();
                             break;
                         case 41:
                             e.RepositoryItem = GToggleSwitch;
-                            gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
+                            bool Slid = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Slid.ToString() != e.CellValue.ToString())
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Slid;
+                                gridView3.EndDataUpdate();
                             }
-                            else
-                            {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            }
-                            gridView3.EndDataUpdate();
                             break;
                         case 42:
                             e.RepositoryItem = GToggleSwitch;
-                            gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
+                            bool Switched = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
+                            if (Switched.ToString() != e.CellValue.ToString())
                             {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                gridView3.BeginDataUpdate();
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = Switched;
+                                gridView3.EndDataUpdate();
                             }
-                            else
-                            {
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            }
-                            gridView3.EndDataUpdate();
                             break;
                         case 50:
                             e.RepositoryItem = GLookUpEdit;
@@ -617,8 +609,7 @@ namespace RalvaLio
                                         photoName = string.Empty;
                                         Comments = string.Empty;
                                         DataRow editRow = DS_Receipt.Event_Task_Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(CurrentDoc["Document_ID"].ToString(), int.Parse(CurrentDoc["ID"].ToString()), dr["ID"].ToString());
-                                        // editRow["ID"] is the computed copy of Image_ID.
-                                        photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["ID"]);
+                                        photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["Image_ID"]);
                                         Comments = editRow["Comments"].ToString();
                                         if (Cpic.TagPicture(ref photoName, string.Empty, ref Comments))
                                         {
@@ -663,14 +654,15 @@ namespace RalvaLio
                             DA_Document_Attributes.Update(DS_Receipt);
                             gridControl4.RefreshDataSource();
                         }
+                        sig.Dispose();
                     }
                     
 
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                MessageBox.Show("An error occurred saving signature or picture\r\nError: " + ex.Message, "Picture Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
         }
 

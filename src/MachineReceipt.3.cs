@@ -214,9 +214,9 @@ namespace RalvaLio
                         {
                             if (c != null)
                             {
-                                // The client is closed only when it is not in the Opened state, so
-                                // a client that opened successfully is left open.
-                                if (c.State != CommunicationState.Opened)
+                                // Close is called only in the Opened state; calling Close on a
+                                // faulted WCF channel throws.
+                                if (c.State == CommunicationState.Opened)
                                 {
                                     c.Close();
                                 }
@@ -261,10 +261,8 @@ namespace RalvaLio
 
             finally
             {
+                // Handled stays false when DownloadFile fails, so the default link handling runs.
                 progressPanel2.Visible = false;
-                // Handled is forced true in finally, which overrides the false set when
-                // DownloadFile fails, so the default link handling never runs.
-                e.Handled = true;
             }
         }
 
@@ -482,7 +480,7 @@ namespace RalvaLio
                 {
                     if (c != null)
                     {
-                        if (c.State != CommunicationState.Opened)
+                        if (c.State == CommunicationState.Opened)
                         {
                             c.Close();
                         }
@@ -496,7 +494,7 @@ namespace RalvaLio
                 DA_Event_Task.Update(DS_Receipt);
                 DA_Document.Update(DS_Receipt);
 
-                // Tile building sits in its own try with an empty catch, so a failure here neither
+                // Tile building sits in its own try, so a failure here is reported but neither
                 // changes the stored status nor stops NewReceipt from being set.
                 try
                 {
@@ -504,8 +502,8 @@ namespace RalvaLio
 
                     //Add tile to view of the newly submitted event.
                     Document tempD = null;
-                    // BeginUpdate is paired with EndUpdate below; a throw before EndUpdate is
-                    // swallowed by the catch and leaves the view in update mode.
+                    // BeginUpdate is paired with EndUpdate below; after a throw the catch ends the
+                    // update.
                     M_Viewer.BeginUpdate();
 
 
@@ -565,7 +563,11 @@ namespace RalvaLio
                     M_Viewer.ActivateContainer(M_Viewer.ActiveContentContainer.Parent);
 
                 }
-                catch (Exception) { }
+                catch (Exception ex)
+                {
+                    M_Viewer.EndUpdate();
+                    MessageBox.Show("An error occurred adding the receipt's tile\r\nError: " + ex.Message, "Tile Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 NewReceipt = true;               
             }
             else

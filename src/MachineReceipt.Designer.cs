@@ -20,9 +20,8 @@ namespace RalvaLio
         {
             this.components = new System.ComponentModel.Container();
             this.DS_Receipt = new DS_Receipt();
-            // The attribute gallery reads each photo's Tag (attribute photos are not tagged) and ID (its Image_ID).
+            // The attribute gallery reads each photo's Tag (attribute photos are not tagged).
             this.DS_Receipt.Event_Task_Document_Attribute_Image.Columns.Add("Tag", typeof(string), "''");
-            this.DS_Receipt.Event_Task_Document_Attribute_Image.Columns.Add("ID", typeof(string), "Image_ID");
             this.DBConnection = new OleDbConnection("Data Source=|DataDirectory|\\EPDI.db");
             this.imageList1 = new ImageList(this.components);
 

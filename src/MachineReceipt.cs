@@ -275,11 +275,11 @@ namespace RalvaLio
 		{
 			bool Result = true;
 
-			// Only rows visible under the current filter are checked, so only the section on
-			// screen is validated; the last failing row keeps the focus.
+			// Every row under the current filter is checked, also one scrolled out of view, so
+			// the section on screen is validated; the last failing row keeps the focus.
 			for (int r = 0; r < gridView3.RowCount; r++)
 			{
-				if (gridView3.IsRowVisible(r) == RowVisibleState.Visible && Boolean.Parse(gridView3.GetRowCellValue(r, "Required").ToString()) && gridView3.GetRowCellValue(r, "Value") == System.DBNull.Value)
+				if (gridView3.GetDataRow(r) != null && Boolean.Parse(gridView3.GetRowCellValue(r, "Required").ToString()) && gridView3.GetRowCellValue(r, "Value") == System.DBNull.Value)
 				{
 					Result = false;
 					gridView3.FocusedRowHandle = r;
@@ -323,10 +323,11 @@ namespace RalvaLio
 						// A file already in the temp folder is reused and not downloaded again.
 						if (!File.Exists(Dest))
 						{
-							WebClient Client = new WebClient();
-							progressPanel2.Visible = true;
-							Client.DownloadFile(Source, Dest);
-							Client.Dispose();
+							using (WebClient Client = new WebClient())
+							{
+								progressPanel2.Visible = true;
+								Client.DownloadFile(Source, Dest);
+							}
 						}
 					}
 				}
@@ -388,8 +389,7 @@ namespace RalvaLio
 							// A model with no schematic file just leaves the picture empty.
 							if (File.Exists(FilePath))
 							{
-								FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
-								pictureEdit1.Image = System.Drawing.Image.FromStream(fs);
+								pictureEdit1.Image = PCImage.Camera.LoadPicture(FilePath);
 							}
 						}
 

@@ -105,9 +105,13 @@ namespace RalvaLio.Tests
             UI.Run(() =>
             {
                 string editor = null, readOnlyEditor = "x", lookupCount = null;
-                OpenDocument(null, "D1", (f, ev) =>
+                object locked = null;
+                // A check row holding text other than True or False leaves the grid unlocked.
+                OpenDocument("UPDATE Event_Task_Document_Attribute SET Value = 'yes' WHERE ID = 11;", "D1", (f, ev) =>
                 {
                     GridView list = List(f);
+                    EventGenericTests.Edit(list, Row(f, "Lights"), "colValue");
+                    locked = typeof(ColumnView).GetField("updateLock", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(list);
                     BaseEdit text = EventViewerTests.ClickCell(list, Row(f, "Serial"), "colValue");
                     editor = text.GetType().Name;
                     text.EditValue = "SN9";
@@ -121,6 +125,7 @@ namespace RalvaLio.Tests
                     lookupCount = UI.Field<DS_Event>(f, "DS_Event").SYSTEM_LookupSet.DefaultView.Count.ToString();
                     UI.Call(f, "GLookUpEdit_CloseUp", lookup, new CloseUpEventArgs(null, false));
                 });
+                Assert.Equal(0, locked);
                 Assert.Equal("TextEdit", editor);
                 Assert.Null(readOnlyEditor);
                 Assert.Equal("2", lookupCount);
@@ -181,6 +186,7 @@ namespace RalvaLio.Tests
             {
                 string sop = null, subject = null, word = null, article = null;
                 int hyperlinkTab = -1;
+                OpenLinkEventArgs web = new OpenLinkEventArgs("http://127.0.0.1/guide.html");
                 OpenDocument("UPDATE Event_Task_Document_Attribute SET KB_LINK = '1' WHERE ID = 2;", "D1", (f, ev) =>
                 {
                     GridView list = List(f);
@@ -197,7 +203,10 @@ namespace RalvaLio.Tests
                     article = rich.Visible ? rich.Text : null;
                     UI.Call(f, "GHyperLinkEdit_OpenLink", null, new OpenLinkEventArgs(file));
                     hyperlinkTab = UI.Field<DevExpress.XtraTab.XtraTabControl>(f, "xtraTabControl3").SelectedTabPageIndex;
+                    // A web page is not downloaded: the editor is left to open it.
+                    UI.Call(f, "GHyperLinkEdit_OpenLink", null, web);
                 });
+                Assert.False(web.Handled);
                 Assert.Contains("Read the plate", sop);
                 Assert.Equal("Tyre pressures", subject);
                 Assert.Contains("Delivery letter", word);

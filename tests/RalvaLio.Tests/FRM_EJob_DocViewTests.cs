@@ -36,9 +36,21 @@ namespace RalvaLio.Tests
                     EventGeneric eg = Open(main);
                     RepositoryItem link = UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit10");
                     int rows = -1;
-                    UI.WhenShown<FRM_EJob_DocView>(f => { rows = UI.Field<GridView>(f, "gridView3").RowCount; UI.Field<SimpleButton>(f, "simpleButton3").PerformClick(); });
+                    string drawn = null;
+                    // Drawing a check row that holds True leaves it unchanged; one holding other text leaves the grid unlocked.
+                    UI.Sql("EJob.db", "UPDATE Document_Attribute SET Value = 'True' WHERE Document_ID = 'D901' AND ID = 10; UPDATE Document_Attribute SET Value = 'yes' WHERE Document_ID = 'D901' AND ID = 11");
+                    UI.WhenShown<FRM_EJob_DocView>(f =>
+                    {
+                        GridView v = UI.Field<GridView>(f, "gridView3");
+                        rows = v.RowCount;
+                        Edit(v, HandleOf(v, "ID", 10), "colValue");
+                        Edit(v, HandleOf(v, "ID", 11), "colValue");
+                        drawn = UI.Field<DS_Job>(f, "DS_Job").Document_Attribute.Select("ID = 10")[0].RowState + "|" + typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetField("updateLock", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(v);
+                        UI.Field<SimpleButton>(f, "simpleButton3").PerformClick();
+                    });
                     Link(link, "D901");
                     Assert.Equal(18, rows);
+                    Assert.Equal("Unchanged|0", drawn);
                     Assert.Equal(1L, Db("SELECT Status FROM Document WHERE ID = 'D901'"));
                     // A required value left empty is refused; filled, the document is booked.
                     bool refused = false;
@@ -123,6 +135,10 @@ namespace RalvaLio.Tests
                         seen["article"] = rich.Visible ? rich.HtmlText : null;
                         Link(UI.Field<RepositoryItem>(f, "GHyperLinkEdit"), pdf);
                         seen["viewer"] = UI.Field<DevExpress.XtraTab.XtraTabControl>(f, "xtraTabControl3").SelectedTabPageIndex;
+                        // A web page is not downloaded: the editor is left to open it.
+                        var web = new DevExpress.XtraEditors.Controls.OpenLinkEventArgs("http://127.0.0.1/guide.html");
+                        UI.Call(f, "GHyperLinkEdit_OpenLink", null, web);
+                        seen["web"] = web.Handled;
                         UI.Field<SimpleButton>(f, "simpleButton3").PerformClick();
                     });
                     Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit10"), "D901");
@@ -139,6 +155,7 @@ namespace RalvaLio.Tests
                     Assert.Contains("Delivery letter", (string)seen["word"]);
                     Assert.Contains("lock to lock", (string)seen["article"]);
                     Assert.Equal(2, seen["viewer"]);
+                    Assert.False((bool)seen["web"]);
                 }
             });
         }

@@ -354,12 +354,23 @@ namespace RalvaLio.Tests
                     var rich = F<DevExpress.XtraRichEdit.RichEditControl>(mr, "richEditControl1");
                     UI.Call(mr, "GHyperLinkEdit_OpenLink", null, new DevExpress.XtraEditors.Controls.OpenLinkEventArgs(rtf));
                     Assert.Contains("Delivery letter", rich.Visible ? rich.Text : null);
+                    // A web page is not downloaded: the editor is left to open it.
+                    var web = new DevExpress.XtraEditors.Controls.OpenLinkEventArgs("http://127.0.0.1/guide.html");
+                    UI.Call(mr, "GHyperLinkEdit_OpenLink", null, web);
+                    Assert.False(web.Handled);
                     list.GetDataRow(1)["KB_LINK"] = 1;
                     list.FocusedRowHandle = 1;
                     Assert.Contains("1.6 bar", rich.Visible ? rich.Text : null);
 
                     ClickCell(list, 0, "Value", "Pass");
                     PanelButton(mr, "windowsUIButtonPanel1", "Sign off");
+                    // A signature the database refuses is reported.
+                    UI.Sql("EPDI.db", "CREATE TRIGGER NoSign BEFORE UPDATE ON Event_Task_Document_Attribute WHEN NEW.ID = 9 BEGIN SELECT RAISE(ABORT, 'locked'); END");
+                    Func<string> message = UI.AnswerMessage(DialogResult.OK);
+                    UI.WhenShown<FRM_Signature>(f => { f.sketchPad1.DrawLine(new Point(10, 10), new Point(200, 100)); f.buttonOK.PerformClick(); });
+                    ClickCell(list, 1, "CAMCOL", "Sign");
+                    UI.Sql("EPDI.db", "DROP TRIGGER NoSign");
+                    Assert.StartsWith("Picture Error: An error occurred saving signature", message());
                     UI.WhenShown<FRM_Signature>(f => { f.sketchPad1.DrawLine(new Point(10, 10), new Point(200, 100)); f.buttonOK.PerformClick(); });
                     ClickCell(list, 1, "CAMCOL", "Sign");
                     string signature = Value(mr, 9);
@@ -414,7 +425,7 @@ namespace RalvaLio.Tests
         }
 
         [Fact]
-        public void SubmitWithTheServerDownSaysSoAndLeavesTheReceiptUnsent()
+        public void SubmitWithTheServerDownOrAPhotoMissingSaysSoAndLeavesTheReceiptUnsent()
         {
             UI.Run(() =>
             {
@@ -435,6 +446,15 @@ namespace RalvaLio.Tests
                     {
                         m_Server.Start();
                     }
+
+                    // A photo file gone: the receipt stays 8900, the tile is reported and the view leaves its update.
+                    File.Delete(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), F<DS_Receipt>(mr, "DS_Receipt").Equipment_Image[0].ID + ".jpg"));
+                    Func<string> tile = UI.AnswerMessage(DialogResult.OK);
+                    Click(mr, "simpleButton6");
+                    UI.Pump();
+                    Assert.StartsWith("Tile Error", tile());
+                    Assert.Equal(new[] { 8900L, 8900L, 8900L }, Statuses(id));
+                    Assert.Equal(0, typeof(DevExpress.XtraBars.Docking2010.Views.BaseView).GetField("updates", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mr.M_Viewer));
                 }
             });
         }

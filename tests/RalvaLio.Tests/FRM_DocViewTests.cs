@@ -140,6 +140,8 @@ namespace RalvaLio.Tests
         {
             UI.Run(() =>
             {
+                string photos = "SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1";
+                string kept = null;
                 OpenDocument(null, "D1", (f, ev) =>
                 {
                     GridView list = List(f);
@@ -163,14 +165,18 @@ namespace RalvaLio.Tests
                     });
                     EventViewerTests.ClickCell(list, Row(f, "Serial"), "CAMCOL", "Photo");
                     UI.Pump();
+                    kept = $"{EventViewerTests.Db(photos)}|{EventViewerTests.Db(photos + " AND Comments = 'third'")}|{EventViewerTests.Db(photos + " AND Comments = 'edited'")}";
+                    // Then a delete alone.
+                    UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(g => { g.DeleteChecks[0].Checked = true; g.buttonClose.PerformClick(); });
+                    EventViewerTests.ClickCell(list, Row(f, "Serial"), "CAMCOL", "Photo");
+                    UI.Pump();
                     UI.WhenShown<FRM_Signature>(s => { s.sketchPad1.DrawLine(new Point(5, 5), new Point(100, 50)); s.buttonOK.PerformClick(); });
                     EventViewerTests.ClickCell(list, Row(f, "Signature"), "CAMCOL", "Sign");
                     UI.Pump();
                 });
                 // None: the camera ("first"); one: re-tagged as a new picture; more: the gallery deletes one, edits the other's comment and takes "third".
-                Assert.Equal(2L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1"));
-                Assert.Equal(1L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1 AND Comments = 'third'"));
-                Assert.Equal(1L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1 AND Comments = 'edited'"));
+                Assert.Equal("2|1|1", kept);
+                Assert.Equal(1L, EventViewerTests.Db(photos));
                 Assert.NotEqual(DBNull.Value, EventViewerTests.Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 16"));
             });
         }

@@ -122,6 +122,12 @@ namespace RalvaLio.Tests
                         Press(cam, 0, 10);
                         seen["deleted"] = Db(count);
                         seen["comment"] = Db("SELECT Comments FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10");
+                        // Re-tagged as a second picture, then a delete alone.
+                        UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick());
+                        Press(cam, 0, 10);
+                        UI.WhenShown<FRM_Gallery>(g => { g.DeleteChecks[1].Checked = true; g.buttonClose.PerformClick(); });
+                        Press(cam, 0, 10);
+                        seen["alone"] = Db(count);
                         v.FocusedRowHandle = HandleOf(v, "ID", 18);
                         UI.WhenShown<FRM_Signature>(s => { s.sketchPad1.DrawLine(new System.Drawing.Point(10, 10), new System.Drawing.Point(90, 60)); s.buttonOK.PerformClick(); });
                         Press(cam, 1, 18);
@@ -149,7 +155,7 @@ namespace RalvaLio.Tests
                     Assert.Empty(wrong);
                     Assert.True((bool)seen["readonly"]);
                     Assert.Equal("a long text", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 3"));
-                    Assert.Equal("1|2|1|edited", $"{seen["one"]}|{seen["two"]}|{seen["deleted"]}|{seen["comment"]}");
+                    Assert.Equal("1|2|1|edited|1", $"{seen["one"]}|{seen["two"]}|{seen["deleted"]}|{seen["comment"]}|{seen["alone"]}");
                     Assert.NotEqual("", Db("SELECT IFNULL(Value, '') FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 18"));
                     Assert.Contains("hour meter", (string)seen["sop"]);
                     Assert.Contains("Delivery letter", (string)seen["word"]);

@@ -453,10 +453,10 @@ namespace RalvaLio
         {
             try
             {
-                // Handled stays false when the download fails, so the control opens the link
-                // itself.
                 e.Handled = true;
                 String Dest;
+                // Handled stays false when the download fails, so the control opens the link
+                // itself.
                 e.Handled = DownloadFile(e.EditValue.ToString(), out Dest);
                 if ((e.Handled) && File.Exists(Dest))
                 {

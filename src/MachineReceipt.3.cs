@@ -252,6 +252,7 @@ namespace RalvaLio
                     if (System.IO.File.Exists(DownLoadedFile))
                         LoadSOP(DownLoadedFile);
                 }
+                // A failed download leaves the link to the editor's default handling.
                 else {e.Handled = false;}
             }
             catch (Exception)
@@ -261,7 +262,6 @@ namespace RalvaLio
 
             finally
             {
-                // Handled stays false when DownloadFile fails, so the default link handling runs.
                 progressPanel2.Visible = false;
             }
         }

@@ -105,9 +105,13 @@ namespace RalvaLio.Tests
             UI.Run(() =>
             {
                 string editor = null, readOnlyEditor = "x", lookupCount = null;
-                OpenDocument(null, "D1", (f, ev) =>
+                object locked = null;
+                // A check row holding text other than True or False leaves the grid unlocked.
+                OpenDocument("UPDATE Event_Task_Document_Attribute SET Value = 'yes' WHERE ID = 11;", "D1", (f, ev) =>
                 {
                     GridView list = List(f);
+                    EventGenericTests.Edit(list, Row(f, "Lights"), "colValue");
+                    locked = typeof(ColumnView).GetField("updateLock", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(list);
                     BaseEdit text = EventViewerTests.ClickCell(list, Row(f, "Serial"), "colValue");
                     editor = text.GetType().Name;
                     text.EditValue = "SN9";
@@ -121,6 +125,7 @@ namespace RalvaLio.Tests
                     lookupCount = UI.Field<DS_Event>(f, "DS_Event").SYSTEM_LookupSet.DefaultView.Count.ToString();
                     UI.Call(f, "GLookUpEdit_CloseUp", lookup, new CloseUpEventArgs(null, false));
                 });
+                Assert.Equal(0, locked);
                 Assert.Equal("TextEdit", editor);
                 Assert.Null(readOnlyEditor);
                 Assert.Equal("2", lookupCount);
@@ -135,6 +140,8 @@ namespace RalvaLio.Tests
         {
             UI.Run(() =>
             {
+                string photos = "SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1";
+                string kept = null;
                 OpenDocument(null, "D1", (f, ev) =>
                 {
                     GridView list = List(f);
@@ -158,14 +165,18 @@ namespace RalvaLio.Tests
                     });
                     EventViewerTests.ClickCell(list, Row(f, "Serial"), "CAMCOL", "Photo");
                     UI.Pump();
+                    kept = $"{EventViewerTests.Db(photos)}|{EventViewerTests.Db(photos + " AND Comments = 'third'")}|{EventViewerTests.Db(photos + " AND Comments = 'edited'")}";
+                    // Then a delete alone.
+                    UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(g => { g.DeleteChecks[0].Checked = true; g.buttonClose.PerformClick(); });
+                    EventViewerTests.ClickCell(list, Row(f, "Serial"), "CAMCOL", "Photo");
+                    UI.Pump();
                     UI.WhenShown<FRM_Signature>(s => { s.sketchPad1.DrawLine(new Point(5, 5), new Point(100, 50)); s.buttonOK.PerformClick(); });
                     EventViewerTests.ClickCell(list, Row(f, "Signature"), "CAMCOL", "Sign");
                     UI.Pump();
                 });
                 // None: the camera ("first"); one: re-tagged as a new picture; more: the gallery deletes one, edits the other's comment and takes "third".
-                Assert.Equal(2L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1"));
-                Assert.Equal(1L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1 AND Comments = 'third'"));
-                Assert.Equal(1L, EventViewerTests.Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1 AND Comments = 'edited'"));
+                Assert.Equal("2|1|1", kept);
+                Assert.Equal(1L, EventViewerTests.Db(photos));
                 Assert.NotEqual(DBNull.Value, EventViewerTests.Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 16"));
             });
         }
@@ -181,6 +192,7 @@ namespace RalvaLio.Tests
             {
                 string sop = null, subject = null, word = null, article = null;
                 int hyperlinkTab = -1;
+                OpenLinkEventArgs web = new OpenLinkEventArgs("http://127.0.0.1/guide.html");
                 OpenDocument("UPDATE Event_Task_Document_Attribute SET KB_LINK = '1' WHERE ID = 2;", "D1", (f, ev) =>
                 {
                     GridView list = List(f);
@@ -197,7 +209,10 @@ namespace RalvaLio.Tests
                     article = rich.Visible ? rich.Text : null;
                     UI.Call(f, "GHyperLinkEdit_OpenLink", null, new OpenLinkEventArgs(file));
                     hyperlinkTab = UI.Field<DevExpress.XtraTab.XtraTabControl>(f, "xtraTabControl3").SelectedTabPageIndex;
+                    // A web page is not downloaded: the editor is left to open it.
+                    UI.Call(f, "GHyperLinkEdit_OpenLink", null, web);
                 });
+                Assert.False(web.Handled);
                 Assert.Contains("Read the plate", sop);
                 Assert.Equal("Tyre pressures", subject);
                 Assert.Contains("Delivery letter", word);

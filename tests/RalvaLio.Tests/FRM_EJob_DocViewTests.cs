@@ -36,9 +36,21 @@ namespace RalvaLio.Tests
                     EventGeneric eg = Open(main);
                     RepositoryItem link = UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit10");
                     int rows = -1;
-                    UI.WhenShown<FRM_EJob_DocView>(f => { rows = UI.Field<GridView>(f, "gridView3").RowCount; UI.Field<SimpleButton>(f, "simpleButton3").PerformClick(); });
+                    string drawn = null;
+                    // Drawing a check row that holds True leaves it unchanged; one holding other text leaves the grid unlocked.
+                    UI.Sql("EJob.db", "UPDATE Document_Attribute SET Value = 'True' WHERE Document_ID = 'D901' AND ID = 10; UPDATE Document_Attribute SET Value = 'yes' WHERE Document_ID = 'D901' AND ID = 11");
+                    UI.WhenShown<FRM_EJob_DocView>(f =>
+                    {
+                        GridView v = UI.Field<GridView>(f, "gridView3");
+                        rows = v.RowCount;
+                        Edit(v, HandleOf(v, "ID", 10), "colValue");
+                        Edit(v, HandleOf(v, "ID", 11), "colValue");
+                        drawn = UI.Field<DS_Job>(f, "DS_Job").Document_Attribute.Select("ID = 10")[0].RowState + "|" + typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetField("updateLock", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(v);
+                        UI.Field<SimpleButton>(f, "simpleButton3").PerformClick();
+                    });
                     Link(link, "D901");
                     Assert.Equal(18, rows);
+                    Assert.Equal("Unchanged|0", drawn);
                     Assert.Equal(1L, Db("SELECT Status FROM Document WHERE ID = 'D901'"));
                     // A required value left empty is refused; filled, the document is booked.
                     bool refused = false;
@@ -110,6 +122,12 @@ namespace RalvaLio.Tests
                         Press(cam, 0, 10);
                         seen["deleted"] = Db(count);
                         seen["comment"] = Db("SELECT Comments FROM Document_Attribute_Image WHERE Document_ID = 'D901' AND Attribute_ID = 10");
+                        // Re-tagged as a second picture, then a delete alone.
+                        UI.WhenShown<FRM_Picture>(p => p.buttonOK.PerformClick());
+                        Press(cam, 0, 10);
+                        UI.WhenShown<FRM_Gallery>(g => { g.DeleteChecks[1].Checked = true; g.buttonClose.PerformClick(); });
+                        Press(cam, 0, 10);
+                        seen["alone"] = Db(count);
                         v.FocusedRowHandle = HandleOf(v, "ID", 18);
                         UI.WhenShown<FRM_Signature>(s => { s.sketchPad1.DrawLine(new System.Drawing.Point(10, 10), new System.Drawing.Point(90, 60)); s.buttonOK.PerformClick(); });
                         Press(cam, 1, 18);
@@ -123,6 +141,10 @@ namespace RalvaLio.Tests
                         seen["article"] = rich.Visible ? rich.HtmlText : null;
                         Link(UI.Field<RepositoryItem>(f, "GHyperLinkEdit"), pdf);
                         seen["viewer"] = UI.Field<DevExpress.XtraTab.XtraTabControl>(f, "xtraTabControl3").SelectedTabPageIndex;
+                        // A web page is not downloaded: the editor is left to open it.
+                        var web = new DevExpress.XtraEditors.Controls.OpenLinkEventArgs("http://127.0.0.1/guide.html");
+                        UI.Call(f, "GHyperLinkEdit_OpenLink", null, web);
+                        seen["web"] = web.Handled;
                         UI.Field<SimpleButton>(f, "simpleButton3").PerformClick();
                     });
                     Link(UI.Field<RepositoryItem>(eg, "repositoryItemHyperLinkEdit10"), "D901");
@@ -133,12 +155,13 @@ namespace RalvaLio.Tests
                     Assert.Empty(wrong);
                     Assert.True((bool)seen["readonly"]);
                     Assert.Equal("a long text", Db("SELECT Value FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 3"));
-                    Assert.Equal("1|2|1|edited", $"{seen["one"]}|{seen["two"]}|{seen["deleted"]}|{seen["comment"]}");
+                    Assert.Equal("1|2|1|edited|1", $"{seen["one"]}|{seen["two"]}|{seen["deleted"]}|{seen["comment"]}|{seen["alone"]}");
                     Assert.NotEqual("", Db("SELECT IFNULL(Value, '') FROM Document_Attribute WHERE Document_ID = 'D901' AND ID = 18"));
                     Assert.Contains("hour meter", (string)seen["sop"]);
                     Assert.Contains("Delivery letter", (string)seen["word"]);
                     Assert.Contains("lock to lock", (string)seen["article"]);
                     Assert.Equal(2, seen["viewer"]);
+                    Assert.False((bool)seen["web"]);
                 }
             });
         }

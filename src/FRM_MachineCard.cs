@@ -173,7 +173,7 @@ namespace RalvaLio
                 // windows that receive its connection string, use the same database. When AppID
                 // matches this value, "EJob" in the connection string becomes "EPDI". If the AppID
                 // entry is missing, GetData returns null and ToString throws. The outer catch then
-                // leaves the card with only what InitializeComponent set up.
+                // tells the user, and the card keeps only what InitializeComponent set up.
                 if (AppDomain.CurrentDomain.GetData("AppID").ToString().ToUpper() == "692EC198-4E68-4167-AB9B-AC42DF964BF0") DbConnection.ConnectionString = DbConnection.ConnectionString.Replace("EJob", "EPDI");
 
                 // The lookup tables for event types and statuses load before the server check.
@@ -181,6 +181,32 @@ namespace RalvaLio
                 DA_EventType.Fill(DS_History);
                 DA_Event_Status.Fill(DS_History);
                 DA_Job_Status.Fill(DS_History);
+
+                // Local rows are loaded before the server check, so the card shows them offline
+                // too, and before the merge so that ReadData can tell existing rows from new ones.
+                // Without this Fill, every remote row would be added as new, and Update would try
+                // to insert duplicates.
+                DA_History_Document.Fill(DS_History);
+                DA_History_Document_Attribute.Fill(DS_History);
+                DA_History_Document_Attribute_Images.Fill(DS_History);
+
+                // Only the event and job adapters take the machine ID. The other
+                // adapters fill without a parameter set here.
+                DA_History_Event.SelectCommand.Parameters["Equipment_ID"].Value = ID;
+                DA_History_Event.Fill(DS_History);
+                DA_History_Event_Task.Fill(DS_History);
+                DA_History_Event_Task_Stock.Fill(DS_History);
+
+                DA_History_Job.SelectCommand.Parameters["Equipment_ID"].Value = ID;
+                DA_History_Job.Fill(DS_History);
+                DA_History_Job_Event.Fill(DS_History);
+                DA_History_Job_Document.Fill(DS_History);
+                DA_History_Event_Task_Document.Fill(DS_History);
+
+                // The issue grids split on Status. gridView3 shows Status 0 and
+                // gridView8 shows any Status above 0.
+                gridView3.ActiveFilterString = "Status = 0";
+                gridView8.ActiveFilterString = "Status > 0";
 
                 RalvaLio.DataServices.DataServicesClient DA = null;
                 Settings DB = new Settings(string.Format("{0}service.config", AppDomain.CurrentDomain.SetupInformation.ApplicationBase));
@@ -199,8 +225,8 @@ namespace RalvaLio
                         DA = new RalvaLio.DataServices.DataServicesClient();
                         DA.Endpoint.Address = new System.ServiceModel.EndpointAddress(DB.GetString("SyncWith"));
                         DA.Open();
-                        // The fetch, the local load and the merge all run only after
-                        // TestConnection returns true. Otherwise the history grids stay empty.
+                        // The fetch and the merge run only after TestConnection returns true.
+                        // Otherwise the history grids show the local rows alone.
                         if (DA.TestConnection())
                         {
                             // Single quotes are doubled so an ID containing a quote stays inside
@@ -216,39 +242,13 @@ namespace RalvaLio
                                 Updates = DA.RequestData(Guid.Parse((string)AppDomain.CurrentDomain.GetData("AppID")), string.Format("{0}\\{1}", Environment.UserDomainName, Environment.UserName), "EJob-History-FREE", Filter);
                             }
 
-                            // Local rows are loaded before the merge so that ReadData can tell
-                            // existing rows from new ones. Without this Fill, every remote row
-                            // would be added as new, and Update would try to insert duplicates.
-                            DA_History_Document.Fill(DS_History);
-                            DA_History_Document_Attribute.Fill(DS_History);
-                            DA_History_Document_Attribute_Images.Fill(DS_History);
-
-                            // Only the event and job adapters take the machine ID. The other
-                            // adapters fill without a parameter set here.
-                            DA_History_Event.SelectCommand.Parameters["Equipment_ID"].Value = ID;
-                            DA_History_Event.Fill(DS_History);
-                            DA_History_Event_Task.Fill(DS_History);
-                            DA_History_Event_Task_Stock.Fill(DS_History);
-
-                            DA_History_Job.SelectCommand.Parameters["Equipment_ID"].Value = ID;
-                            DA_History_Job.Fill(DS_History);
-                            DA_History_Job_Event.Fill(DS_History);
-                            DA_History_Job_Document.Fill(DS_History);
-                            DA_History_Event_Task_Document.Fill(DS_History);
-
-                            // The issue grids split on Status. gridView3 shows Status 0 and
-                            // gridView8 shows any Status above 0. These filters are set only when
-                            // the sync connection succeeds.
-                            gridView3.ActiveFilterString = "Status = 0";
-                            gridView8.ActiveFilterString = "Status > 0";
-
                             // Sync and AppID go in empty, and ReadData never reads them.
                             ReadData(Updates, string.Empty, string.Empty);
 
                             // Changes are written with one adapter at a time, in the same grouping
                             // as the Fill calls. If one Update throws, the adapters after it are
                             // skipped, but tables already written keep their changes. The catch
-                            // gives no message.
+                            // tells the user.
                             DA_History_Document.Update(DS_History);
                             DA_History_Document_Attribute.Update(DS_History);
                             DA_History_Document_Attribute_Images.Update(DS_History);
@@ -263,12 +263,20 @@ namespace RalvaLio
                             DA_History_Event_Task_Document.Update(DS_History);
                         }
                     }
-                    catch (Exception)
-                    {}
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("An error occurred updating the machine's history\r\nError: " + ex.Message, "Sync Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    finally
+                    {
+                        if (DA != null && DA.State == System.ServiceModel.CommunicationState.Opened) DA.Close();
+                    }
                 }
             }
-            catch (Exception)
-            {}
+            catch (Exception ex)
+            {
+                MessageBox.Show("An error occurred loading the machine card\r\nError: " + ex.Message, "Machine Card", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         
         private void windowsUIButtonPanel1_ButtonClick(object sender, ButtonEventArgs e)
@@ -307,7 +315,8 @@ namespace RalvaLio
                             }
                             // The match uses the local table's primary key, read from the remote
                             // row's columns of the same names. If the local table has no primary
-                            // key, Find throws, and the catch below skips that whole table.
+                            // key, Find throws, and the catch below skips that whole table and
+                            // says so.
                             DataRow subRow = DS_History.Tables[Table.TableName].Rows.Find(KeyValues.ToArray());
                             if (subRow == null)
                             {
@@ -333,8 +342,8 @@ namespace RalvaLio
                                     // The test looks for the column in the remote table, but the
                                     // value is read from the local row. A local row whose Dirty is
                                     // true keeps its values. If Dirty is DBNull or not
-                                    // "True"/"False", bool.Parse throws and the remaining rows of
-                                    // this table are not merged.
+                                    // "True"/"False", bool.Parse throws, the remaining rows of
+                                    // this table are not merged, and the catch names the row.
                                     if (Table.Columns.Contains("Dirty"))
                                     {
                                         if (!bool.Parse(subRow["Dirty"].ToString())) subRow.ItemArray = Row.ItemArray;
@@ -347,8 +356,10 @@ namespace RalvaLio
                             }
                         }
                     }
-                    catch (Exception)
-                    {}
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(string.Format("An error occurred merging the machine's history ({0})\r\nError: {1}", Status, ex.Message), "Sync Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
             }
         }

@@ -270,7 +270,7 @@ namespace RalvaLio
             {
                 if (da != null)
                 {
-                    if (da.State != CommunicationState.Opened)
+                    if (da.State == CommunicationState.Opened)
                         da.Close();
                 }
                 // The OK button is enabled whether the submit succeeded, was queued or failed.
@@ -488,10 +488,9 @@ namespace RalvaLio
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         GetOpenEvents();
-                        if (dlg != null)
-                            dlg.Dispose();
-
                     }
+                    if (dlg != null)
+                        dlg.Dispose();
                     break;
                 default:
                     break;
@@ -562,7 +561,7 @@ namespace RalvaLio
                 {
                     if (da != null)
                     {
-                        if (da.State != CommunicationState.Opened)
+                        if (da.State == CommunicationState.Opened)
                             da.Close();
                     }
                 }

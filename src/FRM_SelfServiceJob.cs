@@ -192,9 +192,9 @@ namespace RalvaLio
             foreach (DataRow dr in this.DS_Job.SYSTEM_Job_Status.Rows)
             {
                 // Status must parse as an int or the constructor throws. The value times 100 is
-                // used as a packed ARGB integer, so status 2 becomes 200.
+                // used as a packed RGB integer of an opaque colour, so status 2 becomes 200.
                 this.schedulerControl1.Storage.Appointments.Labels.Add(
-                    Color.FromArgb(int.Parse(dr["Status"].ToString())*100), dr["Description"].ToString());
+                    Color.FromArgb(255, Color.FromArgb(int.Parse(dr["Status"].ToString())*100)), dr["Description"].ToString());
             }
             this.schedulerStorage1.RefreshData();
             this.schedulerControl1.Start = DateTime.Now;
@@ -220,6 +220,7 @@ namespace RalvaLio
             form_MachineCard.gridControl2.DataSource = ((DataTable)gridControl1.DataSource).DataSet.Tables["Equipment_Configuration"].DefaultView;
 
             form_MachineCard.ShowDialog();
+            form_MachineCard.Dispose();
 
         }
 
@@ -431,7 +432,10 @@ namespace RalvaLio
                             }
 
                         }
-                        catch (Exception) { }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show("An error occurred getting the locations\r\nError: " + ex.Message, "Locations", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                         finally
                         {
                             if (c != null && c.State == CommunicationState.Opened) { c.Close(); }

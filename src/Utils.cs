@@ -41,15 +41,17 @@ namespace RalvaLio
             proc.StartInfo.Verb = "runas";
             proc.Start();
             // Runs only after Start, so the recovery tool launches first; every process named
-            // RalvaLio is then killed, which can include this one.
+            // RalvaLio is then killed, this one (if it is among them) last.
             var runningProcessesCount = Process.GetProcessesByName("RalvaLio");
+            bool self = false;
             if (runningProcessesCount != null)
             {
                 foreach (Process process in runningProcessesCount)
                 {
-                    process.Kill();
+                    if (process.Id == Process.GetCurrentProcess().Id) self = true; else process.Kill();
                 }
             }
+            if (self) Process.GetCurrentProcess().Kill();
         }
     }
 }

@@ -104,10 +104,9 @@ namespace RalvaLio.Tests
         }
 
         [Fact]
-        public void WithTheServerDownTheCardOpensWithoutHistory()
+        public void WithTheServerDownTheCardShowsTheLocalHistory()
         {
-            string serial = null;
-            int open = -1;
+            string serial = null, shown = null;
             UI.Run(() =>
             {
                 try
@@ -115,8 +114,12 @@ namespace RalvaLio.Tests
                     OnCard(card =>
                     {
                         serial = card.SerialNumber.Text;
-                        open = UI.Field<GridView>(card, "gridView3").RowCount + UI.Field<GridView>(card, "gridView6").RowCount;
-                    }, () => m_Server.Stop());
+                        shown = UI.Field<GridView>(card, "gridView3").RowCount + "/" + UI.Field<GridView>(card, "gridView8").RowCount + "/" + UI.Field<GridView>(card, "gridView6").RowCount;
+                    }, () =>
+                    {
+                        UI.Sql("EJob.db", "INSERT OR REPLACE INTO History_Event (ID, Equipment_ID, Status, Dirty) VALUES (301, 'RV1001', 0, 0), (302, 'RV1001', 9000, 0); INSERT OR REPLACE INTO History_Job (ID, Equipment_ID, Dirty) VALUES ('J-100', 'RV1001', 0)");
+                        m_Server.Stop();
+                    });
                 }
                 finally
                 {
@@ -124,7 +127,7 @@ namespace RalvaLio.Tests
                 }
             });
             Assert.Equal("RV1001", serial);
-            Assert.Equal(0, open);
+            Assert.Equal("1/1/1", shown);
         }
 
         [Fact]

@@ -48,10 +48,20 @@ namespace RalvaLio
             {
                 foreach (Process process in runningProcessesCount)
                 {
-                    if (process.Id == Process.GetCurrentProcess().Id) self = true; else process.Kill();
+                    if (process.Id == Process.GetCurrentProcess().Id)
+                    {
+                        self = true;
+                    }
+                    else
+                    {
+                        process.Kill();
+                    }
                 }
             }
-            if (self) Process.GetCurrentProcess().Kill();
+            if (self)
+            {
+                Process.GetCurrentProcess().Kill();
+            }
         }
     }
 }

@@ -264,8 +264,12 @@ namespace RalvaLio
 
                         if (File.Exists(temp))
                         {
-                            FileStream stream = new FileStream(temp, FileMode.Open, FileAccess.Read);
-                            pictureEdit1.Image = System.Drawing.Image.FromStream(stream);
+                            // The picture is copied, so the file is closed again at once.
+                            using (FileStream stream = new FileStream(temp, FileMode.Open, FileAccess.Read))
+                            using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                            {
+                                pictureEdit1.Image = new Bitmap(image);
+                            }
                         }
                     }
                     break;
@@ -374,6 +378,8 @@ namespace RalvaLio
                             }
                         }
 
+                        // The report shown before is closed and let go as the new one replaces it.
+                        (crystalReportViewer1.ReportSource as ReportDocument)?.Dispose();
                         crystalReportViewer1.ReportSource = rdoc;
 
                         // Log-on details are set again on the viewer after ReportSource is
@@ -407,9 +413,10 @@ namespace RalvaLio
                     MessageBox.Show("Unable to connect to the report server, please check your internet connection", "Report Server", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                crystalReportViewer1.ShowProgressAnimation(false);
+                MessageBox.Show("An error occurred loading the report\r\nError: " + ex.Message, "Report Server", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -745,9 +752,9 @@ namespace RalvaLio
                 DA_Event_Task.Update(DS_Event);
                 DA_Document.Update(DS_Event);
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show("An error occurred starting or pausing the task\r\nError: " + ex.Message, "Tasks", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -776,7 +783,7 @@ namespace RalvaLio
                     case 1:
                         // Here EditValue is parsed directly as the task ID, whereas the start
                         // handler looks the task up with Rows.Find. If the value is not numeric,
-                        // long.Parse throws and the catch ends the action silently.
+                        // long.Parse throws and the catch ends the action with an error box.
                         m_ActiveTask = long.Parse(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
                         m_ActiveDoc = string.Empty;
                         //-------------------------
@@ -842,9 +849,9 @@ namespace RalvaLio
                         break;
                 }                
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show("An error occurred completing or continuing the task\r\nError: " + ex.Message, "Tasks", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         #endregion

@@ -175,8 +175,9 @@ namespace RalvaLio
                     DA_Event.Update(DS_Event);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("An error occurred saving the document status\r\nError: " + ex.Message, "Document Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         private void BuildDocumentMenu(string DocumentID)
@@ -221,14 +222,15 @@ namespace RalvaLio
                 // the section being left is kept.
                 gridView3.UpdateCurrentRow();
                 DA_Document_Attributes.Update(DS_Event);
-                // ID 0 redraws the current step without validating. Out-of-range IDs also just
-                // redraw, which keeps the Back and Next handlers from leaving the section list.
+                // ID 0 redraws the checked section's step without validating; with no section
+                // checked the search runs past the buttons into the error box. Out-of-range IDs also
+                // just redraw, which keeps the Back and Next handlers from leaving the section list.
                 if (ID == 0)
                 {
                     int ctr = 1;
                     while (!windowsUIButtonPanel1.Buttons[ctr - 1].Properties.Checked)
                     {
-                        m_Step = ctr + 1;
+                        m_Step = ++ctr;
                     }
                 }
                 else if (ID > 0 && ID <= windowsUIButtonPanel1.Buttons.Count)
@@ -278,6 +280,7 @@ namespace RalvaLio
                 gridView3.Focus();
 
                 imageList1.Images.Clear();
+                GSig.Items.Clear();
                 for (int ctr = 1; ctr <= gridView3.RowCount; ctr++)
                 {
                     System.Data.DataRow r = gridView3.GetDataRow(gridView3.GetVisibleRowHandle(ctr - 1));
@@ -331,7 +334,8 @@ namespace RalvaLio
                         {
                             windowsUIButtonPanel1.Buttons[x - 1].Properties.Checked = true;
                             // Step is the one-based position of the clicked button; it stays 0 if
-                            // no Tag matches, and StepDoc then only redraws.
+                            // no Tag matches, which leaves no section checked, and StepDoc then
+                            // shows its navigation error.
                             step = x;
                         }
                         else
@@ -420,8 +424,9 @@ namespace RalvaLio
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("An error occurred saving images\r\nError: " + ex.Message, "Picture Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -512,8 +517,9 @@ namespace RalvaLio
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("An error occurred finishing the document\r\nError: " + ex.Message, "Document Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

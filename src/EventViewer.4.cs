@@ -47,12 +47,15 @@ namespace RalvaLio
                                     dataRow["LookUpSet"].ToString() != string.Empty)
                                 {
                                     // This filter is set on the shared SYSTEM_LookupSet default
-                                    // view, which the lookup popup also reads. It uses the focused
-                                    // row's LookUpSet, and GLookUpEdit_CloseUp clears it again.
-                                    this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.RowFilter = string.Format("LookupSet ='{0}'", gridView3.GetFocusedRowCellValue("LookUpSet"));
+                                    // view, which the lookup popup also reads. It uses this row's
+                                    // LookUpSet, and the view's own filter is put back once the
+                                    // set is copied.
+                                    string lookupFilter = this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.RowFilter;
+                                    this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.RowFilter = string.Format("LookupSet ='{0}'", dataRow["LookUpSet"]);
                                     // ToTable copies only the rows that pass the filter, so
                                     // dt.Rows[0] is the first entry of this lookup set.
                                     DataTable dt = this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.ToTable();
+                                    this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.RowFilter = lookupFilter;
 
                                     if (dt != null && dt.Rows.Count > 0)
                                     {
@@ -135,14 +138,20 @@ namespace RalvaLio
                             e.RepositoryItem = GCheckEdit;
 
                             // Check editors need a real bool. An empty value becomes false. Text
-                            // other than "True" or "False" throws and is swallowed, which leaves
-                            // this editor unassigned.
+                            // other than "True" or "False" throws and is swallowed, after the
+                            // finally has ended the data update.
                             gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
-                            else
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            gridView3.EndDataUpdate();
+                            try
+                            {
+                                if (e.CellValue.ToString() != string.Empty)
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                else
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                            }
+                            finally
+                            {
+                                gridView3.EndDataUpdate();
+                            }
                             break;
 
                         case 41:
@@ -151,22 +160,34 @@ namespace RalvaLio
                             e.RepositoryItem = GToggleSwitch;
 
                             gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
-                            else
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            gridView3.EndDataUpdate();
+                            try
+                            {
+                                if (e.CellValue.ToString() != string.Empty)
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                else
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                            }
+                            finally
+                            {
+                                gridView3.EndDataUpdate();
+                            }
                             break;
 
                         case 42:
                             e.RepositoryItem = GToggleSwitch;
 
                             gridView3.BeginDataUpdate();
-                            if (e.CellValue.ToString() != string.Empty)
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
-                            else
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = false;
-                            gridView3.EndDataUpdate();
+                            try
+                            {
+                                if (e.CellValue.ToString() != string.Empty)
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = bool.Parse(e.CellValue.ToString());
+                                else
+                                    gridView3.GetDataRow(e.RowHandle)["Value"] = false;
+                            }
+                            finally
+                            {
+                                gridView3.EndDataUpdate();
+                            }
                             break;
 
                         case 50:
@@ -431,7 +452,7 @@ namespace RalvaLio
 
                                         fileName = string.Format("{0}\\{1}.jpg",
                                             (string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
-                                            dr1["ID"]);
+                                            dr1["Image_ID"]);
                                         comment = dr1["Comments"].ToString();
 
                                         // The stored comment is replaced only when tagging returns
@@ -497,7 +518,10 @@ namespace RalvaLio
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("An error occurred taking picture \r\nError: " + ex.Message, "Picture Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void GLookUpEdit_QueryPopUp(object sender, CancelEventArgs e)
@@ -711,7 +735,7 @@ namespace RalvaLio
                         }
                         finally
                         {
-                            if (dSC != null && dSC.State != CommunicationState.Opened)
+                            if (dSC != null && dSC.State == CommunicationState.Opened)
                             {
                                 dSC.Close();
                             }
@@ -728,9 +752,10 @@ namespace RalvaLio
 
         private void SOPLink_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
-            // The button only opens the side panel. Content loads in FocusedRowChanged for rows
-            // focused while the panel is open.
+            // The button opens the side panel and loads the focused row's content; rows focused
+            // while the panel is open load theirs in FocusedRowChanged.
             splitContainerControl1.Collapsed = false;
+            gridView3_FocusedRowChanged(gridView3, new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs(GridControl.InvalidRowHandle, gridView3.FocusedRowHandle));
             splitContainerControl1.Refresh();
         }
 
@@ -764,8 +789,8 @@ namespace RalvaLio
         }
 
         /// <summary>
-        /// Every committed row change is saved straight to the database. Errors are swallowed, so a
-        /// failed save isn't shown to the user.
+        /// Every committed row change is saved straight to the database. A failed save is shown to
+        /// the user.
         /// </summary>
         private void gridView3_RowUpdated(object sender, DevExpress.XtraGrid.Views.Base.RowObjectEventArgs e)
         {
@@ -773,7 +798,10 @@ namespace RalvaLio
             {
                 this.DA_Document_Attributes.Update(this.DS_Event);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("An error occurred saving the document\r\nError: " + ex.Message, "Save Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
     }

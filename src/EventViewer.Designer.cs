@@ -47,9 +47,6 @@ namespace RalvaLio
             DA_Document_Attributes_Images = Writable(Adapter(DBConnection, "Event_Task_Document_Attribute_Image",
                 "SELECT Document_ID, Attribute_ID, Image_ID, Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = ? AND Attribute_ID = ?", "Document_ID", "Attribute_ID"),
                 "Event_Task_Document_Attribute_Image", "Document_ID Attribute_ID Image_ID", "Comments");
-            // The picture galleries read each picture's Tag and ID (computed, not stored).
-            DS_Event.Event_Task_Document_Attribute_Image.Columns.Add("Tag", typeof(string), "''");
-            DS_Event.Event_Task_Document_Attribute_Image.Columns.Add("ID", typeof(string), "Image_ID");
             DA_Stock = Writable(Adapter(DBConnection, "Event_Task_Stock", "SELECT ID, Event_ID, Task_ID, Stock_ID, Quantity, Quantity_Used FROM Event_Task_Stock WHERE Event_ID = ?", "Event_ID"),
                 "Event_Task_Stock", "ID", "Event_ID Task_ID Stock_ID Quantity Quantity_Used");
             DA_Image = Writable(Adapter(DBConnection, "Equipment_Image", "SELECT ID, Equipment_ID, Tag, Comments, Sync, Created FROM Equipment_Image WHERE Equipment_ID = ?", "Equipment_ID"),

@@ -222,6 +222,15 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     Press(ev, "BTN_Complete_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Complete"), "601", "Continue");
                     Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex);
                     Assert.Equal("General", Checklist(ev).ViewCaption);
+
+                    // A task the database no longer holds: starting and completing it are refused, and said so.
+                    UI.Sql("EPDI.db", "DELETE FROM Event_Task WHERE ID = 602");
+                    Func<string> refused = UI.AnswerMessage(DialogResult.OK);
+                    Press(ev, "BTN_Start_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Start"), "602", "Start");
+                    Assert.StartsWith("Tasks: An error occurred starting", refused());
+                    refused = UI.AnswerMessage(DialogResult.OK);
+                    Press(ev, "BTN_Complete_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Complete"), "602", "Complete");
+                    Assert.StartsWith("Tasks: An error occurred completing", refused());
                 }
             });
         }
@@ -272,6 +281,11 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex = 0;
                     Press(ev, "BTN_DOC_ButtonClick", doc, "D1", "Open");
                     Assert.Equal("General", Checklist(ev).ViewCaption);
+
+                    UI.Sql("EPDI.db", "DELETE FROM Event_Task_Document WHERE ID = 'D2'");
+                    Func<string> refused = UI.AnswerMessage(DialogResult.OK);
+                    Press(ev, "BTN_DOC_ButtonClick", doc, "D2", "Edit");
+                    Assert.StartsWith("Document Error: An error occurred saving the document status", refused());
                 }
             });
         }
@@ -296,9 +310,25 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.Call(ev, "simpleButton4_Click", null, EventArgs.Empty);
                     Assert.Equal("Checks", Checklist(ev).ViewCaption);
                     Assert.True(UI.Field<SimpleButton>(ev, "simpleButton7").Visible);
+
+                    // A redraw (step 0) finds the checked section, the second here (the watchdog frees a spinning search).
+                    bool spun = false;
+                    using (new System.Threading.Timer(_ => { spun = true; try { sections.Buttons[0].Properties.Checked = true; } catch { } }, null, 5000, System.Threading.Timeout.Infinite))
+                    {
+                        UI.Call(ev, "StepDoc", 0);
+                    }
+                    Assert.False(spun);
+                    Assert.Equal("Checks", Checklist(ev).ViewCaption);
+
                     UI.Call(ev, "simpleButton5_Click", null, EventArgs.Empty);
                     Assert.Equal("General", Checklist(ev).ViewCaption);
                     Assert.Equal("SN1", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 1"));
+
+                    // Finishing a document the database no longer holds is refused, and said so.
+                    UI.Sql("EPDI.db", "DELETE FROM Event_Task_Document WHERE ID = 'D1'");
+                    Func<string> refused = UI.AnswerMessage(DialogResult.OK);
+                    UI.Call(ev, "simpleButton7_Click", null, EventArgs.Empty);
+                    Assert.StartsWith("Document Error: An error occurred finishing", refused());
                 }
             });
         }
@@ -338,6 +368,13 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     type("ab123456");
                     Assert.Equal("123456", Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 6"));
 
+                    // A row's mask is its own set's whichever row has focus, and the lookup list stays whole.
+                    list.FocusedRowHandle = Row(list, "Serial");
+                    CustomRowCellEditEventArgs meter = new CustomRowCellEditEventArgs(Row(list, "Hour meter"), list.Columns["Value"], null, null);
+                    UI.Call(ev, "gridView3_CustomRowCellEdit", list, meter);
+                    Assert.Equal("000000", ((RepositoryItemTextEdit)meter.RepositoryItem).Mask.EditMask);
+                    Assert.Equal(4, Data(ev).SYSTEM_LookupSet.DefaultView.Count);
+
                     UI.WhenShown<FRM_TextEdit>(f => { f.richEditControl1.Text = "long text"; f.buttonOK.PerformClick(); });
                     BaseEdit memo = ClickCell(list, Row(list, "Notes"), "colValue");
                     UI.Call(ev, "GMemoEdit_DoubleClick", memo, EventArgs.Empty);
@@ -358,6 +395,12 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     Assert.Equal(2, Data(ev).SYSTEM_LookupSet.DefaultView.Count);
                     UI.Call(ev, "GLookUpEdit_CloseUp", lookup, new CloseUpEventArgs(null, false));
                     Assert.Equal(4, Data(ev).SYSTEM_LookupSet.DefaultView.Count);
+
+                    // A change to a row the database no longer holds is refused, and said so.
+                    UI.Sql("EPDI.db", "DELETE FROM Event_Task_Document_Attribute WHERE ID = 12");
+                    Func<string> refused = UI.AnswerMessage(DialogResult.OK);
+                    ClickCell(list, Row(list, "Horn"), "colValue");
+                    Assert.StartsWith("Save Error: An error occurred saving the document", refused());
                 }
             });
         }
@@ -378,6 +421,23 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.Pump();
                     Assert.Equal("plate", Db("SELECT Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1"));
 
+                    // Its gallery: a tag edit alone, then a delete alone, is saved. (The one error box answered
+                    // here is the equipment gallery's, at the end.)
+                    Func<string> refused = UI.AnswerMessage(DialogResult.OK);
+                    UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(f =>
+                    {
+                        UI.WhenShown<RalvaLio.PCImage.Forms.FRM_Picture>(p => { p.textComment.Text = "plate 2"; p.buttonOK.PerformClick(); });
+                        f.EditChecks[0].Checked = true;
+                        f.buttonClose.PerformClick();
+                    });
+                    ClickCell(list, Row(list, "Serial"), "CAMCOL", "Photo");
+                    UI.Pump();
+                    Assert.Equal("plate 2", Db("SELECT Comments FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1' AND Attribute_ID = 1"));
+                    UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(f => { f.DeleteChecks[0].Checked = true; f.buttonClose.PerformClick(); });
+                    ClickCell(list, Row(list, "Serial"), "CAMCOL", "Photo");
+                    UI.Pump();
+                    Assert.Equal(0L, Db("SELECT COUNT(*) FROM Event_Task_Document_Attribute_Image WHERE Document_ID = 'D1'"));
+
                     list.GetDataRow(Row(list, "Serial"))["Value"] = "SN";
                     UI.Call(ev, "simpleButton4_Click", null, EventArgs.Empty);
                     UI.WhenShown<FRM_Signature>(f => { f.sketchPad1.DrawLine(new Point(10, 10), new Point(200, 100)); f.buttonOK.PerformClick(); });
@@ -385,6 +445,10 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.Pump();
                     string sig = (string)Db("SELECT Value FROM Event_Task_Document_Attribute WHERE Document_ID = 'D1' AND ID = 16");
                     Assert.True(File.Exists(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), sig + ".jpg")));
+                    // Back and on again: the signature is listed once.
+                    UI.Call(ev, "simpleButton5_Click", null, EventArgs.Empty);
+                    UI.Call(ev, "simpleButton4_Click", null, EventArgs.Empty);
+                    Assert.Single(UI.Field<RepositoryItemImageComboBox>(ev, "GSig").Items);
 
                     // The equipment gallery: a new picture, then a delete alone is saved.
                     DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel panel = UI.Field<DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel>(ev, "windowsUIButtonPanel3");
@@ -398,6 +462,17 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(f => { f.DeleteChecks[0].Checked = true; f.buttonClose.PerformClick(); });
                     UI.Call(ev, "windowsUIButtonPanel3_ButtonClick", panel, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(panel.Buttons[1]));
                     Assert.Equal(0L, Db("SELECT COUNT(*) FROM Equipment_Image WHERE Equipment_ID = 'EQ1'"));
+                    // Deleting a picture the database no longer holds is refused, and said so.
+                    UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(f =>
+                    {
+                        UI.WhenShown<RalvaLio.PCImage.Forms.FRM_Picture>(p => p.buttonOK.PerformClick());
+                        f.buttonNew.PerformClick();
+                    });
+                    UI.Call(ev, "windowsUIButtonPanel3_ButtonClick", panel, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(panel.Buttons[1]));
+                    UI.Sql("EPDI.db", "DELETE FROM Equipment_Image");
+                    UI.WhenShown<RalvaLio.Forms.FRM_Gallery>(f => { f.DeleteChecks[0].Checked = true; f.buttonClose.PerformClick(); });
+                    UI.Call(ev, "windowsUIButtonPanel3_ButtonClick", panel, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(panel.Buttons[1]));
+                    Assert.StartsWith("Picture Error: An error occurred saving images", refused());
 
                     UI.Call(ev, "windowsUIButtonPanel3_ButtonClick", panel, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(panel.Buttons[0]));
                     Assert.Equal(0, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex);
@@ -501,10 +576,9 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                 using (main)
                 {
                     StartInspection(ev);
-                    UI.Call(ev, "SOPLink_ButtonClick", null, null);
+                    // The procedure button of the row that has focus already.
                     GridView list = Checklist(ev);
-                    list.FocusedRowHandle = Row(list, "Manual");
-                    list.FocusedRowHandle = Row(list, "Serial");
+                    ClickCell(list, Row(list, "Serial"), "SOPCOL", "?");
                     DevExpress.XtraTab.XtraTabControl side = UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl3");
                     Assert.Contains("Read the plate", UI.Field<DevExpress.XtraRichEdit.RichEditControl>(ev, "SOP_Text").HtmlText);
 

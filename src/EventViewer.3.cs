@@ -461,9 +461,13 @@ namespace RalvaLio
                     DataRow eRow = DS_Event.Tables["Event"].Rows.Find(m_Event);
 
                     // 8900 marks a completed document. It is saved before the sibling check so a
-                    // failure cannot complete the task without it.
-                    dRow["Status"] = 8900;
-                    dRow.EndEdit();
+                    // failure cannot complete the task without it. A task without documents,
+                    // completed from its row, has no document to mark.
+                    if (dRow != null)
+                    {
+                        dRow["Status"] = 8900;
+                        dRow.EndEdit();
+                    }
 
                     DA_Document.Update(DS_Event);
 

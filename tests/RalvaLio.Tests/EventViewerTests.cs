@@ -196,6 +196,18 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     Assert.False(start.Buttons[0].Visible);
                     Assert.True(start.Buttons[1].Visible);
                     Assert.True(UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Complete").Buttons[0].Visible);
+
+                    // Completing it from its row finishes no document and goes back to the task list.
+                    Checklist(ev).GetDataRow(Row(Checklist(ev), "Serial"))["Value"] = "SN";
+                    Func<string> refused = UI.AnswerMessage(DialogResult.OK);
+                    Press(ev, "BTN_Complete_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Complete"), "602", "Complete");
+                    Assert.Equal(8900L, Db("SELECT Status FROM Event_Task WHERE ID = 602"));
+                    Assert.Equal(0, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex);
+
+                    // A task the database no longer holds: starting it is refused, and said so (the box answered above).
+                    UI.Sql("EPDI.db", "DELETE FROM Event_Task WHERE ID = 602");
+                    Press(ev, "BTN_Start_ButtonClick", start, "602", "Start");
+                    Assert.StartsWith("Tasks: An error occurred starting", refused());
                 }
             });
         }
@@ -223,12 +235,9 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
                     Assert.Equal(2, UI.Field<DevExpress.XtraTab.XtraTabControl>(ev, "xtraTabControl1").SelectedTabPageIndex);
                     Assert.Equal("General", Checklist(ev).ViewCaption);
 
-                    // A task the database no longer holds: starting and completing it are refused, and said so.
+                    // A task the database no longer holds: completing it is refused, and said so.
                     UI.Sql("EPDI.db", "DELETE FROM Event_Task WHERE ID = 602");
                     Func<string> refused = UI.AnswerMessage(DialogResult.OK);
-                    Press(ev, "BTN_Start_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Start"), "602", "Start");
-                    Assert.StartsWith("Tasks: An error occurred starting", refused());
-                    refused = UI.AnswerMessage(DialogResult.OK);
                     Press(ev, "BTN_Complete_ButtonClick", UI.Field<RepositoryItemButtonEdit>(ev, "BTN_Complete"), "602", "Complete");
                     Assert.StartsWith("Tasks: An error occurred completing", refused());
                 }

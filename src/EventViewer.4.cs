@@ -46,16 +46,13 @@ namespace RalvaLio
                                 if (dataRow["LookUpSet"] != System.DBNull.Value ||
                                     dataRow["LookUpSet"].ToString() != string.Empty)
                                 {
-                                    // This filter is set on the shared SYSTEM_LookupSet default
-                                    // view, which the lookup popup also reads. It uses this row's
-                                    // LookUpSet, and the view's own filter is put back once the
-                                    // set is copied.
-                                    string lookupFilter = this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.RowFilter;
-                                    this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.RowFilter = string.Format("LookupSet ='{0}'", dataRow["LookUpSet"]);
+                                    // The mask comes from this row's LookUpSet, read through a
+                                    // view of its own, so the shared SYSTEM_LookupSet default view
+                                    // that the lookup popup reads is left as it is.
+                                    DataView lv = new DataView(this.DS_Event.Tables["SYSTEM_LookupSet"]) { RowFilter = string.Format("LookupSet ='{0}'", dataRow["LookUpSet"]) };
                                     // ToTable copies only the rows that pass the filter, so
                                     // dt.Rows[0] is the first entry of this lookup set.
-                                    DataTable dt = this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.ToTable();
-                                    this.DS_Event.Tables["SYSTEM_LookupSet"].DefaultView.RowFilter = lookupFilter;
+                                    DataTable dt = lv.ToTable();
 
                                     if (dt != null && dt.Rows.Count > 0)
                                     {

@@ -234,7 +234,7 @@ namespace RalvaLio
                     int dataType = int.Parse(dr["DataType"].ToString());
                     switch (dataType)
                     {
-                        case 1: //Text
+                        case (int)DataType.Text: //Text
                             e.RepositoryItem = GTextEdit;
                             #region MasklCreate
                             // Because of the ||, this branch runs for an empty string and also for
@@ -268,19 +268,19 @@ namespace RalvaLio
                             }
                             #endregion
                             break;
-                        case 5: //Link
+                        case (int)DataType.Hyperlink: //Link
                             e.RepositoryItem = GHyperLinkEdit;
                             break;
-                        case 10: //memo
+                        case (int)DataType.Memo: //memo
                             e.RepositoryItem = GMemoEdit;
                             break;
-                        case 11: //Ex 
+                        case (int)DataType.MemoEx: //Ex 
                             e.RepositoryItem = GMemoExEdit;
                             break;
-                        case 12: //rich
+                        case (int)DataType.RTF: //rich
                             e.RepositoryItem = GRichTextEdit;
                             break;
-                        case 20: //Date
+                        case (int)DataType.Date: //Date
                             e.RepositoryItem = GDateEdit;
                             // A parsable date string in Value is rewritten as a DateTime so the
                             // date editor gets a typed value; this writes to the data row during
@@ -296,19 +296,19 @@ namespace RalvaLio
                                 }
                             }
                             break;
-                        case 25: //Time
+                        case (int)DataType.Time: //Time
                             e.RepositoryItem = GTimeEdit;
                             break;
-                        case 30: //Double
+                        case (int)DataType.Formula: //Double
                             e.RepositoryItem = GCalcEdit;
                             break;
-                        case 31: //Integer
+                        case (int)DataType.Number: //Integer
                             e.RepositoryItem = GSpinEdit;
                             break;
-                        case 35: //Track Bar
+                        case (int)DataType.Track: //Track Bar
                             e.RepositoryItem = GTrackBar;
                             break;
-                        case 40: //Check Edit
+                        case (int)DataType.Select: //Check Edit
                             e.RepositoryItem = GCheckEdit;
                             gridView3.BeginDataUpdate();
                             // Check and toggle rows normalise Value to a bool, with empty becoming
@@ -330,7 +330,7 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 41: //Check Switch Left
+                        case (int)DataType.Slide: //Check Switch Left
                             e.RepositoryItem = GToggleSwitch;
                             gridView3.BeginDataUpdate();
                             try
@@ -349,7 +349,7 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 42: //Check Switch Right
+                        case (int)DataType.Switch: //Check Switch Right
                             e.RepositoryItem = GToggleSwitch;
                             gridView3.BeginDataUpdate();
                             try
@@ -368,10 +368,10 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 50: //Lookup
+                        case (int)DataType.Link: //Lookup
                             e.RepositoryItem = GLookUpEdit;
                             break;
-                        case 60: //Multi Choice
+                        case (int)DataType.Radio: //Multi Choice
                                  #region Multi Choice
 
                             // Multi-choice editors are cloned per row so that highlighting the
@@ -394,7 +394,7 @@ namespace RalvaLio
                             e.RepositoryItem = multi;
                             #endregion
                             break;
-                        case 61: //PDI Multi Choice
+                        case (int)DataType.PDIRadio: //PDI Multi Choice
                             #region Multi Choice
 
                             DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit pdi = (DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)GPDIMultiChoice.Clone();
@@ -414,7 +414,7 @@ namespace RalvaLio
                             e.RepositoryItem = pdi;
                             #endregion
                             break;
-                        case 999: //signature
+                        case (int)DataType.Signature: //signature
                             e.RepositoryItem = GSig;
                             break;
 
@@ -433,7 +433,7 @@ namespace RalvaLio
                     t.Buttons[0].Enabled = false;
                     t.Buttons[1].Visible = false;
                     t.Buttons[1].Enabled = false;
-                    if (int.Parse(dr["DataType"].ToString()) == 999) //signature
+                    if (int.Parse(dr["DataType"].ToString()) == (int)DataType.Signature) //signature
                     {
                         t.Buttons[1].Visible = true;
                         t.Buttons[1].Enabled = true;
@@ -534,7 +534,7 @@ namespace RalvaLio
                 {
                     // DataType below 999 uses the photo flow, and 999 the signature flow; the
                     // image table is refilled for just this document and attribute.
-                    if (int.Parse(dr["DataType"].ToString()) < 999) //standard Pic
+                    if (int.Parse(dr["DataType"].ToString()) < (int)DataType.Signature) //standard Pic
                     {
                         DS_Job.Document_Attribute_Image.Clear();
                         DA_Document_Attribute_Image.SelectCommand.Parameters["Document_ID"].Value = dr["Document_ID"];

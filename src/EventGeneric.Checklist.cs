@@ -168,7 +168,7 @@ namespace RalvaLio
                         // expected at ImageDirectory\<ID>.jpg.
                         foreach (DataRow dr in DS_Job.Equipment_Image.Rows)
                         {
-                            string fileName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["ID"]);
+                            string fileName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["ID"]);
                             ds.Images.AddImagesRow(dr["ID"].ToString(), fileName, dr["Tag"].ToString(), dr["Comments"].ToString(), false, false);
                         }
                         DialogResult Dr = cam.ShowGallery(ref ds);
@@ -200,7 +200,7 @@ namespace RalvaLio
                                 string strPicturePath = string.Empty;
                                 string strpicDescr = string.Empty;
                                 DataRow updRow = DS_Job.Equipment_Image.Rows.Find(dr["ID"].ToString());
-                                strPicturePath = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["ID"]);
+                                strPicturePath = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["ID"]);
                                 strpicDescr = updRow["Comments"].ToString();
                                 if (cam.TagPicture(ref strPicturePath, string.Empty, ref strpicDescr))
                                 {
@@ -558,7 +558,7 @@ namespace RalvaLio
                                 DS_ImageGallery ds = new DS_ImageGallery();
                                 foreach (DataRow imgRow in DS_Job.Document_Attribute_Image.Rows)
                                 {
-                                    strPicturePath = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), imgRow["Image_ID"]);
+                                    strPicturePath = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), imgRow["Image_ID"]);
                                     ds.Images.AddImagesRow(imgRow["Image_ID"].ToString(), strPicturePath, dr["Public_Description"].ToString(), imgRow["Comments"].ToString(), false, false);
                                 }
                                 DialogResult res = cam.ShowGallery(ref ds);
@@ -587,7 +587,7 @@ namespace RalvaLio
                                         DataRow updRow = DS_Job.Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), int.Parse(dr["ID"].ToString()), imgRow["ID"].ToString());
                                         // The file path is built from updRow["Image_ID"], as the
                                         // gallery was filled.
-                                        strPicturePath = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["Image_ID"]);
+                                        strPicturePath = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), updRow["Image_ID"]);
                                         strpicDescr = updRow["Comments"].ToString();
                                         if (cam.TagPicture(ref strPicturePath, string.Empty, ref strpicDescr))
                                         {

@@ -137,7 +137,7 @@ namespace RalvaLio
                 crystalReportViewer1.Zoom(t_zoom[t_zoomindex]);
                 xtraTabControl1.SelectedTabPageIndex = 6;
                 CrystalDecisions.CrystalReports.Engine.ReportDocument rdoc = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                rdoc.Load(string.Format("{0}\\Job-DocumentPack.rpt", (string)AppDomain.CurrentDomain.GetData("ReportDirectory")));
+                rdoc.Load(string.Format("{0}\\Job-DocumentPack.rpt", AppDomain.CurrentDomain.GetData("ReportDirectory")));
                 crystalReportViewer1.ReportSource = rdoc;
                 crystalReportViewer1.SelectionFormula = string.Format("{{Event.ID}}={0}", m_Job);
                 crystalReportViewer1.RefreshReport();

@@ -515,7 +515,7 @@ namespace RalvaLio
                 {
                     // The export uses the viewer's current selection formula, so the pack contains the
                     // same records as the preview.
-                    rpt.Load($@"{(string)AppDomain.CurrentDomain.GetData("ReportDirectory")}\Job-DocumentPack.rpt");
+                    rpt.Load($@"{AppDomain.CurrentDomain.GetData("ReportDirectory")}\Job-DocumentPack.rpt");
                     rpt.RecordSelectionFormula = crystalReportViewer1.SelectionFormula;
                     string pack = Path.Combine((string)AppDomain.CurrentDomain.GetData("TempDirectory"), "DocumentPack.pdf");
                     if (!Directory.Exists(Path.GetDirectoryName(pack)))

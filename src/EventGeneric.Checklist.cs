@@ -152,8 +152,7 @@ namespace RalvaLio
             try
             {
 
-                int idx = e.Button.Properties.VisibleIndex;
-                switch (idx)
+                switch (e.Button.Properties.VisibleIndex)
                 {
                     case 0: // check in
                         gridView3.PostEditor();
@@ -231,8 +230,7 @@ namespace RalvaLio
 
                 if (e.Column.FieldName.ToUpper() == "VALUE")
                 {
-                    int dataType = int.Parse(dr["DataType"].ToString());
-                    switch (dataType)
+                    switch (int.Parse(dr["DataType"].ToString()))
                     {
                         case (int)DataType.Text: //Text
                             e.RepositoryItem = GTextEdit;

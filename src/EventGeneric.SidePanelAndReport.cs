@@ -73,8 +73,7 @@ namespace RalvaLio
                             Settings SystemSettings = new Settings($@"{AppDomain.CurrentDomain.SetupInformation.ApplicationBase}service.config");
                             // Checks that the server can be reached before the WCF client is
                             // created. When it cannot, a message is shown instead of an exception.
-                            bool result = Utils.CheckServer(SystemSettings.GetString(@"Report Server"), 1000);
-                            if (result)
+                            if (Utils.CheckServer(SystemSettings.GetString(@"Report Server"), 1000))
                             {
                                 client = new DataServicesClient();
                                 client.Open();

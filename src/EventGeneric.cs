@@ -103,8 +103,7 @@ namespace RalvaLio
             {
                 // This reads the button's position, while BTN_Complete and BTN_DOC read the button
                 // Tag instead.
-                int BtnIndex = e.Button.Index;
-                switch (BtnIndex)
+                switch (e.Button.Index)
                 {
                     case 0: // Clock In
                         m_ActiveDoc = string.Empty;
@@ -238,8 +237,7 @@ namespace RalvaLio
             {
                 // The Tag must hold an integer. A missing or non-numeric Tag throws, and the
                 // error is shown.
-                int BtnIndex = int.Parse(e.Button.Tag.ToString());
-                switch (BtnIndex)
+                switch (int.Parse(e.Button.Tag.ToString()))
                 {
                     case 0:
                         DataRow dr = DS_Job.Event_Task.Rows.Find(((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString()));

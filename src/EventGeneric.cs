@@ -196,8 +196,8 @@ namespace RalvaLio
                         }
                         break;
                     case 1: // Finish
-                        DataRow drTask3 = DS_Job.Event_Task.Rows.Find(gridView1.GetRowCellValue(gridView1.FocusedRowHandle, "ID").ToString());
-                        drTask3["Status"] = 1800;
+                        DataRow drFocusedTask = DS_Job.Event_Task.Rows.Find(gridView1.GetRowCellValue(gridView1.FocusedRowHandle, "ID").ToString());
+                        drFocusedTask["Status"] = 1800;
                         if (m_ActiveDoc != string.Empty)
                         {
                             DataRow dr = DS_Job.Tables["Document"].Rows.Find(m_ActiveDoc);
@@ -210,9 +210,9 @@ namespace RalvaLio
                                 dr.EndEdit();
                             }
                         }
-                        DS_Job.Tables["Event"].Rows.Find(drTask3["Event_ID"])["Status"] = 1800;
-                        DS_Job.Tables["Event"].Rows.Find(drTask3["Event_ID"]).EndEdit();
-                        LogStatusChange("Event", drTask3["Event_ID"].ToString(), 1800);
+                        DS_Job.Tables["Event"].Rows.Find(drFocusedTask["Event_ID"])["Status"] = 1800;
+                        DS_Job.Tables["Event"].Rows.Find(drFocusedTask["Event_ID"]).EndEdit();
+                        LogStatusChange("Event", drFocusedTask["Event_ID"].ToString(), 1800);
                         break;
                 }
                 // All three adapters are saved after either button. Event_Task_Stock and the

@@ -234,7 +234,7 @@ namespace RalvaLio
                     {
                         case (int)DataType.Text: //Text
                             e.RepositoryItem = GTextEdit;
-                            #region MasklCreate
+                            #region MaskCreate
                             // Because of the ||, this branch runs for an empty string and also for
                             // DBNull, whose ToString is empty, so it runs for every text row; in
                             // those cases the filter finds nothing and the plain GTextEdit stays.

@@ -42,11 +42,11 @@ namespace RalvaLio
             proc.Start();
             // Runs only after Start, so the recovery tool launches first; every process named
             // RalvaLio is then killed, this one (if it is among them) last.
-            var runningProcessesCount = Process.GetProcessesByName("RalvaLio");
+            var runningProcesses = Process.GetProcessesByName("RalvaLio");
             bool self = false;
-            if (runningProcessesCount != null)
+            if (runningProcesses != null)
             {
-                foreach (Process process in runningProcessesCount)
+                foreach (Process process in runningProcesses)
                 {
                     if (process.Id == Process.GetCurrentProcess().Id)
                     {

@@ -174,7 +174,7 @@ namespace RalvaLio
                 // matches this value, "EJob" in the connection string becomes "EPDI". If the AppID
                 // entry is missing, GetData returns null and ToString throws. The outer catch then
                 // tells the user, and the card keeps only what InitializeComponent set up.
-                if (AppDomain.CurrentDomain.GetData("AppID").ToString().ToUpper() == "692EC198-4E68-4167-AB9B-AC42DF964BF0") DbConnection.ConnectionString = DbConnection.ConnectionString.Replace("EJob", "EPDI");
+                if (AppDomain.CurrentDomain.GetData("AppID").ToString().ToUpper() == FRM_Main.EPDI_AppID) DbConnection.ConnectionString = DbConnection.ConnectionString.Replace("EJob", "EPDI");
 
                 // The lookup tables for event types and statuses load before the server check.
                 // Grid lookups therefore resolve even when the sync is skipped.
@@ -233,7 +233,7 @@ namespace RalvaLio
                             // the filter literal. A null ID becomes an empty value in the filter.
                             string Filter = "Equipment_ID='" + (ID ?? string.Empty).Replace("'", "''") + "'";
                             DataSet Updates;
-                            if (AppDomain.CurrentDomain.GetData("AppID").ToString().ToUpper() == "692EC198-4E68-4167-AB9B-AC42DF964BF0")
+                            if (AppDomain.CurrentDomain.GetData("AppID").ToString().ToUpper() == FRM_Main.EPDI_AppID)
                             {
                                 Updates = DA.RequestData(Guid.Parse((string)AppDomain.CurrentDomain.GetData("AppID")), string.Format("{0}\\{1}", Environment.UserDomainName, Environment.UserName), "EPDI-History-FREE", Filter);
                             }

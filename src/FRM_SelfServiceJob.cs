@@ -228,8 +228,8 @@ namespace RalvaLio
         {
             // ApplicationBase ends with a directory separator, so the file name is appended
             // directly.
-            string m_ServerApp = string.Format("{0}service.config", AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
-            Settings dbSettings = new Settings(m_ServerApp);
+            string configPath = string.Format("{0}service.config", AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
+            Settings dbSettings = new Settings(configPath);
 
             DataServicesClient c = null;
 
@@ -399,8 +399,8 @@ namespace RalvaLio
                     //Dispaly locations
 
                     DataServicesClient c = null;
-                    string m_ServerApp = string.Format("{0}service.config", AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
-                    Settings dbSettings = new Settings(m_ServerApp);
+                    string configPath = string.Format("{0}service.config", AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
+                    Settings dbSettings = new Settings(configPath);
 
                     // The same connection sequence is used as in the equipment search, and the
                     // same rules apply.

@@ -122,8 +122,7 @@ namespace RalvaLio
 
         internal static GridControl Grid(DevExpress.XtraGrid.Views.Base.BaseView view, object source, string member)
         {
-            GridControl grid = new GridControl { Dock = DockStyle.Fill, MainView = view, DataSource = source, DataMember = member };
-            return grid;
+            return new GridControl { Dock = DockStyle.Fill, MainView = view, DataSource = source, DataMember = member };
         }
     }
 }

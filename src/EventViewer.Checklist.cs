@@ -39,7 +39,7 @@ namespace RalvaLio
                     int dataType = int.Parse(dataRow["DataType"].ToString());
                     switch (dataType)
                     {
-                        case 1:
+                        case (int)DataType.Text:
                             {
                                 e.RepositoryItem = GTextEdit;
 
@@ -81,23 +81,23 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 5:
+                        case (int)DataType.Hyperlink:
                             e.RepositoryItem = GHyperLinkEdit;
                             break;
 
-                        case 10:
+                        case (int)DataType.Memo:
                             e.RepositoryItem = GMemoEdit;
                             break;
 
-                        case 11:
+                        case (int)DataType.MemoEx:
                             e.RepositoryItem = GMemoExEdit;
                             break;
 
-                        case 12:
+                        case (int)DataType.RTF:
                             e.RepositoryItem = GRichTextEdit;
                             break;
 
-                        case 20:
+                        case (int)DataType.Date:
                             {
                                 e.RepositoryItem = GDateEdit;
 
@@ -115,23 +115,23 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 25:
+                        case (int)DataType.Time:
                             e.RepositoryItem = GTimeEdit;
                             break;
 
-                        case 30:
+                        case (int)DataType.Formula:
                             e.RepositoryItem = GCalcEdit;
                             break;
 
-                        case 31:
+                        case (int)DataType.Number:
                             e.RepositoryItem = GSpinEdit;
                             break;
 
-                        case 35:
+                        case (int)DataType.Track:
                             e.RepositoryItem = GTrackBar;
                             break;
 
-                        case 40:
+                        case (int)DataType.Select:
                             e.RepositoryItem = GCheckEdit;
 
                             // Check editors need a real bool. An empty value becomes false. Text
@@ -151,7 +151,7 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 41:
+                        case (int)DataType.Slide:
                             // Codes 41 and 42 both use the toggle switch and normalise the value
                             // to a bool in the same way as code 40.
                             e.RepositoryItem = GToggleSwitch;
@@ -170,7 +170,7 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 42:
+                        case (int)DataType.Switch:
                             e.RepositoryItem = GToggleSwitch;
 
                             gridView3.BeginDataUpdate();
@@ -187,11 +187,11 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 50:
+                        case (int)DataType.Link:
                             e.RepositoryItem = GLookUpEdit;
                             break;
 
-                        case 60:
+                        case (int)DataType.Radio:
                             {
                                 // The button editor is cloned per row so the highlight shows only
                                 // this row's chosen caption. The match ignores case, so a stored
@@ -215,7 +215,7 @@ namespace RalvaLio
                                 break;
                             }
 
-                        case 61:
+                        case (int)DataType.PDIRadio:
                             {
                                 RepositoryItemButtonEdit rib = (RepositoryItemButtonEdit)GPDIMultiChoice.Clone();
                                 foreach (EditorButton eb in rib.Buttons)
@@ -236,7 +236,7 @@ namespace RalvaLio
                                 break;
                             }
 
-                        case 999:
+                        case (int)DataType.Signature:
                             e.RepositoryItem = GSig;
                             break;
                     }
@@ -259,7 +259,7 @@ namespace RalvaLio
 
                     // Signature rows (999) only ever show the signature button. Other rows show
                     // the camera only when ImageEnabled is true.
-                    if (int.Parse(dataRow["DataType"].ToString()) == 999)
+                    if (int.Parse(dataRow["DataType"].ToString()) == (int)DataType.Signature)
                     {
                         rib.Buttons[1].Visible = true;
                         rib.Buttons[1].Enabled = true;
@@ -357,7 +357,7 @@ namespace RalvaLio
                 DataRow dataRow = gridView3.GetFocusedDataRow();
                 if (dataRow != null)
                 {
-                    if (int.Parse(dataRow["DataType"].ToString()) < 999)
+                    if (int.Parse(dataRow["DataType"].ToString()) < (int)DataType.Signature)
                     {
                         // The image table is cleared and refilled so it holds only the images for
                         // this document and attribute.

@@ -394,7 +394,7 @@ namespace RalvaLio
                                     // Gallery paths are built as ImageDirectory\Image_ID.jpg, so
                                     // the image files must sit flat in that folder under their ID.
                                     fileName = string.Format("{0}\\{1}.jpg",
-                                                (string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
+                                                AppDomain.CurrentDomain.GetData("ImageDirectory"),
                                                 dr["Image_ID"]);
 
                                     dS_ImageGallery1.Images.AddImagesRow(dr["Image_ID"].ToString(), fileName, dataRow["Public_Description"].ToString(), dr["Comments"].ToString(), false, false);
@@ -448,7 +448,7 @@ namespace RalvaLio
                                             row["ID"].ToString());
 
                                         fileName = string.Format("{0}\\{1}.jpg",
-                                            (string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
+                                            AppDomain.CurrentDomain.GetData("ImageDirectory"),
                                             dr1["Image_ID"]);
                                         comment = dr1["Comments"].ToString();
 
@@ -492,7 +492,7 @@ namespace RalvaLio
 
                             // Like photos, the signature is stored as its file name without
                             // extension, which is also its image key.
-                            dr["Value"] = (object)Path.GetFileNameWithoutExtension(sig.FileName);
+                            dr["Value"] = Path.GetFileNameWithoutExtension(sig.FileName);
 
                             dr.EndEdit();
 
@@ -502,7 +502,7 @@ namespace RalvaLio
                                 new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
                                                 dr["Value"] + ".jpg")));
 
-                            ImageComboBoxItem ci = new ImageComboBoxItem((object)dr["Value"])
+                            ImageComboBoxItem ci = new ImageComboBoxItem(dr["Value"])
                             {
                                 ImageIndex = this.imageList1.Images.Count - 1
                             };
@@ -581,7 +581,7 @@ namespace RalvaLio
                 {
                     // Times are stored as a time-of-day string, e.g. a chosen 2:30 PM is saved as
                     // "14:30:00", with the date part dropped.
-                    e.NewValue = (object)tme.TimeOfDay.ToString();
+                    e.NewValue = tme.TimeOfDay.ToString();
                 }
             }
             catch { }

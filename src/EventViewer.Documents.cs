@@ -291,7 +291,7 @@ namespace RalvaLio
                         // The key check stops one image being loaded twice, and the file test
                         // skips names with no JPEG under the application's Images folder.
                         if (!imageList1.Images.ContainsKey(r["Value"].ToString())
-                        && File.Exists(string.Format("{0}\\Images\\{1}.jpg", ((string)AppDomain.CurrentDomain.GetData("AppPath")), r["Value"])))
+                        && File.Exists(string.Format("{0}\\Images\\{1}.jpg", AppDomain.CurrentDomain.GetData("AppPath"), r["Value"])))
                         {
                             imageList1.Images.Add(r["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "Images", r["Value"] + ".jpg")));
                             // Count - 1 is the index of the bitmap just added, so the combo item
@@ -373,7 +373,7 @@ namespace RalvaLio
                         {
                             // A photo file is named after its image row ID, so the path can be
                             // rebuilt from the ID alone.
-                            string ImageFile = string.Format("{0}\\{1}.jpg", ((string)AppDomain.CurrentDomain.GetData("ImageDirectory")), row["ID"]);
+                            string ImageFile = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), row["ID"]);
                             ds.Images.AddImagesRow(row["ID"].ToString(), ImageFile, row["Tag"].ToString(), row["Comments"].ToString(), false, false);
                         }
 
@@ -409,7 +409,7 @@ namespace RalvaLio
                                 string newImage = string.Empty;
                                 string newComment = string.Empty;
                                 DataRow img = DS_Event.Equipment_Image.Rows.Find(row["ID"].ToString());
-                                newImage = string.Format("{0}\\{1}.jpg", ((string)AppDomain.CurrentDomain.GetData("ImageDirectory")), img["ID"]);
+                                newImage = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), img["ID"]);
                                 newComment = img["Comments"].ToString();
                                 // The comment is saved only if tagging succeeds; the update still
                                 // runs and also sends any earlier deletes.

@@ -339,7 +339,7 @@ namespace RalvaLio
 
                         ReportDocument rdoc = new ReportDocument();
 
-                        rdoc.Load(string.Format("{0}\\PDI-Report.rpt", (String)AppDomain.CurrentDomain.GetData("ReportDirectory")));
+                        rdoc.Load(string.Format("{0}\\PDI-Report.rpt", AppDomain.CurrentDomain.GetData("ReportDirectory")));
 
                         //=============================
                         // Set Image folder path
@@ -636,7 +636,7 @@ namespace RalvaLio
                 {
                     case 0:
                         m_ActiveDoc = string.Empty;
-                        DataRow r = DS_Event.Event_Task.Rows.Find(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
+                        DataRow r = DS_Event.Event_Task.Rows.Find((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());
                         // Starting a task sets both the task and the job to 1000.
                         r["Status"] = 1000;
                         r.EndEdit();
@@ -718,7 +718,7 @@ namespace RalvaLio
 
                         break;
                     case 1:
-                        DataRow r3 = DS_Event.Event_Task.Rows.Find(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
+                        DataRow r3 = DS_Event.Event_Task.Rows.Find((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());
                         r3["Status"] = 1800;
 
                         if (m_ActiveDoc != string.Empty)
@@ -769,7 +769,7 @@ namespace RalvaLio
                 switch (tval)
                 {
                     case 0:
-                        DataRow r = DS_Event.Event_Task.Rows.Find(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
+                        DataRow r = DS_Event.Event_Task.Rows.Find((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());
                         r["Status"] = 8900;
                         r.EndEdit();
                         //-------------
@@ -784,7 +784,7 @@ namespace RalvaLio
                         // Here EditValue is parsed directly as the task ID, whereas the start
                         // handler looks the task up with Rows.Find. If the value is not numeric,
                         // long.Parse throws and the catch ends the action with an error box.
-                        m_ActiveTask = long.Parse(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
+                        m_ActiveTask = long.Parse((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());
                         m_ActiveDoc = string.Empty;
                         //-------------------------
                         for (int i = 1; i <= gridView1.RowCount; i++)

@@ -36,8 +36,7 @@ namespace RalvaLio
 
                 if (e.Column.FieldName.ToUpper() == "VALUE")
                 {
-                    int dataType = int.Parse(dataRow["DataType"].ToString());
-                    switch (dataType)
+                    switch (int.Parse(dataRow["DataType"].ToString()))
                     {
                         case (int)DataType.Text:
                             {
@@ -400,8 +399,7 @@ namespace RalvaLio
                                     dS_ImageGallery1.Images.AddImagesRow(dr["Image_ID"].ToString(), fileName, dataRow["Public_Description"].ToString(), dr["Comments"].ToString(), false, false);
                                 }
 
-                                DialogResult dialogResult = camera.ShowGallery(ref dS_ImageGallery1);
-                                switch (dialogResult)
+                                switch (camera.ShowGallery(ref dS_ImageGallery1))
                                 {
                                     // Retry adds nothing new, but deletions and tag edits from the
                                     // gallery are still applied below.
@@ -697,20 +695,17 @@ namespace RalvaLio
                                             break;
 
                                         case 10: //Text Document
-                                            DataRow dataRowTemp1 = dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
-                                            LoadSOP(dataRowTemp1["FileName"].ToString(), false, false);
+                                            LoadSOP(dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, false);
                                             break;
 
                                         case 20: //Word Document
-                                            DataRow dataRowTemp2 = dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
-                                            LoadSOP(dataRowTemp2["FileName"].ToString(), false, false);
+                                            LoadSOP(dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, false);
                                             break;
 
                                         case 100: //Web Media
-                                            DataRow dataRowTemp3 = dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
                                             // Only web media passes true as the third argument to
                                             // LoadSOP.
-                                            LoadSOP(dataRowTemp3["FileName"].ToString(), false, true);
+                                            LoadSOP(dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, true);
                                             break;
                                     }
                                 }

@@ -296,8 +296,7 @@ namespace RalvaLio
                             imageList1.Images.Add(r["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "Images", r["Value"] + ".jpg")));
                             // Count - 1 is the index of the bitmap just added, so the combo item
                             // points to its own image.
-                            ImageComboBoxItem item = new ImageComboBoxItem(r["Value"], imageList1.Images.Count - 1);
-                            GSig.Items.Add(item);
+                            GSig.Items.Add(new ImageComboBoxItem(r["Value"], imageList1.Images.Count - 1));
                         }
                     }
                 }

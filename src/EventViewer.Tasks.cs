@@ -631,8 +631,7 @@ namespace RalvaLio
         {
             try
             {
-                int tval = e.Button.Index;
-                switch (tval)
+                switch (e.Button.Index)
                 {
                     case 0:
                         m_ActiveDoc = string.Empty;
@@ -765,8 +764,7 @@ namespace RalvaLio
                 // The complete actions are chosen by the button Tag, while the start actions use
                 // the button Index. The Tag must therefore hold 0 or 1, and any other value falls
                 // through to the default branch and does nothing.
-                int tval = int.Parse(e.Button.Tag.ToString());
-                switch (tval)
+                switch (int.Parse(e.Button.Tag.ToString()))
                 {
                     case 0:
                         DataRow r = DS_Event.Event_Task.Rows.Find((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());

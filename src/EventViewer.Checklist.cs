@@ -670,7 +670,7 @@ namespace RalvaLio
 
                                 if (dSC.TestConnection())
                                 {
-                                    DataSet dS_KBAticle1 = dSC.RequestData(
+                                    DataSet kbArticle = dSC.RequestData(
                                         Guid.Parse((string)AppDomain.CurrentDomain.GetData("AppID")),
                                         string.Format("{0}\\{1}", Environment.UserDomainName, Environment.UserName),
                                         "KNOWLEDGEBASE_Article",
@@ -678,34 +678,34 @@ namespace RalvaLio
 
                                     // The first article row is used. An empty result throws and
                                     // falls through to the broken-link message.
-                                    DataRow dataRowTemp = dS_KBAticle1.Tables["KNOWLEDGEBASE_Article"].Rows[0];
-                                    switch (int.Parse(dataRowTemp["Content_Type"].ToString()))
+                                    DataRow article = kbArticle.Tables["KNOWLEDGEBASE_Article"].Rows[0];
+                                    switch (int.Parse(article["Content_Type"].ToString()))
                                     {
                                         // Summary articles fill the labels and notes and switch to
                                         // tab 1. The other content types load their first
                                         // attachment into the procedure view.
                                         case 1: //Summary Text Only
-                                            Lab_Category.Text = dataRowTemp["Cat_Description"].ToString();
-                                            lab_Type.Text = dataRowTemp["Type_Description"].ToString();
-                                            lab_Subject.Text = dataRowTemp["Subject"].ToString();
-                                            lab_Ref.Text = dataRowTemp["Reference"].ToString();
-                                            lab_Published.Text = DateTime.Parse(dataRowTemp["Published"].ToString()).Date.ToShortDateString();
-                                            richEditControl1.HtmlText = dataRowTemp["Notes"].ToString();
+                                            Lab_Category.Text = article["Cat_Description"].ToString();
+                                            lab_Type.Text = article["Type_Description"].ToString();
+                                            lab_Subject.Text = article["Subject"].ToString();
+                                            lab_Ref.Text = article["Reference"].ToString();
+                                            lab_Published.Text = DateTime.Parse(article["Published"].ToString()).Date.ToShortDateString();
+                                            richEditControl1.HtmlText = article["Notes"].ToString();
                                             xtraTabControl3.SelectedTabPageIndex = 1;
                                             break;
 
                                         case 10: //Text Document
-                                            LoadSOP(dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, false);
+                                            LoadSOP(kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, false);
                                             break;
 
                                         case 20: //Word Document
-                                            LoadSOP(dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, false);
+                                            LoadSOP(kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, false);
                                             break;
 
                                         case 100: //Web Media
                                             // Only web media passes true as the third argument to
                                             // LoadSOP.
-                                            LoadSOP(dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, true);
+                                            LoadSOP(kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, true);
                                             break;
                                     }
                                 }

@@ -376,12 +376,12 @@ namespace RalvaLio
                             ds.Images.AddImagesRow(row["ID"].ToString(), ImageFile, row["Tag"].ToString(), row["Comments"].ToString(), false, false);
                         }
 
-                        DialogResult success = camera.ShowGallery(ref ds);
+                        DialogResult galleryResult = camera.ShowGallery(ref ds);
                         // Retry from the gallery skips taking a photo; Yes takes one. Deletes and
                         // comment edits from the gallery are applied in both cases.
-                        if (success != DialogResult.Retry)
+                        if (galleryResult != DialogResult.Retry)
                         {
-                            if (success == DialogResult.Yes)
+                            if (galleryResult == DialogResult.Yes)
                             {
                                 string outfile = string.Empty;
                                 string comment = string.Empty;
@@ -470,35 +470,35 @@ namespace RalvaLio
 
                     DA_Document.Update(DS_Event);
 
-                    bool CTask = true;
+                    bool taskComplete = true;
                     foreach (DataRow row in DS_Event.Tables["Event_Task_Document"].Select(string.Format("Task_ID={0}", m_ActiveTask)))
                     {
                         // Any document of this task below 8900 keeps the task open; a task is
                         // complete only when all its documents reach 8900.
                         if (int.Parse(row["Status"].ToString()) < 8900)
                         {
-                            CTask = false;
+                            taskComplete = false;
                         }
                     }
 
-                    if (CTask)
+                    if (taskComplete)
                     {
                         tRow["Status"] = 8900;
                         tRow.EndEdit();
                         DA_Event_Task.Update(DS_Event);
 
-                        bool CEvent = true;
+                        bool eventComplete = true;
                         // The event completes only when every loaded task is at 8900, so status
                         // rolls up document to task to event.
                         foreach (DataRow row in DS_Event.Tables["Event_Task"].Rows)
                         {
                             if (int.Parse(row["Status"].ToString()) < 8900)
                             {
-                                CEvent = false;
+                                eventComplete = false;
                             }
                         }
 
-                        if (CEvent)
+                        if (eventComplete)
                         {
                             eRow["Status"] = 8900;
                             eRow.EndEdit();
@@ -507,7 +507,7 @@ namespace RalvaLio
 
                         // A completed event moves the viewer to the new tile; otherwise the user
                         // goes back to the task list for the remaining tasks.
-                        if (CEvent)
+                        if (eventComplete)
                         {
                             M_Viewer.ActivateDocument(doc);
                             M_Viewer.ActivateContainer(M_Viewer.ActiveContentContainer.Parent);

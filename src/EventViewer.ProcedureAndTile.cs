@@ -142,25 +142,25 @@ namespace RalvaLio
                     DA_Document.Fill(DS_Event);
                     foreach (DataRow dr in DS_Event.Event.Rows)
                     {
-                        bool all = true;
+                        bool eventComplete = true;
                         foreach (DataRow dr1 in DS_Event.Event_Task.Select(string.Format("Event_ID={0}", dr["ID"])))
                         {
-                            bool all1 = true;
+                            bool taskComplete = true;
                             foreach (DataRow dr2 in DS_Event.Event_Task_Document.Select(string.Format("Task_ID={0}", dr1["ID"])))
                             {
                                 if (int.Parse(dr2["Status"].ToString()) < 8900)
                                 {
-                                    all1 = false;
-                                    all = false;
+                                    taskComplete = false;
+                                    eventComplete = false;
                                 }
                             }
-                            if (all1)
+                            if (taskComplete)
                             {
                                 dr1["Status"] = 8900;
                                 dr1.EndEdit();
                             }
                         }
-                        if (all)
+                        if (eventComplete)
                         {
                             dr["Status"] = 8900;
                             dr.EndEdit();

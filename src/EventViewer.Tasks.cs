@@ -315,7 +315,7 @@ namespace RalvaLio
 
                 if (Utils.CheckServer(s.GetString("Report Server"), 1000))
                 {
-                    bool temp = true;
+                    bool allApproved = true;
 
                     foreach (DataRow r in this.DS_Event.Event_Task_Document.Rows)
                     {
@@ -323,11 +323,11 @@ namespace RalvaLio
                         // event with no documents passes this check.
                         if (int.Parse(r["Status"].ToString()) < 8999)
                         {
-                            temp = false;
+                            allApproved = false;
                         }
                     }
 
-                    if (temp)
+                    if (allApproved)
                     {
                         // Zoom index 3 is 100 in t_zoom, so every report opens at 100%.
                         t_zoomindex = 3;

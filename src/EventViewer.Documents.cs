@@ -214,7 +214,7 @@ namespace RalvaLio
                 Utils.LaunchRepair();
             }
         }
-        private void StepDoc(int ID)
+        private void StepDoc(int step)
         {
             try
             {
@@ -222,10 +222,10 @@ namespace RalvaLio
                 // the section being left is kept.
                 gridView3.UpdateCurrentRow();
                 DA_Document_Attributes.Update(DS_Event);
-                // ID 0 redraws the checked section's step without validating; with no section
-                // checked the search runs past the buttons into the error box. Out-of-range IDs also
+                // Step 0 redraws the checked section's step without validating; with no section
+                // checked the search runs past the buttons into the error box. Out-of-range steps also
                 // just redraw, which keeps the Back and Next handlers from leaving the section list.
-                if (ID == 0)
+                if (step == 0)
                 {
                     int ctr = 1;
                     while (!windowsUIButtonPanel1.Buttons[ctr - 1].Properties.Checked)
@@ -233,7 +233,7 @@ namespace RalvaLio
                         m_Step = ++ctr;
                     }
                 }
-                else if (ID > 0 && ID <= windowsUIButtonPanel1.Buttons.Count)
+                else if (step > 0 && step <= windowsUIButtonPanel1.Buttons.Count)
                 {
                     // The step changes only if validation passes; otherwise the user stays on the
                     // current section.
@@ -241,12 +241,12 @@ namespace RalvaLio
                     {
                         for (int ctr = 1; ctr <= windowsUIButtonPanel1.Buttons.Count; ctr++)
                         {
-                            if (ctr != ID)
+                            if (ctr != step)
                             {
                                 windowsUIButtonPanel1.Buttons[ctr - 1].Properties.Checked = false;
                             }
                         }
-                        m_Step = ID;
+                        m_Step = step;
                         windowsUIButtonPanel1.Buttons[m_Step - 1].Properties.Checked = true;
                     }
                 }

@@ -257,15 +257,15 @@ namespace RalvaLio
                     DataRow tRowImage = this.DS_Event.System_Model.Rows.Find(this.DS_Event.Equipment.Rows[0]["Model"].ToString());
                     if (tRowImage != null)
                     {
-                        string temp;
-                        temp = System.AppDomain.CurrentDomain.BaseDirectory;
-                        temp = temp + "\\schematic\\";
-                        temp = temp + tRowImage["Schematic"].ToString();
+                        string schematicPath;
+                        schematicPath = System.AppDomain.CurrentDomain.BaseDirectory;
+                        schematicPath = schematicPath + "\\schematic\\";
+                        schematicPath = schematicPath + tRowImage["Schematic"].ToString();
 
-                        if (File.Exists(temp))
+                        if (File.Exists(schematicPath))
                         {
                             // The picture is copied, so the file is closed again at once.
-                            using (FileStream stream = new FileStream(temp, FileMode.Open, FileAccess.Read))
+                            using (FileStream stream = new FileStream(schematicPath, FileMode.Open, FileAccess.Read))
                             using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
                             {
                                 pictureEdit1.Image = new Bitmap(image);

@@ -36,10 +36,9 @@ namespace RalvaLio
 
                 if (e.Column.FieldName.ToUpper() == "VALUE")
                 {
-                    int dataType = int.Parse(dataRow["DataType"].ToString());
-                    switch (dataType)
+                    switch (int.Parse(dataRow["DataType"].ToString()))
                     {
-                        case 1:
+                        case (int)DataType.Text:
                             {
                                 e.RepositoryItem = GTextEdit;
 
@@ -81,23 +80,23 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 5:
+                        case (int)DataType.Hyperlink:
                             e.RepositoryItem = GHyperLinkEdit;
                             break;
 
-                        case 10:
+                        case (int)DataType.Memo:
                             e.RepositoryItem = GMemoEdit;
                             break;
 
-                        case 11:
+                        case (int)DataType.MemoEx:
                             e.RepositoryItem = GMemoExEdit;
                             break;
 
-                        case 12:
+                        case (int)DataType.RTF:
                             e.RepositoryItem = GRichTextEdit;
                             break;
 
-                        case 20:
+                        case (int)DataType.Date:
                             {
                                 e.RepositoryItem = GDateEdit;
 
@@ -115,23 +114,23 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 25:
+                        case (int)DataType.Time:
                             e.RepositoryItem = GTimeEdit;
                             break;
 
-                        case 30:
+                        case (int)DataType.Formula:
                             e.RepositoryItem = GCalcEdit;
                             break;
 
-                        case 31:
+                        case (int)DataType.Number:
                             e.RepositoryItem = GSpinEdit;
                             break;
 
-                        case 35:
+                        case (int)DataType.Track:
                             e.RepositoryItem = GTrackBar;
                             break;
 
-                        case 40:
+                        case (int)DataType.Select:
                             e.RepositoryItem = GCheckEdit;
 
                             // Check editors need a real bool. An empty value becomes false. Text
@@ -151,7 +150,7 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 41:
+                        case (int)DataType.Slide:
                             // Codes 41 and 42 both use the toggle switch and normalise the value
                             // to a bool in the same way as code 40.
                             e.RepositoryItem = GToggleSwitch;
@@ -170,7 +169,7 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 42:
+                        case (int)DataType.Switch:
                             e.RepositoryItem = GToggleSwitch;
 
                             gridView3.BeginDataUpdate();
@@ -187,11 +186,11 @@ namespace RalvaLio
                             }
                             break;
 
-                        case 50:
+                        case (int)DataType.Link:
                             e.RepositoryItem = GLookUpEdit;
                             break;
 
-                        case 60:
+                        case (int)DataType.Radio:
                             {
                                 // The button editor is cloned per row so the highlight shows only
                                 // this row's chosen caption. The match ignores case, so a stored
@@ -215,7 +214,7 @@ namespace RalvaLio
                                 break;
                             }
 
-                        case 61:
+                        case (int)DataType.PDIRadio:
                             {
                                 RepositoryItemButtonEdit rib = (RepositoryItemButtonEdit)GPDIMultiChoice.Clone();
                                 foreach (EditorButton eb in rib.Buttons)
@@ -236,7 +235,7 @@ namespace RalvaLio
                                 break;
                             }
 
-                        case 999:
+                        case (int)DataType.Signature:
                             e.RepositoryItem = GSig;
                             break;
                     }
@@ -259,7 +258,7 @@ namespace RalvaLio
 
                     // Signature rows (999) only ever show the signature button. Other rows show
                     // the camera only when ImageEnabled is true.
-                    if (int.Parse(dataRow["DataType"].ToString()) == 999)
+                    if (int.Parse(dataRow["DataType"].ToString()) == (int)DataType.Signature)
                     {
                         rib.Buttons[1].Visible = true;
                         rib.Buttons[1].Enabled = true;
@@ -357,7 +356,7 @@ namespace RalvaLio
                 DataRow dataRow = gridView3.GetFocusedDataRow();
                 if (dataRow != null)
                 {
-                    if (int.Parse(dataRow["DataType"].ToString()) < 999)
+                    if (int.Parse(dataRow["DataType"].ToString()) < (int)DataType.Signature)
                     {
                         // The image table is cleared and refilled so it holds only the images for
                         // this document and attribute.
@@ -394,14 +393,13 @@ namespace RalvaLio
                                     // Gallery paths are built as ImageDirectory\Image_ID.jpg, so
                                     // the image files must sit flat in that folder under their ID.
                                     fileName = string.Format("{0}\\{1}.jpg",
-                                                (string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
+                                                AppDomain.CurrentDomain.GetData("ImageDirectory"),
                                                 dr["Image_ID"]);
 
                                     dS_ImageGallery1.Images.AddImagesRow(dr["Image_ID"].ToString(), fileName, dataRow["Public_Description"].ToString(), dr["Comments"].ToString(), false, false);
                                 }
 
-                                DialogResult dialogResult = camera.ShowGallery(ref dS_ImageGallery1);
-                                switch (dialogResult)
+                                switch (camera.ShowGallery(ref dS_ImageGallery1))
                                 {
                                     // Retry adds nothing new, but deletions and tag edits from the
                                     // gallery are still applied below.
@@ -448,7 +446,7 @@ namespace RalvaLio
                                             row["ID"].ToString());
 
                                         fileName = string.Format("{0}\\{1}.jpg",
-                                            (string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
+                                            AppDomain.CurrentDomain.GetData("ImageDirectory"),
                                             dr1["Image_ID"]);
                                         comment = dr1["Comments"].ToString();
 
@@ -492,7 +490,7 @@ namespace RalvaLio
 
                             // Like photos, the signature is stored as its file name without
                             // extension, which is also its image key.
-                            dr["Value"] = (object)Path.GetFileNameWithoutExtension(sig.FileName);
+                            dr["Value"] = Path.GetFileNameWithoutExtension(sig.FileName);
 
                             dr.EndEdit();
 
@@ -502,7 +500,7 @@ namespace RalvaLio
                                 new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"),
                                                 dr["Value"] + ".jpg")));
 
-                            ImageComboBoxItem ci = new ImageComboBoxItem((object)dr["Value"])
+                            ImageComboBoxItem ci = new ImageComboBoxItem(dr["Value"])
                             {
                                 ImageIndex = this.imageList1.Images.Count - 1
                             };
@@ -581,7 +579,7 @@ namespace RalvaLio
                 {
                     // Times are stored as a time-of-day string, e.g. a chosen 2:30 PM is saved as
                     // "14:30:00", with the date part dropped.
-                    e.NewValue = (object)tme.TimeOfDay.ToString();
+                    e.NewValue = tme.TimeOfDay.ToString();
                 }
             }
             catch { }
@@ -672,7 +670,7 @@ namespace RalvaLio
 
                                 if (dSC.TestConnection())
                                 {
-                                    DataSet dS_KBAticle1 = dSC.RequestData(
+                                    DataSet kbArticle = dSC.RequestData(
                                         Guid.Parse((string)AppDomain.CurrentDomain.GetData("AppID")),
                                         string.Format("{0}\\{1}", Environment.UserDomainName, Environment.UserName),
                                         "KNOWLEDGEBASE_Article",
@@ -680,37 +678,34 @@ namespace RalvaLio
 
                                     // The first article row is used. An empty result throws and
                                     // falls through to the broken-link message.
-                                    DataRow dataRowTemp = dS_KBAticle1.Tables["KNOWLEDGEBASE_Article"].Rows[0];
-                                    switch (int.Parse(dataRowTemp["Content_Type"].ToString()))
+                                    DataRow article = kbArticle.Tables["KNOWLEDGEBASE_Article"].Rows[0];
+                                    switch (int.Parse(article["Content_Type"].ToString()))
                                     {
                                         // Summary articles fill the labels and notes and switch to
                                         // tab 1. The other content types load their first
                                         // attachment into the procedure view.
                                         case 1: //Summary Text Only
-                                            Lab_Category.Text = dataRowTemp["Cat_Description"].ToString();
-                                            lab_Type.Text = dataRowTemp["Type_Description"].ToString();
-                                            lab_Subject.Text = dataRowTemp["Subject"].ToString();
-                                            lab_Ref.Text = dataRowTemp["Reference"].ToString();
-                                            lab_Published.Text = DateTime.Parse(dataRowTemp["Published"].ToString()).Date.ToShortDateString();
-                                            richEditControl1.HtmlText = dataRowTemp["Notes"].ToString();
+                                            Lab_Category.Text = article["Cat_Description"].ToString();
+                                            lab_Type.Text = article["Type_Description"].ToString();
+                                            lab_Subject.Text = article["Subject"].ToString();
+                                            lab_Ref.Text = article["Reference"].ToString();
+                                            lab_Published.Text = DateTime.Parse(article["Published"].ToString()).Date.ToShortDateString();
+                                            richEditControl1.HtmlText = article["Notes"].ToString();
                                             xtraTabControl3.SelectedTabPageIndex = 1;
                                             break;
 
                                         case 10: //Text Document
-                                            DataRow dataRowTemp1 = dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
-                                            LoadSOP(dataRowTemp1["FileName"].ToString(), false, false);
+                                            LoadSOP(kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, false);
                                             break;
 
                                         case 20: //Word Document
-                                            DataRow dataRowTemp2 = dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
-                                            LoadSOP(dataRowTemp2["FileName"].ToString(), false, false);
+                                            LoadSOP(kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, false);
                                             break;
 
                                         case 100: //Web Media
-                                            DataRow dataRowTemp3 = dS_KBAticle1.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
                                             // Only web media passes true as the third argument to
                                             // LoadSOP.
-                                            LoadSOP(dataRowTemp3["FileName"].ToString(), false, true);
+                                            LoadSOP(kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(), false, true);
                                             break;
                                     }
                                 }

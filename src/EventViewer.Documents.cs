@@ -214,7 +214,7 @@ namespace RalvaLio
                 Utils.LaunchRepair();
             }
         }
-        private void StepDoc(int ID)
+        private void StepDoc(int step)
         {
             try
             {
@@ -222,10 +222,10 @@ namespace RalvaLio
                 // the section being left is kept.
                 gridView3.UpdateCurrentRow();
                 DA_Document_Attributes.Update(DS_Event);
-                // ID 0 redraws the checked section's step without validating; with no section
-                // checked the search runs past the buttons into the error box. Out-of-range IDs also
+                // Step 0 redraws the checked section's step without validating; with no section
+                // checked the search runs past the buttons into the error box. Out-of-range steps also
                 // just redraw, which keeps the Back and Next handlers from leaving the section list.
-                if (ID == 0)
+                if (step == 0)
                 {
                     int ctr = 1;
                     while (!windowsUIButtonPanel1.Buttons[ctr - 1].Properties.Checked)
@@ -233,7 +233,7 @@ namespace RalvaLio
                         m_Step = ++ctr;
                     }
                 }
-                else if (ID > 0 && ID <= windowsUIButtonPanel1.Buttons.Count)
+                else if (step > 0 && step <= windowsUIButtonPanel1.Buttons.Count)
                 {
                     // The step changes only if validation passes; otherwise the user stays on the
                     // current section.
@@ -241,12 +241,12 @@ namespace RalvaLio
                     {
                         for (int ctr = 1; ctr <= windowsUIButtonPanel1.Buttons.Count; ctr++)
                         {
-                            if (ctr != ID)
+                            if (ctr != step)
                             {
                                 windowsUIButtonPanel1.Buttons[ctr - 1].Properties.Checked = false;
                             }
                         }
-                        m_Step = ID;
+                        m_Step = step;
                         windowsUIButtonPanel1.Buttons[m_Step - 1].Properties.Checked = true;
                     }
                 }
@@ -291,13 +291,12 @@ namespace RalvaLio
                         // The key check stops one image being loaded twice, and the file test
                         // skips names with no JPEG under the application's Images folder.
                         if (!imageList1.Images.ContainsKey(r["Value"].ToString())
-                        && File.Exists(string.Format("{0}\\Images\\{1}.jpg", ((string)AppDomain.CurrentDomain.GetData("AppPath")), r["Value"])))
+                        && File.Exists(string.Format("{0}\\Images\\{1}.jpg", AppDomain.CurrentDomain.GetData("AppPath"), r["Value"])))
                         {
                             imageList1.Images.Add(r["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "Images", r["Value"] + ".jpg")));
                             // Count - 1 is the index of the bitmap just added, so the combo item
                             // points to its own image.
-                            ImageComboBoxItem item = new ImageComboBoxItem(r["Value"], imageList1.Images.Count - 1);
-                            GSig.Items.Add(item);
+                            GSig.Items.Add(new ImageComboBoxItem(r["Value"], imageList1.Images.Count - 1));
                         }
                     }
                 }
@@ -373,16 +372,16 @@ namespace RalvaLio
                         {
                             // A photo file is named after its image row ID, so the path can be
                             // rebuilt from the ID alone.
-                            string ImageFile = string.Format("{0}\\{1}.jpg", ((string)AppDomain.CurrentDomain.GetData("ImageDirectory")), row["ID"]);
+                            string ImageFile = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), row["ID"]);
                             ds.Images.AddImagesRow(row["ID"].ToString(), ImageFile, row["Tag"].ToString(), row["Comments"].ToString(), false, false);
                         }
 
-                        DialogResult success = camera.ShowGallery(ref ds);
+                        DialogResult galleryResult = camera.ShowGallery(ref ds);
                         // Retry from the gallery skips taking a photo; Yes takes one. Deletes and
                         // comment edits from the gallery are applied in both cases.
-                        if (success != DialogResult.Retry)
+                        if (galleryResult != DialogResult.Retry)
                         {
-                            if (success == DialogResult.Yes)
+                            if (galleryResult == DialogResult.Yes)
                             {
                                 string outfile = string.Empty;
                                 string comment = string.Empty;
@@ -409,7 +408,7 @@ namespace RalvaLio
                                 string newImage = string.Empty;
                                 string newComment = string.Empty;
                                 DataRow img = DS_Event.Equipment_Image.Rows.Find(row["ID"].ToString());
-                                newImage = string.Format("{0}\\{1}.jpg", ((string)AppDomain.CurrentDomain.GetData("ImageDirectory")), img["ID"]);
+                                newImage = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), img["ID"]);
                                 newComment = img["Comments"].ToString();
                                 // The comment is saved only if tagging succeeds; the update still
                                 // runs and also sends any earlier deletes.
@@ -471,35 +470,35 @@ namespace RalvaLio
 
                     DA_Document.Update(DS_Event);
 
-                    bool CTask = true;
+                    bool taskComplete = true;
                     foreach (DataRow row in DS_Event.Tables["Event_Task_Document"].Select(string.Format("Task_ID={0}", m_ActiveTask)))
                     {
                         // Any document of this task below 8900 keeps the task open; a task is
                         // complete only when all its documents reach 8900.
                         if (int.Parse(row["Status"].ToString()) < 8900)
                         {
-                            CTask = false;
+                            taskComplete = false;
                         }
                     }
 
-                    if (CTask)
+                    if (taskComplete)
                     {
                         tRow["Status"] = 8900;
                         tRow.EndEdit();
                         DA_Event_Task.Update(DS_Event);
 
-                        bool CEvent = true;
+                        bool eventComplete = true;
                         // The event completes only when every loaded task is at 8900, so status
                         // rolls up document to task to event.
                         foreach (DataRow row in DS_Event.Tables["Event_Task"].Rows)
                         {
                             if (int.Parse(row["Status"].ToString()) < 8900)
                             {
-                                CEvent = false;
+                                eventComplete = false;
                             }
                         }
 
-                        if (CEvent)
+                        if (eventComplete)
                         {
                             eRow["Status"] = 8900;
                             eRow.EndEdit();
@@ -508,7 +507,7 @@ namespace RalvaLio
 
                         // A completed event moves the viewer to the new tile; otherwise the user
                         // goes back to the task list for the remaining tasks.
-                        if (CEvent)
+                        if (eventComplete)
                         {
                             M_Viewer.ActivateDocument(doc);
                             M_Viewer.ActivateContainer(M_Viewer.ActiveContentContainer.Parent);

@@ -257,15 +257,15 @@ namespace RalvaLio
                     DataRow tRowImage = this.DS_Event.System_Model.Rows.Find(this.DS_Event.Equipment.Rows[0]["Model"].ToString());
                     if (tRowImage != null)
                     {
-                        string temp;
-                        temp = System.AppDomain.CurrentDomain.BaseDirectory;
-                        temp = temp + "\\schematic\\";
-                        temp = temp + tRowImage["Schematic"].ToString();
+                        string schematicPath;
+                        schematicPath = System.AppDomain.CurrentDomain.BaseDirectory;
+                        schematicPath = schematicPath + "\\schematic\\";
+                        schematicPath = schematicPath + tRowImage["Schematic"].ToString();
 
-                        if (File.Exists(temp))
+                        if (File.Exists(schematicPath))
                         {
                             // The picture is copied, so the file is closed again at once.
-                            using (FileStream stream = new FileStream(temp, FileMode.Open, FileAccess.Read))
+                            using (FileStream stream = new FileStream(schematicPath, FileMode.Open, FileAccess.Read))
                             using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
                             {
                                 pictureEdit1.Image = new Bitmap(image);
@@ -315,7 +315,7 @@ namespace RalvaLio
 
                 if (Utils.CheckServer(s.GetString("Report Server"), 1000))
                 {
-                    bool temp = true;
+                    bool allApproved = true;
 
                     foreach (DataRow r in this.DS_Event.Event_Task_Document.Rows)
                     {
@@ -323,11 +323,11 @@ namespace RalvaLio
                         // event with no documents passes this check.
                         if (int.Parse(r["Status"].ToString()) < 8999)
                         {
-                            temp = false;
+                            allApproved = false;
                         }
                     }
 
-                    if (temp)
+                    if (allApproved)
                     {
                         // Zoom index 3 is 100 in t_zoom, so every report opens at 100%.
                         t_zoomindex = 3;
@@ -339,7 +339,7 @@ namespace RalvaLio
 
                         ReportDocument rdoc = new ReportDocument();
 
-                        rdoc.Load(string.Format("{0}\\PDI-Report.rpt", (String)AppDomain.CurrentDomain.GetData("ReportDirectory")));
+                        rdoc.Load(string.Format("{0}\\PDI-Report.rpt", AppDomain.CurrentDomain.GetData("ReportDirectory")));
 
                         //=============================
                         // Set Image folder path
@@ -631,12 +631,11 @@ namespace RalvaLio
         {
             try
             {
-                int tval = e.Button.Index;
-                switch (tval)
+                switch (e.Button.Index)
                 {
                     case 0:
                         m_ActiveDoc = string.Empty;
-                        DataRow r = DS_Event.Event_Task.Rows.Find(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
+                        DataRow r = DS_Event.Event_Task.Rows.Find((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());
                         // Starting a task sets both the task and the job to 1000.
                         r["Status"] = 1000;
                         r.EndEdit();
@@ -718,7 +717,7 @@ namespace RalvaLio
 
                         break;
                     case 1:
-                        DataRow r3 = DS_Event.Event_Task.Rows.Find(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
+                        DataRow r3 = DS_Event.Event_Task.Rows.Find((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());
                         r3["Status"] = 1800;
 
                         if (m_ActiveDoc != string.Empty)
@@ -765,11 +764,10 @@ namespace RalvaLio
                 // The complete actions are chosen by the button Tag, while the start actions use
                 // the button Index. The Tag must therefore hold 0 or 1, and any other value falls
                 // through to the default branch and does nothing.
-                int tval = int.Parse(e.Button.Tag.ToString());
-                switch (tval)
+                switch (int.Parse(e.Button.Tag.ToString()))
                 {
                     case 0:
-                        DataRow r = DS_Event.Event_Task.Rows.Find(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
+                        DataRow r = DS_Event.Event_Task.Rows.Find((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());
                         r["Status"] = 8900;
                         r.EndEdit();
                         //-------------
@@ -784,7 +782,7 @@ namespace RalvaLio
                         // Here EditValue is parsed directly as the task ID, whereas the start
                         // handler looks the task up with Rows.Find. If the value is not numeric,
                         // long.Parse throws and the catch ends the action with an error box.
-                        m_ActiveTask = long.Parse(((DevExpress.XtraEditors.ButtonEdit)(sender as DevExpress.XtraEditors.ButtonEdit)).EditValue.ToString());
+                        m_ActiveTask = long.Parse((sender as DevExpress.XtraEditors.ButtonEdit).EditValue.ToString());
                         m_ActiveDoc = string.Empty;
                         //-------------------------
                         for (int i = 1; i <= gridView1.RowCount; i++)

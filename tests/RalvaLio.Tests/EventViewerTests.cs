@@ -567,7 +567,7 @@ INSERT INTO SYSTEM_Status (ID, Description) VALUES (1, 'New'), (1000, 'Started')
         }
 
         //================================================================================
-        // Issue 6: side panel, viewers, other tabs and the PDI report
+        // Side panel, viewers, other tabs and the PDI report
         //================================================================================
         const string KbRows = "INSERT INTO Event_Task_Document_Attribute (Document_ID, ID, Public_Description, Section_Name, Section_Index, DataType, Required, ReadOnly, ImageEnabled, KB_LINK) VALUES " +
             "('D2', 21, 'Summary', 'Sign off', 1, 1, 0, 0, 0, '1'), ('D2', 22, 'Torque', 'Sign off', 1, 1, 0, 0, 0, '2'), ('D2', 23, 'Letter', 'Sign off', 1, 1, 0, 0, 0, '3'), ('D2', 24, 'Video', 'Sign off', 1, 1, 0, 0, 0, '4');";

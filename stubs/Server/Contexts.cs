@@ -1,4 +1,4 @@
-// Stands in for the data server's per-context queries and handlers; screen issues add their contexts here.
+// Stands in for the data server's per-context queries and handlers.
 using System;
 using System.Collections.Generic;
 using System.Data;

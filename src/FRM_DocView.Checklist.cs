@@ -23,7 +23,7 @@ namespace RalvaLio
                 {
                     // A DataType below 999 is treated as a photo attribute. Any other value opens
                     // signature capture instead.
-                    if (Int32.Parse(dr["DataType"].ToString()) < 999)
+                    if (Int32.Parse(dr["DataType"].ToString()) < (int)DataType.Signature)
                     {
                         // Clear the table before filling it, because Fill appends. Otherwise
                         // images left from a previously focused attribute would be counted below.

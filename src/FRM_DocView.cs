@@ -269,7 +269,7 @@ namespace RalvaLio
 
                     switch (DT)
                     {
-                        case 1:
+                        case (int)DataType.Text:
                             e.RepositoryItem = GTextEdit;
                             // Because of the OR, this is true for every non-null value and also
                             // for DBNull, so the filter always runs; an empty set name simply
@@ -306,19 +306,19 @@ namespace RalvaLio
                                 }
                             }
                             break;
-                        case 5:
+                        case (int)DataType.Hyperlink:
                             e.RepositoryItem = GHyperLinkEdit;
                             break;
-                        case 10:
+                        case (int)DataType.Memo:
                             e.RepositoryItem = GMemoEdit;
                             break;
-                        case 11:
+                        case (int)DataType.MemoEx:
                             e.RepositoryItem = GMemoExEdit;
                             break;
-                        case 12:
+                        case (int)DataType.RTF:
                             e.RepositoryItem = GRichTextEdit;
                             break;
-                        case 20:
+                        case (int)DataType.Date:
                             #region case DateEdit
                             e.RepositoryItem = GDateEdit;
 
@@ -336,27 +336,27 @@ namespace RalvaLio
                             }
                             break;
                         #endregion
-                        case 25:
+                        case (int)DataType.Time:
                             #region case TimeEdit
                             e.RepositoryItem = GTimeEdit;
                             break;
                         #endregion
-                        case 30:
+                        case (int)DataType.Formula:
                             #region case CalcEdit
                             e.RepositoryItem = GCalcEdit;
                             break;
                         #endregion
-                        case 31:
+                        case (int)DataType.Number:
                             #region case SpinEdit
                             e.RepositoryItem = GSpinEdit;
                             break;
                         #endregion
-                        case 35:
+                        case (int)DataType.Track:
                             #region case: TrackBar
                             e.RepositoryItem = GTrackBar;
                             break;
                         #endregion
-                        case 40:
+                        case (int)DataType.Select:
                             #region case CheckEdit
                             e.RepositoryItem = GCheckEdit;
                             // Types 40 to 42 normalise Value to a boolean and treat empty as
@@ -372,7 +372,7 @@ namespace RalvaLio
                             }
                             break;
                         #endregion
-                        case 41:
+                        case (int)DataType.Slide:
                             #region case Toggle Switch
                             e.RepositoryItem = GToggleSwitch;
                             bool Switched = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
@@ -384,7 +384,7 @@ namespace RalvaLio
                             }
                             break;
                         #endregion
-                        case 42:
+                        case (int)DataType.Switch:
                             #region case NUMBER Toggle Switch
                             e.RepositoryItem = GToggleSwitch;
                             bool Numbered = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
@@ -396,12 +396,12 @@ namespace RalvaLio
                             }
                             break;
                         #endregion
-                        case 50:
+                        case (int)DataType.Link:
                             #region case LooUp
                             e.RepositoryItem = GLookUpEdit;
                             break;
                         #endregion
-                        case 60:
+                        case (int)DataType.Radio:
                             #region case Multi Choice
                             // The clone is needed because button appearance is set per row. The
                             // button whose caption matches the current value, ignoring case, is
@@ -425,7 +425,7 @@ namespace RalvaLio
                             e.RepositoryItem = MC;
                             break;
                         #endregion
-                        case 61:
+                        case (int)DataType.PDIRadio:
                             #region PPI Multi Choice
                             RepositoryItemButtonEdit pMC = (RepositoryItemButtonEdit)GPDIMultiChoice.Clone();
 
@@ -446,7 +446,7 @@ namespace RalvaLio
                             e.RepositoryItem = pMC;
                             break;
                         #endregion
-                        case 999:
+                        case (int)DataType.Signature:
                             #region case Signature
                             e.RepositoryItem = GSig;
                             break;
@@ -468,7 +468,7 @@ namespace RalvaLio
                     CamBtn.Buttons[1].Visible = false;
                     CamBtn.Buttons[1].Enabled = false;
 
-                    if (int.Parse(Currentrow["DataType"].ToString()) == 999)
+                    if (int.Parse(Currentrow["DataType"].ToString()) == (int)DataType.Signature)
                     {
                         CamBtn.Buttons[1].Visible = true;
                         CamBtn.Buttons[1].Enabled = true;

@@ -34,7 +34,7 @@ namespace RalvaLio
                 {
                     // DataType values below 999 are photo attributes handled through the camera.
                     // Any other value is treated as a signature capture.
-                    if (int.Parse(dr["DataType"].ToString()) < 999)
+                    if (int.Parse(dr["DataType"].ToString()) < (int)DataType.Signature)
                     {
                         // Clears the image table before refilling it, so it holds only the images
                         // for this document and attribute. The row count tested below depends on

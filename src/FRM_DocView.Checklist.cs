@@ -52,7 +52,7 @@ namespace RalvaLio
                                 Comment = this.DS_Event.Event_Task_Document_Attribute_Image.Rows[0]["Comments"].ToString();
                                 // For example, ImageDirectory "C:\Img" and Image_ID "abc" give
                                 // "C:\Img\abc.jpg".
-                                FileName = string.Format("{0}\\{1}.jpg", (String)AppDomain.CurrentDomain.GetData("ImageDirectory"), this.DS_Event.Event_Task_Document_Attribute_Image.Rows[0]["Image_ID"]);
+                                FileName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), this.DS_Event.Event_Task_Document_Attribute_Image.Rows[0]["Image_ID"]);
                                 if (cam.TagPicture(ref FileName, dr["Public_Description"].ToString(), ref Comment))
                                 {
                                     // The tagged result is added as a new image row, named from
@@ -72,7 +72,7 @@ namespace RalvaLio
                                 DS_ImageGallery buff = new DS_ImageGallery();
                                 foreach (DataRow row in this.DS_Event.Event_Task_Document_Attribute_Image.Rows)
                                 {
-                                    FileName = string.Format("{0}\\{1}.jpg", (String)AppDomain.CurrentDomain.GetData("ImageDirectory"), row["Image_ID"]);
+                                    FileName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), row["Image_ID"]);
                                     buff.Images.AddImagesRow(row["Image_ID"].ToString(), FileName, row["Tag"].ToString(), row["Comments"].ToString(), false, false);
                                 }
                                 // Yes from the gallery means the user asked for one more
@@ -103,7 +103,7 @@ namespace RalvaLio
                                         FileName = string.Empty;
                                         Comment = string.Empty;
                                         DataRow updaterow = DS_Event.Event_Task_Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(dr["Document_ID"].ToString(), Int32.Parse(dr["ID"].ToString()), row["ID"].ToString());
-                                        FileName = string.Format("{0}\\{1}.jpg", (String)AppDomain.CurrentDomain.GetData("ImageDirectory"), updaterow["Image_ID"]);
+                                        FileName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), updaterow["Image_ID"]);
                                         Comment = updaterow["Comments"].ToString();
                                         if (cam.TagPicture(ref FileName, string.Empty, ref Comment))
                                         {
@@ -138,8 +138,7 @@ namespace RalvaLio
                             imageList1.Images.Add(Row["Value"].ToString(), new Bitmap(Path.Combine((String)AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"] + ".jpg")));
                             // ImageIndex is Count - 1 because the bitmap was just appended to
                             // imageList1 under the same key as the value.
-                            DevExpress.XtraEditors.Controls.ImageComboBoxItem temp = new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = Row["Value"], ImageIndex = (imageList1.Images.Count - 1) };
-                            GSig.Items.Add(temp);
+                            GSig.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = Row["Value"], ImageIndex = (imageList1.Images.Count - 1) });
                             DA_Document_Attributes.Update(DS_Event);
                             gridControl4.RefreshDataSource();
                         }

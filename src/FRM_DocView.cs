@@ -159,7 +159,7 @@ namespace RalvaLio
                 if (R != null && R["DataType"].ToString() == "999" && R["Value"].ToString() != string.Empty &&
                     !imageList1.Images.ContainsKey(R["Value"].ToString()) && File.Exists(
                            string.Format("{0}\\Images\\{1}.jpg",
-                           (string)AppDomain.CurrentDomain.GetData("AppPath"), R["Value"])))
+                           AppDomain.CurrentDomain.GetData("AppPath"), R["Value"])))
                 {
                     imageList1.Images.Add(R["Value"].ToString(), new Bitmap(
                           Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "Images", R["Value"] + ".jpg")));
@@ -265,9 +265,7 @@ namespace RalvaLio
 
                 if (e.Column.FieldName.ToUpper() == "VALUE")
                 {
-                    int DT = int.Parse(Currentrow["DataType"].ToString());
-
-                    switch (DT)
+                    switch (int.Parse(Currentrow["DataType"].ToString()))
                     {
                         case (int)DataType.Text:
                             e.RepositoryItem = GTextEdit;

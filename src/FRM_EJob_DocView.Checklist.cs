@@ -91,10 +91,9 @@ namespace RalvaLio
                                 }
                                 // Images is passed by ref, so the gallery can replace the dataset
                                 // that the flag loop below reads.
-                                DialogResult d = cam.ShowGallery(ref Images);
                                 // Yes from the gallery means the user asked for another picture.
                                 // That picture has no preset tag, unlike the single-image paths.
-                                if (d == DialogResult.Yes)
+                                if (cam.ShowGallery(ref Images) == DialogResult.Yes)
                                 {
                                     FName = string.Empty;
                                     comments = string.Empty;
@@ -162,8 +161,7 @@ namespace RalvaLio
                             // The image list key is the signature name, and the combo item points
                             // at the last list index. The Add must come before the index is read.
                             imageList1.Images.Add(drAttribute["Value"].ToString(), new Bitmap(Path.Combine((string)AppDomain.CurrentDomain.GetData("ImageDirectory"), drAttribute["Value"] + ".jpg")));
-                            ImageComboBoxItem ci = new ImageComboBoxItem(drAttribute["Value"], imageList1.Images.Count - 1);
-                            GSig.Items.Add(ci);
+                            GSig.Items.Add(new ImageComboBoxItem(drAttribute["Value"], imageList1.Images.Count - 1));
                             DA_Document_Attributes.Update(this.DS_Job);
                             // Refreshes the grid so the GSig editor shows the new item without
                             // reopening the form.
@@ -247,8 +245,7 @@ namespace RalvaLio
         {
             try
             {
-                DevExpress.XtraEditors.TimeEdit t = sender as DevExpress.XtraEditors.TimeEdit;
-                t.ShowPopup();
+                (sender as DevExpress.XtraEditors.TimeEdit).ShowPopup();
             }
             catch { }
         }
@@ -283,10 +280,9 @@ namespace RalvaLio
         {
             try
             {
-                DevExpress.XtraEditors.ButtonEdit be = sender as DevExpress.XtraEditors.ButtonEdit;
                 // The caption of the pressed button becomes the cell value. The buttons are then
                 // recoloured so only the chosen one shows blue.
-                be.EditValue = e.Button.Caption;
+                (sender as DevExpress.XtraEditors.ButtonEdit).EditValue = e.Button.Caption;
                 gridView3.PostEditor();
                 foreach (EditorButton b in GMultiChoice1.Buttons)
                 {
@@ -307,8 +303,7 @@ namespace RalvaLio
         {
             try
             {
-                DevExpress.XtraEditors.ButtonEdit be = sender as DevExpress.XtraEditors.ButtonEdit;
-                be.EditValue = e.Button.Caption;
+                (sender as DevExpress.XtraEditors.ButtonEdit).EditValue = e.Button.Caption;
                 gridView3.PostEditor();
                 foreach (EditorButton b in this.GPDIMultiChoice.Buttons)
                 {
@@ -362,8 +357,7 @@ namespace RalvaLio
                                 KB_Client.Open();
                                 if (KB_Client.TestConnection())
                                 {
-                                    string Selection = string.Format("{0}\\{1}", System.Environment.UserDomainName, System.Environment.UserName);
-                                    DataSet DS = KB_Client.RequestData(Guid.Parse((String)AppDomain.CurrentDomain.GetData("AppID")), Selection, "KNOWLEDGEBASE_Article",
+                                    DataSet DS = KB_Client.RequestData(Guid.Parse((String)AppDomain.CurrentDomain.GetData("AppID")), string.Format("{0}\\{1}", System.Environment.UserDomainName, System.Environment.UserName), "KNOWLEDGEBASE_Article",
                                          string.Format("KNOWLEDGE_BASE_Article.ID={0}", dr["KB_Link"]));
                                     // Assumes the article exists. An empty result throws here and
                                     // is reported as a broken link.

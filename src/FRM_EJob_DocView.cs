@@ -161,7 +161,7 @@ namespace RalvaLio
                 // distinct value is loaded once, keyed by that value, so several rows sharing a
                 // signature share one image and one combo item.
                 if (Fr != null && Fr["DataType"].ToString() == "999" && Fr["Value"].ToString() != string.Empty && !imageList1.Images.ContainsKey(Fr["Value"].ToString()))
-                    if (File.Exists(string.Format("{0}\\Images\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("AppPath"), Fr["Value"])))
+                    if (File.Exists(string.Format("{0}\\Images\\{1}.jpg", AppDomain.CurrentDomain.GetData("AppPath"), Fr["Value"])))
                     {
                         // The bitmap is kept open by the image list, which locks the jpg file for
                         // as long as the image stays loaded. A value with no matching file under

@@ -324,12 +324,12 @@ namespace RalvaLio
                             // the date editor gets a typed value. This runs on every editor
                             // request for the cell, so the row is written only when its text
                             // changes.
-                            DateTime CCV; ;
+                            DateTime ParsedDate;
                             if (e.CellValue.ToString() != string.Empty &&
-                                DateTime.TryParse(e.CellValue.ToString(), out CCV) && CCV.ToString() != e.CellValue.ToString())
+                                DateTime.TryParse(e.CellValue.ToString(), out ParsedDate) && ParsedDate.ToString() != e.CellValue.ToString())
                             {
                                 gridView3.BeginDataUpdate();
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = CCV;
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = ParsedDate;
                                 gridView3.EndDataUpdate();
                             }
                             break;
@@ -350,7 +350,7 @@ namespace RalvaLio
                             break;
                         #endregion
                         case (int)DataType.Track:
-                            #region case: TrackBar
+                            #region case TrackBar
                             e.RepositoryItem = GTrackBar;
                             break;
                         #endregion
@@ -395,7 +395,7 @@ namespace RalvaLio
                             break;
                         #endregion
                         case (int)DataType.Link:
-                            #region case LooUp
+                            #region case LookUp
                             e.RepositoryItem = GLookUpEdit;
                             break;
                         #endregion
@@ -424,7 +424,7 @@ namespace RalvaLio
                             break;
                         #endregion
                         case (int)DataType.PDIRadio:
-                            #region PPI Multi Choice
+                            #region PDI Multi Choice
                             RepositoryItemButtonEdit pMC = (RepositoryItemButtonEdit)GPDIMultiChoice.Clone();
 
                             foreach (EditorButton EB in pMC.Buttons)

@@ -187,7 +187,7 @@ namespace RalvaLio
         /// </summary>
         private bool DownloadFile(string Source, out string Dest)
         {
-            bool DownloadSucessful = false;
+            bool DownloadSuccessful = false;
             Dest = string.Empty;
             try
             {
@@ -197,15 +197,15 @@ namespace RalvaLio
                 // fetched; for other URLs Dest stays empty and the method returns false.
                 if (Source.ToUpper().Contains("HTTP"))
                 {
-                    string[] Path1 = Source.Split('/');
-                    if (Pdf.Contains(Path.GetExtension(Path1[Path1.Length - 1]).ToUpper()) ||
-                        Word.Contains(Path.GetExtension(Path1[Path1.Length - 1]).ToUpper()) ||
-                        Excel.Contains(Path.GetExtension(Path1[Path1.Length - 1]).ToUpper()))
+                    string[] URL = Source.Split('/');
+                    if (Pdf.Contains(Path.GetExtension(URL[URL.Length - 1]).ToUpper()) ||
+                        Word.Contains(Path.GetExtension(URL[URL.Length - 1]).ToUpper()) ||
+                        Excel.Contains(Path.GetExtension(URL[URL.Length - 1]).ToUpper()))
                     {
                         // The temp file is named after the last URL segment, so two URLs with the
                         // same file name share one cached copy. An existing file is reused and
                         // never downloaded again, even if it has changed at the source.
-                        Dest = string.Format("{0}\\{1}", AppDomain.CurrentDomain.GetData("TempDirectory"), Path.GetFileName(Path1[Path1.Length - 1]));
+                        Dest = string.Format("{0}\\{1}", AppDomain.CurrentDomain.GetData("TempDirectory"), Path.GetFileName(URL[URL.Length - 1]));
                         if (!File.Exists(Dest))
                         {
                             using (WebClient webClient = new WebClient())
@@ -238,9 +238,9 @@ namespace RalvaLio
             {
                 // Success means only that a file exists at Dest, which may be a copy cached
                 // earlier or one left partly written by a failed download.
-                if (Dest != string.Empty) DownloadSucessful = File.Exists(Dest);
+                if (Dest != string.Empty) DownloadSuccessful = File.Exists(Dest);
             }
-            return DownloadSucessful;
+            return DownloadSuccessful;
         }
 
         /// <summary>
@@ -286,13 +286,13 @@ namespace RalvaLio
                                         // lookup row supplies the mask from Value and the
                                         // SaveLiteral flag from Description, which must read
                                         // "True" or "False" or bool.Parse throws.
-                                        RepositoryItemTextEdit TO = (RepositoryItemTextEdit)GTextEdit.Clone();
-                                        TO.Mask.EditMask = R["Value"].ToString();
-                                        TO.Mask.SaveLiteral = bool.Parse( R["Description"].ToString());
-                                        TO.EditFormat.FormatString = R["Value"].ToString();
-                                        TO.EditFormat.FormatType = DevExpress.Utils.FormatType.Custom;
+                                        RepositoryItemTextEdit Edit = (RepositoryItemTextEdit)GTextEdit.Clone();
+                                        Edit.Mask.EditMask = R["Value"].ToString();
+                                        Edit.Mask.SaveLiteral = bool.Parse( R["Description"].ToString());
+                                        Edit.EditFormat.FormatString = R["Value"].ToString();
+                                        Edit.EditFormat.FormatType = DevExpress.Utils.FormatType.Custom;
 
-                                        e.RepositoryItem = TO;
+                                        e.RepositoryItem = Edit;
                                     }
                                 }
                             }
@@ -315,14 +315,14 @@ namespace RalvaLio
 
                         case (int)DataType.Date:
                             e.RepositoryItem = GDateEdit;
-                            DateTime DateX;
+                            DateTime ParsedDate;
                             // A stored string that parses as a date is written back as a DateTime
                             // so the date editor can bind to it. This runs while the cell is being
                             // drawn, so the row is written only when its text changes.
-                            if (e.CellValue.ToString() != string.Empty && (DateTime.TryParse(e.CellValue.ToString(), out DateX)) && DateX.ToString() != e.CellValue.ToString())
+                            if (e.CellValue.ToString() != string.Empty && (DateTime.TryParse(e.CellValue.ToString(), out ParsedDate)) && ParsedDate.ToString() != e.CellValue.ToString())
                             {
                                 gridView3.BeginDataUpdate();
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = DateX;
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = ParsedDate;
                                 gridView3.EndDataUpdate();
                             }
                             break;

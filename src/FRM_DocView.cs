@@ -159,7 +159,7 @@ namespace RalvaLio
                 if (R != null && R["DataType"].ToString() == "999" && R["Value"].ToString() != string.Empty &&
                     !imageList1.Images.ContainsKey(R["Value"].ToString()) && File.Exists(
                            string.Format("{0}\\Images\\{1}.jpg",
-                           (string)AppDomain.CurrentDomain.GetData("AppPath"), R["Value"])))
+                           AppDomain.CurrentDomain.GetData("AppPath"), R["Value"])))
                 {
                     imageList1.Images.Add(R["Value"].ToString(), new Bitmap(
                           Path.Combine((string)AppDomain.CurrentDomain.GetData("AppPath"), "Images", R["Value"] + ".jpg")));
@@ -265,11 +265,9 @@ namespace RalvaLio
 
                 if (e.Column.FieldName.ToUpper() == "VALUE")
                 {
-                    int DT = int.Parse(Currentrow["DataType"].ToString());
-
-                    switch (DT)
+                    switch (int.Parse(Currentrow["DataType"].ToString()))
                     {
-                        case 1:
+                        case (int)DataType.Text:
                             e.RepositoryItem = GTextEdit;
                             // Because of the OR, this is true for every non-null value and also
                             // for DBNull, so the filter always runs; an empty set name simply
@@ -306,19 +304,19 @@ namespace RalvaLio
                                 }
                             }
                             break;
-                        case 5:
+                        case (int)DataType.Hyperlink:
                             e.RepositoryItem = GHyperLinkEdit;
                             break;
-                        case 10:
+                        case (int)DataType.Memo:
                             e.RepositoryItem = GMemoEdit;
                             break;
-                        case 11:
+                        case (int)DataType.MemoEx:
                             e.RepositoryItem = GMemoExEdit;
                             break;
-                        case 12:
+                        case (int)DataType.RTF:
                             e.RepositoryItem = GRichTextEdit;
                             break;
-                        case 20:
+                        case (int)DataType.Date:
                             #region case DateEdit
                             e.RepositoryItem = GDateEdit;
 
@@ -326,37 +324,37 @@ namespace RalvaLio
                             // the date editor gets a typed value. This runs on every editor
                             // request for the cell, so the row is written only when its text
                             // changes.
-                            DateTime CCV; ;
+                            DateTime ParsedDate;
                             if (e.CellValue.ToString() != string.Empty &&
-                                DateTime.TryParse(e.CellValue.ToString(), out CCV) && CCV.ToString() != e.CellValue.ToString())
+                                DateTime.TryParse(e.CellValue.ToString(), out ParsedDate) && ParsedDate.ToString() != e.CellValue.ToString())
                             {
                                 gridView3.BeginDataUpdate();
-                                gridView3.GetDataRow(e.RowHandle)["Value"] = CCV;
+                                gridView3.GetDataRow(e.RowHandle)["Value"] = ParsedDate;
                                 gridView3.EndDataUpdate();
                             }
                             break;
                         #endregion
-                        case 25:
+                        case (int)DataType.Time:
                             #region case TimeEdit
                             e.RepositoryItem = GTimeEdit;
                             break;
                         #endregion
-                        case 30:
+                        case (int)DataType.Formula:
                             #region case CalcEdit
                             e.RepositoryItem = GCalcEdit;
                             break;
                         #endregion
-                        case 31:
+                        case (int)DataType.Number:
                             #region case SpinEdit
                             e.RepositoryItem = GSpinEdit;
                             break;
                         #endregion
-                        case 35:
-                            #region case: TrackBar
+                        case (int)DataType.Track:
+                            #region case TrackBar
                             e.RepositoryItem = GTrackBar;
                             break;
                         #endregion
-                        case 40:
+                        case (int)DataType.Select:
                             #region case CheckEdit
                             e.RepositoryItem = GCheckEdit;
                             // Types 40 to 42 normalise Value to a boolean and treat empty as
@@ -372,7 +370,7 @@ namespace RalvaLio
                             }
                             break;
                         #endregion
-                        case 41:
+                        case (int)DataType.Slide:
                             #region case Toggle Switch
                             e.RepositoryItem = GToggleSwitch;
                             bool Switched = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
@@ -384,7 +382,7 @@ namespace RalvaLio
                             }
                             break;
                         #endregion
-                        case 42:
+                        case (int)DataType.Switch:
                             #region case NUMBER Toggle Switch
                             e.RepositoryItem = GToggleSwitch;
                             bool Numbered = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
@@ -396,12 +394,12 @@ namespace RalvaLio
                             }
                             break;
                         #endregion
-                        case 50:
-                            #region case LooUp
+                        case (int)DataType.Link:
+                            #region case LookUp
                             e.RepositoryItem = GLookUpEdit;
                             break;
                         #endregion
-                        case 60:
+                        case (int)DataType.Radio:
                             #region case Multi Choice
                             // The clone is needed because button appearance is set per row. The
                             // button whose caption matches the current value, ignoring case, is
@@ -425,8 +423,8 @@ namespace RalvaLio
                             e.RepositoryItem = MC;
                             break;
                         #endregion
-                        case 61:
-                            #region PPI Multi Choice
+                        case (int)DataType.PDIRadio:
+                            #region PDI Multi Choice
                             RepositoryItemButtonEdit pMC = (RepositoryItemButtonEdit)GPDIMultiChoice.Clone();
 
                             foreach (EditorButton EB in pMC.Buttons)
@@ -446,7 +444,7 @@ namespace RalvaLio
                             e.RepositoryItem = pMC;
                             break;
                         #endregion
-                        case 999:
+                        case (int)DataType.Signature:
                             #region case Signature
                             e.RepositoryItem = GSig;
                             break;
@@ -468,7 +466,7 @@ namespace RalvaLio
                     CamBtn.Buttons[1].Visible = false;
                     CamBtn.Buttons[1].Enabled = false;
 
-                    if (int.Parse(Currentrow["DataType"].ToString()) == 999)
+                    if (int.Parse(Currentrow["DataType"].ToString()) == (int)DataType.Signature)
                     {
                         CamBtn.Buttons[1].Visible = true;
                         CamBtn.Buttons[1].Enabled = true;

@@ -81,10 +81,10 @@ namespace RalvaLio
                                 //Check Connection
                                 if (client.TestConnection())
                                 {
-                                    DataSet DS_KBArticle = client.RequestData(Guid.Parse((string)AppDomain.CurrentDomain.GetData("AppID")), $@"{Environment.UserDomainName}\{Environment.UserName}", "KNOWLEDGEBASE_Article", $@"KNOWLEDGE_BASE_Article.ID={dr["KB_Link"]}");
+                                    DataSet kbArticle = client.RequestData(Guid.Parse((string)AppDomain.CurrentDomain.GetData("AppID")), $@"{Environment.UserDomainName}\{Environment.UserName}", "KNOWLEDGEBASE_Article", $@"KNOWLEDGE_BASE_Article.ID={dr["KB_Link"]}");
                                     // Assumes the article exists. An empty result throws here, and
                                     // the catch shows the broken-link message.
-                                    DataRow drD = DS_KBArticle.Tables["KNOWLEDGEBASE_Article"].Rows[0];
+                                    DataRow drD = kbArticle.Tables["KNOWLEDGEBASE_Article"].Rows[0];
                                     // Content type 1 is shown inline with its details. Types 10
                                     // and 20 open the first attachment by its file extension, and
                                     // 100 plays the first attachment as video. Any other value
@@ -105,15 +105,15 @@ namespace RalvaLio
                                         case 10:
                                             // The attachment table is expected in the same DataSet
                                             // returned for the article request.
-                                            DataRow drD1 = DS_KBArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
+                                            DataRow drD1 = kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
                                             LoadSOP(drD1["FileName"].ToString());
                                             break;
                                         case 20:
-                                            DataRow drD2 = DS_KBArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
+                                            DataRow drD2 = kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
                                             LoadSOP(drD2["FileName"].ToString());
                                             break;
                                         case 100:
-                                            DataRow drD3 = DS_KBArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
+                                            DataRow drD3 = kbArticle.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
                                             LoadSOP(drD3["FileName"].ToString(),false,true);
                                             break;
                                     }
@@ -342,31 +342,31 @@ namespace RalvaLio
                     // Statuses are only ever raised to 8900 here, never lowered.
                     foreach (DataRow dr in DS_Job.Event.Rows)
                     {
-                        bool all = true;
+                        bool eventComplete = true;
                         foreach (DataRow dr1 in DS_Job.Event_Task.Select($"Event_ID={dr["ID"]}"))
                         {
-                            bool allDocsComplete = true;
+                            bool taskComplete = true;
                             foreach (DataRow dr2 in DS_Job.Tables["Event_Task_Document"].Select($"Task_ID={dr1["ID"]}"))
                             {
                                 // A task counts as complete only when every linked document has a
                                 // status of 8900 or more. For example, statuses 8900 and 5000
-                                // leave the task unchanged. A task with no documents keeps allDocsComplete
+                                // leave the task unchanged. A task with no documents keeps taskComplete
                                 // true, so it is marked 8900.
                                 if (int.Parse(dr2["Status"].ToString()) < 8900)
                                 {
-                                    allDocsComplete = false;
+                                    taskComplete = false;
                                     // Any incomplete document also blocks the parent event. An
-                                    // event with no tasks keeps all true and is marked 8900.
-                                    all = false;
+                                    // event with no tasks keeps eventComplete true and is marked 8900.
+                                    eventComplete = false;
                                 }
                             }
-                            if (allDocsComplete)
+                            if (taskComplete)
                             {
                                 dr1["Status"] = 8900;
                                 dr1.EndEdit();
                             }
                         }
-                        if (all)
+                        if (eventComplete)
                         {
                             dr["Status"] = 8900;
                             dr.EndEdit();

@@ -535,13 +535,13 @@ namespace RalvaLio
         /// that 1-based section. Anything else only refreshes the current one. Pending attribute
         /// edits are saved first.
         /// </summary>
-        void StepDoc(int ID)
+        void StepDoc(int step)
         {
             try
             {
                 gridView3.UpdateCurrentRow();
                 DA_Document_Attributes.Update(DS_Job);
-                if (ID == 0)
+                if (step == 0)
                 {
                     int ix = 1;
                     // m_Step becomes the 1-based index of the first checked button. For example,
@@ -557,16 +557,16 @@ namespace RalvaLio
                 {
                     // The move happens only if Validate() succeeds. Otherwise the step stays as it
                     // was and the view is redrawn for it.
-                    if (ID > 0 && ID <= windowsUIButtonPanel1.Buttons.Count && Validate())
+                    if (step > 0 && step <= windowsUIButtonPanel1.Buttons.Count && Validate())
                     {
                         for (int ix = 1; ix <= windowsUIButtonPanel1.Buttons.Count; ix++)
                         {
-                            if (ix != ID)
+                            if (ix != step)
                             {
                                 windowsUIButtonPanel1.Buttons[ix - 1].Properties.Checked = false;
                             }
                         }
-                        m_Step = ID;
+                        m_Step = step;
                         windowsUIButtonPanel1.Buttons[m_Step - 1].Properties.Checked = true;
                     }
                 }

@@ -317,22 +317,22 @@ namespace RalvaLio
                 {
                     switch (int.Parse(RD["DataType"].ToString()))
                     {
-                        case 1:
+                        case (int)DataType.Text:
                             e.RepositoryItem = GTextEdit;
                             break;
-                        case 5:
+                        case (int)DataType.Hyperlink:
                             e.RepositoryItem = GHyperLinkEdit;
                             break;
-                        case 10:
+                        case (int)DataType.Memo:
                             e.RepositoryItem = GMemoEdit;
                             break;
-                        case 11:
+                        case (int)DataType.MemoEx:
                             e.RepositoryItem = GMemoExEdit;
                             break;
-                        case 12:
+                        case (int)DataType.RTF:
                             e.RepositoryItem = GRichTextEdit;
                             break;
-                        case 20:
+                        case (int)DataType.Date:
                             e.RepositoryItem = GDateEdit;
                             DateTime newDate;
                             // Date values stored as text are converted to DateTime when they
@@ -347,19 +347,19 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 25:
+                        case (int)DataType.Time:
                             e.RepositoryItem = GTimeEdit;
                             break;
-                        case 30:
+                        case (int)DataType.Formula:
                             e.RepositoryItem = GCalcEdit;
                             break;
-                        case 31:
+                        case (int)DataType.Number:
                             e.RepositoryItem = GSpinEdit;
                             break;
-                        case 35:
+                        case (int)DataType.Track:
                             e.RepositoryItem = GTrackBar;
                             break;
-                        case 40:
+                        case (int)DataType.Select:
                             e.RepositoryItem = GCheckEdit;
                             // Check and toggle answers are normalised to bool, with blank becoming
                             // false; a non-empty value that is not "True" or "False" throws before
@@ -373,7 +373,7 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 41:
+                        case (int)DataType.Slide:
                             e.RepositoryItem = GToggleSwitch;
                             bool Slid = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
                             if (Slid.ToString() != e.CellValue.ToString())
@@ -383,7 +383,7 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 42:
+                        case (int)DataType.Switch:
                             e.RepositoryItem = GToggleSwitch;
                             bool Switched = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
                             if (Switched.ToString() != e.CellValue.ToString())
@@ -393,10 +393,10 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 50:
+                        case (int)DataType.Link:
                             e.RepositoryItem = GLookUpEdit;
                             break;
-                        case 60:
+                        case (int)DataType.Radio:
                             // The multiple-choice editor is cloned per cell so highlighting the
                             // chosen caption in blue bold does not change the shared editor used
                             // by other rows.
@@ -418,7 +418,7 @@ namespace RalvaLio
                             e.RepositoryItem = mc;
 
                             break;
-                        case 61://PDI
+                        case (int)DataType.PDIRadio://PDI
                             RepositoryItemButtonEdit mc1 = (RepositoryItemButtonEdit)GPDIMultiChoice.Clone();
                             foreach (EditorButton Button in mc1.Buttons)
                             {
@@ -437,7 +437,7 @@ namespace RalvaLio
 
                             break;
 
-                        case 999:
+                        case (int)DataType.Signature:
                             e.RepositoryItem = GSig;
                             break;
                     }
@@ -455,7 +455,7 @@ namespace RalvaLio
                     cam.Buttons[0].Enabled = false;
                     cam.Buttons[1].Visible = false;
                     cam.Buttons[1].Enabled = false;
-                    if (int.Parse(RD["DataType"].ToString()) == 999)
+                    if (int.Parse(RD["DataType"].ToString()) == (int)DataType.Signature)
                     {
                         cam.Buttons[1].Visible = true;
                         cam.Buttons[1].Enabled = true;
@@ -552,7 +552,7 @@ namespace RalvaLio
                 {
                     // DataType 999 is the signature row; all lower types handle photos attached to
                     // the attribute.
-                    if (int.Parse(CurrentDoc["DataType"].ToString()) < 999)
+                    if (int.Parse(CurrentDoc["DataType"].ToString()) < (int)DataType.Signature)
                     {
                         // Attribute images are reloaded for just this document and attribute,
                         // replacing whatever was loaded before.

@@ -452,7 +452,7 @@ namespace RalvaLio
                             // The path is the ImageDirectory setting plus the row ID plus ".jpg",
                             // e.g. directory C:\Img and ID 42 give C:\Img\42.jpg; the tile code
                             // below builds the same path and must stay in step with it.
-                            string Img = String.Format("{0}\\", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"));
+                            string Img = String.Format("{0}\\", AppDomain.CurrentDomain.GetData("ImageDirectory"));
                             Img += dr["ID"].ToString();
                             Img += ".jpg";
                             labelControl2.Text = String.Format("Uploading image {0}...", dr["ID"]);
@@ -530,7 +530,7 @@ namespace RalvaLio
                     foreach (DataRow dr in DS_Receipt.Equipment_Image.Rows)
                     {
                         DevExpress.XtraEditors.TileItemFrame frame = new DevExpress.XtraEditors.TileItemFrame();
-                        string Img = String.Format("{0}\\", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"));
+                        string Img = String.Format("{0}\\", AppDomain.CurrentDomain.GetData("ImageDirectory"));
                         Img += dr["ID"].ToString();
                         Img += ".jpg";
 

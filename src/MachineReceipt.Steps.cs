@@ -28,7 +28,7 @@ namespace RalvaLio
                     // Only images tagged OTHER (any case) are shown in this gallery.
                     if (dr["Tag"].ToString().ToUpper() == "OTHER")
                     {
-                        string ph = string.Format("{0}\\", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"));
+                        string ph = string.Format("{0}\\", AppDomain.CurrentDomain.GetData("ImageDirectory"));
                         ph += dr["ID"].ToString();
                         ph += ".jpg";
                         Res.Images.AddImagesRow(dr["ID"].ToString(), ph, dr["Tag"].ToString(), dr["Comments"].ToString(), false, false);
@@ -55,7 +55,7 @@ namespace RalvaLio
                                 string photoName = string.Empty;
                                 string comments = string.Empty;
                                 DataRow editRow = DS_Receipt.Equipment_Image.Rows.Find(dr["ID"].ToString());
-                                photoName = string.Format("{0}\\", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"));
+                                photoName = string.Format("{0}\\", AppDomain.CurrentDomain.GetData("ImageDirectory"));
                                 photoName += editRow["ID"].ToString();
                                 photoName += ".jpg";
                                 comments = editRow["Comments"].ToString();
@@ -252,7 +252,7 @@ namespace RalvaLio
                     {
                         // Gallery entries point at image files named "<ID>.jpg" in the configured
                         // image directory.
-                        String ph = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["ID"]);
+                        String ph = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["ID"]);
                         Res.Images.AddImagesRow(dr["ID"].ToString(), ph, dr["Tag"].ToString(), dr["Comments"].ToString(), false, false);
                     }
                     DialogResult Response = Cpic.ShowGallery(ref Res);
@@ -286,7 +286,7 @@ namespace RalvaLio
                             string photoName = string.Empty;
                             string Comments = string.Empty;
                             DataRow editRow = DS_Receipt.Equipment_Image.Rows.Find(dr["ID"].ToString());
-                            photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["ID"]);
+                            photoName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["ID"]);
                             Comments = editRow["Comments"].ToString();
                             if (Cpic.TagPicture(ref photoName, string.Empty, ref Comments))
                             {
@@ -581,7 +581,7 @@ namespace RalvaLio
                                 DS_ImageGallery Res = new DS_ImageGallery();
                                 foreach (DataRow dr in DS_Receipt.Event_Task_Document_Attribute_Image.Rows)
                                 {
-                                    photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["Image_ID"]);
+                                    photoName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["Image_ID"]);
                                     Res.Images.AddImagesRow(dr["Image_ID"].ToString(), photoName, dr["Tag"].ToString(), dr["Comments"].ToString(), false, false);
                                 }
                                 DialogResult Response = Cpic.ShowGallery(ref Res);
@@ -609,7 +609,7 @@ namespace RalvaLio
                                         photoName = string.Empty;
                                         Comments = string.Empty;
                                         DataRow editRow = DS_Receipt.Event_Task_Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(CurrentDoc["Document_ID"].ToString(), int.Parse(CurrentDoc["ID"].ToString()), dr["ID"].ToString());
-                                        photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["Image_ID"]);
+                                        photoName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["Image_ID"]);
                                         Comments = editRow["Comments"].ToString();
                                         if (Cpic.TagPicture(ref photoName, string.Empty, ref Comments))
                                         {
@@ -643,7 +643,7 @@ namespace RalvaLio
                             // expected as "<name>.jpg" in the image directory.
                             Row["Value"] = Path.GetFileNameWithoutExtension(sig.FileName);
                             Row.EndEdit();
-                            imageList1.Images.Add(Row["Value"].ToString(), Camera.LoadPicture(string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"])));
+                            imageList1.Images.Add(Row["Value"].ToString(), Camera.LoadPicture(string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"])));
                             ImageComboBoxItem ICI = new ImageComboBoxItem();
                             ICI.Value = Row["Value"];
                             // The new image is the last one added, so its index is Count - 1; the

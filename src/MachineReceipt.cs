@@ -614,7 +614,7 @@ namespace RalvaLio
 					DataRow R = DS_Receipt.Equipment_Image.Rows.Find(((SimpleButton)sender).Tag);
 
 					// Example: for ID X the file looked for is ImageDirectory + "\\X.jpg".
-					Temp = (string)AppDomain.CurrentDomain.GetData("ImageDirectory") + "\\";
+					Temp = AppDomain.CurrentDomain.GetData("ImageDirectory") + "\\";
 					Temp += R["ID"].ToString();
 					Temp += ".jpg";
 					FullPath = R["Comments"].ToString();

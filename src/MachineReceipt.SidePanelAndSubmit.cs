@@ -409,8 +409,8 @@ namespace RalvaLio
                     // a certificate only when there are no policy errors.
                     ServicePointManager.ServerCertificateValidationCallback =
                     new RemoteCertificateValidationCallback(
-                    delegate(object radar2, X509Certificate srad, X509Chain th, SslPolicyErrors ter)
-                    { return ter == SslPolicyErrors.None; }
+                    delegate(object se, X509Certificate cert, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+                    { return sslPolicyErrors == SslPolicyErrors.None; }
                     );
                     c = new DataServices.DataServicesClient();
                     // The sync endpoint comes from the SyncWith setting and replaces the

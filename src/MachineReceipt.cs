@@ -417,7 +417,7 @@ namespace RalvaLio
 					// These ServicePointManager settings hold for the whole process. The callback
 					// accepts a certificate only when there are no policy errors.
 					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-					ServicePointManager.ServerCertificateValidationCallback = (df, x5092, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
+					ServicePointManager.ServerCertificateValidationCallback = (se, cert, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
 					Client = new DataServices.DataServicesClient();
 					// The endpoint comes from service.config "SyncWith" and overrides the address
 					// in the client configuration.
@@ -462,7 +462,7 @@ namespace RalvaLio
 				try
 				{
 					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-					ServicePointManager.ServerCertificateValidationCallback = (dn, x5092, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
+					ServicePointManager.ServerCertificateValidationCallback = (se, cert, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
 					Client = new DataServices.DataServicesClient();
 					Client.Endpoint.Address = new EndpointAddress(Config.GetString("SyncWith"));
 					Client.Open();

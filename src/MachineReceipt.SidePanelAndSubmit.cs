@@ -76,10 +76,9 @@ namespace RalvaLio
         {
             try
             {
-                ButtonEdit temp = (sender as DevExpress.XtraEditors.ButtonEdit);
                 // The button caption becomes the cell value, so the captions are the values stored
                 // for the row.
-                temp.EditValue = e.Button.Caption;
+                (sender as DevExpress.XtraEditors.ButtonEdit).EditValue = e.Button.Caption;
                 gridView3.PostEditor();
                 // Only the pressed button is shown blue; the colour is on the shared repository
                 // item, so it shows for every row, not only the edited one.
@@ -98,8 +97,7 @@ namespace RalvaLio
         {
             try
             {
-                ButtonEdit temp = (sender as DevExpress.XtraEditors.ButtonEdit);
-                temp.EditValue = e.Button.Caption;
+                (sender as DevExpress.XtraEditors.ButtonEdit).EditValue = e.Button.Caption;
                 gridView3.PostEditor();
                 foreach (DevExpress.XtraEditors.Controls.EditorButton t in GPDIMultiChoice.Buttons)
                 {
@@ -161,12 +159,10 @@ namespace RalvaLio
                                     // article; an empty result throws and ends in the broken-link
                                     // message.
                                     DataRow tempR = KB.Tables["KNOWLEDGEBASE_Article"].Rows[0];
-                                    int Shift;
-                                    Shift = int.Parse(tempR["Content_Type"].ToString());
                                     // Content_Type selects the viewer: 1 fills the text tab from
                                     // the article itself, 10, 20 and 100 load the first
                                     // attachment's FileName, and any other value shows nothing.
-                                    switch (Shift)
+                                    switch (int.Parse(tempR["Content_Type"].ToString()))
                                     {
                                         case 1: //Text
                                             Lab_Category.Text = tempR["Cat_Description"].ToString();
@@ -178,19 +174,16 @@ namespace RalvaLio
                                             xtraTabControl3.SelectedTabPageIndex = 1;
                                             break;
                                         case 10: //Word
-                                            DataRow temp = KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
-                                            LoadSOP(temp["FileName"].ToString());
+                                            LoadSOP(KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString());
                                             
                                             break;
                                         case 20: //Excel
-                                            DataRow temp2 = KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
-                                            LoadSOP(temp2["FileName"].ToString());                                             
+                                            LoadSOP(KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString());                                             
                                             break;
                                         case 100://Link
-                                            DataRow temp3 = KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
                                             // Type 100 is passed as a video, so the link plays in
                                             // the media player tab rather than the web browser.
-                                            LoadSOP(temp3["FileName"].ToString(),false,true);
+                                            LoadSOP(KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(),false,true);
                                             break;
                                     }
                                 }

@@ -112,8 +112,7 @@ namespace RalvaLio
                     DevExpress.XtraBars.Docking2010.WindowsUIButton subButton = new DevExpress.XtraBars.Docking2010.WindowsUIButton(dr["Section_Name"].ToString(), DevExpress.XtraBars.Docking2010.ButtonStyle.PushButton);
                     subButton.Tag = dr["Section_ID"].ToString();
 
-                    DevExpress.XtraBars.Docking2010.WindowsUIButton menu = subButton;
-                    windowsUIButtonPanel1.Buttons.Add(menu);
+                    windowsUIButtonPanel1.Buttons.Add(subButton);
                 }
                 // The first section starts checked; this throws if the document has no sections.
                 windowsUIButtonPanel1.Buttons[0].Properties.Checked = true;
@@ -236,8 +235,7 @@ namespace RalvaLio
         {
             // The action is chosen by the button's visible position, so reordering or hiding
             // buttons in the panel changes what each one does.
-            int index = e.Button.Properties.VisibleIndex;
-            switch (index)
+            switch (e.Button.Properties.VisibleIndex)
             {
                 default:
                     break;

@@ -584,25 +584,25 @@ namespace RalvaLio
 		{
 			try
 			{
-				string Temp = string.Empty;
-				string FullPath = string.Empty;
-				Camera Image = new Camera();
+				string photoName = string.Empty;
+				string Comments = string.Empty;
+				Camera Cpic = new Camera();
 				// An empty Tag means this angle has no image yet. After a capture the Tag holds
 				// the image row ID.
 				if (((SimpleButton)sender).Tag == string.Empty)
 				{
-					if (Image.OneStepPicture(ref Temp, ((SimpleButton)sender).Text, ref FullPath))
+					if (Cpic.OneStepPicture(ref photoName, ((SimpleButton)sender).Text, ref Comments))
 					{
 
 						// The file name without its extension becomes the Equipment_Image row ID.
 						// The same value goes into the button Tag so the row can be found later.
-						DS_Receipt.Equipment_Image.AddEquipment_ImageRow(Path.GetFileNameWithoutExtension(Temp), DS_Receipt.Event[0]["Equipment_ID"].ToString(),
-							((SimpleButton)sender).Text, FullPath, true, DateTime.Now);
+						DS_Receipt.Equipment_Image.AddEquipment_ImageRow(Path.GetFileNameWithoutExtension(photoName), DS_Receipt.Event[0]["Equipment_ID"].ToString(),
+							((SimpleButton)sender).Text, Comments, true, DateTime.Now);
 
 						// The image row is saved at once, so a later failure does not lose a photo
 						// that was already taken.
 						DA_Image.Update(DS_Receipt);
-						((SimpleButton)sender).Tag = Path.GetFileNameWithoutExtension(Temp);
+						((SimpleButton)sender).Tag = Path.GetFileNameWithoutExtension(photoName);
 
 						((SimpleButton)sender).Appearance.BackColor = System.Drawing.Color.Lime;
 					}
@@ -610,21 +610,21 @@ namespace RalvaLio
 				else
 				{
 					// On a retake the row is found by the ID stored in the Tag. Its "Comments"
-					// field holds the full path.
+					// field holds the picture's comment.
 					DataRow R = DS_Receipt.Equipment_Image.Rows.Find(((SimpleButton)sender).Tag);
 
 					// Example: for ID X the file looked for is ImageDirectory + "\\X.jpg".
-					Temp = AppDomain.CurrentDomain.GetData("ImageDirectory") + "\\";
-					Temp += R["ID"].ToString();
-					Temp += ".jpg";
-					FullPath = R["Comments"].ToString();
+					photoName = AppDomain.CurrentDomain.GetData("ImageDirectory") + "\\";
+					photoName += R["ID"].ToString();
+					photoName += ".jpg";
+					Comments = R["Comments"].ToString();
 
 
-					if (Image.TagPicture(ref Temp, ((SimpleButton)sender).Text, ref FullPath))
+					if (Cpic.TagPicture(ref photoName, ((SimpleButton)sender).Text, ref Comments))
 					{
 						// Comments is updated only when TagPicture succeeds. The save below runs
 						// either way.
-						R["Comments"] = FullPath;
+						R["Comments"] = Comments;
 					}
 
 					DA_Image.Update(DS_Receipt);

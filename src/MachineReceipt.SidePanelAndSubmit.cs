@@ -158,19 +158,19 @@ namespace RalvaLio
                                     // The request filters by ID, so the first row is taken as the
                                     // article; an empty result throws and ends in the broken-link
                                     // message.
-                                    DataRow tempR = KB.Tables["KNOWLEDGEBASE_Article"].Rows[0];
+                                    DataRow article = KB.Tables["KNOWLEDGEBASE_Article"].Rows[0];
                                     // Content_Type selects the viewer: 1 fills the text tab from
                                     // the article itself, 10, 20 and 100 load the first
                                     // attachment's FileName, and any other value shows nothing.
-                                    switch (int.Parse(tempR["Content_Type"].ToString()))
+                                    switch (int.Parse(article["Content_Type"].ToString()))
                                     {
                                         case 1: //Text
-                                            Lab_Category.Text = tempR["Cat_Description"].ToString();
-                                            lab_Type.Text = tempR["Type_Description"].ToString();
-                                            lab_Subject.Text = tempR["Subject"].ToString();
-                                            lab_Ref.Text = tempR["Reference"].ToString();
-                                            lab_Published.Text = DateTime.Parse(tempR["Published"].ToString()).Date.ToShortDateString();
-                                            richEditControl1.HtmlText = tempR["Notes"].ToString();
+                                            Lab_Category.Text = article["Cat_Description"].ToString();
+                                            lab_Type.Text = article["Type_Description"].ToString();
+                                            lab_Subject.Text = article["Subject"].ToString();
+                                            lab_Ref.Text = article["Reference"].ToString();
+                                            lab_Published.Text = DateTime.Parse(article["Published"].ToString()).Date.ToShortDateString();
+                                            richEditControl1.HtmlText = article["Notes"].ToString();
                                             xtraTabControl3.SelectedTabPageIndex = 1;
                                             break;
                                         case 10: //Word

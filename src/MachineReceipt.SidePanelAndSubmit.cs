@@ -76,10 +76,9 @@ namespace RalvaLio
         {
             try
             {
-                ButtonEdit temp = (sender as DevExpress.XtraEditors.ButtonEdit);
                 // The button caption becomes the cell value, so the captions are the values stored
                 // for the row.
-                temp.EditValue = e.Button.Caption;
+                (sender as DevExpress.XtraEditors.ButtonEdit).EditValue = e.Button.Caption;
                 gridView3.PostEditor();
                 // Only the pressed button is shown blue; the colour is on the shared repository
                 // item, so it shows for every row, not only the edited one.
@@ -98,8 +97,7 @@ namespace RalvaLio
         {
             try
             {
-                ButtonEdit temp = (sender as DevExpress.XtraEditors.ButtonEdit);
-                temp.EditValue = e.Button.Caption;
+                (sender as DevExpress.XtraEditors.ButtonEdit).EditValue = e.Button.Caption;
                 gridView3.PostEditor();
                 foreach (DevExpress.XtraEditors.Controls.EditorButton t in GPDIMultiChoice.Buttons)
                 {
@@ -160,37 +158,32 @@ namespace RalvaLio
                                     // The request filters by ID, so the first row is taken as the
                                     // article; an empty result throws and ends in the broken-link
                                     // message.
-                                    DataRow tempR = KB.Tables["KNOWLEDGEBASE_Article"].Rows[0];
-                                    int Shift;
-                                    Shift = int.Parse(tempR["Content_Type"].ToString());
+                                    DataRow article = KB.Tables["KNOWLEDGEBASE_Article"].Rows[0];
                                     // Content_Type selects the viewer: 1 fills the text tab from
                                     // the article itself, 10, 20 and 100 load the first
                                     // attachment's FileName, and any other value shows nothing.
-                                    switch (Shift)
+                                    switch (int.Parse(article["Content_Type"].ToString()))
                                     {
                                         case 1: //Text
-                                            Lab_Category.Text = tempR["Cat_Description"].ToString();
-                                            lab_Type.Text = tempR["Type_Description"].ToString();
-                                            lab_Subject.Text = tempR["Subject"].ToString();
-                                            lab_Ref.Text = tempR["Reference"].ToString();
-                                            lab_Published.Text = DateTime.Parse(tempR["Published"].ToString()).Date.ToShortDateString();
-                                            richEditControl1.HtmlText = tempR["Notes"].ToString();
+                                            Lab_Category.Text = article["Cat_Description"].ToString();
+                                            lab_Type.Text = article["Type_Description"].ToString();
+                                            lab_Subject.Text = article["Subject"].ToString();
+                                            lab_Ref.Text = article["Reference"].ToString();
+                                            lab_Published.Text = DateTime.Parse(article["Published"].ToString()).Date.ToShortDateString();
+                                            richEditControl1.HtmlText = article["Notes"].ToString();
                                             xtraTabControl3.SelectedTabPageIndex = 1;
                                             break;
                                         case 10: //Word
-                                            DataRow temp = KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
-                                            LoadSOP(temp["FileName"].ToString());
+                                            LoadSOP(KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString());
                                             
                                             break;
                                         case 20: //Excel
-                                            DataRow temp2 = KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
-                                            LoadSOP(temp2["FileName"].ToString());                                             
+                                            LoadSOP(KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString());                                             
                                             break;
                                         case 100://Link
-                                            DataRow temp3 = KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0];
                                             // Type 100 is passed as a video, so the link plays in
                                             // the media player tab rather than the web browser.
-                                            LoadSOP(temp3["FileName"].ToString(),false,true);
+                                            LoadSOP(KB.Tables["KNOWLEDGEBASE_Article_Attachment"].Rows[0]["FileName"].ToString(),false,true);
                                             break;
                                     }
                                 }
@@ -409,8 +402,8 @@ namespace RalvaLio
                     // a certificate only when there are no policy errors.
                     ServicePointManager.ServerCertificateValidationCallback =
                     new RemoteCertificateValidationCallback(
-                    delegate(object radar2, X509Certificate srad, X509Chain th, SslPolicyErrors ter)
-                    { return ter == SslPolicyErrors.None; }
+                    delegate(object se, X509Certificate cert, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+                    { return sslPolicyErrors == SslPolicyErrors.None; }
                     );
                     c = new DataServices.DataServicesClient();
                     // The sync endpoint comes from the SyncWith setting and replaces the
@@ -452,7 +445,7 @@ namespace RalvaLio
                             // The path is the ImageDirectory setting plus the row ID plus ".jpg",
                             // e.g. directory C:\Img and ID 42 give C:\Img\42.jpg; the tile code
                             // below builds the same path and must stay in step with it.
-                            string Img = String.Format("{0}\\", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"));
+                            string Img = String.Format("{0}\\", AppDomain.CurrentDomain.GetData("ImageDirectory"));
                             Img += dr["ID"].ToString();
                             Img += ".jpg";
                             labelControl2.Text = String.Format("Uploading image {0}...", dr["ID"]);
@@ -530,7 +523,7 @@ namespace RalvaLio
                     foreach (DataRow dr in DS_Receipt.Equipment_Image.Rows)
                     {
                         DevExpress.XtraEditors.TileItemFrame frame = new DevExpress.XtraEditors.TileItemFrame();
-                        string Img = String.Format("{0}\\", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"));
+                        string Img = String.Format("{0}\\", AppDomain.CurrentDomain.GetData("ImageDirectory"));
                         Img += dr["ID"].ToString();
                         Img += ".jpg";
 

@@ -28,7 +28,7 @@ namespace RalvaLio
                     // Only images tagged OTHER (any case) are shown in this gallery.
                     if (dr["Tag"].ToString().ToUpper() == "OTHER")
                     {
-                        string ph = string.Format("{0}\\", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"));
+                        string ph = string.Format("{0}\\", AppDomain.CurrentDomain.GetData("ImageDirectory"));
                         ph += dr["ID"].ToString();
                         ph += ".jpg";
                         Res.Images.AddImagesRow(dr["ID"].ToString(), ph, dr["Tag"].ToString(), dr["Comments"].ToString(), false, false);
@@ -55,7 +55,7 @@ namespace RalvaLio
                                 string photoName = string.Empty;
                                 string comments = string.Empty;
                                 DataRow editRow = DS_Receipt.Equipment_Image.Rows.Find(dr["ID"].ToString());
-                                photoName = string.Format("{0}\\", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"));
+                                photoName = string.Format("{0}\\", AppDomain.CurrentDomain.GetData("ImageDirectory"));
                                 photoName += editRow["ID"].ToString();
                                 photoName += ".jpg";
                                 comments = editRow["Comments"].ToString();
@@ -112,8 +112,7 @@ namespace RalvaLio
                     DevExpress.XtraBars.Docking2010.WindowsUIButton subButton = new DevExpress.XtraBars.Docking2010.WindowsUIButton(dr["Section_Name"].ToString(), DevExpress.XtraBars.Docking2010.ButtonStyle.PushButton);
                     subButton.Tag = dr["Section_ID"].ToString();
 
-                    DevExpress.XtraBars.Docking2010.WindowsUIButton menu = subButton;
-                    windowsUIButtonPanel1.Buttons.Add(menu);
+                    windowsUIButtonPanel1.Buttons.Add(subButton);
                 }
                 // The first section starts checked; this throws if the document has no sections.
                 windowsUIButtonPanel1.Buttons[0].Properties.Checked = true;
@@ -236,8 +235,7 @@ namespace RalvaLio
         {
             // The action is chosen by the button's visible position, so reordering or hiding
             // buttons in the panel changes what each one does.
-            int index = e.Button.Properties.VisibleIndex;
-            switch (index)
+            switch (e.Button.Properties.VisibleIndex)
             {
                 default:
                     break;
@@ -252,7 +250,7 @@ namespace RalvaLio
                     {
                         // Gallery entries point at image files named "<ID>.jpg" in the configured
                         // image directory.
-                        String ph = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["ID"]);
+                        String ph = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["ID"]);
                         Res.Images.AddImagesRow(dr["ID"].ToString(), ph, dr["Tag"].ToString(), dr["Comments"].ToString(), false, false);
                     }
                     DialogResult Response = Cpic.ShowGallery(ref Res);
@@ -286,7 +284,7 @@ namespace RalvaLio
                             string photoName = string.Empty;
                             string Comments = string.Empty;
                             DataRow editRow = DS_Receipt.Equipment_Image.Rows.Find(dr["ID"].ToString());
-                            photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["ID"]);
+                            photoName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["ID"]);
                             Comments = editRow["Comments"].ToString();
                             if (Cpic.TagPicture(ref photoName, string.Empty, ref Comments))
                             {
@@ -317,22 +315,22 @@ namespace RalvaLio
                 {
                     switch (int.Parse(RD["DataType"].ToString()))
                     {
-                        case 1:
+                        case (int)DataType.Text:
                             e.RepositoryItem = GTextEdit;
                             break;
-                        case 5:
+                        case (int)DataType.Hyperlink:
                             e.RepositoryItem = GHyperLinkEdit;
                             break;
-                        case 10:
+                        case (int)DataType.Memo:
                             e.RepositoryItem = GMemoEdit;
                             break;
-                        case 11:
+                        case (int)DataType.MemoEx:
                             e.RepositoryItem = GMemoExEdit;
                             break;
-                        case 12:
+                        case (int)DataType.RTF:
                             e.RepositoryItem = GRichTextEdit;
                             break;
-                        case 20:
+                        case (int)DataType.Date:
                             e.RepositoryItem = GDateEdit;
                             DateTime newDate;
                             // Date values stored as text are converted to DateTime when they
@@ -347,19 +345,19 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 25:
+                        case (int)DataType.Time:
                             e.RepositoryItem = GTimeEdit;
                             break;
-                        case 30:
+                        case (int)DataType.Formula:
                             e.RepositoryItem = GCalcEdit;
                             break;
-                        case 31:
+                        case (int)DataType.Number:
                             e.RepositoryItem = GSpinEdit;
                             break;
-                        case 35:
+                        case (int)DataType.Track:
                             e.RepositoryItem = GTrackBar;
                             break;
-                        case 40:
+                        case (int)DataType.Select:
                             e.RepositoryItem = GCheckEdit;
                             // Check and toggle answers are normalised to bool, with blank becoming
                             // false; a non-empty value that is not "True" or "False" throws before
@@ -373,7 +371,7 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 41:
+                        case (int)DataType.Slide:
                             e.RepositoryItem = GToggleSwitch;
                             bool Slid = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
                             if (Slid.ToString() != e.CellValue.ToString())
@@ -383,7 +381,7 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 42:
+                        case (int)DataType.Switch:
                             e.RepositoryItem = GToggleSwitch;
                             bool Switched = e.CellValue.ToString() != string.Empty && bool.Parse(e.CellValue.ToString());
                             if (Switched.ToString() != e.CellValue.ToString())
@@ -393,10 +391,10 @@ namespace RalvaLio
                                 gridView3.EndDataUpdate();
                             }
                             break;
-                        case 50:
+                        case (int)DataType.Link:
                             e.RepositoryItem = GLookUpEdit;
                             break;
-                        case 60:
+                        case (int)DataType.Radio:
                             // The multiple-choice editor is cloned per cell so highlighting the
                             // chosen caption in blue bold does not change the shared editor used
                             // by other rows.
@@ -418,7 +416,7 @@ namespace RalvaLio
                             e.RepositoryItem = mc;
 
                             break;
-                        case 61://PDI
+                        case (int)DataType.PDIRadio://PDI
                             RepositoryItemButtonEdit mc1 = (RepositoryItemButtonEdit)GPDIMultiChoice.Clone();
                             foreach (EditorButton Button in mc1.Buttons)
                             {
@@ -437,7 +435,7 @@ namespace RalvaLio
 
                             break;
 
-                        case 999:
+                        case (int)DataType.Signature:
                             e.RepositoryItem = GSig;
                             break;
                     }
@@ -455,7 +453,7 @@ namespace RalvaLio
                     cam.Buttons[0].Enabled = false;
                     cam.Buttons[1].Visible = false;
                     cam.Buttons[1].Enabled = false;
-                    if (int.Parse(RD["DataType"].ToString()) == 999)
+                    if (int.Parse(RD["DataType"].ToString()) == (int)DataType.Signature)
                     {
                         cam.Buttons[1].Visible = true;
                         cam.Buttons[1].Enabled = true;
@@ -552,7 +550,7 @@ namespace RalvaLio
                 {
                     // DataType 999 is the signature row; all lower types handle photos attached to
                     // the attribute.
-                    if (int.Parse(CurrentDoc["DataType"].ToString()) < 999)
+                    if (int.Parse(CurrentDoc["DataType"].ToString()) < (int)DataType.Signature)
                     {
                         // Attribute images are reloaded for just this document and attribute,
                         // replacing whatever was loaded before.
@@ -581,7 +579,7 @@ namespace RalvaLio
                                 DS_ImageGallery Res = new DS_ImageGallery();
                                 foreach (DataRow dr in DS_Receipt.Event_Task_Document_Attribute_Image.Rows)
                                 {
-                                    photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["Image_ID"]);
+                                    photoName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), dr["Image_ID"]);
                                     Res.Images.AddImagesRow(dr["Image_ID"].ToString(), photoName, dr["Tag"].ToString(), dr["Comments"].ToString(), false, false);
                                 }
                                 DialogResult Response = Cpic.ShowGallery(ref Res);
@@ -609,7 +607,7 @@ namespace RalvaLio
                                         photoName = string.Empty;
                                         Comments = string.Empty;
                                         DataRow editRow = DS_Receipt.Event_Task_Document_Attribute_Image.FindByDocument_IDAttribute_IDImage_ID(CurrentDoc["Document_ID"].ToString(), int.Parse(CurrentDoc["ID"].ToString()), dr["ID"].ToString());
-                                        photoName = string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["Image_ID"]);
+                                        photoName = string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), editRow["Image_ID"]);
                                         Comments = editRow["Comments"].ToString();
                                         if (Cpic.TagPicture(ref photoName, string.Empty, ref Comments))
                                         {
@@ -643,7 +641,7 @@ namespace RalvaLio
                             // expected as "<name>.jpg" in the image directory.
                             Row["Value"] = Path.GetFileNameWithoutExtension(sig.FileName);
                             Row.EndEdit();
-                            imageList1.Images.Add(Row["Value"].ToString(), Camera.LoadPicture(string.Format("{0}\\{1}.jpg", (string)AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"])));
+                            imageList1.Images.Add(Row["Value"].ToString(), Camera.LoadPicture(string.Format("{0}\\{1}.jpg", AppDomain.CurrentDomain.GetData("ImageDirectory"), Row["Value"])));
                             ImageComboBoxItem ICI = new ImageComboBoxItem();
                             ICI.Value = Row["Value"];
                             // The new image is the last one added, so its index is Count - 1; the

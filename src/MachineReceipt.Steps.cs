@@ -140,22 +140,22 @@ namespace RalvaLio
             StepDoc(index);
         }
 
-        private void StepDoc(int ID)
+        private void StepDoc(int step)
         {
             // Pending answers are saved before validation, so edits reach the database even when
             // moving on is refused.
             DA_Document_Attributes.Update(DS_Receipt);
-            // An ID of 0 means no button matched, so the step is recovered from whichever button
+            // A step of 0 means no button matched, so the step is recovered from whichever button
             // is checked; this loop assumes at least one button is checked, or it runs past the
             // end of the collection.
-            if (ID == 0)
+            if (step == 0)
             {
                 int index = 1;
                 while (!windowsUIButtonPanel1.Buttons[index - 1].Properties.Checked)
                     index = index + 1;
                 m_DocStep = index;
             }
-            else if (ID >0 && ID <= windowsUIButtonPanel1.Buttons.Count)
+            else if (step >0 && step <= windowsUIButtonPanel1.Buttons.Count)
             {
                 //check for required field
                 bool gotNext = true;
@@ -187,10 +187,10 @@ namespace RalvaLio
                 {
                     for (int Button = 1; Button <= windowsUIButtonPanel1.Buttons.Count; Button++)
                     {
-                        if (Button != ID)
+                        if (Button != step)
                             windowsUIButtonPanel1.Buttons[Button - 1].Properties.Checked = false;
                     }
-                    m_DocStep = ID;
+                    m_DocStep = step;
                     windowsUIButtonPanel1.Buttons[m_DocStep - 1].Properties.Checked = true;
                 }
             }

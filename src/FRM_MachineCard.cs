@@ -209,11 +209,11 @@ namespace RalvaLio
                 gridView8.ActiveFilterString = "Status > 0";
 
                 RalvaLio.DataServices.DataServicesClient DA = null;
-                Settings DB = new Settings(string.Format("{0}service.config", AppDomain.CurrentDomain.SetupInformation.ApplicationBase));
+                Settings config = new Settings(string.Format("{0}service.config", AppDomain.CurrentDomain.SetupInformation.ApplicationBase));
                 // Reachability is tested against "Report Server" with a value of 1000, but the
                 // client connects to "SyncWith". Both entries come from service.config in the
                 // application folder.
-                if (Utils.CheckServer(DB.GetString("Report Server"), 1000))
+                if (Utils.CheckServer(config.GetString("Report Server"), 1000))
                 {
                     try
                     {
@@ -223,7 +223,7 @@ namespace RalvaLio
                         System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                         System.Net.ServicePointManager.ServerCertificateValidationCallback = delegate (object se, System.Security.Cryptography.X509Certificates.X509Certificate cert, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors) { return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None; };
                         DA = new RalvaLio.DataServices.DataServicesClient();
-                        DA.Endpoint.Address = new System.ServiceModel.EndpointAddress(DB.GetString("SyncWith"));
+                        DA.Endpoint.Address = new System.ServiceModel.EndpointAddress(config.GetString("SyncWith"));
                         DA.Open();
                         // The fetch and the merge run only after TestConnection returns true.
                         // Otherwise the history grids show the local rows alone.

@@ -287,7 +287,6 @@ namespace RalvaLio
                                 m_ActiveDoc = DS_Job.Tables["Event_Task_Document"].Select(string.Format("Task_ID={0}", m_ActiveTask))[0]["Document_ID"].ToString();
                             }
                             BuildDocumentMenu(m_ActiveDoc);
-                            // This opens tab index 6, while clocking in opens index 1.
                             xtraTabControl1.SelectedTabPageIndex = 1;
                             StepDoc(0);
                         }
